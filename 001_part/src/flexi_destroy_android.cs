@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[System.Serializable]
+public class flexi_destroy_android : MonoBehaviour {
+	
+	// Use this for initialization
+	public virtual void Start () {
+		// Removes this object as soon as it starts, with no condition.
+		Destroy(this.gameObject);
+	}
+	
+	// Update is called once per frame
+	public virtual void Update () {
+	
+	}
+}
