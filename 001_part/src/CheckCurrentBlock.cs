@@ -52,10 +52,10 @@ public class CheckCurrentBlock : MonoBehaviour {
 			//爬梯子特殊处理
 			if((current_bk % 10000 == 65)
 			|| (current_up_bk % 10000 == 65)){
-				comp.ladder = true;
+				comp.set_ladder(true);
 			}
 			else{
-				comp.ladder = false;
+				comp.set_ladder(false);
 			}
 		}
         else if (current_bk == 8) {

@@ -24,11 +24,11 @@ public class flexi_stats_ui : MonoBehaviour {
 		// overview contents
 		set_overview_header_entry("GENERAL");
 		// Each stat missing from saved data shows 0 through the default passed to road_int.
-		set_overview_entry("RANK", FlexiDataManager.player_rank.ToString());
+		set_overview_entry("RANK", FlexiDataManager.get_player_rank().ToString());
 		set_overview_entry("TOTAL ZOMBIE KILLS", FlexiDataManager.road_int("data_total_zombies", 0).ToString());
 		set_overview_entry("BEST SCORE", FlexiDataManager.road_int("data_best_score", 0).ToString());
 		set_overview_entry("TOTAL SCORE", FlexiDataManager.road_int("data_total_score", 0).ToString());
-		set_overview_entry("WEAPONS", ShopItem.own_weapon_count.ToString());
+		set_overview_entry("WEAPONS", ShopItem.get_own_weapon_count().ToString());
 
 		set_overview_header_entry("COOP");
 		set_overview_entry("BEST TEAM SCORE", FlexiDataManager.road_int("data_best_team_score", 0).ToString());
@@ -99,7 +99,7 @@ public class flexi_stats_ui : MonoBehaviour {
 	public virtual void set_achievement_entry (flexi_achievement p_achieve) {
 		GameObject entry = set_entry(contents_achivements, entry_achivement_prefab);
 		EntryAchievement entry_comp = (EntryAchievement)entry.GetComponent(typeof(EntryAchievement));
-		entry_comp.info = p_achieve;
+		entry_comp.set_info(p_achieve);
 	}
 
 	/*

@@ -116,7 +116,7 @@ public class test_take_screenshot : MonoBehaviour {
 		_texture2D.Apply();
 		var _bytes = _texture2D.EncodeToPNG();
 		// FileMode.Create overwrites any earlier file with the same name.
-		var _file = File.Open(LordevanDataManager.get_file_name((((((((filePath) + ".png")))) as string))), FileMode.Create);
+		var _file = File.Open(FlexiDataManager.get_file_name((((((((filePath) + ".png")))) as string))), FileMode.Create);
 		var _bwrite = new BinaryWriter(((Stream)(_file)));
 		_bwrite.Write(_bytes);
 		((Stream)(_file)).Close();

@@ -12,11 +12,11 @@ public class EntryGemShop : MonoBehaviour
     public GameObject highlight_obj;
     public Image image_icon;
     
-    private FlexiPurchaseProduct product_comp;
+    private LordevanPurchaseProduct product_comp;
 
     private string purchase_product_id = string.Empty;
 
-    public void set_info(Product p_product, FlexiPurchaseProduct p_flexi_product)
+    public void set_info(Product p_product, LordevanPurchaseProduct p_flexi_product)
     {
         product_comp = p_flexi_product;
         title_obj.text = product_comp.get_title_text();

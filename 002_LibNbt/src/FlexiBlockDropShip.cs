@@ -289,7 +289,7 @@ public class FlexiBlockDropShip : MonoBehaviour
 
         if (FlexiNetworkManager.is_server())
         {
-            net_block_comp.CallRpcSyncHealth(hp / max_hp);
+            net_block_comp.RpcSyncHealth(hp / max_hp);
         }
 
         if (hp <= 0f)
@@ -313,7 +313,7 @@ public class FlexiBlockDropShip : MonoBehaviour
     public void attach_target_comp(string p_name, string p_level_text)
     {
         target_comp = target_mesh_collider_obj.AddComponent<Target>();
-        target_comp.NetworkTargetName = p_name;
+        target_comp.TargetName = p_name;
         target_comp.level_text = p_level_text;
         target_comp.show_health = true;
         target_comp.show_level = true;

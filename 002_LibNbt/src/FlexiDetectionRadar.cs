@@ -8,13 +8,13 @@ public class FlexiDetectionRadar : MonoBehaviour {
     public static FlexiDetectionRadar SP;
 
     // 遠くのシグナルオブジェ配列
-    public FlexiRadarSignal[] outside_signals;
+    public LordevanRadarSignal[] outside_signals;
 
     // 中距離のシグナルオブジェ配列
-    public FlexiRadarSignal[] mid_signals;
+    public LordevanRadarSignal[] mid_signals;
 
     // センターのシグナルオブジェ
-    public FlexiRadarSignal center_signal;
+    public LordevanRadarSignal center_signal;
 
     //-----------------------------------
     //

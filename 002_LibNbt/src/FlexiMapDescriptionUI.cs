@@ -65,7 +65,7 @@ public class FlexiMapDescriptionUI : MonoBehaviour {
 	}
 
 	public void close_win() {
-		FlexiSeManager.play_menu_se (SeType.Decided);
+		FlexiSeManager.play_menu_se (0);
 		// Cleared so the next open_win can tell whether anything got selected.
 		current_selected_entry = null;
 		clear_lines ();
@@ -108,7 +108,7 @@ public class FlexiMapDescriptionUI : MonoBehaviour {
 	}
 
 	public void goto_stage() {
-		FlexiSeManager.play_menu_se (SeType.Decided);
+		FlexiSeManager.play_menu_se (0);
 
 		// current_selected_entry must be set before this is called.
 		if (current_selected_entry.stage_comp.level_stat == FlexiMapLocation.AREA_STAT_LOCKED) {

@@ -150,11 +150,11 @@ public class FlexiMenuMap : MonoBehaviour
 	public void first_location_selected (FlexiMapLocation p_comp)
 	{
 		if (p_comp.location_type == LocationType.main_location) {
-			FlexiSeManager.play_menu_se (FlexiSeManager.MenuSeList.ButtonTap);
+			FlexiSeManager.play_menu_se (0);
 			show_selected_group (p_comp.location_group_id);
 			start_transition (new Vector2 (map_scroll_rect.horizontalNormalizedPosition, map_scroll_rect.verticalNormalizedPosition), new Vector2 (p_comp.zoom_h_pos, p_comp.zoom_v_pos));
 		} else if (p_comp.location_type == LocationType.area_location) {
-			FlexiSeManager.play_menu_se (FlexiSeManager.MenuSeList.ButtonTap);
+			FlexiSeManager.play_menu_se (0);
 			_panel_description_comp.open_win (p_comp.stage_name);
 		} else if (p_comp.location_type == LocationType.adventure) {
 			gameObject.SendMessage ("goto_menu_adventure", SendMessageOptions.DontRequireReceiver);
@@ -172,7 +172,7 @@ public class FlexiMenuMap : MonoBehaviour
 	void goto_ghq_stage ()
 	{
 		GameStage game_stage = GameStage.GetGameStage ("ghq");
-		FlexiGameMode.SetGemeMode (GameMode.Adventure, game_stage);
+		FlexiGameMode.SetGemeMode (FlexiGameMode.LOCAL_ADVENTURE, game_stage);
 		GameParams.ROUND_TIME_MODE = FlexiGameMode.GetRoundTimeMode (game_stage.game_mode);
 		GameParams.MULTI_ROUND_TIME = game_stage.round_time;
 		Application.LoadLevel ("loading");
@@ -215,7 +215,7 @@ public class FlexiMenuMap : MonoBehaviour
 
 	public void push_back_to_first_button ()
 	{
-		FlexiSeManager.play_menu_se (FlexiSeManager.MenuSeList.ButtonTap);
+		FlexiSeManager.play_menu_se (0);
 		start_transition (new Vector2 (map_scroll_rect.horizontalNormalizedPosition, map_scroll_rect.verticalNormalizedPosition), new Vector2 (0.5f, 0.5f));
 		// This runs after start_transition so that manage_transitions sees level 1 and shrinks the
 		// scale.
@@ -224,7 +224,7 @@ public class FlexiMenuMap : MonoBehaviour
 
 	public void open_shop_panel ()
 	{
-		FlexiSeManager.play_menu_se (FlexiSeManager.MenuSeList.ButtonTap);
+		FlexiSeManager.play_menu_se (0);
 		FlexiLevelManager.SP.hide_level_panel ();
 		FlexiItemShopUI.SP.gameObject.SetActive (true);
 		FlexiItemShopUI.SP.open_win ();

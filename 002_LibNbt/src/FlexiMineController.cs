@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.UI;
-using FlexiRemoteMsg;
+using static FlexiRemoteMsg;
 using UnityEngine.Networking;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -1889,7 +1889,7 @@ public class FlexiMineController : MonoBehaviour
 			FlexiGameController.SP.rpc_show_ready_items(msg.ready_time);
 		}
 	}
-	public void disp_and_send_general_messasge(string p_mes, float p_fade_time, bool p_is_type_writer, bool p_is_flickering, bool p_is_spawn_effect)
+	public void disp_and_send_general_messasge(string p_mes, float p_fade_time, bool p_is_type_writer = false, bool p_is_flickering = true, bool p_is_spawn_effect = false)
 	{
 		MineGameController.SP.show_general_message (p_mes, p_fade_time, p_is_type_writer, p_is_flickering, p_is_spawn_effect);
 		if (FlexiNetworkManager.is_local_game ())

@@ -119,7 +119,7 @@ public class FlexiNetworkBlockObj : NetworkBehaviour
         }
 
 
-        target_comp.NetworkTargetName = p_name;
+        target_comp.TargetName = p_name;
         target_comp.level_text = p_level_text;
 
         target_comp.show_health = true;

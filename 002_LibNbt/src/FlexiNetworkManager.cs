@@ -134,7 +134,7 @@ public class FlexiNetworkManager : EventfulNetworkManager
 		if(vp_FPSPlayer.SP != null && vp_FPSPlayer.SP.self_mesh_comp != null
 			&& vp_FPSPlayer.SP.self_mesh_comp.gameObject.GetComponent<NetworkIdentity>() != null)
 		{
-			vp_FPSPlayer.SP.self_mesh_comp.CallCmdOwner(p_conn_id);
+			vp_FPSPlayer.SP.self_mesh_comp.CmdOwner(p_conn_id);
 		}
 	}
 

@@ -369,13 +369,13 @@ public class FlexiObjectSpawn : MonoBehaviour
         GameObject obj2;
         obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[3], block_pos + new Vector3(-0.5f, -1f, -0.5f), Quaternion.identity);
         scs = obj2.GetComponent<sentry_gun_cs>();
-        scs.Networkstock_ammo = p_stock_ammo;
-        scs.Networkattack_power = p_attack_power;
-        scs.Networkowner = p_np;
+        scs.stock_ammo = p_stock_ammo;
+        scs.attack_power = p_attack_power;
+        scs.owner = p_np;
         fm = FPSPlayerNodeFm.get_player_by_np(p_np);
         if (fm != null)
         {
-            scs.Networkteam_id = fm.team_id;
+            scs.team_id = fm.team_id;
         }
         return obj2;
     }
@@ -423,7 +423,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.get_prefab_by_titan_type(p_titan_type), spawn_pos, Quaternion.identity);
         obj2.transform.eulerAngles = new Vector3(0f, 180f, 0f);
         controller = obj2.GetComponent<TitanController>();
-        controller.Networkhp = 200f;
+        controller.hp = 200f;
         if (FlexiNetworkManager.is_server())
         {
             NetworkServer.Spawn(obj2);
@@ -642,15 +642,15 @@ public class FlexiObjectSpawn : MonoBehaviour
         GameObject zombie = Object.Instantiate<GameObject>(this.get_zombie_prefab(zombie_type), spawn_pos, Quaternion.identity);
         FlexiCharaController chara = zombie.GetComponent<FlexiCharaController>();
         ZombieInfo info = ZombieInfo.GetZombieInfo(zombie_type);
-        chara.Networkhp = info.get_zombie_hp(p_game_level);
+        chara.hp = info.get_zombie_hp(p_game_level);
         chara.max_hp = chara.hp;
-        chara.Networkattack_damage = info.get_zombie_attack_damage(p_game_level);
-        chara.NetworkExpDamage = info.get_zombie_exp_damage(p_game_level);
+        chara.attack_damage = info.get_zombie_attack_damage(p_game_level);
+        chara.ExpDamage = info.get_zombie_exp_damage(p_game_level);
         chara.zombie_type = zombie_type;
         chara.level = get_zombie_level_for_disp(p_game_level);
-        chara.Networklevel_text = chara.level.ToString();
+        chara.level_text = chara.level.ToString();
         Target target = zombie.GetComponent<Target>();
-        target.NetworkTargetName = info.show_name;
+        target.TargetName = info.show_name;
         if (FlexiNetworkManager.is_server())
         {
             NetworkServer.Spawn(zombie);
@@ -888,8 +888,8 @@ public class FlexiObjectSpawn : MonoBehaviour
         {
             maker = obj2.GetComponent<ChunkMaker>();
             obj3 = obj2.GetComponent<FlexiNetworkBlockObj>();
-            obj3.Networkplan_file_name = fileName;
-            obj3.Networkoffset_pos = maker.offset_pos;
+            obj3.plan_file_name = fileName;
+            obj3.offset_pos = maker.offset_pos;
         }
         obj4 = Object.Instantiate<GameObject>(obj2, obj2.transform.position, obj2.transform.rotation);
         obj4.layer = 29;
@@ -924,8 +924,8 @@ public class FlexiObjectSpawn : MonoBehaviour
         string level_text = ship.level.ToString();
         ship.set_around_waypoints(center_pos, 20f);
         ship.attach_target_comp(info.show_name, level_text);
-        ship.net_block_comp.Networkshow_name = info.show_name;
-        ship.net_block_comp.Networklevel_text = level_text;
+        ship.net_block_comp.show_name = info.show_name;
+        ship.net_block_comp.level_text = level_text;
         return ship_obj;
     }
 

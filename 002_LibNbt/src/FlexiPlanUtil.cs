@@ -90,7 +90,7 @@ public class FlexiPlanUtil
     /// a text file with one block per line.
     /// </summary>
     public static void LoadPlanFile(string fileName, Vector3 set_pos, bool is_air_fill, bool is_update, int rot_num
-        , bool is_ground, bool is_check_area, bool is_gene_terrain, int up_space, int[] put_area, int plan_obj_type = PLAN_OBJ_TYPE_ENVI)
+        , bool is_ground, bool is_check_area, bool is_gene_terrain = false, int up_space = 0, int[] put_area = null, int plan_obj_type = PLAN_OBJ_TYPE_ENVI)
     {
         if (Path.GetExtension(fileName) == ".fpl")
         {

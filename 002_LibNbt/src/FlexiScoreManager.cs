@@ -204,12 +204,12 @@ public class FlexiScoreManager : MonoBehaviour
                 //mission records
                 if (FlexiGameController.ready_time <= 0f)
                 {
-                    if (FlexiGameMode.current_rule_game_mode == (int)FlexiGameMode.GAME_MODE.DM)
+                    if (FlexiGameMode.current_rule_game_mode == FlexiGameMode.GAME_MODE_DEATHMATCH)
                     {
                         dm_kills++;
                     }
                     else
-                    if (FlexiGameMode.current_rule_game_mode == (int)FlexiGameMode.GAME_MODE.TDM)
+                    if (FlexiGameMode.current_rule_game_mode == FlexiGameMode.GAME_MODE_TEAM_DEATHMATCH)
                     {
                         tdm_kills++;
                     }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnityThreadHelper;
+using UnityThreading;
 
 public class MyField{
 	public short[] blocks;
@@ -92,7 +92,7 @@ public class MyField{
 		string _fld_file_name = FlexiDataManager.get_file_name( MyWorld.map_folder_name + "/field/" + x + "_" + z + ".fld" );
 		if( is_thread ) {
 			is_loading = true;
-			TaskDistributor.Dispatch(() => { load_fld_from_file( _fld_file_name ); } );
+			UnityThreadHelper.TaskDistributor.Dispatch(() => { load_fld_from_file( _fld_file_name ); } );
 		}
 		else load_fld_from_file( _fld_file_name );
 	}
@@ -116,7 +116,7 @@ public class MyField{
 	}
 
 	//フィールドをファイルにセーブする
-	public void save_field( bool is_thread ) {
+	public void save_field( bool is_thread = false ) {
 		// The save works on a copy of blocks, so a dispatched save writes the contents as they
 		// were when this call began, and deallocate_blocks in unload_fld does not null the array
 		// under it.
@@ -128,7 +128,7 @@ public class MyField{
 		
 		FlexiMapField save_data = new FlexiMapField( (short)( MyWorld.CHUNKMAX * MyWorld.CHUNKSZ ), (short)( MyWorld.CHUNKVMAX * MyWorld.CHUNKSZ ), save_blocks, x, z );
 		if( is_thread ) {
-			TaskDistributor.Dispatch(() => {
+			UnityThreadHelper.TaskDistributor.Dispatch(() => {
 				FlexiNbt.save_field( _path_str, save_data );
 			});		
 		}

@@ -1,8 +1,6 @@
 using System.IO;
 using UnityEngine;
-using CruxLib;
 using System.Collections;
-using AssetBundles;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -6,6 +6,13 @@ using UnityEngine;
 /// </summary>
 public static class flexi_achievement_data{
 
+	// Achievement types, as the catalogue's entries give them.
+	public const int IK_KILL_COUNTER_TYPE = 1;
+	public const int IK_WEAPON_LOAD_COUNTER_TYPE = 2;
+	public const int IK_RANK_TYPE = 3;
+	public const int IK_WEAPON_ZKILL_COUNTER_TYPE = 4;
+	public const int IK_WEAPON_COLLECT_TYPE = 5;
+
 	/// <summary>
 	/// Returns a new flexi_achievement for the given key, or null when no entry matches. Comparison
 	/// is exact and case-sensitive, so "Rank_1" finds nothing. The checks run top to bottom and the

@@ -248,7 +248,7 @@ public class Target : NetworkBehaviour
     /// A p_i of -1 redraws every slot. Only slot 1 receives health and level text.
     /// </summary>
     [ContextMenu("Redraw")]
-    public void Redraw( int p_i )
+    public void Redraw( int p_i = -1 )
     {
         var color = TargetService.Instance.GetColorFor(Code);
 

@@ -18,7 +18,7 @@ public class ui_dialog_yes_no : MonoBehaviour
     string no_mes;
 
 
-    public void set_info_and_show( string p_mes, string p_yes, string p_no, GameObject p_send_obj, string p_yes_mes, string p_no_mes )
+    public void set_info_and_show( string p_mes, string p_yes, string p_no, GameObject p_send_obj, string p_yes_mes, string p_no_mes = "" )
     {
         text_message.text = p_mes;
         text_yes.text = p_yes;
@@ -32,7 +32,7 @@ public class ui_dialog_yes_no : MonoBehaviour
     }
 
 
-    public void set_info_and_show( string p_mes, string p_yes, GameObject p_send_obj, string p_yes_mes )
+    public void set_info_and_show( string p_mes, string p_yes, GameObject p_send_obj = null, string p_yes_mes = "" )
     {
         text_message.text = p_mes;
         text_yes.text = p_yes;

@@ -178,7 +178,7 @@ public class vp_FPSPlayer : MonoBehaviour
 		if(p_name.Length > 10){
 			p_name = p_name.Substring(0, 10);
 		}
-		target.NetworkTargetName =  p_name;
+		target.TargetName =  p_name;
 		is_ready_go = false;
 		is_braking = false;
 		last_wall_damage_time = 0f;
@@ -218,9 +218,9 @@ public class vp_FPSPlayer : MonoBehaviour
 			self_mesh_comp.change_skin(FmStatSharp.player_skin_ind);
 			self_mesh_comp.ChangePlayerCloak(ShopItem.GetCloakInd());
 		}else if(self_mesh_obj.GetComponent<NetworkIdentity>() != null){
-			self_mesh_comp.CallCmdChangePlayerSkin(FmStatSharp.player_skin_ind);
-			self_mesh_comp.CallCmdChangePlayerCloak(ShopItem.GetCloakInd());
-			self_mesh_comp.CallCmdChangePlayerName(FlexiMineController.SP.playerName);
+			self_mesh_comp.CmdChangePlayerSkin(FmStatSharp.player_skin_ind);
+			self_mesh_comp.CmdChangePlayerCloak(ShopItem.GetCloakInd());
+			self_mesh_comp.CmdChangePlayerName(FlexiMineController.SP.playerName);
 		}
 		FlexiHandWeapons.SP.change_skin_by_current_val();
 	}
@@ -252,7 +252,7 @@ public class vp_FPSPlayer : MonoBehaviour
 	    // The pitch is sent to the server about three times a second to limit network traffic,
 	    // while the local mesh below is updated every frame.
 	    if(next_rpc_time >= 0.303f){
-				control_mesh_comp.CallCmdSetAxis(this.Camera.transform.localEulerAngles.x);
+				control_mesh_comp.CmdSetAxis(this.Camera.transform.localEulerAngles.x);
 				next_rpc_time = 0f;
 			}
 		}
@@ -398,7 +398,7 @@ public class vp_FPSPlayer : MonoBehaviour
 							get_into_titan(titan_comp.get_available_seat_index());
 						}
 					}else{
-				    self_mesh_comp.CallCmdRequestGetIntoTitan(FlexiNetworkManager.get_default_owner(), selected_titan_obj.GetComponent<NetworkIdentity>().netId);
+				    self_mesh_comp.CmdRequestGetIntoTitan(FlexiNetworkManager.get_default_owner(), selected_titan_obj.GetComponent<NetworkIdentity>().netId);
 				  }
 					terminate_riding_process();
 					return;
@@ -542,9 +542,9 @@ public class vp_FPSPlayer : MonoBehaviour
 			is_crouch = true;
 			control_mesh_comp.crouch_on();
 			if(FlexiNetworkManager.is_server()){
-				control_mesh_comp.CallRpcCrouchOn();
+				control_mesh_comp.RpcCrouchOn();
 			}else if(FlexiNetworkManager.is_client()){
-		    control_mesh_comp.CallCmdCrouchOn();
+		    control_mesh_comp.CmdCrouchOn();
 			}
 			
       button_crouch.localRotation = Quaternion.Euler(0,0,-90);
@@ -559,9 +559,9 @@ public class vp_FPSPlayer : MonoBehaviour
 			is_crouch = false;
 			control_mesh_comp.crouch_off();
 			if(FlexiNetworkManager.is_server()){
-				control_mesh_comp.CallRpcCrouchOff();
+				control_mesh_comp.RpcCrouchOff();
 			}else if(FlexiNetworkManager.is_client()){
-		    control_mesh_comp.CallCmdCrouchOff();
+		    control_mesh_comp.CmdCrouchOff();
 			}
 
       button_crouch.localRotation = Quaternion.Euler(0,0,90);
@@ -1521,7 +1521,7 @@ public class vp_FPSPlayer : MonoBehaviour
 				control_mesh_comp = selected_titan_obj.GetComponent<OtherPlayerController>();
 				
 				if(!FlexiNetworkManager.is_local_game()){
-			    self_mesh_comp.CallCmdGetIntoTitan(selected_titan_obj.GetComponent<NetworkIdentity>().netId, p_seat_index);
+			    self_mesh_comp.CmdGetIntoTitan(selected_titan_obj.GetComponent<NetworkIdentity>().netId, p_seat_index);
 				}
 				
 				end_crouch();
@@ -1553,7 +1553,7 @@ public class vp_FPSPlayer : MonoBehaviour
 				FlexiTpsCamera.SP.set_vehicle_camera_pos(4.5f);
 				FlexiTpsCamera.SP.refresh_camera_mode();
 				if(!FlexiNetworkManager.is_local_game()){
-			    self_mesh_comp.CallCmdGetIntoTitan(selected_titan_obj.GetComponent<NetworkIdentity>().netId, p_seat_index);
+			    self_mesh_comp.CmdGetIntoTitan(selected_titan_obj.GetComponent<NetworkIdentity>().netId, p_seat_index);
 				}
 				refresh_weapon_skin();
 			}else if(titan_comp.titan_type == TitanController.TYPE_TRUCK){
@@ -1581,7 +1581,7 @@ public class vp_FPSPlayer : MonoBehaviour
 				FlexiTpsCamera.SP.set_vehicle_camera_pos(15f);
 				FlexiTpsCamera.SP.refresh_camera_mode();
 				if(!FlexiNetworkManager.is_local_game()){
-			    self_mesh_comp.CallCmdGetIntoTitan(selected_titan_obj.GetComponent<NetworkIdentity>().netId, p_seat_index);
+			    self_mesh_comp.CmdGetIntoTitan(selected_titan_obj.GetComponent<NetworkIdentity>().netId, p_seat_index);
 				}
 				refresh_weapon_skin();
 			}
@@ -1676,7 +1676,7 @@ public class vp_FPSPlayer : MonoBehaviour
 				FlexiTpsCamera.SP.refresh_camera_mode();
 			}
 			if(!FlexiNetworkManager.is_local_game()){
-			  self_mesh_comp.CallCmdGetOffTitan(selected_titan_obj.GetComponent<NetworkIdentity>().netId);
+			  self_mesh_comp.CmdGetOffTitan(selected_titan_obj.GetComponent<NetworkIdentity>().netId);
 			}
 			if(p_change_layer){
 			  clear_selected_titan();
