@@ -34,6 +34,7 @@ namespace Example
                 Host.Step(1);
             }
             for (int i = 0; i < frames && !Host.QuitRequested; i++) Host.Step(1);
+            Host.Quit();
             return 0;
         }
     }

@@ -381,6 +381,14 @@ namespace UnityEngine
         public static void SetAxis(string axisName, float value) { Input.s_Axes[axisName] = value; }
         public static void SetMousePosition(Vector3 position) { Input.s_MousePosition = position; }
 
+        // The player quits: OnApplicationQuit on the scripts, then PlayerPrefs are written, as Unity does on quit.
+        public static void Quit()
+        {
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+                if (!mb.m_Destroyed && Messages.Has(mb.GetType(), "OnApplicationQuit")) Messages.Lifecycle(mb, "OnApplicationQuit");
+            PlayerPrefs.Save();
+        }
+
         // ---------- tests ----------
 
         // Destroys every object and clears the engine's state (time, input, settings cache, queues).

@@ -1,0 +1,7 @@
+// Stand-in of the Asset Store package A* Pathfinding Project: NavGraph (base of the graphs). Not the package.
+namespace Pathfinding
+{
+	public abstract class NavGraph
+	{
+	}
+}

@@ -1,0 +1,29 @@
+// Stand-in of the Unity engine: UnityEngine.Collision and ContactPoint (what OnCollisionEnter gets). Not the engine.
+using System;
+
+namespace UnityEngine
+{
+	public struct ContactPoint
+	{
+		internal Vector3 m_Point;
+		internal Vector3 m_Normal;
+
+		public Vector3 point { get { return m_Point; } }
+		public Vector3 normal { get { return m_Normal; } }
+	}
+
+	// Describes the other side of a collision.
+	public class Collision
+	{
+		internal Collider m_Collider;
+		internal Rigidbody m_Rigidbody;
+		internal ContactPoint[] m_Contacts;
+		internal Vector3 m_RelativeVelocity;
+
+		public Collider collider { get { return m_Collider; } }
+		public GameObject gameObject { get { return m_Rigidbody != null ? m_Rigidbody.gameObject : m_Collider.gameObject; } }
+		public Transform transform { get { return m_Rigidbody != null ? m_Rigidbody.transform : m_Collider.transform; } }
+		public ContactPoint[] contacts { get { return m_Contacts; } }
+		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in of Unity IAP (UnityEngine.Purchasing): ProductType. Not the package.
+namespace UnityEngine.Purchasing
+{
+	public enum ProductType
+	{
+		Consumable,
+		NonConsumable,
+		Subscription
+	}
+}

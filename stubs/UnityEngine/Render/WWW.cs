@@ -1,0 +1,51 @@
+// Stand-in of the Unity engine: UnityEngine.WWW (file:// URLs only, read at once; there is no network here).
+using System;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+	public sealed class WWW : CustomYieldInstruction, IDisposable
+	{
+		readonly byte[] m_Bytes = new byte[0];
+
+		public string error { get; private set; }
+
+		public WWW(string url)
+		{
+			Uri uri;
+			if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !uri.IsFile)
+			{
+				error = "unsupported URL (the stand-in reads file:// URLs only)";
+				return;
+			}
+			try
+			{
+				m_Bytes = File.ReadAllBytes(uri.LocalPath);
+			}
+			catch (Exception e)
+			{
+				error = e is FileNotFoundException || e is DirectoryNotFoundException ? "404 Not Found" : e.Message;
+			}
+		}
+
+		public bool isDone { get { return true; } }
+		public override bool keepWaiting { get { return false; } }
+
+		public byte[] bytes { get { return m_Bytes; } }
+		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
+
+		// A new texture from the PNG data.
+		public Texture2D texture
+		{
+			get
+			{
+				Texture2D tex = new Texture2D(2, 2);
+				tex.LoadImage(m_Bytes);
+				return tex;
+			}
+		}
+
+		public void Dispose() { }
+	}
+}

@@ -1,0 +1,88 @@
+// Stand-in of the Unity engine: UnityEngine.UI.InputField (keeps its text; while active, Return ends the edit and Escape cancels it; not the engine).
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+	public class InputField : Selectable
+	{
+		[Serializable]
+		public class SubmitEvent : UnityEvent<string> { }
+
+		[Serializable]
+		public class OnChangeEvent : UnityEvent<string> { }
+
+		SubmitEvent m_OnEndEdit = new SubmitEvent();
+		OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+		string m_Text = string.Empty;
+		string m_OriginalText = string.Empty;
+		bool m_AllowInput;
+		bool m_WasCanceled;
+
+		public SubmitEvent onEndEdit
+		{
+			get { return m_OnEndEdit; }
+			set { m_OnEndEdit = value; }
+		}
+
+		public OnChangeEvent onValueChanged
+		{
+			get { return m_OnValueChanged; }
+			set { m_OnValueChanged = value; }
+		}
+
+		// A change sends onValueChanged; null is kept as an empty string.
+		public string text
+		{
+			get { return m_Text; }
+			set
+			{
+				string v = value ?? string.Empty;
+				if (m_Text == v)
+					return;
+				m_Text = v;
+				m_OnValueChanged.Invoke(m_Text);
+			}
+		}
+
+		public bool wasCanceled
+		{
+			get { return m_WasCanceled; }
+		}
+
+		public void ActivateInputField()
+		{
+			if (m_AllowInput)
+				return;
+			m_AllowInput = true;
+			m_WasCanceled = false;
+			m_OriginalText = m_Text;
+		}
+
+		// Ends the edit: a cancelled edit gets its text back, then onEndEdit is sent once.
+		public void DeactivateInputField()
+		{
+			if (!m_AllowInput)
+				return;
+			m_AllowInput = false;
+			if (m_WasCanceled)
+				text = m_OriginalText;
+			m_OnEndEdit.Invoke(m_Text);
+		}
+
+		void Update()
+		{
+			if (!m_AllowInput)
+				return;
+			if (Input.GetKeyDown(KeyCode.Escape))
+			{
+				m_WasCanceled = true;
+				DeactivateInputField();
+			}
+			else if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter))
+			{
+				DeactivateInputField();
+			}
+		}
+	}
+}
