@@ -1,0 +1,49 @@
+// Stand-in of the Unity engine: UNet's attributes. Plain markers here: there is no weaver, so a [SyncVar] is a plain
+// field and a [Command]/[ClientRpc]/[TargetRpc] method runs where it is called. Not the engine.
+using System;
+
+namespace UnityEngine.Networking
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SyncVarAttribute : Attribute
+    {
+        public string hook;
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class CommandAttribute : Attribute
+    {
+        public int channel = Channels.DefaultReliable;
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ClientRpcAttribute : Attribute
+    {
+        public int channel = Channels.DefaultReliable;
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class TargetRpcAttribute : Attribute
+    {
+        public int channel = Channels.DefaultReliable;
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ServerAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ClientAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ServerCallbackAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ClientCallbackAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public class NetworkSettingsAttribute : Attribute
+    {
+        public int channel = Channels.DefaultReliable;
+        public float sendInterval = 0.1f;
+    }
+}
