@@ -2,7 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Example
 {
@@ -37,6 +39,63 @@ namespace Example
             GameObject go = GameObject.Find(objectDotMethod.Substring(0, dot));
             if (go == null) { Debug.LogError("No object " + objectDotMethod.Substring(0, dot) + " to click"); return; }
             go.SendMessage(objectDotMethod.Substring(dot + 1));
+        }
+
+        // ---------- what scene files hold: objects, components, prefabs ----------
+
+        // A scene object, optionally under a parent, with the given components.
+        public static GameObject Obj(string name, Transform parent = null, params Type[] components)
+        {
+            GameObject go = new GameObject(name, components);
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        public static T Add<T>(string name, Transform parent = null) where T : Component
+        {
+            return Obj(name, parent).AddComponent<T>();
+        }
+
+        // A prefab: kept out of the scene; the game copies it with Instantiate.
+        public static GameObject Prefab(string name, params Type[] components)
+        {
+            return Host.MakePrefab(new GameObject(name, components));
+        }
+
+        // The one small helper for art and plain UI objects a scene file would set: every unset inspector field of
+        // an asset type (sprite, texture, material, clip, mesh ...) gets a blank one, every unset plain UI field
+        // (Text, Image, Slider, Toggle, InputField, Button, CanvasGroup ...) a blank child object holding it, and every
+        // unset array of those an empty array.
+        public static T Blank<T>(T component) where T : Component
+        {
+            for (Type t = component.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    object v = f.GetValue(component);
+                    if (v is UnityEngine.Object o ? o != null : v != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft.IsArray && (IsAsset(ft.GetElementType()) || IsPlainUi(ft.GetElementType())))
+                        f.SetValue(component, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (IsAsset(ft))
+                    {
+                        UnityEngine.Object blank = ft == typeof(Texture) ? new Texture2D(1, 1) : ft == typeof(Material) ? new Material(Shader.Find("Standard")) : Resources.Load("blank_" + f.Name, ft);
+                        if (blank != null) f.SetValue(component, blank);
+                    }
+                    else if (IsPlainUi(ft))
+                        f.SetValue(component, Obj(f.Name, component.transform).AddComponent(ft));
+                }
+            return component;
+        }
+
+        static bool IsAsset(Type t)
+        {
+            return typeof(UnityEngine.Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject) && t != typeof(UnityEngine.Object);
+        }
+
+        static bool IsPlainUi(Type t)
+        {
+            return typeof(Component).IsAssignableFrom(t) && t.Namespace == "UnityEngine.UI" || t == typeof(CanvasGroup) || t == typeof(AudioSource);
         }
 
         // The repository's data files (Data/StreamingAssets) go to the data root's StreamingAssets.
