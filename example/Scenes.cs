@@ -23,6 +23,7 @@ namespace Example
         {
             Host.SceneNames = new List<string>(Names);
             Host.SceneBuilder = Build;
+            if (s_Table.Count == 0) { AddMenus(); AddStore(); AddAdventure(); AddMultiplayer(); AddGame(); }
             CopyData();
         }
 

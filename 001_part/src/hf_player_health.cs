@@ -21,11 +21,9 @@ public class hf_player_health : MonoBehaviour
 	{
 	}
 
-   /// <summary>
-   /// The body is empty, so the name label text never changes here.
-   /// </summary>
    public virtual void  set_player_name(string p_name)
    {       
+        player_name.text = p_name;
    }   
    
    public virtual void  set_gauge( float p_gauge )

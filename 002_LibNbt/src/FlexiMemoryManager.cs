@@ -18,6 +18,11 @@ public class FlexiMemoryManager : MonoBehaviour {
 		}
 	}
 
+	// The loading scene goes on to the game scene once the previous scene's statics are cleared.
+	void Start() {
+		Application.LoadLevel ("flexitest");
+	}
+
 	public static void clear_static_vals() {
 		FlexiNetworkManager.init_self_conn_id ();
 		UserPlayer.local_player = null;

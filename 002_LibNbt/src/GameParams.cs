@@ -67,7 +67,7 @@ public static class GameParams {
 	}
 
 	/// <summary>
-	/// Colour of a player's color_id (0 to 7, the local player's own being 0).
+	/// Colour of a player's color_id (0 to 7; the first player gets 0).
 	/// </summary>
 	public static Color GetPlayerColor(int p_color_id) {
 		switch (p_color_id) {

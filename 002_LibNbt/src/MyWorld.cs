@@ -348,7 +348,7 @@ public class MyWorld
 			FmStatSharp.edit_base_map_path = string.Empty;
 		}
 		if (header != null) {			
-			map_folder_name = FmStatManager.current_fm_file_path.Replace (".fhd", string.Empty);
+			map_folder_name = FmStatManager.current_fm_file_path.Replace (".fm", string.Empty);
 			FLDMAX = 1;
 			CHUNKSZ = 16;
 			// The .fm format holds a single field with its sizes in blocks. Example: hsize 80 with
@@ -1213,10 +1213,10 @@ public class MyWorld
 		if (Mathf.Floor (p_pos.y + 1) + c_dis <= CHUNKSZ * CHUNKVMAX) {
 			update_next_chunk (chunk_pos, p_pos.x + 1, p_pos.y + 1, p_pos.z + 1, 0, c_dis, 0, is_water_update, is_item_update);
 			if (Mathf.Floor (p_pos.z + 1) - c_dis >= 0) {
-				update_next_chunk (chunk_pos, p_pos.x + 1, p_pos.y + 1, p_pos.z + 1, 0, -c_dis, -c_dis, is_water_update, is_item_update);
+				update_next_chunk (chunk_pos, p_pos.x + 1, p_pos.y + 1, p_pos.z + 1, 0, c_dis, -c_dis, is_water_update, is_item_update);
 			}
 			if (Mathf.Floor (p_pos.z + 1) + c_dis <= CHUNKSZ * CHUNKMAX * FLDMAX) {
-				update_next_chunk (chunk_pos, p_pos.x + 1, p_pos.y + 1, p_pos.z + 1, 0, -c_dis, c_dis, is_water_update, is_item_update);
+				update_next_chunk (chunk_pos, p_pos.x + 1, p_pos.y + 1, p_pos.z + 1, 0, c_dis, c_dis, is_water_update, is_item_update);
 			}
 		}
 		// z方向

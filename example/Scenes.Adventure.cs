@@ -1,0 +1,88 @@
+// The start's scene table: the adventure scenes (ugui_adventure, fm_file_menu), the objects each holds as its scene file would.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static void AddAdventure()
+        {
+            s_Table["ugui_adventure"] = UguiAdventure;
+            s_Table["fm_file_menu"] = FmFileMenu;
+        }
+
+        // The adventure map menu: folders holding a header.fhd, listed with their screenshots; a new-map form;
+        // play, edit and delete of the chosen map. Rows find their controller by the name "MenuController".
+        static void UguiAdventure()
+        {
+            // the player's data folder, where the maps live, exists in an installed player even with no maps
+            System.IO.Directory.CreateDirectory(Application.streamingAssetsPath);
+            Add<FlexiSystemSetup>("FlexiSystemSetup");
+
+            GameObject controller = Obj("MenuController", null, typeof(GenerateTerrainParams));
+            ugui_adventure_ui ui = controller.AddComponent<ugui_adventure_ui>();
+            ui.contents_map = Add<contents_adv_map>("contents_map").gameObject;
+            entry_adv_map row = Blank(Add<entry_adv_map>("entry_adv_map"));
+            row.highlight_obj = AdventureHighlight(row.transform);
+            ui.entry_map_prefab = Host.MakePrefab(row.gameObject);
+            ui.entry_no_map_prefab = Prefab("entry_no_map");
+
+            // the new-map form: the map's name (its folder) and play (key 1) or edit (key 2)
+            ui.input_new_map = Add<ui_comp_input>("input_new_map");
+            Obj("InputField", ui.input_new_map.transform, typeof(InputField)).GetComponent<InputField>().text = "new_map";
+            ui.game_mode_type = Add<ui_comp_dic>("game_mode_type");
+            ui.game_mode_type.keys = new[] { 1, 2 };
+            ui.game_mode_type.toggles = new[] { Add<Toggle>("toggle_play", ui.game_mode_type.transform), Add<Toggle>("toggle_edit", ui.game_mode_type.transform) };
+            ui.game_mode_type.toggles[0].isOn = true;
+            ui.tab_toggle_new = Add<Toggle>("tab_new");
+
+            // the delete dialog's buttons call MenuController.delete_map / hide_dialog_delete
+            ui.dialog_delete_obj = Obj("dialog_delete");
+            ui.dialog_delete_obj.SetActive(false);
+            ui.dialog_error_obj = Blank(Add<flexi_dialog_error>("dialog_error")).gameObject;
+            ui.dialog_error_obj.SetActive(false);
+        }
+
+        // The map editor's file menu: the user's .fm maps (built-in ones left out); a new-map form with the field
+        // size and an optional base map; test play, edit and delete (asked through the yes/no dialog).
+        static void FmFileMenu()
+        {
+            System.IO.Directory.CreateDirectory(Application.streamingAssetsPath);
+            Add<FlexiSystemSetup>("FlexiSystemSetup");
+            AdventureDialogs();
+
+            GameObject controller = Obj("MenuController", null, typeof(GenerateTerrainParams));
+            FlexiMapEdit edit = controller.AddComponent<FlexiMapEdit>();
+            edit.contents_map = Add<contents_adv_map>("contents_map").gameObject;
+            EntryMapEdit row = Blank(Add<EntryMapEdit>("entry_map_edit"));
+            row.highlight_obj = AdventureHighlight(row.transform);
+            edit.entry_map_prefab = Host.MakePrefab(row.gameObject);
+            edit.entry_no_map_prefab = Prefab("entry_no_map");
+            edit.input_field_new_map = Add<InputField>("input_field_new_map");
+            edit.input_field_new_map.text = "new_map";
+            edit.tab_toggle_new = Add<Toggle>("tab_new");
+            edit.base_map_select = Obj("base_map_select");
+            Blank(edit);
+        }
+
+        // A map row's highlight, shown while the row is the chosen one.
+        static GameObject AdventureHighlight(Transform row)
+        {
+            GameObject highlight = Obj("highlight", row);
+            highlight.SetActive(false);
+            return highlight;
+        }
+
+        // The scene's dialogs: FlexiDialogManager.SP's yes/no and OK dialogs, hidden until shown.
+        static void AdventureDialogs()
+        {
+            FlexiDialogManager manager = Add<FlexiDialogManager>("FlexiDialogManager");
+            manager.yes_no_dialog = Blank(Add<ui_dialog_yes_no>("dialog_yes_no", manager.transform));
+            manager.yes_dialog = Blank(Add<ui_dialog_yes_no>("dialog_yes", manager.transform));
+            manager.yes_no_dialog.gameObject.SetActive(false);
+            manager.yes_dialog.gameObject.SetActive(false);
+        }
+    }
+}

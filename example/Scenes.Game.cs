@@ -1,0 +1,311 @@
+// The start's scene table: the game scenes (flexitest), the objects each holds as its scene file would.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Pathfinding;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static void AddGame()
+        {
+            s_Table["flexitest"] = Flexitest;
+        }
+
+        // The game scene: the game controller (world, spawns, rules), the player with its cameras and weapons, the
+        // HUD, the prefab tables and the path finder.
+        static void Flexitest()
+        {
+            Add<FlexiSystemSetup>("FlexiSystemSetup");
+            Add<flexi_cinput>("flexi_cinput");
+
+            // ---------- HUD (built first: the player and the controllers find parts of it by name in Awake) ----------
+            Transform ui = Obj("UI_zombie", null, typeof(Canvas)).transform;
+            ui.gameObject.tag = "UI";
+            // ---------- targets (name tags, indicators) ----------
+            TargetService targets = Add<TargetService>("TargetService");
+            targets.IndicatorPrefabs = new GameObject[] { Indicator("indicator_hud", typeof(TargetIndicatorHud)), Indicator("indicator_map", typeof(TargetIndicatorMap)) };
+            targets.Colors = new TargetService.TargetColor[0];
+            targets.damage_ind_parent = Obj("damage_ind_parent", ui);
+            targets.prefab_damage_ind = Prefab("damage_ind", typeof(DamageInd));
+            Add<ObjectPoolService>("ObjectPoolService");
+
+            Obj("Camera", ui, typeof(Camera));
+            Transform hud_camera = Obj("HUDCAMERA_zombie", null, typeof(Camera)).transform;
+            Obj("target_hud", null, typeof(Camera)).tag = "HudCamera";
+            GameObject map_camera = Obj("map_camera", null, typeof(Camera), typeof(flexi_mini_map), typeof(FlexiRotateLimit));
+
+            hf_player_health titan_health = Blank(Add<hf_player_health>("ugui_titan_health", ui));
+            hf_player_health player_health = Blank(Add<hf_player_health>("ugui_player_health", ui));
+
+            Transform top_bar = Obj("top_bar", ui).transform;
+            Obj("Text", Obj("mission", top_bar).transform, typeof(Text));
+            FlexiInGameMissionMes mission_mes = Blank(Add<FlexiInGameMissionMes>("ingame_mission", ui));
+
+            flexi_game_ui_cs game_ui = Blank(Add<flexi_game_ui_cs>("game_ui", ui));
+            game_ui.contents_ammo_message = Obj("contents_ammo_message", game_ui.transform);
+            game_ui.progress_circle_obj = Blank(Add<FlexiProggressCircle>("progress_circle", game_ui.transform)).gameObject;
+            game_ui.map_loading_obj = Obj("map_loading", game_ui.transform);
+            game_ui.map_loading_bar = Blank(Add<FlexiProgressBar>("map_loading_bar", game_ui.map_loading_obj.transform));
+            game_ui.game_start_mes_obj = Obj("game_start_mes", game_ui.transform);
+            game_ui.contents_score_message = Obj("contents_score_message", game_ui.transform);
+            game_ui.score_mes_prefab = Prefab("score_mes", typeof(Text));
+            game_ui.killed_mes_obj = Obj("killed_mes", game_ui.transform);
+            game_ui.control_progress_obj = Obj("control_progress", game_ui.transform);
+            game_ui.control_name_label = Blank(Add<FlexiMessageLabel>("control_name", game_ui.control_progress_obj.transform));
+            game_ui.control_progress_bar = Blank(Add<FlexiProgressBar>("control_bar", game_ui.control_progress_obj.transform));
+            game_ui.item_slots_obj = Obj("item_slots", game_ui.transform);
+            game_ui.zoom_button_obj = Obj("zoom_button", game_ui.transform);
+
+            ugui_ingame_menu menu = Blank(Add<ugui_ingame_menu>("ugui_ingame_menu", ui));
+            menu.weapon_slot_entries = new entry_inventry_item[8];
+            for (int i = 0; i < 8; i++) menu.weapon_slot_entries[i] = Slot("weapon_slot_" + i, menu.transform);
+            menu.item_slot_entries = new entry_inventry_item[32];
+            for (int i = 0; i < 32; i++) menu.item_slot_entries[i] = Slot("item_slot_" + i, menu.transform);
+            menu.cursor_obj = Obj("cursor", menu.transform);
+            menu.select_cursor_obj = Obj("select_cursor", menu.transform);
+            menu.win_weapon_edit = Blank(Add<FlexiWinWeaponEdit>("win_weapon_edit", menu.transform));
+            menu.win_weapon_edit.button_edit = Obj("button_edit", menu.win_weapon_edit.transform);
+            menu.win_weapon_edit.button_cancel = Obj("button_cancel", menu.win_weapon_edit.transform);
+
+            FlexiScoreBoard board = Add<FlexiScoreBoard>("score_root", ui);
+            board.contents = Obj("contents", board.transform);
+            board.entry_prefab = Blank(Prefab("entry_result_overview", typeof(EntryResultOverview)).GetComponent<EntryResultOverview>()).gameObject;
+            board.gameObject.SetActive(false);
+
+            FlexiTextLogs kill_log = Add<FlexiTextLogs>("kill_log", ui);
+            kill_log.text_logs = new EntryTextLog[5];
+            for (int i = 0; i < 5; i++) kill_log.text_logs[i] = Blank(Add<EntryTextLog>("log_" + i, kill_log.transform));
+            Text round_time = Add<Text>("round_time", top_bar);
+            ui_team_scores team_scores = Blank(Add<ui_team_scores>("team_scores", top_bar));
+            FlexiAmmoView ammo_view = Blank(Add<FlexiAmmoView>("ammo_view", ui));
+            FlexiDetectionRadar radar = Add<FlexiDetectionRadar>("radar", ui);
+            radar.outside_signals = new LordevanRadarSignal[8];
+            radar.mid_signals = new LordevanRadarSignal[8];
+            for (int i = 0; i < 8; i++)
+            {
+                radar.outside_signals[i] = Obj("outside_signal_" + i, radar.transform, typeof(CanvasGroup), typeof(LordevanRadarSignal)).GetComponent<LordevanRadarSignal>();
+                radar.mid_signals[i] = Obj("mid_signal_" + i, radar.transform, typeof(CanvasGroup), typeof(LordevanRadarSignal)).GetComponent<LordevanRadarSignal>();
+            }
+            radar.center_signal = Obj("center_signal", radar.transform, typeof(CanvasGroup), typeof(LordevanRadarSignal)).GetComponent<LordevanRadarSignal>();
+
+            FlexiChatManager chat = Blank(Add<FlexiChatManager>("chat", ui));
+            FlexiTextLogs chat_log = chat.gameObject.AddComponent<FlexiTextLogs>();
+            chat_log.text_logs = new EntryTextLog[5];
+            for (int i = 0; i < 5; i++) chat_log.text_logs[i] = Blank(Add<EntryTextLog>("chat_" + i, chat.transform));
+            chat.contents_obj = Obj("contents", chat.transform);
+            chat.team_label_obj = Obj("team_label", chat.transform);
+
+            FlexiBuffManager buffs = Add<FlexiBuffManager>("buffs", ui);
+            buffs.buff_objs = new EntryBuff[3];
+            for (int i = 0; i < 3; i++) buffs.buff_objs[i] = Blank(Add<EntryBuff>("buff_" + i, buffs.transform));
+            FlexiDamageArrowManager arrows = Add<FlexiDamageArrowManager>("damage_arrows", ui);
+            arrows.damage_arrow_objs = new GameObject[4];
+            for (int i = 0; i < 4; i++) arrows.damage_arrow_objs[i] = Blank(Add<damage_arrow>("damage_arrow_" + i, arrows.transform)).gameObject;
+            FlexiDotManager dots = Add<FlexiDotManager>("dots", ui);
+            dots.dot_objs = new GameObject[0];
+            Add<FlexiGetItemsManager>("get_items", ui).contents_reward = Obj("contents_reward", ui);
+            // the level panel is kept across scenes (it answers OnLevelWasLoaded); made here when the game starts in this scene
+            if (UnityEngine.Object.FindObjectOfType<FlexiLevelManager>() == null)
+            {
+                FlexiLevelManager level = Blank(Obj("LevelManager", null, typeof(Canvas), typeof(flexi_dont_destroy_on_load)).AddComponent<FlexiLevelManager>());
+                level.pve_level_ui = Blank(Add<FlexiLevelUI>("pve_level", level.transform));
+                level.pvp_level_ui = Blank(Add<FlexiLevelUI>("pvp_level", level.transform));
+                level.ingame_level_ui = Blank(Add<FlexiLevelUI>("ingame_level", level.transform));
+                level.message_level_up = Obj("message_level_up", level.transform);
+            }
+
+            GameObject cross_hair = Obj("cross_hair", ui);
+            flexi_dynamic_cross cross = Add<flexi_dynamic_cross>("dynamic_cross", ui);
+            cross.line_up = Obj("up", cross.transform).transform;
+            cross.line_down = Obj("down", cross.transform).transform;
+            cross.line_left = Obj("left", cross.transform).transform;
+            cross.line_right = Obj("right", cross.transform).transform;
+
+            FlexiDialogManager dialogs = Add<FlexiDialogManager>("dialogs", ui);
+            dialogs.yes_no_dialog = Blank(Add<ui_dialog_yes_no>("yes_no_dialog", dialogs.transform));
+            dialogs.yes_dialog = Blank(Add<ui_dialog_yes_no>("yes_dialog", dialogs.transform));
+
+            MobileMove mobile = Add<MobileMove>("mobile_move", ui);
+            mobile.joystick_obj = Obj("joystick", mobile.transform);
+            mobile.dpad_obj = Obj("dpad", mobile.transform);
+
+            // ---------- the player ----------
+            GameObject player = Obj("FPSPlayer", null, typeof(CharacterController), typeof(AudioSource), typeof(Target),
+                typeof(vp_FPSController), typeof(vp_FPSPlayer), typeof(CheckCurrentBlock));
+            player.tag = "Player";
+            player.layer = 8;
+            GameObject fps_camera = Obj("FPSCamera", player.transform, typeof(Camera), typeof(vp_FPSCamera), typeof(flexi_camera_ray_cs));
+            fps_camera.tag = "MainCamera";
+            targets.hud_camera = GameObject.Find("target_hud").GetComponent<Camera>();
+            targets.main_camera = fps_camera.GetComponent<Camera>();
+            Obj("SelfMesh", player.transform, typeof(OtherPlayerController));
+            Transform tps_pivot = Obj("tps_pivot", player.transform).transform;
+            FlexiTpsCamera tps = Obj("TpsCamera", tps_pivot, typeof(Camera), typeof(FlexiTpsCamera)).GetComponent<FlexiTpsCamera>();
+            tps.dynamic_cross = cross.gameObject;
+            tps.cross_hair = cross_hair;
+            tps.map_camera_obj = map_camera;
+
+            vp_FPSPlayer fps_player = Blank(player.GetComponent<vp_FPSPlayer>());
+            fps_player.sniper_scope_obj = Obj("sniper_scope", ui);
+            fps_player.titan_ride_button_obj = Obj("titan_ride_button", ui);
+            fps_player.player_health_obj = player_health.gameObject;
+            fps_player.button_crouch = Obj("button_crouch", ui, typeof(RectTransform)).GetComponent<RectTransform>();
+            fps_player.prefab_just_burning = Prefab("just_burning");
+            fps_player.player_circles = new GameObject[4];
+            for (int i = 0; i < 4; i++) fps_player.player_circles[i] = Prefab("player_circle_" + i);
+            player.GetComponent<vp_FPSController>().camera_obj = fps_camera;
+            FlexiRotateLimit map_rotate = map_camera.GetComponent<FlexiRotateLimit>();
+            map_rotate.target_transform = player.transform;
+            map_rotate.primary_target_rotation = player.transform;
+            map_rotate.secondary_target_rotation = tps_pivot;
+
+            // weapon 1..33 of the camera (ShopItem weapon_index); each shooter fires its projectile or hit
+            for (int i = 1; i <= 33; i++)
+            {
+                GameObject w = Obj("weapon_" + i, fps_camera.transform, typeof(vp_FPSWeapon), typeof(vp_FPSShooter));
+                w.SetActive(false);
+            }
+
+            // the hands drawn by the hand camera
+            GameObject hands = Obj("hands", hud_camera, typeof(FlexiWeaponHandMove), typeof(FlexiHandWeapons), typeof(WeaponSwitcher));
+            hands.GetComponent<FlexiHandWeapons>().hand_skin_objs = new GameObject[0];
+            // the hand models by skin index (ShopItem skin 0..20)
+            WeaponSwitcher switcher = hands.GetComponent<WeaponSwitcher>();
+            switcher.weapon_skins = new GameObject[21];
+            for (int i = 0; i < switcher.weapon_skins.Length; i++) switcher.weapon_skins[i] = Obj("hand_skin_" + i, hands.transform);
+
+            // ---------- the game controller ----------
+            GameObject gc = Obj("GameController", null,
+                typeof(FlexiScoreManager), typeof(FlexiMissionManager), typeof(MineGameController), typeof(FlexiGameController),
+                typeof(FlexiObjectSpawn), typeof(GenerateTerrainParams), typeof(FlexiPlanManager), typeof(FlexiMineController));
+            flexi_prefab_manager prefabs = Add<flexi_prefab_manager>("flexi_prefab_manager");
+            prefabs.gameObject.AddComponent<flexi_material_manager>().chara_skins = new Material[8];
+            FlexiBgmManager bgm = Blank(Obj("bgm", null, typeof(AudioSource), typeof(CustomAudioSource), typeof(FlexiBgmManager)).GetComponent<FlexiBgmManager>());
+            bgm.bgms = new AudioClip[] { Clip("bgm_ready"), Clip("bgm_battle"), Clip("bgm_boss"), Clip("bgm_result") };
+            Blank(Add<FlexiSeManager>("se"));
+            Obj("background", null, typeof(FlexiBackgroundManager)).GetComponent<FlexiBackgroundManager>().sky = Add<TOD_Sky>("Sky");
+
+            FlexiGameController game = gc.GetComponent<FlexiGameController>();
+            game.PrefabSyncInfo = Prefab("sync_info");
+            game.i_prefabMultiPreviewObjCube = Prefab("preview_obj_cube", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ChunkMaker));
+            game.i_weapon_cube_obj = Obj("weapon_cube");
+            game.cursor_cube_obj = Obj("cursor_cube");
+            game.ready_button_obj = Obj("ready_button", ui);
+            game.ready_time_label = Obj("ready_time_label", ui);
+            game.ready_time_label_comp = game.ready_time_label.AddComponent<Text>();
+            game.respawn_label = Obj("respawn_label", ui);
+            game.respawn_label_comp = game.respawn_label.AddComponent<Text>();
+            game.is_gene_zombie = true;
+            game.astar_comp = Add<AstarPath>("A*");
+            game.astar_comp.astarData.graphs = new NavGraph[] { new LayerGridGraph() };
+
+            FlexiMineController mine = gc.GetComponent<FlexiMineController>();
+            mine.i_prefabEditBlock = Prefab("edit_block");
+            mine.score_root_obj = board.gameObject;
+            mine.kill_log_win_obj = kill_log.gameObject;
+            mine.player_health_obj = player_health.gameObject;
+            mine.round_time_label_comp = round_time;
+            mine.hand_camera = hud_camera.gameObject;
+            mine.map_camera = map_camera;
+
+            MineGameController mgc = Blank(gc.GetComponent<MineGameController>());
+            mgc.cross_hair_obj = cross_hair;
+            mgc.general_mes_prefab = Blank(Prefab("general_mes", typeof(FlexiGeneralMes)).GetComponent<FlexiGeneralMes>()).gameObject;
+            mgc.general_mes_root = Obj("general_mes_root", ui);
+            mgc.general_mes_effect_prefab = Prefab("general_mes_effect");
+            mgc.hit_signal_obj = Obj("hit_signal", ui);
+            mgc.damaged_obj = Obj("damaged", ui);
+            mgc.no_ammo_obj = Obj("no_ammo", ui);
+            mgc.game_over_obj = Obj("game_over", ui);
+
+            FlexiScoreManager score = Blank(gc.GetComponent<FlexiScoreManager>());
+            score.score_root_obj = board.gameObject;
+            score.kill_log_comp = kill_log;
+
+            FlexiPlanManager plans = gc.GetComponent<FlexiPlanManager>();
+            plans.rename_panel_obj = Obj("rename_panel", ui);
+            plans.select_panel_obj = Obj("select_panel", ui);
+            plans.contents_map = Obj("contents_plans", ui);
+            plans.entry_map_prefab = Prefab("entry_plan", typeof(EntryPlanFile));
+            plans.entry_no_map_prefab = Prefab("entry_no_plan");
+            plans.preview_block_obj_prefab = game.i_prefabMultiPreviewObjCube;
+            plans.preview_parent = Obj("preview_parent").transform;
+
+            // ---------- prefabs the game instantiates by index ----------
+            FillPrefabTables(prefabs);
+        }
+
+        // flexi_prefab_manager's arrays at the indices the game uses.
+        static void FillPrefabTables(flexi_prefab_manager pm)
+        {
+            GameObject chunk = Prefab("chunk", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ChunkMaker));
+            GameObject item_chunk = Prefab("item_chunk", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ChunkMaker));
+            GameObject water_chunk = Prefab("water_chunk", typeof(MeshFilter), typeof(MeshRenderer), typeof(ChunkMaker));
+            pm.block_prefabs = new GameObject[] { chunk, item_chunk, water_chunk, chunk, chunk, chunk, chunk };
+
+            pm.effect_prefabs = new GameObject[11];
+            for (int i = 0; i < pm.effect_prefabs.Length; i++) pm.effect_prefabs[i] = Prefab("effect_" + i);
+            pm.effect_prefabs[6] = Prefab("bullet_line", typeof(LineRenderer));
+
+            pm.object_prefabs = new GameObject[22];
+            for (int i = 0; i < pm.object_prefabs.Length; i++) pm.object_prefabs[i] = Prefab("object_" + i);
+            pm.object_prefabs[0].tag = "enemy_spawn";
+
+            pm.enemy_bullets = new GameObject[10];
+            for (int i = 0; i < pm.enemy_bullets.Length; i++) pm.enemy_bullets[i] = Prefab("enemy_bullet_" + i);
+
+            // by zombie type (ZombieInfoData.zombie_cnt)
+            pm.zombie_prefabs = new GameObject[ZombieInfoData.zombie_cnt];
+            for (int i = 0; i < pm.zombie_prefabs.Length; i++) pm.zombie_prefabs[i] = Zombie("zombie_" + i);
+
+            pm.titan_prefabs = new GameObject[4];
+            for (int i = 0; i < pm.titan_prefabs.Length; i++) pm.titan_prefabs[i] = Prefab("titan_" + i);
+            pm.weapon_prefabs = new GameObject[0];
+            pm.weapon_attachment_prefabs = new GameObject[0];
+            pm.gui_prefabs = new GameObject[14];
+            for (int i = 0; i < pm.gui_prefabs.Length; i++) pm.gui_prefabs[i] = Prefab("gui_" + i);
+            pm.gui_prefabs[6] = Blank(Prefab("ammo_message", typeof(ammo_message_cs)).GetComponent<ammo_message_cs>()).gameObject;
+            Blank(pm);
+        }
+
+        // an inventory slot with the six shape masks of its block icon
+        static entry_inventry_item Slot(string name, Transform parent)
+        {
+            entry_inventry_item slot = Blank(Add<entry_inventry_item>(name, parent));
+            slot.sprites_mask = new Sprite[6];
+            for (int i = 0; i < 6; i++) slot.sprites_mask[i] = Resources.Load<Sprite>("mask_" + i);
+            return slot;
+        }
+
+        // a name tag and health bar that TargetService pools for each Target
+        static GameObject Indicator(string name, Type kind)
+        {
+            GameObject go = Prefab(name, kind);
+            TargetIndicator ind = (TargetIndicator)go.GetComponent(kind);
+            ind.Meshes = new MeshRenderer[0];
+            ind.NameVisual = Obj("name", go.transform);
+            ind.TextMesh = ind.NameVisual.AddComponent<Text>();
+            ind.HealthBar = Obj("health_bar", go.transform);
+            ind.HealthBarImage = ind.HealthBar.AddComponent<Image>();
+            ind.LevelVisual = Obj("level", go.transform);
+            ind.LevelText = ind.LevelVisual.AddComponent<Text>();
+            ind.LevelImage = Obj("level_bg", ind.LevelVisual.transform).AddComponent<Image>();
+            return go;
+        }
+
+        static AudioClip Clip(string name)
+        {
+            return Resources.Load<AudioClip>(name);
+        }
+
+        static GameObject Zombie(string name)
+        {
+            GameObject z = Prefab(name, typeof(Animator), typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), typeof(Seeker), typeof(Target), typeof(FlexiCharaController));
+            z.tag = "enemy";
+            z.layer = 16;
+            return z;
+        }
+    }
+}

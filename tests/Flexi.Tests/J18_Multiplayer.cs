@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Flexi.Tests
+{
+    public class J18_Multiplayer : GameTest
+    {
+        // A dedicated server booted from the command line in a second process of the start; this process joins it
+        // through multiplayer_menu, gets the map and the player list with its name and team, and leaves.
+        [Fact]
+        public void J18_ClientJoinsDedicatedServerOverLoopback()
+        {
+            int port = FreePort();
+            ConcurrentQueue<string> serverLog = new ConcurrentQueue<string>();
+            using (Process server = StartServer(port, serverLog))
+            {
+                try
+                {
+                    Assert.True(WaitFor(() => serverLog.Contains("NetworkServer listens on 127.0.0.1:" + port), 20000), "server did not listen");
+
+                    Example.Scenes.Install();
+                    FlexiDataManager.write_data("PlayerName", "Joiner");
+                    Host.LoadScene("multiplayer_menu");
+                    FlexiMultiPlayerUtil.joinPort = port;
+                    Example.Scenes.Click("MenuController.button_join");
+
+                    // The client sends its name only once the map's basic info has come; the server answers with the
+                    // player list entry and the team.
+                    Assert.True(WaitFor(() => { Host.Step(1); FPSPlayerNodeFm me = FlexiMineController.SP != null ? FPSPlayerNodeFm.get_local_entry() : null; return me != null && me.team_id > 0; }, 30000), "no player list entry from the server");
+                    Assert.Equal("flexitest", Application.loadedLevelName);
+                    Assert.True(FlexiNetworkManager.is_client());
+                    Assert.NotNull(MyWorld.flds);
+                    FPSPlayerNodeFm self = FPSPlayerNodeFm.get_local_entry();
+                    Assert.Equal("Joiner", self.playerName);
+                    Assert.True(FlexiNetworkManager.is_self_conn_id_synced);
+                    Assert.Equal(1, self.team_id);
+
+                    FlexiNetworkManager.shutdown_network();
+                    Host.Step(2);
+                    Assert.True(WaitFor(() => serverLog.Contains("OnPlayerDisconnected called!!!"), 20000), "the server did not see the client leave");
+                }
+                finally
+                {
+                    if (!server.HasExited) server.Kill(true);
+                }
+            }
+        }
+
+        static Process StartServer(int port, ConcurrentQueue<string> log)
+        {
+            string start = typeof(Example.Program).Assembly.Location;
+            ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+            foreach (string a in new[] { start, "menu_dedicated_server", "--frames", "10000000", "-port", port.ToString(), "-maxp", "4" }) info.ArgumentList.Add(a);
+            info.Environment["FLEXI_DATA_ROOT"] = Path.Combine(Host.DataRoot, "server");
+            Process p = new Process { StartInfo = info };
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
+            p.ErrorDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
+            p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            return p;
+        }
+
+        static bool WaitFor(Func<bool> done, int ms)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.ElapsedMilliseconds > ms) return false;
+                Thread.Sleep(5);
+            }
+            return true;
+        }
+
+        static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Flexi.Tests
+{
+    public class J22_Settings : GameTest
+    {
+        static FlexiComOnOff OpenSettingsBgm()
+        {
+            Example.Scenes.Install();
+            Host.LoadScene("menu_setting");
+            Host.Step(2);
+            return Object.FindObjectsOfType<FlexiComOnOff>().Single(e => e.data_key == "data_sound");
+        }
+
+        [Fact]
+        public void J22_BgmOffSavedAndReadBackAfterRestart()
+        {
+            FlexiComOnOff bgm = OpenSettingsBgm();
+            Assert.True(bgm.stat);
+            bgm.button_pushed();
+            Assert.Equal(0, DataController.data_sound);
+            Assert.True(FlexiMenuBgmManager.SP.GetComponent<AudioSource>().mute);
+
+            // the player starts the game again: the option comes back from the saved data
+            Host.Reset();
+            Host.DataRoot = root;
+            DataController.data_sound = 1;
+            bgm = OpenSettingsBgm();
+            Assert.False(bgm.stat);
+            Assert.Equal("OFF", bgm.text_data.text);
+            Assert.Equal(0, DataController.data_sound);
+            Assert.True(FlexiMenuBgmManager.SP.GetComponent<AudioSource>().mute);
+        }
+    }
+}
