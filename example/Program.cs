@@ -1,9 +1,9 @@
 // The start: does the host's part of a Unity player. It loads the scene named on the command line
-// (default menu_home) through the scene table, presses the given keys, clicks the given handlers and steps frames.
+// (default menu_home) through the scene table, then takes the other options in order: --press holds a key,
+// --click calls a button's handler, --frames steps frames (300 at the end when no --frames is given).
 // Usage: dotnet run --project example -- [scene] [--frames N] [--press KEY] [--click Object.method] [game arguments]
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 namespace Example
@@ -13,27 +13,24 @@ namespace Example
         public static int Main(string[] args)
         {
             string scene = "menu_home";
-            int frames = 300;
-            List<string> clicks = new List<string>();
-            List<string> presses = new List<string>();
+            List<KeyValuePair<string, string>> actions = new List<KeyValuePair<string, string>>();
             for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--frames") frames = int.Parse(args[++i]);
-                else if (args[i] == "--press") presses.Add(args[++i]);
-                else if (args[i] == "--click") clicks.Add(args[++i]);
+                if (args[i] == "--frames" || args[i] == "--press" || args[i] == "--click") actions.Add(new KeyValuePair<string, string>(args[i], args[++i]));
                 else if (args[i].StartsWith("-")) i++; // a game argument and its value, read by the game itself
                 else scene = args[i];
             }
+            if (!actions.Exists(a => a.Key == "--frames")) actions.Add(new KeyValuePair<string, string>("--frames", "300"));
             Scenes.Install();
             Host.LoadScene(scene);
-            foreach (string key in presses) Host.PressKey(key);
             Host.Step(1);
-            foreach (string click in clicks)
+            foreach (KeyValuePair<string, string> action in actions)
             {
-                Scenes.Click(click);
-                Host.Step(1);
+                if (Host.QuitRequested) break;
+                if (action.Key == "--press") Host.PressKey(action.Value);
+                else if (action.Key == "--click") { Scenes.Click(action.Value); Host.Step(1); }
+                else for (int n = int.Parse(action.Value); n > 0 && !Host.QuitRequested; n--) Host.Step(1);
             }
-            for (int i = 0; i < frames && !Host.QuitRequested; i++) Host.Step(1);
             Host.Quit();
             return 0;
         }

@@ -161,11 +161,18 @@ namespace Example
             map_rotate.primary_target_rotation = player.transform;
             map_rotate.secondary_target_rotation = tps_pivot;
 
-            // weapon 1..33 of the camera (ShopItem weapon_index); each shooter fires its projectile or hit
+            // weapon 1..33 of the camera (ShopItem weapon_index), each with the block id of the store weapon it fires;
+            // weapon 16 holds the block to place (weapon id 0) and shows it as a cube
+            GameObject[] weapons = new GameObject[34];
             for (int i = 1; i <= 33; i++)
             {
-                GameObject w = Obj("weapon_" + i, fps_camera.transform, typeof(vp_FPSWeapon), typeof(vp_FPSShooter));
-                w.SetActive(false);
+                weapons[i] = Obj("weapon_" + i, fps_camera.transform, typeof(vp_FPSWeapon), typeof(vp_FPSShooter));
+                weapons[i].SetActive(false);
+            }
+            foreach (string item in ShopItem.WEAPON1_ITEMS)
+            {
+                int icon_id = ShopItem.GetShopItem(item).icon_id;
+                weapons[ShopItem.get_player_obj_index(icon_id)[0]].GetComponent<vp_FPSShooter>().weapon_id = icon_id;
             }
 
             // the hands drawn by the hand camera
@@ -190,7 +197,7 @@ namespace Example
             FlexiGameController game = gc.GetComponent<FlexiGameController>();
             game.PrefabSyncInfo = Prefab("sync_info");
             game.i_prefabMultiPreviewObjCube = Prefab("preview_obj_cube", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ChunkMaker));
-            game.i_weapon_cube_obj = Obj("weapon_cube");
+            game.i_weapon_cube_obj = Cube(Obj("weapon_cube", weapons[16].transform, typeof(MeshFilter), typeof(MeshRenderer), typeof(uv_texture_cs)));
             game.cursor_cube_obj = Obj("cursor_cube");
             game.ready_button_obj = Obj("ready_button", ui);
             game.ready_time_label = Obj("ready_time_label", ui);
@@ -243,31 +250,127 @@ namespace Example
             GameObject chunk = Prefab("chunk", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ChunkMaker));
             GameObject item_chunk = Prefab("item_chunk", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ChunkMaker));
             GameObject water_chunk = Prefab("water_chunk", typeof(MeshFilter), typeof(MeshRenderer), typeof(ChunkMaker));
-            pm.block_prefabs = new GameObject[] { chunk, item_chunk, water_chunk, chunk, chunk, chunk, chunk };
+            GameObject vehicle_chunk = Prefab("block_vehicle", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ChunkMaker),
+                typeof(FlexiNetworkBlockObj), typeof(FlexiBlockDropShip), typeof(Target));
+            Blank(vehicle_chunk.GetComponent<FlexiBlockDropShip>()).net_block_comp = vehicle_chunk.GetComponent<FlexiNetworkBlockObj>();
+            vehicle_chunk.GetComponent<FlexiBlockDropShip>().target_mesh_collider_obj = Obj("target_mesh_collider", vehicle_chunk.transform);
+            pm.block_prefabs = new GameObject[] { chunk, item_chunk, water_chunk, chunk, chunk, chunk, vehicle_chunk };
 
+            // [0] explosion, [1] block debris, [4] burning, [6] bullet line, [7] zombie spawn, [8] impact, [10] hit spark
             pm.effect_prefabs = new GameObject[11];
             for (int i = 0; i < pm.effect_prefabs.Length; i++) pm.effect_prefabs[i] = Prefab("effect_" + i);
             pm.effect_prefabs[6] = Prefab("bullet_line", typeof(LineRenderer));
+            bk_debri_cs debri = Prefab("block_debri", typeof(bk_debri_cs)).GetComponent<bk_debri_cs>();
+            debri.particle_prefab = Cube(Prefab("debri_particle", typeof(MeshFilter), typeof(MeshRenderer), typeof(uv_texture_cs)));
+            debri.item_particle_prefab = Pickup("debri_item", false, false, false);
+            pm.effect_prefabs[1] = debri.gameObject;
 
+            // [0] enemy spawn, [1] player spawn, [2] TNT generator, [3] sentry gun, [4] satellite, [7] oil drum,
+            // [8] titan call, [9] ammo, [11] health pack, [14] NPC, [18] plan spawn, [19] satellite spawn, [20] ship gun, [21] control point
             pm.object_prefabs = new GameObject[22];
             for (int i = 0; i < pm.object_prefabs.Length; i++) pm.object_prefabs[i] = Prefab("object_" + i);
             pm.object_prefabs[0].tag = "enemy_spawn";
+            pm.object_prefabs[1].tag = "player_spawn";
+            pm.object_prefabs[3] = Prefab("sentry_gun", typeof(BoxCollider), typeof(sentry_gun_cs), typeof(Target));
+            pm.object_prefabs[3].tag = "satellite";
+            pm.object_prefabs[4] = Prefab("satellite", typeof(MeshRenderer), typeof(BoxCollider), typeof(FlexiSatellite), typeof(Target));
+            pm.object_prefabs[4].tag = "satellite";
+            pm.object_prefabs[7] = Prefab("oil_drum", typeof(BoxCollider), typeof(Rigidbody), typeof(FlexiExplosive));
+            pm.object_prefabs[8] = Pickup("titan_call", false, false, true);
+            pm.object_prefabs[9] = Pickup("ammo", true, false, false);
+            pm.object_prefabs[11] = Pickup("health_pack", false, true, false);
+            pm.object_prefabs[14] = Prefab("npc", typeof(CapsuleCollider), typeof(NpcController));
+            pm.object_prefabs[18].tag = "bobj_enemy_spawn";
+            pm.object_prefabs[19].tag = "obj_spawn";
+            pm.object_prefabs[20] = Prefab("ship_gun", typeof(BoxCollider), typeof(sentry_gun_cs), typeof(Target));
+            pm.object_prefabs[21] = Prefab("control_point", typeof(BoxCollider), typeof(Target), typeof(FlexiControlPoint));
+            pm.object_prefabs[21].tag = "control_point";
 
+            // rockets and grenades by FlexiObjectSpawn.get_rocket_prefab, the zombies' shots and fire
             pm.enemy_bullets = new GameObject[10];
-            for (int i = 0; i < pm.enemy_bullets.Length; i++) pm.enemy_bullets[i] = Prefab("enemy_bullet_" + i);
+            for (int i = 0; i < pm.enemy_bullets.Length; i++) pm.enemy_bullets[i] = Prefab("enemy_bullet_" + i, typeof(SphereCollider), typeof(Rigidbody), typeof(FlexiBulletController));
+            pm.enemy_bullets[1] = Rocket("rocket", FlexiRocket.Type.RPG);
+            pm.enemy_bullets[2] = Prefab("poison", typeof(SphereCollider), typeof(Rigidbody), typeof(EnemyPoison));
+            pm.enemy_bullets[5] = Prefab("hit_floor_effect");
+            pm.enemy_bullets[6] = Rocket("grenade", FlexiRocket.Type.Grenade);
+            pm.enemy_bullets[7] = Rocket("grenade_launcher", FlexiRocket.Type.GrenadeLauncher);
+            pm.enemy_bullets[8] = Prefab("fire", typeof(SphereCollider), typeof(Rigidbody), typeof(EnemyFire));
+            pm.enemy_bullets[9] = Prefab("zombie_fire", typeof(SphereCollider), typeof(Rigidbody), typeof(EnemyFire));
+            GameObject burning = Prefab("fire_burning", typeof(FireBurning));
+            pm.enemy_bullets[2].GetComponent<EnemyPoison>().prefab_fire_burning = burning;
+            pm.enemy_bullets[8].GetComponent<EnemyFire>().prefab_fire_burning = burning;
+            pm.enemy_bullets[9].GetComponent<EnemyFire>().prefab_fire_burning = burning;
+            foreach (GameObject b in pm.enemy_bullets)
+            {
+                FlexiBulletController fbc = b.GetComponent<FlexiBulletController>();
+                if (fbc != null) { fbc.muzzleFire = pm.effect_prefabs[10]; fbc.explosion = pm.effect_prefabs[8]; fbc.detachOnDeath = new GameObject[0]; }
+            }
 
             // by zombie type (ZombieInfoData.zombie_cnt)
             pm.zombie_prefabs = new GameObject[ZombieInfoData.zombie_cnt];
-            for (int i = 0; i < pm.zombie_prefabs.Length; i++) pm.zombie_prefabs[i] = Zombie("zombie_" + i);
+            for (int i = 0; i < pm.zombie_prefabs.Length; i++) pm.zombie_prefabs[i] = Zombie("zombie_" + i, i);
 
             pm.titan_prefabs = new GameObject[4];
             for (int i = 0; i < pm.titan_prefabs.Length; i++) pm.titan_prefabs[i] = Prefab("titan_" + i);
-            pm.weapon_prefabs = new GameObject[0];
-            pm.weapon_attachment_prefabs = new GameObject[0];
+            pm.weapon_prefabs = new GameObject[24];
+            for (int i = 0; i < pm.weapon_prefabs.Length; i++) pm.weapon_prefabs[i] = Prefab("weapon_model_" + i);
+            pm.weapon_attachment_prefabs = new GameObject[3];
+            for (int i = 0; i < pm.weapon_attachment_prefabs.Length; i++) pm.weapon_attachment_prefabs[i] = Prefab("scope_" + i);
             pm.gui_prefabs = new GameObject[14];
             for (int i = 0; i < pm.gui_prefabs.Length; i++) pm.gui_prefabs[i] = Prefab("gui_" + i);
             pm.gui_prefabs[6] = Blank(Prefab("ammo_message", typeof(ammo_message_cs)).GetComponent<ammo_message_cs>()).gameObject;
-            Blank(pm);
+            pm.sounds = new AudioClip[11];
+            for (int i = 0; i < pm.sounds.Length; i++) pm.sounds[i] = Clip("se_" + i);
+            pm.common_icons = new Sprite[12];
+            for (int i = 0; i < pm.common_icons.Length; i++) pm.common_icons[i] = Resources.Load<Sprite>("common_icon_" + i);
+            pm.attachment_icons = new Sprite[3];
+            for (int i = 0; i < pm.attachment_icons.Length; i++) pm.attachment_icons[i] = Resources.Load<Sprite>("attachment_icon_" + i);
+        }
+
+        // a pick-up box textured from the block atlas; the player takes it by touching it
+        static GameObject Pickup(string name, bool ammo, bool health, bool titan_call)
+        {
+            GameObject go = Cube(Prefab(name, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider), typeof(uv_texture_cs)));
+            go.GetComponent<BoxCollider>().isTrigger = true;
+            uv_texture_cs uv = go.GetComponent<uv_texture_cs>();
+            uv.is_item = true;
+            uv.is_ammo = ammo;
+            uv.is_health = health;
+            uv.is_titan_call = titan_call;
+            return go;
+        }
+
+        static GameObject Rocket(string name, FlexiRocket.Type type)
+        {
+            GameObject go = Prefab(name, typeof(SphereCollider), typeof(Rigidbody), typeof(FlexiRocket));
+            go.GetComponent<FlexiRocket>().type = type;
+            if (type == FlexiRocket.Type.RPG) go.GetComponent<Rigidbody>().useGravity = false;
+            return go;
+        }
+
+        // a unit cube mesh of 24 vertices (four per face), as uv_texture_cs textures it
+        static GameObject Cube(GameObject go)
+        {
+            Mesh mesh = new Mesh();
+            Vector3[] v = new Vector3[24];
+            int[] t = new int[36];
+            Vector3[] n = { Vector3.forward, Vector3.back, Vector3.up, Vector3.down, Vector3.right, Vector3.left };
+            for (int f = 0; f < 6; f++)
+            {
+                Vector3 a = n[f].y != 0f ? Vector3.right : Vector3.up;
+                Vector3 b = Vector3.Cross(n[f], a);
+                v[f * 4] = (n[f] - a - b) * 0.5f;
+                v[f * 4 + 1] = (n[f] + a - b) * 0.5f;
+                v[f * 4 + 2] = (n[f] + a + b) * 0.5f;
+                v[f * 4 + 3] = (n[f] - a + b) * 0.5f;
+                int[] q = { 0, 1, 2, 0, 2, 3 };
+                for (int i = 0; i < 6; i++) t[f * 6 + i] = f * 4 + q[i];
+            }
+            mesh.vertices = v;
+            mesh.triangles = t;
+            mesh.RecalculateNormals();
+            go.GetComponent<MeshFilter>().sharedMesh = mesh;
+            return go;
         }
 
         // an inventory slot with the six shape masks of its block icon
@@ -300,11 +403,30 @@ namespace Example
             return Resources.Load<AudioClip>(name);
         }
 
-        static GameObject Zombie(string name)
+        // a zombie of one type: its AI (FlexiCharaController) with the path seeker, name tag and body; the inspector
+        // flags follow the type's name (ZombieInfoData)
+        static GameObject Zombie(string name, int type)
         {
             GameObject z = Prefab(name, typeof(Animator), typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), typeof(Seeker), typeof(Target), typeof(FlexiCharaController));
             z.tag = "enemy";
             z.layer = 16;
+            CapsuleCollider col = z.GetComponent<CapsuleCollider>();
+            col.center = new Vector3(0f, 0.9f, 0f);
+            col.height = 1.8f;
+            col.radius = 0.4f;
+            z.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+            FlexiCharaController c = z.GetComponent<FlexiCharaController>();
+            c.seeker = z.GetComponent<Seeker>();
+            c.rib_obj = Obj("rib", z.transform);
+            c.shoot_point = Obj("shoot_point", c.rib_obj.transform).transform;
+            c.shoot_point.localPosition = new Vector3(0f, 1.5f, 0.5f);
+            c.is_fire = type == 1;
+            c.is_tnt = type == 2;
+            c.is_poison = type == 3;
+            c.is_gunner = type == 9 || type == 11;
+            c.is_rocket_mode = type == 11;
+            c.shoot_prefab_index = type == 11 ? 1 : 0;
+            c.is_boss = c.is_boss_attack = type == 12 || type == 14;
             return z;
         }
     }

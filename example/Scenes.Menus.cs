@@ -44,9 +44,8 @@ namespace Example
         {
             MenuBase();
             MenuDialogs();
-            flexi_prefab_manager prefabs = Add<flexi_prefab_manager>("prefab_manager");
-            prefabs.common_icons = new Sprite[12];
-            for (int i = 0; i < prefabs.common_icons.Length; i++) prefabs.common_icons[i] = Resources.Load<Sprite>("common_icon_" + i);
+            // The item shop panel (menu_map.open_shop_panel) with the prefabs and icons it and the map markers take.
+            ItemShop(Add<flexi_prefab_manager>("prefab_manager"));
 
             FlexiLevelManager levels = Add<FlexiLevelManager>("level_manager");
             levels.pve_level_ui = Blank(Add<FlexiLevelUI>("pve_level", levels.transform));

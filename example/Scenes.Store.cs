@@ -115,8 +115,9 @@ namespace Example
             FieldInfo highlight = typeof(T).GetField("highlight_obj");
             if (highlight != null)
             {
-                highlight.SetValue(row, Obj("highlight", go.transform));
-                ((GameObject)highlight.GetValue(row)).SetActive(false);
+                GameObject h = Obj("highlight", go.transform);
+                h.SetActive(false);
+                highlight.SetValue(row, h);
             }
             Host.MakePrefab(go);
             return row;

@@ -37,9 +37,26 @@ namespace Example
         public static void Click(string objectDotMethod)
         {
             int dot = objectDotMethod.LastIndexOf('.');
-            GameObject go = GameObject.Find(objectDotMethod.Substring(0, dot));
-            if (go == null) { Debug.LogError("No object " + objectDotMethod.Substring(0, dot) + " to click"); return; }
+            string path = objectDotMethod.Substring(0, dot);
+            GameObject go = Find(path);
+            if (go == null) { Debug.LogError("No object " + path + " to click"); return; }
             go.SendMessage(objectDotMethod.Substring(dot + 1));
+        }
+
+        // An object by its path; "#k" in the path is the k-th child (rows of a list share one name).
+        public static GameObject Find(string path)
+        {
+            string[] parts = path.Split('/');
+            int first = Array.FindIndex(parts, p => p.StartsWith("#"));
+            if (first < 0) return GameObject.Find(path);
+            GameObject go = GameObject.Find(string.Join("/", parts, 0, first));
+            for (int i = first; i < parts.Length && go != null; i++)
+            {
+                Transform t = go.transform;
+                Transform next = parts[i].StartsWith("#") ? (int.Parse(parts[i].Substring(1)) < t.childCount ? t.GetChild(int.Parse(parts[i].Substring(1))) : null) : t.Find(parts[i]);
+                go = next == null ? null : next.gameObject;
+            }
+            return go;
         }
 
         // ---------- what scene files hold: objects, components, prefabs ----------
@@ -69,7 +86,7 @@ namespace Example
         // unset array of those an empty array.
         public static T Blank<T>(T component) where T : Component
         {
-            for (Type t = component.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+            for (Type t = component.GetType(); t != null && (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;

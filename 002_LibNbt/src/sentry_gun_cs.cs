@@ -38,6 +38,11 @@ public class sentry_gun_cs : NetworkBehaviour {
 	}
 
 	// Only the server or a local game shoots; hits and bullet lines reach clients by their own messages.
+	// the shop's preview model does not shoot
+	public void disable_update() {
+		enabled = false;
+	}
+
 	void Update() {
 		if (FlexiNetworkManager.is_client() || MineGameController.is_game_over) {
 			return;
