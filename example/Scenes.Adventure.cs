@@ -18,7 +18,6 @@ namespace Example
         static void UguiAdventure()
         {
             // the player's data folder, where the maps live, exists in an installed player even with no maps
-            System.IO.Directory.CreateDirectory(Application.streamingAssetsPath);
             Add<FlexiSystemSetup>("FlexiSystemSetup");
 
             GameObject controller = Obj("MenuController", null, typeof(GenerateTerrainParams));
@@ -29,7 +28,8 @@ namespace Example
             ui.entry_map_prefab = Host.MakePrefab(row.gameObject);
             ui.entry_no_map_prefab = Prefab("entry_no_map");
 
-            // the new-map form: the map's name (its folder) and play (key 1) or edit (key 2)
+            // the new-map form: the map's name (its folder; the field starts with "new_map", as the start types no
+            // text) and play (key 1) or edit (key 2)
             ui.input_new_map = Add<ui_comp_input>("input_new_map");
             Obj("InputField", ui.input_new_map.transform, typeof(InputField)).GetComponent<InputField>().text = "new_map";
             ui.game_mode_type = Add<ui_comp_dic>("game_mode_type");
@@ -49,7 +49,6 @@ namespace Example
         // size and an optional base map; test play, edit and delete (asked through the yes/no dialog).
         static void FmFileMenu()
         {
-            System.IO.Directory.CreateDirectory(Application.streamingAssetsPath);
             Add<FlexiSystemSetup>("FlexiSystemSetup");
             AdventureDialogs();
 
@@ -61,7 +60,7 @@ namespace Example
             edit.entry_map_prefab = Host.MakePrefab(row.gameObject);
             edit.entry_no_map_prefab = Prefab("entry_no_map");
             edit.input_field_new_map = Add<InputField>("input_field_new_map");
-            edit.input_field_new_map.text = "new_map";
+            edit.input_field_new_map.text = "new_map"; // the name field's starting text, as in ugui_adventure
             edit.tab_toggle_new = Add<Toggle>("tab_new");
             edit.base_map_select = Obj("base_map_select");
             Blank(edit);

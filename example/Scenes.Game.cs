@@ -41,7 +41,8 @@ namespace Example
 
             Transform top_bar = Obj("top_bar", ui).transform;
             Obj("Text", Obj("mission", top_bar).transform, typeof(Text));
-            FlexiInGameMissionMes mission_mes = Blank(Add<FlexiInGameMissionMes>("ingame_mission", ui));
+            FlexiInGameMissionMes mission_mes = Blank(Obj("ingame_mission", ui, typeof(Animation), typeof(FlexiInGameMissionMes)).GetComponent<FlexiInGameMissionMes>());
+            mission_mes.anim_comp = mission_mes.GetComponent<Animation>();
 
             flexi_game_ui_cs game_ui = Blank(Add<flexi_game_ui_cs>("game_ui", ui));
             game_ui.contents_ammo_message = Obj("contents_ammo_message", game_ui.transform);
@@ -71,7 +72,7 @@ namespace Example
 
             FlexiScoreBoard board = Add<FlexiScoreBoard>("score_root", ui);
             board.contents = Obj("contents", board.transform);
-            board.entry_prefab = Blank(Prefab("entry_result_overview", typeof(EntryResultOverview)).GetComponent<EntryResultOverview>()).gameObject;
+            board.entry_prefab = Host.MakePrefab(Blank(Prefab("entry_result_overview", typeof(EntryResultOverview)).GetComponent<EntryResultOverview>()).gameObject);
             board.gameObject.SetActive(false);
 
             FlexiTextLogs kill_log = Add<FlexiTextLogs>("kill_log", ui);
@@ -104,7 +105,8 @@ namespace Example
             arrows.damage_arrow_objs = new GameObject[4];
             for (int i = 0; i < 4; i++) arrows.damage_arrow_objs[i] = Blank(Add<damage_arrow>("damage_arrow_" + i, arrows.transform)).gameObject;
             FlexiDotManager dots = Add<FlexiDotManager>("dots", ui);
-            dots.dot_objs = new GameObject[0];
+            dots.dot_objs = new GameObject[4];
+            for (int i = 0; i < 4; i++) dots.dot_objs[i] = Obj("dot_" + i, dots.transform);
             Add<FlexiGetItemsManager>("get_items", ui).contents_reward = Obj("contents_reward", ui);
             // the level panel is kept across scenes (it answers OnLevelWasLoaded); made here when the game starts in this scene
             if (UnityEngine.Object.FindObjectOfType<FlexiLevelManager>() == null)
@@ -136,6 +138,10 @@ namespace Example
                 typeof(vp_FPSController), typeof(vp_FPSPlayer), typeof(CheckCurrentBlock));
             player.tag = "Player";
             player.layer = 8;
+            CharacterController body = player.GetComponent<CharacterController>();
+            body.height = 1.8f;
+            body.radius = 0.4f;
+            body.center = new Vector3(0f, 0.9f, 0f);
             GameObject fps_camera = Obj("FPSCamera", player.transform, typeof(Camera), typeof(vp_FPSCamera), typeof(flexi_camera_ray_cs));
             fps_camera.tag = "MainCamera";
             targets.hud_camera = GameObject.Find("target_hud").GetComponent<Camera>();
@@ -161,12 +167,21 @@ namespace Example
             map_rotate.primary_target_rotation = player.transform;
             map_rotate.secondary_target_rotation = tps_pivot;
 
-            // weapon 1..33 of the camera (ShopItem weapon_index), each with the block id of the store weapon it fires;
-            // weapon 16 holds the block to place (weapon id 0) and shows it as a cube
+            // weapon 1..33 of the camera (ShopItem weapon_index), each with the block id of the store weapon it fires, its
+            // model (FlexiWeaponSkin, with the places of the three scopes) and the WeaponController the weapon edit screen
+            // fits scopes through; weapon 16 holds the block to place (weapon id 0) and shows it as a cube
             GameObject[] weapons = new GameObject[34];
             for (int i = 1; i <= 33; i++)
             {
-                weapons[i] = Obj("weapon_" + i, fps_camera.transform, typeof(vp_FPSWeapon), typeof(vp_FPSShooter));
+                weapons[i] = Obj("weapon_" + i, fps_camera.transform, typeof(vp_FPSWeapon), typeof(vp_FPSShooter), typeof(WeaponController));
+                FlexiWeaponSkin model = Add<FlexiWeaponSkin>("model", weapons[i].transform);
+                model.attachment_pos = new Transform[3];
+                for (int a = 0; a < 3; a++) model.attachment_pos[a] = Obj("scope_pos_" + a, model.transform).transform;
+                model.mesh_indices = new int[0];
+                model.meshes = new Mesh[0];
+                WeaponController wc = weapons[i].GetComponent<WeaponController>();
+                wc.weapon_skins = new FlexiWeaponSkin[11];
+                for (int k = 0; k < wc.weapon_skins.Length; k++) wc.weapon_skins[k] = model;
                 weapons[i].SetActive(false);
             }
             foreach (string item in ShopItem.WEAPON1_ITEMS)
@@ -219,7 +234,11 @@ namespace Example
 
             MineGameController mgc = Blank(gc.GetComponent<MineGameController>());
             mgc.cross_hair_obj = cross_hair;
-            mgc.general_mes_prefab = Blank(Prefab("general_mes", typeof(FlexiGeneralMes)).GetComponent<FlexiGeneralMes>()).gameObject;
+            FlexiGeneralMes general_mes = Blank(Prefab("general_mes", typeof(Animation), typeof(FlexiGeneralMes)).GetComponent<FlexiGeneralMes>());
+            general_mes.anim_comp = general_mes.GetComponent<Animation>();
+            general_mes.anim_bg_comp = Obj("bg", general_mes.transform, typeof(Animation)).GetComponent<Animation>();
+            general_mes.type_writer_comp = general_mes.text_mes.gameObject.AddComponent<FlexiTypewriter>();
+            mgc.general_mes_prefab = Host.MakePrefab(general_mes.gameObject);
             mgc.general_mes_root = Obj("general_mes_root", ui);
             mgc.general_mes_effect_prefab = Prefab("general_mes_effect");
             mgc.hit_signal_obj = Obj("hit_signal", ui);
@@ -254,6 +273,7 @@ namespace Example
                 typeof(FlexiNetworkBlockObj), typeof(FlexiBlockDropShip), typeof(Target));
             Blank(vehicle_chunk.GetComponent<FlexiBlockDropShip>()).net_block_comp = vehicle_chunk.GetComponent<FlexiNetworkBlockObj>();
             vehicle_chunk.GetComponent<FlexiBlockDropShip>().target_mesh_collider_obj = Obj("target_mesh_collider", vehicle_chunk.transform);
+            Host.MakePrefab(vehicle_chunk);
             pm.block_prefabs = new GameObject[] { chunk, item_chunk, water_chunk, chunk, chunk, chunk, vehicle_chunk };
 
             // [0] explosion, [1] block debris, [4] burning, [6] bullet line, [7] zombie spawn, [8] impact, [10] hit spark
@@ -315,10 +335,15 @@ namespace Example
             pm.weapon_prefabs = new GameObject[24];
             for (int i = 0; i < pm.weapon_prefabs.Length; i++) pm.weapon_prefabs[i] = Prefab("weapon_model_" + i);
             pm.weapon_attachment_prefabs = new GameObject[3];
-            for (int i = 0; i < pm.weapon_attachment_prefabs.Length; i++) pm.weapon_attachment_prefabs[i] = Prefab("scope_" + i);
+            for (int i = 0; i < pm.weapon_attachment_prefabs.Length; i++)
+            {
+                pm.weapon_attachment_prefabs[i] = Prefab("scope_" + i, typeof(FlexiScopeController));
+                pm.weapon_attachment_prefabs[i].GetComponent<FlexiScopeController>().dot_obj = Obj("dot", pm.weapon_attachment_prefabs[i].transform);
+                Host.MakePrefab(pm.weapon_attachment_prefabs[i]);
+            }
             pm.gui_prefabs = new GameObject[14];
             for (int i = 0; i < pm.gui_prefabs.Length; i++) pm.gui_prefabs[i] = Prefab("gui_" + i);
-            pm.gui_prefabs[6] = Blank(Prefab("ammo_message", typeof(ammo_message_cs)).GetComponent<ammo_message_cs>()).gameObject;
+            pm.gui_prefabs[6] = Host.MakePrefab(Blank(Prefab("ammo_message", typeof(ammo_message_cs)).GetComponent<ammo_message_cs>()).gameObject);
             pm.sounds = new AudioClip[11];
             for (int i = 0; i < pm.sounds.Length; i++) pm.sounds[i] = Clip("se_" + i);
             pm.common_icons = new Sprite[12];
@@ -395,7 +420,7 @@ namespace Example
             ind.LevelVisual = Obj("level", go.transform);
             ind.LevelText = ind.LevelVisual.AddComponent<Text>();
             ind.LevelImage = Obj("level_bg", ind.LevelVisual.transform).AddComponent<Image>();
-            return go;
+            return Host.MakePrefab(go);
         }
 
         static AudioClip Clip(string name)
@@ -427,7 +452,7 @@ namespace Example
             c.is_rocket_mode = type == 11;
             c.shoot_prefab_index = type == 11 ? 1 : 0;
             c.is_boss = c.is_boss_attack = type == 12 || type == 14;
-            return z;
+            return Host.MakePrefab(z);
         }
     }
 }

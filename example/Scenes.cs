@@ -119,6 +119,7 @@ namespace Example
         // The repository's data files (Data/StreamingAssets) go to the data root's StreamingAssets.
         static void CopyData()
         {
+            Directory.CreateDirectory(Application.streamingAssetsPath);
             string src = Path.Combine(AppContext.BaseDirectory, "Data", "StreamingAssets");
             if (!Directory.Exists(src)) return;
             foreach (string file in Directory.GetFiles(src, "*", SearchOption.AllDirectories))

@@ -1,3 +1,4 @@
+// The game's BlockSurfaceData: the face-culling tables of flexi_block_util.
 /// <summary>
 /// The face-culling tables of flexi_block_util. Each face of each shape (unrotated) has a pattern
 /// saying how much of the cell's side it covers, and block_draw says, for a pair of touching faces,

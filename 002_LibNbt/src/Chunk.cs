@@ -1,3 +1,4 @@
+// The game's Chunk: one chunk of the block world (its block buffer, its mesh parts and their update flags).
 using System.Collections.Generic;
 using UnityEngine;
 

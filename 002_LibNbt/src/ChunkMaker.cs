@@ -1,3 +1,4 @@
+// The game's ChunkMaker: builds a chunk part's mesh from its blocks for the MeshFilter and MeshCollider.
 using System.Collections.Generic;
 using UnityEngine;
 

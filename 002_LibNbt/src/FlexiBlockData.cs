@@ -1,3 +1,4 @@
+// The game's FlexiBlockData: the block table flexi_block_util loads.
 /// <summary>
 /// The block table: one FlexiBlock per block id that flexi_block_util names, null for any other
 /// id. Art is not part of the table's callers, so every block shows one atlas tile on all faces,

@@ -1,3 +1,4 @@
+// The game's GenerateTerrainParams: a scene object's terrain settings and the current ones.
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+// The game's PerlinNoise: gradient noise for terrain generation, repeatable per seed.
 using UnityEngine;
 
 /// <summary>

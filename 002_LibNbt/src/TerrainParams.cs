@@ -1,3 +1,4 @@
+// The game's TerrainParams: the settings of world generation.
 /// <summary>
 /// Settings for generating a world when a stage has no map file (MyWorld.generateField and
 /// FlexiPerlinTerrain). Set in the inspector of GenerateTerrainParams; the values here are the

@@ -1,0 +1,63 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using Xunit;
+
+namespace Flexi.Tests
+{
+    public class Rules_ControlPoint : GameTest
+    {
+        // Area control on a host, the round running. Progress moves 10 per second per extra player of the leading
+        // team (team 1 up, team 2 down, within -100..100) and stands still while the counts are equal. A team
+        // captures at its end of the range; a held point turns neutral once progress crosses zero. Each capture and
+        // each neutralizing gives the acting team 10.
+        [Fact]
+        public void ControlPoint_CapturedAtFullProgressNeutralizedPastZero()
+        {
+            try
+            {
+                Rules_TeamBalance.HostGame(FlexiGameMode.GAME_MODE_AREA_CONTROL);
+                FlexiGameController.SP.is_pvp_countdown_started = true;
+                FlexiGameController.ready_time = 0f;
+                // as FlexiObjectSpawn.put_real_objs puts one on the server
+                GameObject obj = Object.Instantiate(flexi_prefab_manager.SP.object_prefabs[21], new Vector3(40f, 40f, 40f), Quaternion.identity);
+                FlexiControlPoint cp = obj.GetComponent<FlexiControlPoint>();
+                cp.set_cp_id(1);
+                NetworkServer.Spawn(obj);
+                FlexiScoreManager score = FlexiScoreManager.SP;
+
+                // 12 against none: 120 a second, 2 a frame
+                cp.a_player_cnt = 12;
+                Host.Step(25);
+                Assert.Equal(0.5f, cp.get_current_progress_rate(), 2);
+                Assert.Equal(-1, cp.control_team_id);
+                Assert.Equal(1, cp.progress_team_id);
+                Host.Step(26);
+                Assert.Equal(1, cp.control_team_id);
+                Assert.Equal(1, score.get_team_control_point_count(1));
+                Assert.Equal(10, score.a_team_score);
+
+                cp.a_player_cnt = 6;
+                cp.b_player_cnt = 6;
+                Host.Step(5);
+                Assert.Equal(1f, cp.get_current_progress_rate(), 2);
+                cp.a_player_cnt = 0;
+                cp.b_player_cnt = 12;
+                Host.Step(51);
+                Assert.Equal(-1, cp.control_team_id);
+                Assert.Equal(2, cp.progress_team_id);
+                Assert.Equal(10, score.b_team_score);
+                Host.Step(50);
+                Assert.Equal(2, cp.control_team_id);
+                Assert.Equal(1, score.get_team_control_point_count(2));
+                Assert.Equal(0, score.get_team_control_point_count(1));
+                Assert.Equal(20, score.b_team_score);
+                Assert.Equal(10, score.a_team_score);
+            }
+            finally
+            {
+                FlexiNetworkManager.shutdown_network();
+                Host.Step(1);
+            }
+        }
+    }
+}
