@@ -2,6 +2,7 @@
 // (default menu_home) through the scene table, then takes the other options in order: --press holds a key,
 // --click calls a button's handler, --frames steps frames (300 at the end when no --frames is given).
 // Usage: dotnet run --project example -- [scene] [--frames N] [--press KEY] [--click Object.method] [game arguments]
+// (the scene comes first; game arguments such as -port 7777 -nog may stand anywhere after it).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,8 +18,8 @@ namespace Example
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--frames" || args[i] == "--press" || args[i] == "--click") actions.Add(new KeyValuePair<string, string>(args[i], args[++i]));
-                else if (args[i].StartsWith("-")) i++; // a game argument and its value, read by the game itself
-                else scene = args[i];
+                else if (i == 0 && !args[i].StartsWith("-")) scene = args[i];
+                // anything else is a game argument, read by the game itself (Environment.GetCommandLineArgs)
             }
             if (!actions.Exists(a => a.Key == "--frames")) actions.Add(new KeyValuePair<string, string>("--frames", "300"));
             Scenes.Install();

@@ -23,12 +23,12 @@ namespace Example
             // ---------- HUD (built first: the player and the controllers find parts of it by name in Awake) ----------
             Transform ui = Obj("UI_zombie", null, typeof(Canvas)).transform;
             ui.gameObject.tag = "UI";
-            // ---------- targets (name tags, indicators) ----------
+            // the name tags and health bars of targets, pooled
             TargetService targets = Add<TargetService>("TargetService");
             targets.IndicatorPrefabs = new GameObject[] { Indicator("indicator_hud", typeof(TargetIndicatorHud)), Indicator("indicator_map", typeof(TargetIndicatorMap)) };
             targets.Colors = new TargetService.TargetColor[0];
             targets.damage_ind_parent = Obj("damage_ind_parent", ui);
-            targets.prefab_damage_ind = Prefab("damage_ind", typeof(DamageInd));
+            targets.prefab_damage_ind = Host.MakePrefab(Blank(Prefab("damage_ind", typeof(DamageInd)).GetComponent<DamageInd>()).gameObject);
             Add<ObjectPoolService>("ObjectPoolService");
 
             Obj("Camera", ui, typeof(Camera));
@@ -36,13 +36,13 @@ namespace Example
             Obj("target_hud", null, typeof(Camera)).tag = "HudCamera";
             GameObject map_camera = Obj("map_camera", null, typeof(Camera), typeof(flexi_mini_map), typeof(FlexiRotateLimit));
 
-            hf_player_health titan_health = Blank(Add<hf_player_health>("ugui_titan_health", ui));
+            Blank(Add<hf_player_health>("ugui_titan_health", ui));
             hf_player_health player_health = Blank(Add<hf_player_health>("ugui_player_health", ui));
 
             Transform top_bar = Obj("top_bar", ui).transform;
             Obj("Text", Obj("mission", top_bar).transform, typeof(Text));
             FlexiInGameMissionMes mission_mes = Blank(Obj("ingame_mission", ui, typeof(Animation), typeof(FlexiInGameMissionMes)).GetComponent<FlexiInGameMissionMes>());
-            mission_mes.anim_comp = mission_mes.GetComponent<Animation>();
+            mission_mes.anim_comp = TextEffect(mission_mes.GetComponent<Animation>());
 
             flexi_game_ui_cs game_ui = Blank(Add<flexi_game_ui_cs>("game_ui", ui));
             game_ui.contents_ammo_message = Obj("contents_ammo_message", game_ui.transform);
@@ -51,7 +51,7 @@ namespace Example
             game_ui.map_loading_bar = Blank(Add<FlexiProgressBar>("map_loading_bar", game_ui.map_loading_obj.transform));
             game_ui.game_start_mes_obj = Obj("game_start_mes", game_ui.transform);
             game_ui.contents_score_message = Obj("contents_score_message", game_ui.transform);
-            game_ui.score_mes_prefab = Prefab("score_mes", typeof(Text));
+            game_ui.score_mes_prefab = GeneralMes("score_mes");
             game_ui.killed_mes_obj = Obj("killed_mes", game_ui.transform);
             game_ui.control_progress_obj = Obj("control_progress", game_ui.transform);
             game_ui.control_name_label = Blank(Add<FlexiMessageLabel>("control_name", game_ui.control_progress_obj.transform));
@@ -72,15 +72,17 @@ namespace Example
 
             FlexiScoreBoard board = Add<FlexiScoreBoard>("score_root", ui);
             board.contents = Obj("contents", board.transform);
-            board.entry_prefab = Host.MakePrefab(Blank(Prefab("entry_result_overview", typeof(EntryResultOverview)).GetComponent<EntryResultOverview>()).gameObject);
+            EntryResultOverview row = Blank(Prefab("entry_result_overview", typeof(EntryResultOverview)).GetComponent<EntryResultOverview>());
+            row.bg_highlight_obj = Obj("bg_highlight", row.transform);
+            board.entry_prefab = Host.MakePrefab(row.gameObject);
             board.gameObject.SetActive(false);
 
             FlexiTextLogs kill_log = Add<FlexiTextLogs>("kill_log", ui);
             kill_log.text_logs = new EntryTextLog[5];
             for (int i = 0; i < 5; i++) kill_log.text_logs[i] = Blank(Add<EntryTextLog>("log_" + i, kill_log.transform));
             Text round_time = Add<Text>("round_time", top_bar);
-            ui_team_scores team_scores = Blank(Add<ui_team_scores>("team_scores", top_bar));
-            FlexiAmmoView ammo_view = Blank(Add<FlexiAmmoView>("ammo_view", ui));
+            Blank(Add<ui_team_scores>("team_scores", top_bar));
+            Blank(Add<FlexiAmmoView>("ammo_view", ui));
             FlexiDetectionRadar radar = Add<FlexiDetectionRadar>("radar", ui);
             radar.outside_signals = new LordevanRadarSignal[8];
             radar.mid_signals = new LordevanRadarSignal[8];
@@ -96,6 +98,7 @@ namespace Example
             chat_log.text_logs = new EntryTextLog[5];
             for (int i = 0; i < 5; i++) chat_log.text_logs[i] = Blank(Add<EntryTextLog>("chat_" + i, chat.transform));
             chat.contents_obj = Obj("contents", chat.transform);
+            chat.input_comp.onEndEdit.AddListener(text => chat.finish_input());
             chat.team_label_obj = Obj("team_label", chat.transform);
 
             FlexiBuffManager buffs = Add<FlexiBuffManager>("buffs", ui);
@@ -108,15 +111,12 @@ namespace Example
             dots.dot_objs = new GameObject[4];
             for (int i = 0; i < 4; i++) dots.dot_objs[i] = Obj("dot_" + i, dots.transform);
             Add<FlexiGetItemsManager>("get_items", ui).contents_reward = Obj("contents_reward", ui);
-            // the level panel is kept across scenes (it answers OnLevelWasLoaded); made here when the game starts in this scene
-            if (UnityEngine.Object.FindObjectOfType<FlexiLevelManager>() == null)
-            {
-                FlexiLevelManager level = Blank(Obj("LevelManager", null, typeof(Canvas), typeof(flexi_dont_destroy_on_load)).AddComponent<FlexiLevelManager>());
-                level.pve_level_ui = Blank(Add<FlexiLevelUI>("pve_level", level.transform));
-                level.pvp_level_ui = Blank(Add<FlexiLevelUI>("pvp_level", level.transform));
-                level.ingame_level_ui = Blank(Add<FlexiLevelUI>("ingame_level", level.transform));
-                level.message_level_up = Obj("message_level_up", level.transform);
-            }
+            // the in-game level (XP) panel
+            FlexiLevelManager level = Add<FlexiLevelManager>("level_manager", ui);
+            level.pve_level_ui = Blank(Add<FlexiLevelUI>("pve_level", level.transform));
+            level.pvp_level_ui = Blank(Add<FlexiLevelUI>("pvp_level", level.transform));
+            level.ingame_level_ui = Blank(Add<FlexiLevelUI>("ingame_level", level.transform));
+            level.message_level_up = Obj("message_level_up", level.transform);
 
             GameObject cross_hair = Obj("cross_hair", ui);
             flexi_dynamic_cross cross = Add<flexi_dynamic_cross>("dynamic_cross", ui);
@@ -146,7 +146,14 @@ namespace Example
             fps_camera.tag = "MainCamera";
             targets.hud_camera = GameObject.Find("target_hud").GetComponent<Camera>();
             targets.main_camera = fps_camera.GetComponent<Camera>();
-            Obj("SelfMesh", player.transform, typeof(OtherPlayerController));
+            Blank(Obj("SelfMesh", player.transform, typeof(OtherPlayerController)).GetComponent<OtherPlayerController>());
+            // the scanner that tells the player which vehicle it stands by
+            GameObject scanner = Obj("scanner", player.transform, typeof(SphereCollider), typeof(TargetTrigger));
+            scanner.GetComponent<SphereCollider>().radius = 2f;
+            scanner.GetComponent<SphereCollider>().center = new Vector3(0f, 1f, 0f);
+            scanner.GetComponent<TargetTrigger>().is_player_scanner = true;
+            scanner.GetComponent<TargetTrigger>().EnterMessage = new TargetMessage(1, 0, 0);
+            scanner.GetComponent<TargetTrigger>().ExitMessage = new TargetMessage(-1, 0, 0);
             Transform tps_pivot = Obj("tps_pivot", player.transform).transform;
             FlexiTpsCamera tps = Obj("TpsCamera", tps_pivot, typeof(Camera), typeof(FlexiTpsCamera)).GetComponent<FlexiTpsCamera>();
             tps.dynamic_cross = cross.gameObject;
@@ -200,7 +207,7 @@ namespace Example
 
             // ---------- the game controller ----------
             GameObject gc = Obj("GameController", null,
-                typeof(FlexiScoreManager), typeof(FlexiMissionManager), typeof(MineGameController), typeof(FlexiGameController),
+                typeof(AudioSource), typeof(FlexiScoreManager), typeof(FlexiMissionManager), typeof(MineGameController), typeof(FlexiGameController),
                 typeof(FlexiObjectSpawn), typeof(GenerateTerrainParams), typeof(FlexiPlanManager), typeof(FlexiMineController));
             flexi_prefab_manager prefabs = Add<flexi_prefab_manager>("flexi_prefab_manager");
             prefabs.gameObject.AddComponent<flexi_material_manager>().chara_skins = new Material[8];
@@ -210,7 +217,7 @@ namespace Example
             Obj("background", null, typeof(FlexiBackgroundManager)).GetComponent<FlexiBackgroundManager>().sky = Add<TOD_Sky>("Sky");
 
             FlexiGameController game = gc.GetComponent<FlexiGameController>();
-            game.PrefabSyncInfo = Prefab("sync_info");
+            game.PrefabSyncInfo = Net(Prefab("sync_info"));
             game.i_prefabMultiPreviewObjCube = Prefab("preview_obj_cube", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(ChunkMaker));
             game.i_weapon_cube_obj = Cube(Obj("weapon_cube", weapons[16].transform, typeof(MeshFilter), typeof(MeshRenderer), typeof(uv_texture_cs)));
             game.cursor_cube_obj = Obj("cursor_cube");
@@ -225,6 +232,7 @@ namespace Example
 
             FlexiMineController mine = gc.GetComponent<FlexiMineController>();
             mine.i_prefabEditBlock = Prefab("edit_block");
+            mine.block_shooter_obj = weapons[16];
             mine.score_root_obj = board.gameObject;
             mine.kill_log_win_obj = kill_log.gameObject;
             mine.player_health_obj = player_health.gameObject;
@@ -234,11 +242,7 @@ namespace Example
 
             MineGameController mgc = Blank(gc.GetComponent<MineGameController>());
             mgc.cross_hair_obj = cross_hair;
-            FlexiGeneralMes general_mes = Blank(Prefab("general_mes", typeof(Animation), typeof(FlexiGeneralMes)).GetComponent<FlexiGeneralMes>());
-            general_mes.anim_comp = general_mes.GetComponent<Animation>();
-            general_mes.anim_bg_comp = Obj("bg", general_mes.transform, typeof(Animation)).GetComponent<Animation>();
-            general_mes.type_writer_comp = general_mes.text_mes.gameObject.AddComponent<FlexiTypewriter>();
-            mgc.general_mes_prefab = Host.MakePrefab(general_mes.gameObject);
+            mgc.general_mes_prefab = GeneralMes("general_mes");
             mgc.general_mes_root = Obj("general_mes_root", ui);
             mgc.general_mes_effect_prefab = Prefab("general_mes_effect");
             mgc.hit_signal_obj = Obj("hit_signal", ui);
@@ -261,6 +265,15 @@ namespace Example
 
             // ---------- prefabs the game instantiates by index ----------
             FillPrefabTables(prefabs);
+            foreach (GameObject spawned in new[] { prefabs.object_prefabs[3], prefabs.object_prefabs[4], prefabs.object_prefabs[7], prefabs.object_prefabs[20],
+                prefabs.object_prefabs[21], prefabs.enemy_bullets[1], prefabs.enemy_bullets[6], prefabs.enemy_bullets[7], prefabs.enemy_bullets[8],
+                prefabs.enemy_bullets[9], prefabs.block_prefabs[6] })
+                Net(spawned);
+            foreach (GameObject spawned in prefabs.zombie_prefabs) Net(spawned);
+            foreach (GameObject spawned in prefabs.titan_prefabs) Net(spawned);
+
+            // the client's ping
+            Obj("ping", top_bar, typeof(Text), typeof(FlexiGetPing));
         }
 
         // flexi_prefab_manager's arrays at the indices the game uses.
@@ -330,8 +343,9 @@ namespace Example
             pm.zombie_prefabs = new GameObject[ZombieInfoData.zombie_cnt];
             for (int i = 0; i < pm.zombie_prefabs.Length; i++) pm.zombie_prefabs[i] = Zombie("zombie_" + i, i);
 
+            // by titan type: [1] titan, [2] car, [3] truck (TitanController.TYPE_*)
             pm.titan_prefabs = new GameObject[4];
-            for (int i = 0; i < pm.titan_prefabs.Length; i++) pm.titan_prefabs[i] = Prefab("titan_" + i);
+            for (int i = 0; i < pm.titan_prefabs.Length; i++) pm.titan_prefabs[i] = Titan("titan_" + i, i);
             pm.weapon_prefabs = new GameObject[24];
             for (int i = 0; i < pm.weapon_prefabs.Length; i++) pm.weapon_prefabs[i] = Prefab("weapon_model_" + i);
             pm.weapon_attachment_prefabs = new GameObject[3];
@@ -350,6 +364,14 @@ namespace Example
             for (int i = 0; i < pm.common_icons.Length; i++) pm.common_icons[i] = Resources.Load<Sprite>("common_icon_" + i);
             pm.attachment_icons = new Sprite[3];
             for (int i = 0; i < pm.attachment_icons.Length; i++) pm.attachment_icons[i] = Resources.Load<Sprite>("attachment_icon_" + i);
+        }
+
+        // a prefab the server spawns on the clients: it has a NetworkIdentity and the clients know it
+        static GameObject Net(GameObject prefab)
+        {
+            if (prefab.GetComponent<UnityEngine.Networking.NetworkIdentity>() == null) prefab.AddComponent<UnityEngine.Networking.NetworkIdentity>();
+            UnityEngine.Networking.ClientScene.RegisterPrefab(prefab);
+            return prefab;
         }
 
         // a pick-up box textured from the block atlas; the player takes it by touching it
@@ -405,6 +427,56 @@ namespace Example
             slot.sprites_mask = new Sprite[6];
             for (int i = 0; i < 6; i++) slot.sprites_mask[i] = Resources.Load<Sprite>("mask_" + i);
             return slot;
+        }
+
+        // a vehicle the player boards: its body (tag "titan" for the player's scanner), seats, weapons and the mesh that
+        // a titan's pilot controls
+        static GameObject Titan(string name, int type)
+        {
+            GameObject go = Prefab(name, typeof(BoxCollider), typeof(Rigidbody), typeof(Target), typeof(OtherPlayerController), typeof(TitanController));
+            go.tag = "titan";
+            go.layer = 24;
+            go.GetComponent<BoxCollider>().center = new Vector3(0f, 1.5f, 0f);
+            go.GetComponent<BoxCollider>().size = new Vector3(2f, 3f, 2f);
+            go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+            Blank(go.GetComponent<OtherPlayerController>());
+            TitanController titan = go.GetComponent<TitanController>();
+            titan.titan_type = type == 0 ? TitanController.TYPE_TITAN : type;
+            titan.max_riders = titan.titan_type == TitanController.TYPE_TITAN ? 1 : 4;
+            titan.m_seat_info = new TitanController.SeatInfo[titan.max_riders];
+            for (int i = 0; i < titan.max_riders; i++)
+            {
+                titan.m_seat_info[i] = new TitanController.SeatInfo();
+                titan.m_seat_info[i].seat_obj = Obj("seat_" + i, go.transform);
+                titan.m_seat_info[i].seat_obj.transform.localPosition = new Vector3(i % 2 == 0 ? -0.5f : 0.5f, 1f, i < 2 ? 0.5f : -0.5f);
+                titan.m_seat_info[i].get_off_pos = new Vector3(2f, 0f, 0f);
+            }
+            // the titan's guns (titanmsg, titangl, titanfire), the car's and truck's (vclmg, vclrocket)
+            string[] guns = titan.titan_type == TitanController.TYPE_TITAN ? new[] { "titanmsg", "titangl", "titanfire" } : new[] { "vclmg", "vclrocket" };
+            for (int i = 0; i < guns.Length; i++)
+            {
+                titan.weapon_slots[i] = (short)ShopItem.GetShopItem(guns[i]).icon_id;
+                titan.weapon_slots_num[i] = 1;
+            }
+            titan.highlight_obj = Obj("highlight", go.transform);
+            return Host.MakePrefab(go);
+        }
+
+        // a HUD message (its text typed out by FlexiTypewriter) with a score line
+        static GameObject GeneralMes(string name)
+        {
+            FlexiGeneralMes mes = Blank(Prefab(name, typeof(Animation), typeof(FlexiGeneralMes)).GetComponent<FlexiGeneralMes>());
+            mes.anim_comp = TextEffect(mes.GetComponent<Animation>());
+            mes.anim_bg_comp = TextEffect(Obj("bg", mes.transform, typeof(Animation)).GetComponent<Animation>());
+            mes.type_writer_comp = mes.text_mes.gameObject.AddComponent<FlexiTypewriter>();
+            return Host.MakePrefab(mes.gameObject);
+        }
+
+        // an Animation with the messages' flicker clip
+        static Animation TextEffect(Animation anim)
+        {
+            anim.AddClip(new AnimationClip(), "text_mes_effect");
+            return anim;
         }
 
         // a name tag and health bar that TargetService pools for each Target

@@ -23,6 +23,8 @@ namespace Example
         {
             Host.SceneNames = new List<string>(Names);
             Host.SceneBuilder = Build;
+            // The project's script execution order: the player reads its input before its controller moves it.
+            Host.ExecutionOrder["vp_FPSPlayer"] = -100;
             if (s_Table.Count == 0) { AddMenus(); AddStore(); AddAdventure(); AddMultiplayer(); AddGame(); }
             CopyData();
         }

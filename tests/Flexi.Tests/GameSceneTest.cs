@@ -6,7 +6,7 @@ namespace Flexi.Tests
     public abstract class GameSceneTest : GameTest
     {
         // Loads the game scene for a local game in the given mode (FlexiGameMode.LOCAL_*), with the given map file
-        // ("" for the stage default), and runs its first frames (world build, player spawn).
+        // ("" for the stage default), and runs its first frames (world build, player spawn) until the world is loaded.
         protected void StartGame(int mode = FlexiGameMode.LOCAL_PRESET, string map_file = "")
         {
             FlexiGameMode.SetGemeVals(mode);
@@ -17,6 +17,18 @@ namespace Flexi.Tests
             Example.Scenes.Install();
             Host.LoadScene("flexitest");
             Host.Step(5);
+            // the field is read back from its file on a worker thread
+            for (int i = 0; i < 1000 && !MyWorld.flds[0, 0].loaded; i++)
+            {
+                System.Threading.Thread.Sleep(1);
+                Host.Step(1);
+            }
+        }
+
+        // Runs frames until the player stands on the ground (it falls from the spawn point first).
+        protected static void Land()
+        {
+            for (int i = 0; i < 600 && !vp_FPSPlayer.SP.Controller.CharacterController.isGrounded; i++) Host.Step(1);
         }
 
         // A key press of one frame, then its release.

@@ -25,7 +25,7 @@ namespace Flexi.Tests
                 NetworkServer.Spawn(obj);
                 FlexiScoreManager score = FlexiScoreManager.SP;
 
-                // 12 against none: 120 a second, 2 a frame
+                // the players inside the point, as its trigger counts them on the server; 12 against none: 2 a frame
                 cp.a_player_cnt = 12;
                 Host.Step(25);
                 Assert.Equal(0.5f, cp.get_current_progress_rate(), 2);
@@ -55,8 +55,7 @@ namespace Flexi.Tests
             }
             finally
             {
-                FlexiNetworkManager.shutdown_network();
-                Host.Step(1);
+                Rules_TeamBalance.EndGame();
             }
         }
     }

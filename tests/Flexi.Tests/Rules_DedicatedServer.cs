@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using UnityEngine;
 using Xunit;
 
 namespace Flexi.Tests
@@ -59,7 +58,7 @@ namespace Flexi.Tests
                     using (TcpClient second = new TcpClient())
                     {
                         first.Connect(IPAddress.Loopback, port);
-                        Assert.True(WaitFor(() => log.Contains("OnPlayerConnected called")), "the first player was not taken");
+                        Assert.True(WaitFor(() => log.Contains("OnServerConnect")), "the first player was not taken");
                         second.Connect(IPAddress.Loopback, port);
                         Assert.True(WaitFor(() => log.Contains("NetworkServer: connection refused, 1 of 1 connections in use")), "the second player was not refused");
                     }

@@ -33,8 +33,7 @@ namespace Flexi.Tests
             }
             finally
             {
-                FlexiNetworkManager.shutdown_network();
-                Host.Step(1);
+                Rules_TeamBalance.EndGame();
             }
         }
     }

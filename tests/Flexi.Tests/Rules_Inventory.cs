@@ -11,6 +11,7 @@ namespace Flexi.Tests
         [Fact]
         public void Inventory_StacksStopAt500AndOverflowToNextEmptySlot()
         {
+            FlexiGameMode.SetGemeVals(FlexiGameMode.LOCAL_PRESET);
             Example.Scenes.Install();
             Host.LoadScene("flexitest");
             Host.Step(2);

@@ -25,6 +25,16 @@ namespace Flexi.Tests
             Assert.Equal("flexitest", Application.loadedLevelName);
         }
 
+        // Stops the host and leaves the rule as a fresh start has it (PvE, local preset), for the tests that follow.
+        internal static void EndGame()
+        {
+            FlexiNetworkManager.shutdown_network();
+            Host.Step(1);
+            FlexiMultiPlayerUtil.hostPort = 0;
+            FlexiGameMode.SetMultiplayerGameMode(false, FlexiGameMode.GAME_MODE_PVE);
+            FlexiGameMode.current_multi_mode = FlexiGameMode.LOCAL_PRESET;
+        }
+
         static int[] Teams()
         {
             return FPSPlayerNodeFm.playerList.Select(p => p.team_id).ToArray();
@@ -52,8 +62,7 @@ namespace Flexi.Tests
             }
             finally
             {
-                FlexiNetworkManager.shutdown_network();
-                Host.Step(1);
+                EndGame();
             }
         }
     }

@@ -88,9 +88,18 @@ namespace UnityEngine
             if (s_PendingScene != null) { string n = s_PendingScene; s_PendingScene = null; LoadScene(n); }
         }
 
+        // The project's script execution order (a project setting the start fills): scripts by class name, lower first.
+        public static readonly Dictionary<string, int> ExecutionOrder = new Dictionary<string, int>();
+
+        static MonoBehaviour[] Ordered(IEnumerable<MonoBehaviour> behaviours)
+        {
+            if (ExecutionOrder.Count == 0) return behaviours.ToArray();
+            return behaviours.OrderBy(mb => ExecutionOrder.TryGetValue(mb.GetType().Name, out int o) ? o : 0).ToArray();
+        }
+
         static void CallAll(string message)
         {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+            foreach (MonoBehaviour mb in Ordered(s_Behaviours))
                 if (mb.m_Started && !mb.m_Destroyed && mb.m_Enabled && mb.m_GameObject.activeInHierarchy && Messages.Has(mb.GetType(), message))
                     Messages.Lifecycle(mb, message);
         }
@@ -99,7 +108,7 @@ namespace UnityEngine
         {
             while (s_PendingStart.Count > 0)
             {
-                MonoBehaviour[] batch = s_PendingStart.ToArray();
+                MonoBehaviour[] batch = Ordered(s_PendingStart);
                 s_PendingStart.Clear();
                 foreach (MonoBehaviour mb in batch)
                 {
@@ -224,6 +233,13 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.m_Transform.m_Children.ToArray()) DestroyNow(child.m_GameObject);
+                // As Unity: every script of the object is disabled, then destroyed, before its components go.
+                if (!go.m_IsPrefab)
+                {
+                    foreach (Component c in go.m_Components.ToArray()) if (c is MonoBehaviour mb && !mb.m_Destroyed) Deactivate(mb);
+                    foreach (Component c in go.m_Components.ToArray())
+                        if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.m_Awoken) { mb.m_Awoken = false; Messages.Lifecycle(mb, "OnDestroy"); }
+                }
                 foreach (Component c in go.m_Components.ToArray()) if (!(c is Transform)) DestroyComponent(c);
                 Transform p = go.m_Transform.m_Parent;
                 if (p != null) p.m_Children.Remove(go.m_Transform);
@@ -397,7 +413,7 @@ namespace UnityEngine
             foreach (GameObject go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null) DestroyNow(go);
             s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Deferred.Clear();
             s_Coroutines.Clear(); s_Invokes.Clear(); s_DestroyQueue.Clear(); s_TimedDestroys.Clear();
-            s_PendingScene = null; s_LoadedScene = ""; s_QuitRequested = false; s_BuildDepth = 0;
+            s_PendingScene = null; s_LoadedScene = ""; s_QuitRequested = false; s_BuildDepth = 0; ExecutionOrder.Clear();
             Time.s_Time = 0f; Time.s_Unscaled = 0f; Time.s_FrameCount = 0; Time.s_LevelLoadTime = 0f; Time.timeScale = 1f;
             Input.Clear();
             PlayerPrefs.Unload();

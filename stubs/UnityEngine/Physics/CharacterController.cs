@@ -48,6 +48,9 @@ namespace UnityEngine
 		internal override bool RaycastShape(Vector3 origin, Vector3 dir, float maxDistance, out RaycastHit hit) { return RaycastCapsule(origin, dir, maxDistance, out hit); }
 		internal override bool CapsuleContact(Vector3 a, Vector3 b, float r, out Contact contact) { return CapsuleContactCapsule(a, b, r, out contact); }
 
+		// Unity's default skin: the capsule keeps this far off what it touches.
+		const float SkinWidth = 0.08f;
+
 		// Moves by motion in steps of a quarter of the radius; after each step the capsule is pushed out of every
 		// enabled solid collider it sinks into (its own child colliders aside), which slides it along them.
 		public CollisionFlags Move(Vector3 motion)
@@ -56,6 +59,7 @@ namespace UnityEngine
 			Vector3 a, b;
 			float r;
 			GetCapsule(out a, out b, out r);
+			r += SkinWidth;
 			Vector3 offA = a - start, offB = b - start;
 
 			Vector3 lo, hi;

@@ -32,7 +32,7 @@ namespace UnityEngine
 		internal override void OnDetach() { Physics.Unregister(this); }
 
 		// Enabled, not destroyed, on an active GameObject.
-		internal bool live { get { return m_Enabled && !m_Destroyed && gameObject != null && gameObject.activeInHierarchy; } }
+		internal bool live { get { return m_Enabled && !m_Destroyed && gameObject != null && !gameObject.m_IsPrefab && gameObject.activeInHierarchy; } }
 
 		internal virtual void GetWorldBounds(out Vector3 min, out Vector3 max)
 		{

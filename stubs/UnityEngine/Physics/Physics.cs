@@ -354,7 +354,7 @@ namespace UnityEngine
 			HashSet<long> touching = new HashSet<long>();
 			List<Touch> enters = new List<Touch>();
 			foreach (Rigidbody b in s_Bodies.ToArray())
-				if (b && b.gameObject.activeInHierarchy)
+				if (b && !b.gameObject.m_IsPrefab && b.gameObject.activeInHierarchy)
 					b.Step(dt, touching, enters);
 			HashSet<long> before = s_Touching;
 			s_Touching = touching;
@@ -378,7 +378,7 @@ namespace UnityEngine
 		{
 			List<Collider> movers = new List<Collider>();
 			foreach (Rigidbody b in s_Bodies)
-				if (b && b.gameObject.activeInHierarchy)
+				if (b && !b.gameObject.m_IsPrefab && b.gameObject.activeInHierarchy)
 					foreach (Collider c in b.GetComponentsInChildren<Collider>())
 						if (c.live && c.attachedRigidbody == b)
 							movers.Add(c);

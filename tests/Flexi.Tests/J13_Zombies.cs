@@ -1,0 +1,42 @@
+using UnityEngine;
+using Xunit;
+
+namespace Flexi.Tests
+{
+    public class J13_Zombies : GameSceneTest
+    {
+        // Once the match starts zombies spawn every few seconds with the hp of their type and level; shot by the
+        // player's gun one loses hp, dies (becomes a body) and counts as the player's zombie kill.
+        [Fact]
+        public void J13_ZombiesSpawnAndAreKilled()
+        {
+            StartGame();
+            Host.Step(100);
+            Ready();
+            Host.Step(200);
+            GameObject[] zombies = GameObject.FindGameObjectsWithTag("enemy");
+            Assert.NotEmpty(zombies);
+            FlexiCharaController zombie = zombies[0].GetComponent<FlexiCharaController>();
+            Assert.Equal(ZombieInfo.GetZombieInfo(zombie.zombie_type).get_zombie_hp(1), zombie.max_hp);
+
+            // the zombie stands in front of the player, who shoots it with the MP5
+            Transform player = vp_FPSPlayer.SP.transform;
+            zombie.transform.position = player.position + player.forward * 4f;
+            Tap(KeyCode.Alpha3);
+            float hp = zombie.hp;
+            Host.PressKey(KeyCode.Mouse0);
+            for (int i = 0; i < 600 && zombie.hp > 0f; i++)
+            {
+                zombie.transform.position = player.position + player.forward * 4f;
+                Host.Step(1);
+                if (vp_FPSPlayer.SP.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
+            }
+            Host.ReleaseKey(KeyCode.Mouse0);
+            Host.Step(2);
+
+            Assert.True(zombie.hp <= 0f);
+            Assert.Equal("dead_player", zombie.gameObject.tag);
+            Assert.Equal(1, (int)FPSPlayerNodeFm.get_local_entry().zombie_kills);
+        }
+    }
+}

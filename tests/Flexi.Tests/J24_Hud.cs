@@ -1,0 +1,36 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Flexi.Tests
+{
+    public class J24_Hud : GameSceneTest
+    {
+        // The HUD follows the match: the start message when it begins, the radar signal of a zombie that appears
+        // near the player, the zombie's name tag and health on its indicators, and the damage number of a hit.
+        [Fact]
+        public void J24_HudShowsStartRadarNameTagAndDamage()
+        {
+            StartGame();
+            Host.Step(60);
+            Ready();
+            Assert.True(flexi_game_ui_cs.SP.game_start_mes_obj.activeSelf);
+
+            FlexiObjectSpawn.SP.spawn_zombie(0, 1, vp_FPSPlayer.SP.transform.position + new Vector3(3f, 0f, 0f));
+            Host.Step(2);
+            Assert.True(FlexiDetectionRadar.SP.center_signal.GetComponent<CanvasGroup>().alpha > 0.5f);
+
+            GameObject zombie = GameObject.FindGameObjectWithTag("enemy");
+            TargetIndicator[] tags = Object.FindObjectsOfType<TargetIndicator>().Where(t => t.Target == zombie.transform).ToArray();
+            Assert.NotEmpty(tags);
+            Assert.All(tags, t => Assert.Equal("NORMAL Z", t.TextMesh.text));
+
+            zombie.SendMessage("Damage", BulletMes.create_mes(FlexiNetworkManager.get_default_owner(), 102, 3f, zombie.transform.position, -1, zombie.transform.position));
+            Host.Step(2);
+            FlexiCharaController chara = zombie.GetComponent<FlexiCharaController>();
+            TargetIndicatorMap map_tag = tags.OfType<TargetIndicatorMap>().Single();
+            Assert.Equal(chara.hp / chara.max_hp, map_tag.HealthBarImage.fillAmount, 3);
+            Assert.Contains(Object.FindObjectsOfType<DamageInd>(), d => d.damage_text.text == "3");
+        }
+    }
+}
