@@ -254,14 +254,25 @@ namespace Example
             score.score_root_obj = board.gameObject;
             score.kill_log_comp = kill_log;
 
+            // the plan browser (edit mode): its panels, hidden until opened; the rows of the plan files, whose parent
+            // clears the rows' highlight; the preview rig and the item shop that holds the chosen plan's preview
             FlexiPlanManager plans = gc.GetComponent<FlexiPlanManager>();
-            plans.rename_panel_obj = Obj("rename_panel", ui);
+            plans.rename_panel_obj = Blank(Add<UiPlanFileRename>("rename_panel", ui)).gameObject;
+            plans.rename_panel_obj.SetActive(false);
             plans.select_panel_obj = Obj("select_panel", ui);
-            plans.contents_map = Obj("contents_plans", ui);
-            plans.entry_map_prefab = Prefab("entry_plan", typeof(EntryPlanFile));
+            plans.contents_map = Obj("contents_plans", plans.select_panel_obj.transform, typeof(contents_adv_map));
+            plans.select_panel_obj.SetActive(false);
+            EntryPlanFile plan_row = Blank(Prefab("entry_plan", typeof(EntryPlanFile)).GetComponent<EntryPlanFile>());
+            plan_row.highlight_obj = Obj("highlight", plan_row.transform);
+            plan_row.highlight_obj.SetActive(false);
+            plans.entry_map_prefab = Host.MakePrefab(plan_row.gameObject);
             plans.entry_no_map_prefab = Prefab("entry_no_plan");
             plans.preview_block_obj_prefab = game.i_prefabMultiPreviewObjCube;
-            plans.preview_parent = Obj("preview_parent").transform;
+            plans.preview_parent = Obj("preview_point", Obj("flexi_preview_obj(Clone)").transform).transform;
+            Obj("weapon_preview_point", plans.preview_parent.parent);
+            FlexiItemShopUI shop = Add<FlexiItemShopUI>("item_shop", ui);
+            shop.weapon_customize_comp = Add<FlexiWeaponEditUI>("weapon_customize", shop.transform);
+            shop.gem_shop_panel = Obj("gem_shop_panel", shop.transform);
 
             // ---------- prefabs the game instantiates by index ----------
             FillPrefabTables(prefabs);

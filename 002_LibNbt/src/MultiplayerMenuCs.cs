@@ -63,8 +63,10 @@ public class MultiplayerMenuCs : MonoBehaviour
 	/// </summary>
 	public void button_host()
 	{
+		// The stage of the chosen map sets its own mode; the rule chosen for the room stays.
+		int rule = FlexiGameMode.current_rule_game_mode;
 		FlexiMineController.load_game_stage_from_map_index();
-		FlexiGameMode.SetMultiplayerGameMode(false, FlexiGameMode.current_rule_game_mode);
+		FlexiGameMode.SetMultiplayerGameMode(false, rule);
 
 		FlexiNetworkManager manager = FlexiNetworkManager.SP;
 		manager.init_connection_config();

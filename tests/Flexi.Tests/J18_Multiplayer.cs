@@ -13,8 +13,9 @@ namespace Flexi.Tests
 {
     public class J18_Multiplayer : GameTest
     {
-        // A dedicated server booted from the command line in a second process of the start; this process joins it
-        // through multiplayer_menu, gets the map and the player list with its name and team, and leaves.
+        // A dedicated server booted from the command line in a second process of the start (-nog takes no value, so
+        // -port after it is still read); this process joins it through multiplayer_menu, gets the map and the player
+        // list with its name and team, and leaves.
         [Fact]
         public void J18_ClientJoinsDedicatedServerOverLoopback()
         {
@@ -30,6 +31,7 @@ namespace Flexi.Tests
                     FlexiDataManager.write_data("PlayerName", "Joiner");
                     Host.LoadScene("multiplayer_menu");
                     FlexiMultiPlayerUtil.joinPort = port;
+                    MyWorld.flds = null;
                     Example.Scenes.Click("MenuController.button_join");
 
                     // The client sends its name only once the map's basic info has come; the server answers with the
@@ -37,7 +39,9 @@ namespace Flexi.Tests
                     Assert.True(WaitFor(() => { Host.Step(1); FPSPlayerNodeFm me = FlexiMineController.SP != null ? FPSPlayerNodeFm.get_local_entry() : null; return me != null && me.team_id > 0; }, 30000), "no player list entry from the server");
                     Assert.Equal("flexitest", Application.loadedLevelName);
                     Assert.True(FlexiNetworkManager.is_client());
+                    // the map's size from the server (a client makes no world of its own)
                     Assert.NotNull(MyWorld.flds);
+                    Assert.Equal(MyWorld.CHUNKMAX * MyWorld.CHUNKVMAX * MyWorld.CHUNKMAX, MyWorld.flds[0, 0].chunks.Length);
                     FPSPlayerNodeFm self = FPSPlayerNodeFm.get_local_entry();
                     Assert.Equal("Joiner", self.playerName);
                     Assert.True(FlexiNetworkManager.is_self_conn_id_synced);
@@ -50,6 +54,7 @@ namespace Flexi.Tests
                 finally
                 {
                     if (!server.HasExited) server.Kill(true);
+                    server.WaitForExit(5000);
                 }
             }
         }
@@ -58,7 +63,7 @@ namespace Flexi.Tests
         {
             string start = typeof(Example.Program).Assembly.Location;
             ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-            foreach (string a in new[] { start, "menu_dedicated_server", "--frames", "10000000", "-port", port.ToString(), "-maxp", "4" }) info.ArgumentList.Add(a);
+            foreach (string a in new[] { start, "menu_dedicated_server", "--frames", "10000000", "-nog", "-port", port.ToString(), "-maxp", "4" }) info.ArgumentList.Add(a);
             info.Environment["FLEXI_DATA_ROOT"] = Path.Combine(Host.DataRoot, "server");
             Process p = new Process { StartInfo = info };
             p.OutputDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
