@@ -1,110 +1,18 @@
 // The game's OtherPlayerController: a player's avatar (the network player prefab, the local player's own mesh) and the
-// driver mesh of a titan: owner and team, appearance, movement and animation states, effects, and the commands the
-// local player sends to the server, which passes them on to the clients.
+// driver mesh of a titan: owner and team, appearance, movement and animation states, effects, and its commands and
+// rpcs (plain calls that act where they are called, as the UNet stand-in has no weaver).
 using UnityEngine;
 using UnityEngine.Networking;
 
 public class OtherPlayerController : NetworkBehaviour
 {
-	// Commands go from a client to the server and rpcs from the server to the clients as these two messages (the
-	// game's own messages in FlexiRemoteMsg use 200-259). A command called on the server, or an rpc on a client,
-	// runs at once.
-	public const short CmdMsgId = 260;
-	public const short RpcMsgId = 261;
-
-	const int CMD_OWNER = 1;
-	const int CMD_SKIN = 2;
-	const int CMD_CLOAK = 3;
-	const int CMD_NAME = 4;
-	const int CMD_AXIS = 5;
-	const int CMD_CROUCH_ON = 6;
-	const int CMD_CROUCH_OFF = 7;
-	const int CMD_REQUEST_GET_INTO_TITAN = 8;
-	const int CMD_GET_INTO_TITAN = 9;
-	const int CMD_GET_OFF_TITAN = 10;
-	const int CMD_ENEMY_DAMAGE = 11;
-	const int CMD_ENEMY_DAMAGE_MES = 12;
-	const int CMD_ACTIVATE_TARGET = 13;
-	const int CMD_ROCKET_EXP = 14;
-	const int CMD_DEAD = 15;
-	const int CMD_RESPAWN = 16;
-
-	const int RPC_SKIN = 1;
-	const int RPC_CLOAK = 2;
-	const int RPC_NAME = 3;
-	const int RPC_AXIS = 4;
-	const int RPC_CROUCH_ON = 5;
-	const int RPC_CROUCH_OFF = 6;
-	const int RPC_REPLY_GET_INTO_TITAN = 7;
-	const int RPC_GET_INTO_TITAN = 8;
-	const int RPC_GET_OFF_TITAN = 9;
-	const int RPC_DEAD = 10;
-	const int RPC_RESPAWN = 11;
-
 	public const int MOVE_STOP = 0;
 	public const int MOVE_RUN = 1;
 	public const int MOVE_LEFT = 2;
 	public const int MOVE_RIGHT = 3;
 	public const int MOVE_BACK = 4;
 
-	/// <summary>
-	/// One command or rpc: the avatar's netId, what to run, and its arguments.
-	/// </summary>
-	public class OtherPlayerMsg : MessageBase
-	{
-		public NetworkInstanceId netId;
-		public int code;
-		public NetworkInstanceId target;
-		public int i0;
-		public int i1;
-		public int i2;
-		public float f0;
-		public Vector3 v0;
-		public Vector3 v1;
-		public bool b0;
-		public string s0 = string.Empty;
-		public int[] ints = new int[0];
-
-		public override void Serialize(NetworkWriter writer)
-		{
-			writer.Write(netId);
-			writer.WritePackedUInt32((uint)code);
-			writer.Write(target);
-			writer.WritePackedUInt32((uint)i0);
-			writer.WritePackedUInt32((uint)i1);
-			writer.WritePackedUInt32((uint)i2);
-			writer.Write(f0);
-			writer.Write(v0);
-			writer.Write(v1);
-			writer.Write(b0);
-			writer.Write(s0);
-			writer.WritePackedUInt32((uint)ints.Length);
-			for (int i = 0; i < ints.Length; i++) {
-				writer.WritePackedUInt32((uint)ints[i]);
-			}
-		}
-
-		public override void Deserialize(NetworkReader reader)
-		{
-			netId = reader.ReadNetworkId();
-			code = (int)reader.ReadPackedUInt32();
-			target = reader.ReadNetworkId();
-			i0 = (int)reader.ReadPackedUInt32();
-			i1 = (int)reader.ReadPackedUInt32();
-			i2 = (int)reader.ReadPackedUInt32();
-			f0 = reader.ReadSingle();
-			v0 = reader.ReadVector3();
-			v1 = reader.ReadVector3();
-			b0 = reader.ReadBoolean();
-			s0 = reader.ReadString();
-			ints = new int[(int)reader.ReadPackedUInt32()];
-			for (int i = 0; i < ints.Length; i++) {
-				ints[i] = (int)reader.ReadPackedUInt32();
-			}
-		}
-	}
-
-	// connection id of the player this avatar belongs to, set on the server by CmdOwner
+	// connection id of the player this avatar belongs to, set by CmdOwner
 	[SyncVar]
 	public int owner = -1;
 	public int player_team_id = -1;
@@ -143,16 +51,11 @@ public class OtherPlayerController : NetworkBehaviour
 	void Awake()
 	{
 		anim = GetComponent<Animator>();
-		if (FlexiNetworkManager.is_server()) {
-			NetworkServer.RegisterHandler(CmdMsgId, command_received);
-		} else if (FlexiNetworkManager.is_client()) {
-			FlexiNetworkManager.SP.client.RegisterHandler(RpcMsgId, rpc_received);
-		}
 	}
 
 	/// <summary>
-	/// The spawned avatar of the local player takes the place of the scene's SelfMesh under the player, and tells the
-	/// server its skin, cloak, name and, when already known, its connection id.
+	/// The spawned avatar of the local player takes the place of the scene's SelfMesh under the player, and sets its
+	/// skin, cloak, name and, when already known, its connection id.
 	/// </summary>
 	public override void OnStartLocalPlayer()
 	{
@@ -490,7 +393,7 @@ public class OtherPlayerController : NetworkBehaviour
 	}
 	#endregion
 
-	#region relays (a client's hits and explosions, done by the server)
+	#region relays (a client's hits and explosions)
 	public void RelayEnemyDamage(NetworkInstanceId p_enemy, float p_damage)
 	{
 		CmdEnemyDamage(p_enemy, p_damage);
@@ -516,94 +419,57 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	public void CmdOwner(int p_conn_id)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_OWNER);
-		msg.i0 = p_conn_id;
-		if (send_cmd(msg)) {
-			return;
-		}
 		owner = p_conn_id;
 	}
 
 	[Command]
 	public void CmdChangePlayerSkin(int[] p_skin_ind)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_SKIN);
-		msg.ints = p_skin_ind;
-		if (send_cmd(msg)) {
-			return;
-		}
 		RpcChangePlayerSkin(p_skin_ind);
 	}
 
 	[Command]
 	public void CmdChangePlayerCloak(int p_cloak_ind)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_CLOAK);
-		msg.i0 = p_cloak_ind;
-		if (send_cmd(msg)) {
-			return;
-		}
 		RpcChangePlayerCloak(p_cloak_ind);
 	}
 
 	[Command]
 	public void CmdChangePlayerName(string p_name)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_NAME);
-		msg.s0 = p_name;
-		if (send_cmd(msg)) {
-			return;
-		}
 		RpcChangePlayerName(p_name);
 	}
 
 	[Command]
 	public void CmdSetAxis(float p_axis)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_AXIS);
-		msg.f0 = p_axis;
-		if (send_cmd(msg)) {
-			return;
-		}
 		RpcSetAxis(p_axis);
 	}
 
 	[Command]
 	public void CmdCrouchOn()
 	{
-		if (send_cmd(new_msg(CMD_CROUCH_ON))) {
-			return;
-		}
 		RpcCrouchOn();
 	}
 
 	[Command]
 	public void CmdCrouchOff()
 	{
-		if (send_cmd(new_msg(CMD_CROUCH_OFF))) {
-			return;
-		}
 		RpcCrouchOff();
 	}
 
 	/// <summary>
-	/// A client asks for a seat; the server answers the asking client with a free seat (none when it is full).
+	/// A client asks for a seat and is answered with a free seat (none when it is full).
 	/// </summary>
 	[Command]
 	public void CmdRequestGetIntoTitan(int p_np, NetworkInstanceId p_titan)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_REQUEST_GET_INTO_TITAN);
-		msg.i0 = p_np;
-		msg.target = p_titan;
-		if (send_cmd(msg)) {
-			return;
-		}
 		TitanController titan_comp = find_titan(p_titan);
 		if (titan_comp == null) {
 			return;
 		}
 		int seat = titan_comp.get_available_seat_index();
-		if (seat != -1 && connectionToClient != null) {
+		if (seat != -1) {
 			TargetReplyGetIntoTitan(connectionToClient, p_titan, seat);
 		}
 	}
@@ -611,35 +477,18 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	public void CmdGetIntoTitan(NetworkInstanceId p_titan, int p_seat_index)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_GET_INTO_TITAN);
-		msg.target = p_titan;
-		msg.i0 = p_seat_index;
-		if (send_cmd(msg)) {
-			return;
-		}
 		RpcGetIntoTitan(p_titan, p_seat_index, owner);
 	}
 
 	[Command]
 	public void CmdGetOffTitan(NetworkInstanceId p_titan)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_GET_OFF_TITAN);
-		msg.target = p_titan;
-		if (send_cmd(msg)) {
-			return;
-		}
 		RpcGetOffTitan(p_titan, owner);
 	}
 
 	[Command]
 	void CmdEnemyDamage(NetworkInstanceId p_enemy, float p_damage)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_ENEMY_DAMAGE);
-		msg.target = p_enemy;
-		msg.f0 = p_damage;
-		if (send_cmd(msg)) {
-			return;
-		}
 		GameObject enemy = NetworkServer.FindLocalObject(p_enemy);
 		if (enemy != null) {
 			enemy.SendMessage("Damage", p_damage);
@@ -652,18 +501,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	void CmdEnemyDamageMes(NetworkInstanceId p_enemy, int p_owner, int p_weapon_id, float p_damage, Vector3 p_pos, int p_team_id, Vector3 p_s_pos, bool p_is_head)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_ENEMY_DAMAGE_MES);
-		msg.target = p_enemy;
-		msg.i0 = p_owner;
-		msg.i1 = p_weapon_id;
-		msg.i2 = p_team_id;
-		msg.f0 = p_damage;
-		msg.v0 = p_pos;
-		msg.v1 = p_s_pos;
-		msg.b0 = p_is_head;
-		if (send_cmd(msg)) {
-			return;
-		}
 		GameObject enemy = NetworkServer.FindLocalObject(p_enemy);
 		if (enemy != null) {
 			BulletMes mes = BulletMes.create_mes(p_owner, p_weapon_id, p_damage, p_pos, p_team_id, p_s_pos);
@@ -677,11 +514,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	void CmdActivateTarget(NetworkInstanceId p_target)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_ACTIVATE_TARGET);
-		msg.target = p_target;
-		if (send_cmd(msg)) {
-			return;
-		}
 		GameObject target_obj = NetworkServer.FindLocalObject(p_target);
 		if (target_obj != null) {
 			target_obj.SendMessage("command_activate_target");
@@ -692,11 +524,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	void CmdRocketExp(NetworkInstanceId p_rocket)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_ROCKET_EXP);
-		msg.target = p_rocket;
-		if (send_cmd(msg)) {
-			return;
-		}
 		GameObject rocket = NetworkServer.FindLocalObject(p_rocket);
 		if (rocket != null) {
 			rocket.SendMessage("exec_exp_effect");
@@ -706,20 +533,12 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	void CmdDead()
 	{
-		if (send_cmd(new_msg(CMD_DEAD))) {
-			return;
-		}
 		RpcDead();
 	}
 
 	[Command]
 	void CmdRespawn(Vector3 p_pos)
 	{
-		OtherPlayerMsg msg = new_msg(CMD_RESPAWN);
-		msg.v0 = p_pos;
-		if (send_cmd(msg)) {
-			return;
-		}
 		RpcRespawn(p_pos);
 	}
 	#endregion
@@ -728,18 +547,12 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcChangePlayerSkin(int[] p_skin_ind)
 	{
-		OtherPlayerMsg msg = new_msg(RPC_SKIN);
-		msg.ints = p_skin_ind;
-		send_rpc(msg);
 		change_skin(p_skin_ind);
 	}
 
 	[ClientRpc]
 	public void RpcChangePlayerCloak(int p_cloak_ind)
 	{
-		OtherPlayerMsg msg = new_msg(RPC_CLOAK);
-		msg.i0 = p_cloak_ind;
-		send_rpc(msg);
 		ChangePlayerCloak(p_cloak_ind);
 	}
 
@@ -747,9 +560,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcChangePlayerName(string p_name)
 	{
-		OtherPlayerMsg msg = new_msg(RPC_NAME);
-		msg.s0 = p_name;
-		send_rpc(msg);
 		if (p_name.Length > 10) {
 			p_name = p_name.Substring(0, 10);
 		}
@@ -762,9 +572,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcSetAxis(float p_axis)
 	{
-		OtherPlayerMsg msg = new_msg(RPC_AXIS);
-		msg.f0 = p_axis;
-		send_rpc(msg);
 		if (!is_local_mesh) {
 			set_axis(p_axis);
 		}
@@ -773,7 +580,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcCrouchOn()
 	{
-		send_rpc(new_msg(RPC_CROUCH_ON));
 		if (!is_local_mesh) {
 			crouch_on();
 		}
@@ -782,7 +588,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcCrouchOff()
 	{
-		send_rpc(new_msg(RPC_CROUCH_OFF));
 		if (!is_local_mesh) {
 			crouch_off();
 		}
@@ -791,27 +596,15 @@ public class OtherPlayerController : NetworkBehaviour
 	[TargetRpc]
 	public void TargetReplyGetIntoTitan(NetworkConnection p_conn, NetworkInstanceId p_titan, int p_seat_index)
 	{
-		if (FlexiNetworkManager.is_server() && p_conn.connectionId != 0) {
-			OtherPlayerMsg msg = new_msg(RPC_REPLY_GET_INTO_TITAN);
-			msg.target = p_titan;
-			msg.i0 = p_seat_index;
-			p_conn.Send(RpcMsgId, msg);
-			return;
-		}
 		vp_FPSPlayer.SP.reply_get_into_titan(p_titan, p_seat_index);
 	}
 
 	/// <summary>
-	/// A player boarded: every copy of the vehicle holds it in that seat, and its avatar shows it seated.
+	/// A player boarded: the vehicle holds it in that seat, and its avatar shows it seated.
 	/// </summary>
 	[ClientRpc]
 	public void RpcGetIntoTitan(NetworkInstanceId p_titan, int p_seat_index, int p_np)
 	{
-		OtherPlayerMsg msg = new_msg(RPC_GET_INTO_TITAN);
-		msg.target = p_titan;
-		msg.i0 = p_seat_index;
-		msg.i1 = p_np;
-		send_rpc(msg);
 		TitanController titan_comp = find_titan(p_titan);
 		if (titan_comp != null) {
 			titan_comp.get_in_and_set_rider(p_seat_index, netId, p_np);
@@ -821,10 +614,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcGetOffTitan(NetworkInstanceId p_titan, int p_np)
 	{
-		OtherPlayerMsg msg = new_msg(RPC_GET_OFF_TITAN);
-		msg.target = p_titan;
-		msg.i0 = p_np;
-		send_rpc(msg);
 		TitanController titan_comp = find_titan(p_titan);
 		if (titan_comp != null) {
 			titan_comp.remove_rider_by_np(p_np);
@@ -838,7 +627,6 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	void RpcDead()
 	{
-		send_rpc(new_msg(RPC_DEAD));
 		if (!is_local_mesh) {
 			gene_ragdoll();
 			invisible_mesh();
@@ -848,42 +636,12 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	void RpcRespawn(Vector3 p_pos)
 	{
-		OtherPlayerMsg msg = new_msg(RPC_RESPAWN);
-		msg.v0 = p_pos;
-		send_rpc(msg);
 		if (!is_local_mesh) {
 			visible_mesh();
 			rpc_show_spawn_effect(p_pos);
 		}
 	}
 	#endregion
-
-	#region message passing
-	private OtherPlayerMsg new_msg(int p_code)
-	{
-		OtherPlayerMsg msg = new OtherPlayerMsg();
-		msg.netId = netId;
-		msg.code = p_code;
-		return msg;
-	}
-
-	// On a client a command goes to the server (true); on the server or offline it runs here (false).
-	private bool send_cmd(OtherPlayerMsg p_msg)
-	{
-		if (!FlexiNetworkManager.is_client()) {
-			return false;
-		}
-		FlexiNetworkManager.SP.client.Send(CmdMsgId, p_msg);
-		return true;
-	}
-
-	// The server passes an rpc on to the clients; it runs on the server too (a host is also a client).
-	private void send_rpc(OtherPlayerMsg p_msg)
-	{
-		if (FlexiNetworkManager.is_server()) {
-			NetworkServer.SendToAll(RpcMsgId, p_msg);
-		}
-	}
 
 	private static TitanController find_titan(NetworkInstanceId p_titan)
 	{
@@ -893,63 +651,4 @@ public class OtherPlayerController : NetworkBehaviour
 		}
 		return titan.GetComponent<TitanController>();
 	}
-
-	private static OtherPlayerController find_comp(NetworkInstanceId p_net_id)
-	{
-		GameObject obj = FlexiNetworkManager.get_player_obj_in_multi(p_net_id);
-		if (obj == null) {
-			return null;
-		}
-		return obj.GetComponent<OtherPlayerController>();
-	}
-
-	private static void command_received(NetworkMessage netMsg)
-	{
-		OtherPlayerMsg m = netMsg.ReadMessage<OtherPlayerMsg>();
-		OtherPlayerController comp = find_comp(m.netId);
-		if (comp == null) {
-			return;
-		}
-		switch (m.code) {
-		case CMD_OWNER: comp.CmdOwner(m.i0); break;
-		case CMD_SKIN: comp.CmdChangePlayerSkin(m.ints); break;
-		case CMD_CLOAK: comp.CmdChangePlayerCloak(m.i0); break;
-		case CMD_NAME: comp.CmdChangePlayerName(m.s0); break;
-		case CMD_AXIS: comp.CmdSetAxis(m.f0); break;
-		case CMD_CROUCH_ON: comp.CmdCrouchOn(); break;
-		case CMD_CROUCH_OFF: comp.CmdCrouchOff(); break;
-		case CMD_REQUEST_GET_INTO_TITAN: comp.CmdRequestGetIntoTitan(m.i0, m.target); break;
-		case CMD_GET_INTO_TITAN: comp.CmdGetIntoTitan(m.target, m.i0); break;
-		case CMD_GET_OFF_TITAN: comp.CmdGetOffTitan(m.target); break;
-		case CMD_ENEMY_DAMAGE: comp.CmdEnemyDamage(m.target, m.f0); break;
-		case CMD_ENEMY_DAMAGE_MES: comp.CmdEnemyDamageMes(m.target, m.i0, m.i1, m.f0, m.v0, m.i2, m.v1, m.b0); break;
-		case CMD_ACTIVATE_TARGET: comp.CmdActivateTarget(m.target); break;
-		case CMD_ROCKET_EXP: comp.CmdRocketExp(m.target); break;
-		case CMD_DEAD: comp.CmdDead(); break;
-		case CMD_RESPAWN: comp.CmdRespawn(m.v0); break;
-		}
-	}
-
-	private static void rpc_received(NetworkMessage netMsg)
-	{
-		OtherPlayerMsg m = netMsg.ReadMessage<OtherPlayerMsg>();
-		OtherPlayerController comp = find_comp(m.netId);
-		if (comp == null) {
-			return;
-		}
-		switch (m.code) {
-		case RPC_SKIN: comp.RpcChangePlayerSkin(m.ints); break;
-		case RPC_CLOAK: comp.RpcChangePlayerCloak(m.i0); break;
-		case RPC_NAME: comp.RpcChangePlayerName(m.s0); break;
-		case RPC_AXIS: comp.RpcSetAxis(m.f0); break;
-		case RPC_CROUCH_ON: comp.RpcCrouchOn(); break;
-		case RPC_CROUCH_OFF: comp.RpcCrouchOff(); break;
-		case RPC_REPLY_GET_INTO_TITAN: comp.TargetReplyGetIntoTitan(netMsg.conn, m.target, m.i0); break;
-		case RPC_GET_INTO_TITAN: comp.RpcGetIntoTitan(m.target, m.i0, m.i1); break;
-		case RPC_GET_OFF_TITAN: comp.RpcGetOffTitan(m.target, m.i0); break;
-		case RPC_DEAD: comp.RpcDead(); break;
-		case RPC_RESPAWN: comp.RpcRespawn(m.v0); break;
-		}
-	}
-	#endregion
 }
