@@ -14,9 +14,9 @@ namespace Flexi.Tests
         [Fact]
         public void J06_ScanPlaceRotatedAndUndo()
         {
-            StartAdminEdit();
             try
             {
+                StartAdminEdit();
                 MyWorld.setBlock(31, 3, 21, flexi_block_util.BRICK);
                 MyWorld.setBlock(32, 3, 21, flexi_block_util.GLASS);
                 MyWorld.setBlock(32, 4, 21, flexi_block_util.BRICK);
