@@ -21,6 +21,10 @@ namespace Example
             Add<FlexiSystemSetup>("FlexiSystemSetup");
 
             GameObject controller = Obj("MenuController", null, typeof(GenerateTerrainParams));
+            // the menu's terrain settings for new maps: plan objects (trees, rocks, towers), the pixel-map town and the dungeon
+            TerrainParams terrain = controller.GetComponent<GenerateTerrainParams>().terrain_params;
+            terrain.is_put_plan_objs = terrain.is_generate_tree = terrain.is_generate_rock = terrain.is_generate_watch_tower = true;
+            terrain.is_put_obj_by_pixel = terrain.is_pro_dungeon = true;
             ugui_adventure_ui ui = controller.AddComponent<ugui_adventure_ui>();
             ui.contents_map = Add<contents_adv_map>("contents_map").gameObject;
             entry_adv_map row = Blank(Add<entry_adv_map>("entry_adv_map"));
