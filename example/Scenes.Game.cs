@@ -441,25 +441,29 @@ namespace Example
         }
 
         // a vehicle the player boards: its body (tag "titan" for the player's scanner), seats, weapons and the mesh that
-        // a titan's pilot controls
+        // a titan's pilot controls. A titan's body is 3 high (its colliders are off while it is ridden); a car or a
+        // truck is an open chassis 1 high with its seats on top, and its layer is the player's while it is ridden
+        // (vp_FPSPlayer sends changer_layers 8, then 24 when the rider gets off).
         static GameObject Titan(string name, int type)
         {
-            GameObject go = Prefab(name, typeof(BoxCollider), typeof(Rigidbody), typeof(Target), typeof(OtherPlayerController), typeof(TitanController));
+            GameObject go = Prefab(name, typeof(BoxCollider), typeof(Rigidbody), typeof(Target), typeof(OtherPlayerController), typeof(TitanController), typeof(FlexiLayerSwitcher));
             go.tag = "titan";
             go.layer = 24;
-            go.GetComponent<BoxCollider>().center = new Vector3(0f, 1.5f, 0f);
-            go.GetComponent<BoxCollider>().size = new Vector3(2f, 3f, 2f);
+            go.GetComponent<FlexiLayerSwitcher>().change_objs = new GameObject[] { go };
             go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
             Blank(go.GetComponent<OtherPlayerController>());
             TitanController titan = go.GetComponent<TitanController>();
             titan.titan_type = type == 0 ? TitanController.TYPE_TITAN : type;
+            float height = titan.titan_type == TitanController.TYPE_TITAN ? 3f : 1f;
+            go.GetComponent<BoxCollider>().center = new Vector3(0f, height / 2f, 0f);
+            go.GetComponent<BoxCollider>().size = new Vector3(2f, height, 2f);
             titan.max_riders = titan.titan_type == TitanController.TYPE_TITAN ? 1 : 4;
             titan.m_seat_info = new TitanController.SeatInfo[titan.max_riders];
             for (int i = 0; i < titan.max_riders; i++)
             {
                 titan.m_seat_info[i] = new TitanController.SeatInfo();
                 titan.m_seat_info[i].seat_obj = Obj("seat_" + i, go.transform);
-                titan.m_seat_info[i].seat_obj.transform.localPosition = new Vector3(i % 2 == 0 ? -0.5f : 0.5f, 1f, i < 2 ? 0.5f : -0.5f);
+                titan.m_seat_info[i].seat_obj.transform.localPosition = new Vector3(i % 2 == 0 ? -0.5f : 0.5f, height + 0.05f, i < 2 ? 0.5f : -0.5f);
                 titan.m_seat_info[i].get_off_pos = new Vector3(2f, 0f, 0f);
             }
             // the titan's guns (titanmsg, titangl, titanfire), the car's and truck's (vclmg, vclrocket)

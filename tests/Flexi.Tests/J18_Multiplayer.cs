@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.Networking;
 using Xunit;
 
 namespace Flexi.Tests
@@ -15,7 +16,7 @@ namespace Flexi.Tests
     {
         // A dedicated server booted from the command line in a second process of the start (-nog takes no value, so
         // -port after it is still read); this process joins it through multiplayer_menu, gets the map and the player
-        // list with its name and team, and leaves.
+        // list with its name and team, chats, and leaves.
         [Fact]
         public void J18_ClientJoinsDedicatedServerOverLoopback()
         {
@@ -47,6 +48,19 @@ namespace Flexi.Tests
                     Assert.True(FlexiNetworkManager.is_self_conn_id_synced);
                     Assert.Equal(1, self.team_id);
 
+                    // Chat as a player does (B opens the input, Return ends the edit); the server relays it (219 in,
+                    // 220 out) to the other players, here a second plain connection standing for one.
+                    string heard = null;
+                    NetworkClient other = new NetworkClient();
+                    other.RegisterHandler(220, m => heard = m.ReadMessage<FlexiRemoteMsg.ChatMesMsg>().message);
+                    other.Connect("127.0.0.1", port);
+                    Assert.True(WaitFor(() => { Host.Step(1); return serverLog.Count(l => l.Contains("OnPlayerConnected called")) == 2; }, 20000), "no second connection");
+                    Key(KeyCode.B);
+                    FlexiChatManager.SP.input_comp.text = "hello server";
+                    Key(KeyCode.Return);
+                    Assert.True(WaitFor(() => { Host.Step(1); return heard != null; }, 20000), "the server did not relay the chat");
+                    Assert.Equal("hello server", heard);
+
                     FlexiNetworkManager.shutdown_network();
                     Host.Step(2);
                     Assert.True(WaitFor(() => serverLog.Contains("OnPlayerDisconnected called!!!"), 20000), "the server did not see the client leave");
@@ -72,6 +86,14 @@ namespace Flexi.Tests
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
             return p;
+        }
+
+        static void Key(KeyCode key)
+        {
+            Host.PressKey(key);
+            Host.Step(1);
+            Host.ReleaseKey(key);
+            Host.Step(1);
         }
 
         static bool WaitFor(Func<bool> done, int ms)
