@@ -466,12 +466,15 @@ namespace Example
                 titan.m_seat_info[i].seat_obj.transform.localPosition = new Vector3(i % 2 == 0 ? -0.5f : 0.5f, height + 0.05f, i < 2 ? 0.5f : -0.5f);
                 titan.m_seat_info[i].get_off_pos = new Vector3(2f, 0f, 0f);
             }
-            // the titan's guns (titanmsg, titangl, titanfire), the car's and truck's (vclmg, vclrocket)
+            // the titan's guns (titanmsg, titangl, titanfire), the car's and truck's (vclmg, vclrocket), loaded, from
+            // slot 4 on: the pilot takes slot 4 in hand (UserPlayer.set_weapon_and_cash)
             string[] guns = titan.titan_type == TitanController.TYPE_TITAN ? new[] { "titanmsg", "titangl", "titanfire" } : new[] { "vclmg", "vclrocket" };
             for (int i = 0; i < guns.Length; i++)
             {
-                titan.weapon_slots[i] = (short)ShopItem.GetShopItem(guns[i]).icon_id;
-                titan.weapon_slots_num[i] = 1;
+                titan.weapon_slots[3 + i] = (short)ShopItem.GetShopItem(guns[i]).icon_id;
+                titan.weapon_slots_num[3 + i] = 1;
+                titan.weapon_slots_current_ammos[3 + i] = ShopItem.GetWeaponMagSize(guns[i]);
+                titan.weapon_slots_stock_ammos[3 + i] = titan.weapon_slots_current_ammos[3 + i] * ShopItem.GetWeaponMags(guns[i]);
             }
             titan.highlight_obj = Obj("highlight", go.transform);
             return Host.MakePrefab(go);

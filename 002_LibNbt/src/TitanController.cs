@@ -230,18 +230,30 @@ public class TitanController : NetworkBehaviour
 	#endregion
 
 	#region messages from the player and its scanner
-	// The pilot of a titan is inside it: the titan's colliders are off while it is ridden.
+	// The pilot of a titan is inside it and carries it: the titan's colliders are off and its body does not fall
+	// while it is ridden.
 	public void collider_off()
 	{
 		foreach (Collider c in GetComponentsInChildren<Collider>()) {
 			c.enabled = false;
 		}
+		set_kinematic(true);
 	}
 
 	public void collider_on()
 	{
 		foreach (Collider c in GetComponentsInChildren<Collider>()) {
 			c.enabled = true;
+		}
+		set_kinematic(false);
+	}
+
+	private void set_kinematic(bool p_on)
+	{
+		Rigidbody body = GetComponent<Rigidbody>();
+		if (body != null) {
+			body.isKinematic = p_on;
+			body.velocity = Vector3.zero;
 		}
 	}
 

@@ -5,49 +5,98 @@ namespace Flexi.Tests
 {
     public class J15_Vehicles : GameSceneTest
     {
-        // A car called next to the player is picked up by the player's scanner (the ride button shows); holding V
-        // boards it in the pilot's seat, the move keys drive it with the player in its seat, F2 moves the player to
-        // seat 1 (the car stops taking the keys) and V gets the player off beside it.
+        // A truck called next to the player is picked up by the player's scanner (the ride button shows); holding V
+        // boards it as pilot with its machine gun in hand (Space fires it), W and D drive and turn it with the player
+        // in its seat, F2 moves the player to seat 1 (the truck stops, the player's own weapons come back) and V gets
+        // the player off beside it.
         [Fact]
         public void J15_BoardDriveChangeSeatAndLeave()
         {
             StartGame();
             Land();
             Ready();
-            FlexiObjectSpawn.SP.spawn_titan(TitanController.TYPE_CAR, vp_FPSPlayer.SP.transform.position + new Vector3(1.5f, 0.2f, 0f));
+            short own_weapon = UserPlayer.local_player.weapon_slots[3];
+            FlexiObjectSpawn.SP.spawn_titan(TitanController.TYPE_TRUCK, vp_FPSPlayer.SP.transform.position + new Vector3(1.5f, 0.2f, 0f));
             Host.Step(10);
             vp_FPSPlayer player = vp_FPSPlayer.SP;
             Assert.NotNull(player.selected_titan_obj);
             Assert.True(player.titan_ride_button_obj.activeSelf);
-            TitanController car = player.selected_titan_obj.GetComponent<TitanController>();
+            TitanController truck = player.selected_titan_obj.GetComponent<TitanController>();
 
             Host.PressKey(KeyCode.V);
             Host.Step(90);
             Host.ReleaseKey(KeyCode.V);
             Host.Step(5);
             Assert.True(player.is_riding_titan);
-            Assert.Equal(TitanController.TYPE_CAR, player.riding_titan_type);
+            Assert.Equal(TitanController.TYPE_TRUCK, player.riding_titan_type);
             Assert.Equal(TitanController.POS_PILOT, player.current_seat_index);
-            Assert.True(car.is_user_input);
+            Assert.Equal(ShopItem.GetShopItem("vclmg").icon_id, player.CurrentShooter.weapon_id);
+            int ammo = player.CurrentShooter.AmmoCount;
+            Tap(KeyCode.Space);
+            Assert.Equal(ammo - 1, (int)player.CurrentShooter.AmmoCount);
 
-            Vector3 start = car.transform.position;
+            Vector3 start = truck.transform.position, heading = truck.transform.forward;
             Host.PressKey(KeyCode.W);
+            Host.PressKey(KeyCode.D);
             Host.Step(60);
             Host.ReleaseKey(KeyCode.W);
-            Assert.True(Vector3.Dot(car.transform.position - start, car.transform.forward) > 2f);
-            Assert.True(Vector3.Distance(player.transform.position, car.m_seat_info[0].seat_obj.transform.position) < 0.01f);
+            Host.ReleaseKey(KeyCode.D);
+            Assert.True(Vector3.Dot(truck.transform.position - start, heading) > 2f);
+            Assert.True(Vector3.Angle(heading, truck.transform.forward) > 30f);
+            Assert.True(Vector3.Distance(player.transform.position, truck.m_seat_info[0].seat_obj.transform.position) < 0.01f);
 
             Tap(KeyCode.F2);
+            Host.Step(1);
             Assert.Equal(1, player.current_seat_index);
-            Assert.Null(car.m_riders[0]);
-            Assert.NotNull(car.m_riders[1]);
-            Assert.False(car.is_user_input);
+            Assert.Null(truck.m_riders[0]);
+            Assert.NotNull(truck.m_riders[1]);
+            Assert.Equal(0f, truck.speed);
+            Assert.Equal(own_weapon, (short)UserPlayer.local_player.weapon_slots[3]);
+            Assert.True(Vector3.Distance(player.transform.position, truck.m_seat_info[1].seat_obj.transform.position) < 0.01f);
 
             Tap(KeyCode.V);
             Assert.False(player.is_riding_titan);
             Assert.Equal(TitanController.TYPE_NONE, player.riding_titan_type);
-            Assert.All(car.m_riders, rider => Assert.Null(rider));
+            Assert.All(truck.m_riders, rider => Assert.Null(rider));
             Assert.Null(player.selected_titan_obj);
+            Assert.True(Vector3.Distance(player.transform.position, truck.transform.position + 2f * truck.transform.right) < 0.5f);
+        }
+
+        // A titan has one seat and no seat change: its pilot carries it (it walks where the player walks, with its
+        // guns in hand) and leaves it standing where it got off.
+        [Fact]
+        public void J15_TitanWalksWithItsPilot()
+        {
+            StartGame();
+            Land();
+            Ready();
+            FlexiObjectSpawn.SP.spawn_titan(TitanController.TYPE_TITAN, vp_FPSPlayer.SP.transform.position + new Vector3(1.5f, 0.2f, 0f));
+            Host.Step(10);
+            vp_FPSPlayer player = vp_FPSPlayer.SP;
+            GameObject titan = player.selected_titan_obj;
+            Host.PressKey(KeyCode.V);
+            Host.Step(90);
+            Host.ReleaseKey(KeyCode.V);
+            Host.Step(5);
+            Assert.True(player.is_riding_titan);
+            Assert.Equal(ShopItem.GetShopItem("titanmsg").icon_id, player.CurrentShooter.weapon_id);
+
+            Vector3 start = titan.transform.position;
+            Host.PressKey(KeyCode.W);
+            Host.Step(30);
+            Host.ReleaseKey(KeyCode.W);
+            Host.Step(30);
+            Assert.True(Vector3.Distance(titan.transform.position, start) > 2f);
+            Assert.True(Vector3.Distance(titan.transform.position, player.transform.position) < 0.01f);
+            Tap(KeyCode.F2);
+            Assert.Equal(TitanController.POS_PILOT, player.current_seat_index);
+
+            Vector3 left_at = titan.transform.position;
+            Tap(KeyCode.V);
+            Host.Step(10);
+            Assert.False(player.is_riding_titan);
+            Assert.Null(titan.transform.parent);
+            Assert.True(Vector3.Distance(titan.transform.position, left_at) < 0.2f);
         }
     }
 }

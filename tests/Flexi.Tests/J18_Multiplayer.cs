@@ -16,7 +16,7 @@ namespace Flexi.Tests
     {
         // A dedicated server booted from the command line in a second process of the start (-nog takes no value, so
         // -port after it is still read); this process joins it through multiplayer_menu, gets the map and the player
-        // list with its name and team, chats, and leaves.
+        // list with its name and team, gets the map's blocks, chats, and leaves.
         [Fact]
         public void J18_ClientJoinsDedicatedServerOverLoopback()
         {
@@ -43,6 +43,9 @@ namespace Flexi.Tests
                     // the map's size from the server (a client makes no world of its own)
                     Assert.NotNull(MyWorld.flds);
                     Assert.Equal(MyWorld.CHUNKMAX * MyWorld.CHUNKVMAX * MyWorld.CHUNKMAX, MyWorld.flds[0, 0].chunks.Length);
+                    // and its blocks: every chunk comes from the server (the field it generated; no map file here)
+                    Assert.True(WaitFor(() => { Host.Step(1); return MyWorld.flds[0, 0].chunks.All(c => c.network_stats == 2); }, 20000), "the chunks were not synced");
+                    Assert.Contains(MyWorld.flds[0, 0].blocks, b => b != 0);
                     FPSPlayerNodeFm self = FPSPlayerNodeFm.get_local_entry();
                     Assert.Equal("Joiner", self.playerName);
                     Assert.True(FlexiNetworkManager.is_self_conn_id_synced);
@@ -54,16 +57,17 @@ namespace Flexi.Tests
                     NetworkClient other = new NetworkClient();
                     other.RegisterHandler(220, m => heard = m.ReadMessage<FlexiRemoteMsg.ChatMesMsg>().message);
                     other.Connect("127.0.0.1", port);
-                    Assert.True(WaitFor(() => { Host.Step(1); return serverLog.Count(l => l.Contains("OnPlayerConnected called")) == 2; }, 20000), "no second connection");
+                    Assert.True(WaitFor(() => { Host.Step(1); return serverLog.Count(l => l == "OnServerConnect") == 2; }, 20000), "no second connection");
                     Key(KeyCode.B);
                     FlexiChatManager.SP.input_comp.text = "hello server";
                     Key(KeyCode.Return);
                     Assert.True(WaitFor(() => { Host.Step(1); return heard != null; }, 20000), "the server did not relay the chat");
                     Assert.Equal("hello server", heard);
 
+                    other.Shutdown();
                     FlexiNetworkManager.shutdown_network();
                     Host.Step(2);
-                    Assert.True(WaitFor(() => serverLog.Contains("OnPlayerDisconnected called!!!"), 20000), "the server did not see the client leave");
+                    Assert.True(WaitFor(() => serverLog.Count(l => l == "OnPlayerDisconnected called!!!") == 2, 20000), "the server did not see the clients leave");
                 }
                 finally
                 {

@@ -24,7 +24,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		}
 
 		public static implicit operator ObscuredString(string value) { return value == null ? null : new ObscuredString(value); }
-		public static implicit operator string(ObscuredString value) { return ReferenceEquals(value, null) ? null : value.GetDecrypted(); }
 
 		public static bool operator ==(ObscuredString a, ObscuredString b)
 		{

@@ -13,24 +13,16 @@ namespace UnityEngine
     {
         public static int targetFrameRate = -1;
         public static bool runInBackground;
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static string version { get { return "1.0"; } }
 
         // All three folders live under one data root: FLEXI_DATA_ROOT, else ./flexi_data.
         public static string dataPath { get { return Path.Combine(Host.DataRoot, "Data"); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
         public static string persistentDataPath { get { return Path.Combine(Host.DataRoot, "persistent"); } }
-        public static string temporaryCachePath { get { return Path.Combine(Host.DataRoot, "cache"); } }
 
         public static string loadedLevelName { get { return Host.s_LoadedScene; } }
-        public static int loadedLevel { get { return Host.SceneIndex(Host.s_LoadedScene); } }
-        public static int levelCount { get { return Host.SceneNames.Count; } }
 
         public static void LoadLevel(string name) { Host.RequestScene(name); }
-        public static void LoadLevel(int index) { Host.RequestScene(Host.SceneNames[index]); }
 
         public static void Quit() { Host.s_QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
@@ -39,17 +31,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal string m_Name;
-        public string name { get { return m_Name; } }
-        public int buildIndex { get { return Host.SceneIndex(m_Name); } }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Host.RequestScene(sceneName); }
         public static void LoadScene(int sceneBuildIndex) { Host.RequestScene(Host.SceneNames[sceneBuildIndex]); }
-        public static Scene GetActiveScene() { return new Scene { m_Name = Host.s_LoadedScene }; }
     }
 }

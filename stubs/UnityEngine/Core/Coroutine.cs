@@ -34,10 +34,5 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public bool allowSceneActivation = true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 }

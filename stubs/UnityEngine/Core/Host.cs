@@ -119,9 +119,6 @@ namespace UnityEngine
             }
         }
 
-        // Runs what is due now outside a frame (a test calling a handler): Start of new scripts.
-        public static void RunPendingStarts() { RunStarts(); }
-
         // ---------- objects and lifecycle ----------
 
         internal static IEnumerable<GameObject> SceneObjects()
@@ -345,11 +342,6 @@ namespace UnityEngine
             s_Invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Exists(e => e.owner == owner && (method == null || e.method == method));
-        }
-
         static void TickInvokes()
         {
             foreach (InvokeEntry e in s_Invokes.ToArray())
@@ -378,7 +370,6 @@ namespace UnityEngine
             foreach (GameObject go in s_Objects.ToArray())
                 if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_DontDestroyOnLoad) DestroyNow(go);
             s_LoadedScene = name;
-            Time.s_LevelLoadTime = Time.s_Time;
             Debug.Log("Loading scene " + name);
             Build(() => SceneBuilder?.Invoke(name));
             int index = SceneIndex(name);
@@ -414,7 +405,7 @@ namespace UnityEngine
             s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Deferred.Clear();
             s_Coroutines.Clear(); s_Invokes.Clear(); s_DestroyQueue.Clear(); s_TimedDestroys.Clear();
             s_PendingScene = null; s_LoadedScene = ""; s_QuitRequested = false; s_BuildDepth = 0; ExecutionOrder.Clear();
-            Time.s_Time = 0f; Time.s_Unscaled = 0f; Time.s_FrameCount = 0; Time.s_LevelLoadTime = 0f; Time.timeScale = 1f;
+            Time.s_Time = 0f; Time.s_Unscaled = 0f; Time.s_FrameCount = 0; Time.timeScale = 1f;
             Input.Clear();
             PlayerPrefs.Unload();
             Debug.errorCount = 0; Debug.lastError = null; Debug.ClearListeners();

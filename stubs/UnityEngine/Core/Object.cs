@@ -5,8 +5,6 @@ using System.Threading;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
-
     public class Object
     {
         static int s_NextId;
@@ -14,8 +12,6 @@ namespace UnityEngine
         internal static int NextId() { return Interlocked.Increment(ref s_NextId); }
         internal string m_Name = "";
         internal bool m_Destroyed;
-
-        public HideFlags hideFlags;
 
         public string name
         {
@@ -65,8 +61,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Host.DestroyNow(obj);
         }
-        public static void DestroyObject(Object obj) { Destroy(obj); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object target)
         {

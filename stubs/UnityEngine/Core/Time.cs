@@ -3,21 +3,16 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static float s_Time, s_LevelLoadTime, s_Unscaled;
+        internal static float s_Time, s_Unscaled;
         internal static int s_FrameCount;
 
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 0.3333333f;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return Host.DeltaTime * timeScale; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledDeltaTime { get { return Host.DeltaTime; } }
-        public static float unscaledTime { get { return s_Unscaled; } }
         public static float realtimeSinceStartup { get { return s_Unscaled; } }
-        public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
-        public static float fixedTime { get { return s_Time; } }
         public static int frameCount { get { return s_FrameCount; } }
     }
 }

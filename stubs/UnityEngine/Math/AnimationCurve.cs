@@ -16,8 +16,6 @@ namespace UnityEngine
 
 	public struct Keyframe
 	{
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
 			this.time = time;
@@ -65,28 +63,6 @@ namespace UnityEngine
 		public int length { get { return m_Keys.Count; } }
 
 		public Keyframe this[int index] { get { return m_Keys[index]; } }
-
-		// Returns the index of the new key, or -1 when a key already sits at that time.
-		public int AddKey(Keyframe key)
-		{
-			int i = 0;
-			while (i < m_Keys.Count && m_Keys[i].time < key.time)
-				i++;
-			if (i < m_Keys.Count && m_Keys[i].time == key.time)
-				return -1;
-			m_Keys.Insert(i, key);
-			return i;
-		}
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-		public int MoveKey(int index, Keyframe key)
-		{
-			m_Keys.RemoveAt(index);
-			return AddKey(key);
-		}
-
-		public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
 
 		public float Evaluate(float time)
 		{

@@ -8,13 +8,7 @@ namespace UnityEngine
 	public struct BoneWeight
 	{
 		public int boneIndex0 { get; set; }
-		public int boneIndex1 { get; set; }
-		public int boneIndex2 { get; set; }
-		public int boneIndex3 { get; set; }
 		public float weight0 { get; set; }
-		public float weight1 { get; set; }
-		public float weight2 { get; set; }
-		public float weight3 { get; set; }
 	}
 
 	// Arrays go in and out as copies, as in Unity, and are never changed in place, so a shallow copy of a
@@ -44,24 +38,6 @@ namespace UnityEngine
 		public Color[] colors { get { return Copy(m_Colors); } set { m_Colors = Copy(value); } }
 		public BoneWeight[] boneWeights { get { return Copy(m_BoneWeights); } set { m_BoneWeights = Copy(value); } }
 		public Matrix4x4[] bindposes { get { return Copy(m_Bindposes); } set { m_Bindposes = Copy(value); } }
-
-		public Color32[] colors32
-		{
-			get
-			{
-				Color32[] r = new Color32[m_Colors.Length];
-				for (int i = 0; i < r.Length; i++)
-					r[i] = m_Colors[i];
-				return r;
-			}
-			set
-			{
-				Color32[] v = value ?? new Color32[0];
-				m_Colors = new Color[v.Length];
-				for (int i = 0; i < v.Length; i++)
-					m_Colors[i] = v[i];
-			}
-		}
 
 		public int vertexCount { get { return m_Vertices.Length; } }
 
@@ -110,23 +86,7 @@ namespace UnityEngine
 			RecalculateBounds();
 		}
 
-		public void SetTriangles(List<int> triangles, int submesh) { SetTriangles(triangles.ToArray(), submesh); }
-
 		public int[] GetTriangles(int submesh) { return Copy(m_SubMeshes[submesh]); }
-
-		public void SetVertices(List<Vector3> inVertices) { m_Vertices = inVertices.ToArray(); }
-		public void SetNormals(List<Vector3> inNormals) { m_Normals = inNormals.ToArray(); }
-		public void SetColors(List<Color> inColors) { m_Colors = inColors.ToArray(); }
-
-		public void SetColors(List<Color32> inColors) { colors32 = inColors.ToArray(); }
-
-		public void SetUVs(int channel, List<Vector2> uvs)
-		{
-			if (channel == 0)
-				m_UV = uvs.ToArray();
-			else if (channel == 1)
-				m_UV2 = uvs.ToArray();
-		}
 
 		// Smooth normals: each vertex gets the area-weighted sum of its triangles' face normals.
 		// A front face winds clockwise seen from its front, as in Unity.
@@ -182,9 +142,5 @@ namespace UnityEngine
 			m_SubMeshes = new List<int[]> { new int[0] };
 			m_Bounds = new Bounds();
 		}
-
-		// Nothing to do without a GPU.
-		public void MarkDynamic() { }
-		public void Optimize() { }
 	}
 }

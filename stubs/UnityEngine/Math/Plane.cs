@@ -4,24 +4,12 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	// Points p on the plane satisfy Dot(normal, p) + distance == 0.
+	// Points p on the plane satisfy Dot(normal, p) + m_Distance == 0.
 	[Serializable]
 	public struct Plane
 	{
 		Vector3 m_Normal;
 		float m_Distance;
-
-		public Plane(Vector3 inNormal, Vector3 inPoint)
-		{
-			m_Normal = inNormal.normalized;
-			m_Distance = -Vector3.Dot(m_Normal, inPoint);
-		}
-
-		public Plane(Vector3 inNormal, float d)
-		{
-			m_Normal = inNormal.normalized;
-			m_Distance = d;
-		}
 
 		public Plane(Vector3 a, Vector3 b, Vector3 c)
 		{
@@ -29,33 +17,11 @@ namespace UnityEngine
 			m_Distance = -Vector3.Dot(m_Normal, a);
 		}
 
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-		public Plane flipped { get { return new Plane(-m_Normal, -m_Distance); } }
+		public Vector3 normal { get { return m_Normal; } }
 
-		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint) { this = new Plane(inNormal, inPoint); }
-		public void Set3Points(Vector3 a, Vector3 b, Vector3 c) { this = new Plane(a, b, c); }
 		public void Flip() { m_Normal = -m_Normal; m_Distance = -m_Distance; }
 
 		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-		public bool GetSide(Vector3 point) { return GetDistanceToPoint(point) > 0f; }
-		public bool SameSide(Vector3 inPt0, Vector3 inPt1) { return GetSide(inPt0) == GetSide(inPt1); }
-
-		public Vector3 ClosestPointOnPlane(Vector3 point) { return point - m_Normal * GetDistanceToPoint(point); }
-
-		// enter is the distance along the ray; false when parallel or the plane is behind (enter is then negative).
-		public bool Raycast(Ray ray, out float enter)
-		{
-			float vdot = Vector3.Dot(ray.direction, m_Normal);
-			float ndot = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
-			if (Mathf.Approximately(vdot, 0f))
-			{
-				enter = 0f;
-				return false;
-			}
-			enter = ndot / vdot;
-			return enter > 0f;
-		}
 
 		public override string ToString()
 		{

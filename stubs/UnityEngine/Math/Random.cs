@@ -1,19 +1,15 @@
 // Stand-in of the Unity engine: UnityEngine.Random (seeded and repeatable, not the engine's generator).
-using System;
-
 namespace UnityEngine
 {
 	// One shared xorshift128 generator. It starts from seed 0, so a run repeats unless the caller seeds it.
 	public static class Random
 	{
-		[Serializable]
-		public struct State
+		struct State
 		{
 			internal uint s0, s1, s2, s3;
 		}
 
 		static State s_State = Seeded(0);
-		static int s_Seed;
 
 		static State Seeded(int seed)
 		{
@@ -39,20 +35,7 @@ namespace UnityEngine
 
 		public static void InitState(int seed)
 		{
-			s_Seed = seed;
 			s_State = Seeded(seed);
-		}
-
-		public static int seed
-		{
-			get { return s_Seed; }
-			set { InitState(value); }
-		}
-
-		public static State state
-		{
-			get { return s_State; }
-			set { s_State = value; }
 		}
 
 		static uint NextUInt()
@@ -86,44 +69,5 @@ namespace UnityEngine
 				return (int)(min - (long)(NextUInt() % (ulong)((long)min - max)));
 			return min;
 		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				float z = Range(-1f, 1f);
-				float a = Range(0f, 2f * Mathf.PI);
-				float r = (float)Math.Sqrt(Math.Max(0f, 1f - z * z));
-				return new Vector3(r * (float)Math.Cos(a), r * (float)Math.Sin(a), z);
-			}
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get { return onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0); }
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float a = Range(0f, 2f * Mathf.PI);
-				float r = (float)Math.Sqrt(value);
-				return new Vector2(r * (float)Math.Cos(a), r * (float)Math.Sin(a));
-			}
-		}
-
-		// A uniformly spread unit quaternion.
-		public static Quaternion rotation
-		{
-			get
-			{
-				float u1 = value, u2 = Range(0f, 2f * Mathf.PI), u3 = Range(0f, 2f * Mathf.PI);
-				float a = (float)Math.Sqrt(1f - u1), b = (float)Math.Sqrt(u1);
-				return new Quaternion(a * (float)Math.Sin(u2), a * (float)Math.Cos(u2), b * (float)Math.Sin(u3), b * (float)Math.Cos(u3));
-			}
-		}
-
-		public static Quaternion rotationUniform { get { return rotation; } }
 	}
 }

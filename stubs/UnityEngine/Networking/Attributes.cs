@@ -11,10 +11,7 @@ namespace UnityEngine.Networking
     }
 
     [AttributeUsage(AttributeTargets.Method)]
-    public class CommandAttribute : Attribute
-    {
-        public int channel = Channels.DefaultReliable;
-    }
+    public class CommandAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Method)]
     public class ClientRpcAttribute : Attribute
@@ -23,10 +20,7 @@ namespace UnityEngine.Networking
     }
 
     [AttributeUsage(AttributeTargets.Method)]
-    public class TargetRpcAttribute : Attribute
-    {
-        public int channel = Channels.DefaultReliable;
-    }
+    public class TargetRpcAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Method)]
     public class ServerAttribute : Attribute { }
@@ -39,11 +33,4 @@ namespace UnityEngine.Networking
 
     [AttributeUsage(AttributeTargets.Method)]
     public class ClientCallbackAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public class NetworkSettingsAttribute : Attribute
-    {
-        public int channel = Channels.DefaultReliable;
-        public float sendInterval = 0.1f;
-    }
 }

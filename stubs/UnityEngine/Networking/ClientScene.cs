@@ -13,8 +13,6 @@ namespace UnityEngine.Networking
         static NetworkConnection s_ReadyConnection;
 
         public static Dictionary<NetworkInstanceId, NetworkIdentity> objects { get { return s_Objects; } }
-        public static bool ready { get { return s_IsReady; } }
-        public static NetworkConnection readyConnection { get { return s_ReadyConnection; } }
 
         // A spawn message names its prefab by the registered prefab's name.
         public static void RegisterPrefab(GameObject prefab)
@@ -59,16 +57,9 @@ namespace UnityEngine.Networking
             return s_ReadyConnection.SendBytes(MsgType.AddPlayer, writer.ToArray());
         }
 
-        public static GameObject FindLocalObject(NetworkInstanceId netId)
-        {
-            NetworkIdentity identity;
-            return s_Objects.TryGetValue(netId, out identity) && identity != null ? identity.gameObject : null;
-        }
-
         // The host's client: the server's own object becomes a client object too.
         internal static void StartHostObject(NetworkIdentity identity, int connectionId)
         {
-            identity.m_IsClient = true;
             identity.m_IsLocalPlayer = identity.m_PlayerControllerId >= 0 && identity.m_OwnerId == connectionId;
             s_Objects[identity.netId] = identity;
             StartClientObject(identity);
@@ -115,7 +106,6 @@ namespace UnityEngine.Networking
             GameObject obj = (GameObject)Object.Instantiate(prefab, position, rotation);
             identity = obj.GetComponent<NetworkIdentity>();
             identity.m_NetId = netId.Value;
-            identity.m_IsClient = true;
             identity.m_IsLocalPlayer = owner;
             if (owner) identity.m_PlayerControllerId = playerControllerId;
             s_Objects[netId] = identity;

@@ -19,13 +19,9 @@ namespace UnityEngine.Networking
         }
 
         public bool isServer { get { return myView != null && myView.isServer; } }
-        public bool isClient { get { return myView != null && myView.isClient; } }
         public bool isLocalPlayer { get { return myView != null && myView.isLocalPlayer; } }
-        public bool hasAuthority { get { return myView != null && myView.hasAuthority; } }
         public NetworkInstanceId netId { get { return myView != null ? myView.netId : new NetworkInstanceId(0); } }
         public NetworkConnection connectionToClient { get { return myView != null ? myView.connectionToClient : null; } }
-        public NetworkConnection connectionToServer { get { return myView != null ? myView.connectionToServer : null; } }
-        public short playerControllerId { get { return myView != null ? myView.playerControllerId : (short)-1; } }
 
         protected uint syncVarDirtyBits { get { return m_SyncVarDirtyBits; } }
 

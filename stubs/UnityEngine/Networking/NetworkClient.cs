@@ -18,7 +18,6 @@ namespace UnityEngine.Networking
         public static List<NetworkClient> allClients { get { return s_Clients; } }
         public static bool active { get { return s_IsActive; } }
 
-        public NetworkConnection connection { get { return m_Connection; } }
         public bool isConnected { get { return m_Connected; } }
 
         public NetworkClient()
@@ -32,8 +31,6 @@ namespace UnityEngine.Networking
         }
 
         public void RegisterHandler(short msgType, NetworkMessageDelegate handler) { m_Handlers[msgType] = handler; }
-
-        public void UnregisterHandler(short msgType) { m_Handlers.Remove(msgType); }
 
         public void Connect(string serverIp, int serverPort)
         {

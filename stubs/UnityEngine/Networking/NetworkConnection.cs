@@ -19,8 +19,6 @@ namespace UnityEngine.Networking
         internal readonly object m_WriteLock = new object();
         internal volatile bool m_Closed;
 
-        public bool isConnected { get { return !m_Closed && (m_Peer != null || m_Stream != null); } }
-
         public virtual bool Send(short msgType, MessageBase msg) { return SendByChannel(msgType, msg, Channels.DefaultReliable); }
 
         public virtual bool SendUnreliable(short msgType, MessageBase msg) { return SendByChannel(msgType, msg, Channels.DefaultUnreliable); }

@@ -7,7 +7,6 @@ namespace UnityEngine.Networking
         internal string m_AssetId;
         internal uint m_NetId;
         internal bool m_IsServer;
-        internal bool m_IsClient;
         internal bool m_IsLocalPlayer;
         internal bool m_ClientStarted;
         internal int m_OwnerId = -1;                 // connectionId of the player's connection, on the server
@@ -15,12 +14,8 @@ namespace UnityEngine.Networking
 
         public NetworkInstanceId netId { get { return new NetworkInstanceId(m_NetId); } }
         public bool isServer { get { return m_IsServer && NetworkServer.active; } }
-        public bool isClient { get { return m_IsClient; } }
         public bool isLocalPlayer { get { return m_IsLocalPlayer; } }
-        public bool hasAuthority { get { return m_IsLocalPlayer || (isServer && m_PlayerControllerId < 0); } }
-        public short playerControllerId { get { return m_PlayerControllerId; } }
         public NetworkConnection connectionToClient { get { return m_IsServer && m_OwnerId >= 0 ? NetworkServer.FindConnection(m_OwnerId) : null; } }
-        public NetworkConnection connectionToServer { get { return m_IsClient ? ClientScene.readyConnection : null; } }
 
         // Nothing here assigns client authority (the game calls no AssignClientAuthority), so no object has such an owner.
         public NetworkConnection clientAuthorityOwner { get { return null; } }
@@ -35,7 +30,7 @@ namespace UnityEngine.Networking
         internal override void OnAttach()
         {
             m_NetId = 0;
-            m_IsServer = m_IsClient = m_IsLocalPlayer = m_ClientStarted = false;
+            m_IsServer = m_IsLocalPlayer = m_ClientStarted = false;
             m_OwnerId = -1;
             m_PlayerControllerId = -1;
         }

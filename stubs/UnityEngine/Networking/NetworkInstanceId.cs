@@ -12,8 +12,6 @@ namespace UnityEngine.Networking
 
         public uint Value { get { return m_Value; } }
 
-        public bool IsEmpty() { return m_Value == 0; }
-
         public bool Equals(NetworkInstanceId other) { return m_Value == other.m_Value; }
         public override bool Equals(object obj) { return obj is NetworkInstanceId other && Equals(other); }
         public override int GetHashCode() { return (int)m_Value; }

@@ -37,8 +37,6 @@ namespace UnityEngine.Networking
         public NetworkMatch matchMaker;
         public MatchInfo matchInfo;
         public List<MatchInfoSnapshot> matches;
-        public string matchName = "default";
-        public uint matchSize = 4;
 
         string m_LoadingScene;
         NetworkConnection m_ClientWaitingForScene;

@@ -10,7 +10,6 @@ namespace UnityEngine.Networking
         readonly byte[] m_Buffer;
         int m_Pos;
 
-        public NetworkReader() : this(new byte[0]) { }
         public NetworkReader(byte[] buffer) { m_Buffer = buffer ?? new byte[0]; }
 
         byte NextByte()
@@ -28,8 +27,6 @@ namespace UnityEngine.Networking
         }
 
         ushort ReadUInt16() { return BinaryPrimitives.ReadUInt16LittleEndian(Next(2)); }
-
-        public int ReadInt32() { return BinaryPrimitives.ReadInt32LittleEndian(Next(4)); }
 
         public float ReadSingle() { return BinaryPrimitives.ReadSingleLittleEndian(Next(4)); }
 

@@ -52,8 +52,6 @@ namespace UnityEngine.Networking
 
         public static void RegisterHandler(short msgType, NetworkMessageDelegate handler) { s_Handlers[msgType] = handler; }
 
-        public static void UnregisterHandler(short msgType) { s_Handlers.Remove(msgType); }
-
         // The host's local client: an in-process link whose server end is connection 0.
         internal static void ConnectLocalClient(NetworkClient client)
         {
@@ -109,15 +107,6 @@ namespace UnityEngine.Networking
             bool result = true;
             foreach (NetworkConnection conn in s_Connections.ToArray())
                 if (conn != null) result &= conn.SendBytes(msgType, data);
-            return result;
-        }
-
-        public static bool SendToReady(GameObject contextObj, short msgType, MessageBase msg)
-        {
-            byte[] data = Serialize(msg);
-            bool result = true;
-            foreach (NetworkConnection conn in s_Connections.ToArray())
-                if (conn != null && conn.isReady) result &= conn.SendBytes(msgType, data);
             return result;
         }
 

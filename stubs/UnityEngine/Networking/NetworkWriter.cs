@@ -17,13 +17,6 @@ namespace UnityEngine.Networking
 
         void WriteRaw(byte[] bytes, int count) { m_Buffer.Write(bytes, 0, count); }
 
-        public void Write(int value)
-        {
-            byte[] b = new byte[4];
-            BinaryPrimitives.WriteInt32LittleEndian(b, value);
-            WriteRaw(b, 4);
-        }
-
         public void Write(float value)
         {
             byte[] b = new byte[4];

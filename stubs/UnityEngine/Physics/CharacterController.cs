@@ -89,7 +89,7 @@ namespace UnityEngine
 						flags |= c.normal.y > 0.05f ? CollisionFlags.Below : (c.normal.y < -0.05f ? CollisionFlags.Above : CollisionFlags.Sides);
 						pushed = true;
 						if (!hits.Exists(h => h.m_Collider == other))
-							hits.Add(new ControllerColliderHit { m_Controller = this, m_Collider = other, m_Point = c.point, m_Normal = c.normal, m_MoveDirection = motion.normalized });
+							hits.Add(new ControllerColliderHit { m_Collider = other, m_MoveDirection = motion.normalized });
 					}
 					if (!pushed)
 						break;

@@ -16,18 +16,6 @@ namespace UnityEngine
 
 		public Rigidbody attachedRigidbody { get { return gameObject == null ? null : GetComponentInParent<Rigidbody>(); } }
 
-		public Bounds bounds
-		{
-			get
-			{
-				Vector3 lo, hi;
-				GetWorldBounds(out lo, out hi);
-				Bounds b = new Bounds();
-				b.SetMinMax(lo, hi);
-				return b;
-			}
-		}
-
 		internal override void OnAttach() { Physics.Register(this); }
 		internal override void OnDetach() { Physics.Unregister(this); }
 

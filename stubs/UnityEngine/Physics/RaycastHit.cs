@@ -34,7 +34,6 @@ namespace UnityEngine
 				return body != null ? body.transform : m_Collider.transform;
 			}
 		}
-		public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.attachedRigidbody; } }
 		// The hit triangle of a MeshCollider's mesh, else -1.
 		public int triangleIndex { get { return m_TriangleIndex; } }
 	}

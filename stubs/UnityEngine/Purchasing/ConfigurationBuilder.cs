@@ -30,8 +30,6 @@ namespace UnityEngine.Purchasing
 
 		public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(module); }
 
-		public ConfigurationBuilder AddProduct(string id, ProductType type) { return AddProduct(id, type, null); }
-
 		// The store-specific id is the one given for the running platform's store, else the general id.
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
 		{

@@ -80,18 +80,6 @@ namespace UnityEngine
 			for (int i = 0; i < colors.Length; i++) m_Pixels[i] = Store(colors[i]);
 		}
 
-		public Color32[] GetPixels32() { return (Color32[])m_Pixels.Clone(); }
-
-		public void SetPixels32(Color32[] colors)
-		{
-			if (colors == null || colors.Length != m_Pixels.Length)
-			{
-				Debug.LogError("SetPixels32: the array must hold width * height colors.");
-				return;
-			}
-			for (int i = 0; i < colors.Length; i++) m_Pixels[i] = Store(colors[i]);
-		}
-
 		// The pixels above are already what GetPixel reads; there is no GPU copy to upload.
 		public void Apply() { }
 

@@ -1,7 +1,6 @@
 // Stand-in of the Unity engine: UnityEngine.WWW (file:// URLs only, read at once; there is no network here).
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -29,22 +28,9 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return true; } }
 		public override bool keepWaiting { get { return false; } }
 
 		public byte[] bytes { get { return m_Bytes; } }
-		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-
-		// A new texture from the PNG data.
-		public Texture2D texture
-		{
-			get
-			{
-				Texture2D tex = new Texture2D(2, 2);
-				tex.LoadImage(m_Bytes);
-				return tex;
-			}
-		}
 
 		public void Dispose() { }
 	}

@@ -8,7 +8,6 @@ namespace UnityEngine.Networking.Match
 {
     public class NetworkMatch : MonoBehaviour
     {
-        public delegate void BasicResponseDelegate(bool success, string extendedInfo);
         public delegate void DataResponseDelegate<T>(bool success, string extendedInfo, T responseData);
 
         class Room
@@ -62,12 +61,6 @@ namespace UnityEngine.Networking.Match
             if (room.snapshot.currentSize >= room.snapshot.maxSize) return StartCoroutine(Answer(() => callback(false, "Match is full", null)));
             room.snapshot.currentSize++;
             return StartCoroutine(Answer(() => callback(true, "", InfoOf(room))));
-        }
-
-        public Coroutine DestroyMatch(NetworkID netId, int requestDomain, BasicResponseDelegate callback)
-        {
-            bool found = RemoveRoom(netId);
-            return StartCoroutine(Answer(() => callback(found, found ? "" : "Match not found")));
         }
 
         static IEnumerator Answer(System.Action answer)
