@@ -25,7 +25,7 @@ namespace Example
             Host.SceneBuilder = Build;
             // The project's script execution order: the player reads its input before its controller moves it.
             Host.ExecutionOrder["vp_FPSPlayer"] = -100;
-            if (s_Table.Count == 0) { AddMenus(); AddStore(); AddAdventure(); AddMultiplayer(); AddGame(); }
+            if (s_Table.Count == 0) { AddMenus(); AddStore(); AddAdventure(); AddMultiplayer(); AddGame(); AddDemo(); }
             CopyData();
         }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using LibNbt;
 using LibNbt.Tags;
 using UnityEngine;
@@ -12,10 +11,10 @@ namespace Flexi.Tests
         [Fact]
         public void J01_WriteNbtFileAndReadTagsBack()
         {
-            Directory.CreateDirectory("app_data");
             List<string> log = new List<string>();
             Debug.logged += (kind, text) => log.Add(text);
-            Host.Build(() => new GameObject("nbt").AddComponent<NbtTest>());
+            Example.Scenes.Install();
+            Host.LoadScene("demo");
             Host.Step(1);
 
             Assert.Contains("tag map stage : stage , hell", log);

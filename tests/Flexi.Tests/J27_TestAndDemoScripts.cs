@@ -5,18 +5,18 @@ namespace Flexi.Tests
 {
     public class J27_TestAndDemoScripts : GameTest
     {
+        // The demo scene's animation event demo copies its prefab once, when its clip reaches 1 s; the other demo
+        // scripts run beside it without an error.
         [Fact]
         public void J27_AnimationEventSpawnsPrefabAtOneSecond()
         {
-            Host.Build(() =>
-            {
-                GameObject fx = Host.MakePrefab(new GameObject("fx"));
-                new GameObject("demo").AddComponent<AnimationEventTest>().prefab = fx;
-            });
+            Example.Scenes.Install();
+            Host.LoadScene("demo");
             Host.Step(50);
-            Assert.Null(GameObject.Find("fx(Clone)"));
+            Assert.Null(GameObject.Find("particle(Clone)"));
             Host.Step(20);
-            Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "fx(Clone)");
+            Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "particle(Clone)");
+            Assert.Equal(0, Debug.errorCount);
         }
     }
 }

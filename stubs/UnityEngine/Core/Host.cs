@@ -81,6 +81,7 @@ namespace UnityEngine
             TickInvokes();
             AfterUpdate?.Invoke();
             CallAll("LateUpdate");
+            CallAll("OnGUI");
             TickCoroutines(true);
             EndOfFrame?.Invoke();
             ProcessDestroys();

@@ -1,0 +1,37 @@
+// The start's scene table: "demo", the project's scene of test and demo scripts (the game never loads it): the NBT
+// sample, the animation and animator demos, the sprite list test, the A* scan button, the particle holder, the spinning
+// star and the camera script with its HeroCube.
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static void AddDemo()
+        {
+            s_Table["demo"] = Demo;
+        }
+
+        static void Demo()
+        {
+            Directory.CreateDirectory("app_data"); // NbtTest writes app_data/alex2.nbt beside the project
+            Add<NbtTest>("nbt_test");
+            Add<AnimationEventTest>("animation_event_test").prefab = Prefab("particle");
+            Add<MaterialAnimation>("material_animation");
+            Add<ProceduralSkinnedMesh>("procedural_skinned_mesh");
+            Add<ResponseCurveTest>("response_curve_test");
+            Obj("animator_rig", null, typeof(Animator), typeof(Rigidbody), typeof(lordevan_animation_test));
+            Obj("animator_rig_p", null, typeof(Animator), typeof(lordevan_animation_test_p)).GetComponent<lordevan_animation_test_p>().rib_obj = Obj("rib");
+            ugui_test_cont sprites = Blank(Add<ugui_test_cont>("ugui_test"));
+            sprites.contents_map = Obj("contents_map", sprites.transform);
+            sprites.entry_map_prefab = Prefab("entry_map");
+            Obj("astar", null, typeof(AstarPath), typeof(test_button));
+            Obj("particles", null, typeof(ParticleSystem), typeof(uv_particle));
+            Add<BlackStarScript>("black_star");
+            Obj("HeroCube");
+            Add<CameraScript>("camera");
+        }
+    }
+}
