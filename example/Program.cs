@@ -3,7 +3,6 @@
 // --click calls a button's handler, --frames steps frames (300 at the end when no --frames is given).
 // Usage: dotnet run --project example -- [scene] [--frames N] [--press KEY] [--click Object.method] [game arguments]
 // (the scene comes first; game arguments such as -port 7777 -nog may stand anywhere after it).
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

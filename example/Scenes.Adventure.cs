@@ -1,5 +1,4 @@
 // The start's scene table: the adventure scenes (ugui_adventure, fm_file_menu), the objects each holds as its scene file would.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,9 +26,7 @@ namespace Example
             terrain.is_put_obj_by_pixel = terrain.is_pro_dungeon = true;
             ugui_adventure_ui ui = controller.AddComponent<ugui_adventure_ui>();
             ui.contents_map = Add<contents_adv_map>("contents_map").gameObject;
-            entry_adv_map row = Blank(Add<entry_adv_map>("entry_adv_map"));
-            row.highlight_obj = AdventureHighlight(row.transform);
-            ui.entry_map_prefab = Host.MakePrefab(row.gameObject);
+            ui.entry_map_prefab = Row<entry_adv_map>("entry_adv_map").gameObject;
             ui.entry_no_map_prefab = Prefab("entry_no_map");
 
             // the new-map form: the map's name (its folder; the field starts with "new_map", as the start types no
@@ -54,38 +51,18 @@ namespace Example
         static void FmFileMenu()
         {
             Add<FlexiSystemSetup>("FlexiSystemSetup");
-            AdventureDialogs();
+            MenuDialogs("FlexiDialogManager", "dialog_yes_no", "dialog_yes");
 
             GameObject controller = Obj("MenuController", null, typeof(GenerateTerrainParams));
             FlexiMapEdit edit = controller.AddComponent<FlexiMapEdit>();
             edit.contents_map = Add<contents_adv_map>("contents_map").gameObject;
-            EntryMapEdit row = Blank(Add<EntryMapEdit>("entry_map_edit"));
-            row.highlight_obj = AdventureHighlight(row.transform);
-            edit.entry_map_prefab = Host.MakePrefab(row.gameObject);
+            edit.entry_map_prefab = Row<EntryMapEdit>("entry_map_edit").gameObject;
             edit.entry_no_map_prefab = Prefab("entry_no_map");
             edit.input_field_new_map = Add<InputField>("input_field_new_map");
             edit.input_field_new_map.text = "new_map"; // the name field's starting text, as in ugui_adventure
             edit.tab_toggle_new = Add<Toggle>("tab_new");
             edit.base_map_select = Obj("base_map_select");
             Blank(edit);
-        }
-
-        // A map row's highlight, shown while the row is the chosen one.
-        static GameObject AdventureHighlight(Transform row)
-        {
-            GameObject highlight = Obj("highlight", row);
-            highlight.SetActive(false);
-            return highlight;
-        }
-
-        // The scene's dialogs: FlexiDialogManager.SP's yes/no and OK dialogs, hidden until shown.
-        static void AdventureDialogs()
-        {
-            FlexiDialogManager manager = Add<FlexiDialogManager>("FlexiDialogManager");
-            manager.yes_no_dialog = Blank(Add<ui_dialog_yes_no>("dialog_yes_no", manager.transform));
-            manager.yes_dialog = Blank(Add<ui_dialog_yes_no>("dialog_yes", manager.transform));
-            manager.yes_no_dialog.gameObject.SetActive(false);
-            manager.yes_dialog.gameObject.SetActive(false);
         }
     }
 }

@@ -3,7 +3,6 @@
 // star and the camera script with its HeroCube.
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Example
 {

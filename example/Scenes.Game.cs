@@ -112,11 +112,7 @@ namespace Example
             for (int i = 0; i < 4; i++) dots.dot_objs[i] = Obj("dot_" + i, dots.transform);
             Add<FlexiGetItemsManager>("get_items", ui).contents_reward = Obj("contents_reward", ui);
             // the in-game level (XP) panel
-            FlexiLevelManager level = Add<FlexiLevelManager>("level_manager", ui);
-            level.pve_level_ui = Blank(Add<FlexiLevelUI>("pve_level", level.transform));
-            level.pvp_level_ui = Blank(Add<FlexiLevelUI>("pvp_level", level.transform));
-            level.ingame_level_ui = Blank(Add<FlexiLevelUI>("ingame_level", level.transform));
-            level.message_level_up = Obj("message_level_up", level.transform);
+            LevelManager(ui);
 
             GameObject cross_hair = Obj("cross_hair", ui);
             flexi_dynamic_cross cross = Add<flexi_dynamic_cross>("dynamic_cross", ui);
@@ -262,10 +258,7 @@ namespace Example
             plans.select_panel_obj = Obj("select_panel", ui);
             plans.contents_map = Obj("contents_plans", plans.select_panel_obj.transform, typeof(contents_adv_map));
             plans.select_panel_obj.SetActive(false);
-            EntryPlanFile plan_row = Blank(Prefab("entry_plan", typeof(EntryPlanFile)).GetComponent<EntryPlanFile>());
-            plan_row.highlight_obj = Obj("highlight", plan_row.transform);
-            plan_row.highlight_obj.SetActive(false);
-            plans.entry_map_prefab = Host.MakePrefab(plan_row.gameObject);
+            plans.entry_map_prefab = Row<EntryPlanFile>("entry_plan").gameObject;
             plans.entry_no_map_prefab = Prefab("entry_no_plan");
             plans.preview_block_obj_prefab = game.i_prefabMultiPreviewObjCube;
             plans.preview_parent = Obj("preview_point", Obj("flexi_preview_obj(Clone)").transform).transform;
@@ -371,10 +364,7 @@ namespace Example
             pm.gui_prefabs[6] = Host.MakePrefab(Blank(Prefab("ammo_message", typeof(ammo_message_cs)).GetComponent<ammo_message_cs>()).gameObject);
             pm.sounds = new AudioClip[11];
             for (int i = 0; i < pm.sounds.Length; i++) pm.sounds[i] = Clip("se_" + i);
-            pm.common_icons = new Sprite[12];
-            for (int i = 0; i < pm.common_icons.Length; i++) pm.common_icons[i] = Resources.Load<Sprite>("common_icon_" + i);
-            pm.attachment_icons = new Sprite[3];
-            for (int i = 0; i < pm.attachment_icons.Length; i++) pm.attachment_icons[i] = Resources.Load<Sprite>("attachment_icon_" + i);
+            Icons(pm);
         }
 
         // a prefab the server spawns on the clients: it has a NetworkIdentity and the clients know it

@@ -1,5 +1,4 @@
 // The start's scene table: the menus scenes (menu_home, menu_player_name, menu_map, menu_stage_select, loading, menu_setting, flexi_cinput, ugui_stats), the objects each holds as its scene file would.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,12 +46,7 @@ namespace Example
             // The item shop panel (menu_map.open_shop_panel) with the prefabs and icons it and the map markers take.
             ItemShop(Add<flexi_prefab_manager>("prefab_manager"));
 
-            FlexiLevelManager levels = Add<FlexiLevelManager>("level_manager");
-            levels.pve_level_ui = Blank(Add<FlexiLevelUI>("pve_level", levels.transform));
-            levels.pvp_level_ui = Blank(Add<FlexiLevelUI>("pvp_level", levels.transform));
-            levels.ingame_level_ui = Blank(Add<FlexiLevelUI>("ingame_level", levels.transform));
-            levels.message_level_up = Obj("message_level_up", levels.transform);
-            levels.message_level_up.SetActive(false);
+            LevelManager(null).message_level_up.SetActive(false);
 
             // The map object also takes the SendMessage calls goto_menu_adventure and goto_multiplayer_menu.
             GameObject mapObj = Obj("menu_map");
@@ -191,14 +185,26 @@ namespace Example
             Obj("transition", null, typeof(Animator), typeof(CanvasGroup), typeof(FlexiTransition));
         }
 
-        // The two dialogs (hidden until shown): yes_dialog.push_yes, yes_no_dialog.push_yes / push_no.
-        static void MenuDialogs()
+        // The two dialogs of FlexiDialogManager.SP (hidden until shown): yes_dialog.push_yes, yes_no_dialog.push_yes / push_no
+        // (fm_file_menu names them otherwise).
+        static void MenuDialogs(string manager = "dialog_manager", string yes_no = "yes_no_dialog", string yes = "yes_dialog")
         {
-            FlexiDialogManager dialogs = Add<FlexiDialogManager>("dialog_manager");
-            dialogs.yes_no_dialog = Blank(Add<ui_dialog_yes_no>("yes_no_dialog", dialogs.transform));
-            dialogs.yes_dialog = Blank(Add<ui_dialog_yes_no>("yes_dialog", dialogs.transform));
+            FlexiDialogManager dialogs = Add<FlexiDialogManager>(manager);
+            dialogs.yes_no_dialog = Blank(Add<ui_dialog_yes_no>(yes_no, dialogs.transform));
+            dialogs.yes_dialog = Blank(Add<ui_dialog_yes_no>(yes, dialogs.transform));
             dialogs.yes_no_dialog.gameObject.SetActive(false);
             dialogs.yes_dialog.gameObject.SetActive(false);
+        }
+
+        // The level (XP) panels: the PvE, PvP and in-game level and the level-up message.
+        static FlexiLevelManager LevelManager(Transform parent)
+        {
+            FlexiLevelManager levels = Add<FlexiLevelManager>("level_manager", parent);
+            levels.pve_level_ui = Blank(Add<FlexiLevelUI>("pve_level", levels.transform));
+            levels.pvp_level_ui = Blank(Add<FlexiLevelUI>("pvp_level", levels.transform));
+            levels.ingame_level_ui = Blank(Add<FlexiLevelUI>("ingame_level", levels.transform));
+            levels.message_level_up = Obj("message_level_up", levels.transform);
+            return levels;
         }
 
         // A row or widget prefab: its plain UI fields filled, then kept out of the scene.

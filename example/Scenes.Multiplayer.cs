@@ -1,5 +1,4 @@
 // The start's scene table: the multiplayer scenes (menu_lobby, multiplayer_menu, menu_dedicated_server), the objects each holds as its scene file would.
-using System;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -44,10 +43,7 @@ namespace Example
             MultiplayerMenuCs menu = Add<MultiplayerMenuCs>("MenuController");
             menu.contents_server_list = Obj("server_list", menu.transform, typeof(contents_adv_map)).transform;
             menu.status_text = Add<Text>("status", menu.transform);
-            EntryMultiplayServer row = Add<EntryMultiplayServer>("entry_server");
-            row.highlight_obj = Obj("highlight", row.transform);
-            row.highlight_obj.SetActive(false);
-            menu.entry_server_prefab = AsPrefab(row);
+            menu.entry_server_prefab = Row<EntryMultiplayServer>("entry_server").gameObject;
         }
 
         // The dedicated server's boot scene: reads -port -name -passwd -maxp -mapi -rule -mrot -nog, then multiplayer_menu.

@@ -1,6 +1,4 @@
 // The start's scene table: the store scenes (menu_store), the objects each holds as its scene file would.
-using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -38,7 +36,7 @@ namespace Example
             FlexiItemShopUI shop = Add<FlexiItemShopUI>("FlexiItemShopUI");
             Transform s = shop.transform;
             shop.contents_scope = Obj("shop_contents", s, typeof(contents_adv_map));
-            shop.entry_attachment_prefab = StoreRow<entry_shop_item>("entry_shop_item").gameObject;
+            shop.entry_attachment_prefab = Row<entry_shop_item>("entry_shop_item").gameObject;
             shop.weapon_upgrade_win = Obj("weapon_upgrade_win", s, typeof(FlexiItemUpgradeWin));
             shop.button_buy = StoreButton("button_buy", s, shop.push_button_buy);
             shop.button_purchase = StoreButton("button_purchase", s, shop.push_button_purchase);
@@ -55,22 +53,22 @@ namespace Example
             FlexiItemStatsWin stats = Add<FlexiItemStatsWin>("weapon_stats_win", s);
             stats.contents_root = Obj("stats_contents", stats.transform);
             stats.contents_root_upgrades = Obj("upgrade_contents", stats.transform);
-            stats.prefab_entry = StoreRow<entry_item_data>("entry_item_data").gameObject;
-            stats.prefab_entry_upgrades = StoreRow<entry_item_upgrade>("entry_item_upgrade", typeof(Image)).gameObject;
+            stats.prefab_entry = Row<entry_item_data>("entry_item_data").gameObject;
+            stats.prefab_entry_upgrades = Row<entry_item_upgrade>("entry_item_upgrade", typeof(Image)).gameObject;
             shop.weapon_stats_win = Blank(stats);
 
             FlexiGemShopUI gems = Add<FlexiGemShopUI>("gem_shop_panel", s);
             gems.contents = Obj("gem_contents", gems.transform);
             shop.gem_shop_panel = gems.gameObject;
             shop.purchaser_comp = gems.gameObject.AddComponent<FlexiPurchaser>();
-            shop.purchaser_comp.entry_gem_prefab = StoreRow<EntryGemShop>("entry_gem_shop").gameObject;
+            shop.purchaser_comp.entry_gem_prefab = Row<EntryGemShop>("entry_gem_shop").gameObject;
             shop.purchase_panel_current_gem = Obj("purchase_panel_current_gem", gems.transform).AddComponent<Text>();
             StoreButton("button_restore", gems.transform, shop.push_button_restore);
             StoreButton("button_close_gem_shop", gems.transform, shop.close_gem_shop_panel);
 
             FlexiWeaponEditUI custom = Add<FlexiWeaponEditUI>("weapon_customize", s);
             custom.contents_scope = Obj("attachment_contents", custom.transform, typeof(contents_adv_map));
-            custom.entry_attachment_prefab = StoreRow<entry_attachment>("entry_attachment").gameObject;
+            custom.entry_attachment_prefab = Row<entry_attachment>("entry_attachment").gameObject;
             shop.weapon_customize_comp = custom;
             StoreButton("button_mount", custom.transform, custom.mount_current_entry);
             StoreButton("button_close_customize", custom.transform, custom.close_win);
@@ -98,29 +96,19 @@ namespace Example
             pm.enemy_bullets = new GameObject[7];
             pm.enemy_bullets[6] = Prefab("grenade", typeof(Rigidbody));
             pm.gui_prefabs = new GameObject[7];
-            pm.gui_prefabs[6] = StoreRow<ammo_message_cs>("reward_message").gameObject;
+            pm.gui_prefabs[6] = Row<ammo_message_cs>("reward_message").gameObject;
             pm.sounds = new AudioClip[7];
             for (int i = 0; i < pm.sounds.Length; i++) pm.sounds[i] = Resources.Load<AudioClip>("se_" + i);
+            Icons(pm);
+        }
+
+        // The icons flexi_prefab_manager hands out: the common ones and the scopes'.
+        static void Icons(flexi_prefab_manager pm)
+        {
             pm.common_icons = new Sprite[12];
             for (int i = 0; i < pm.common_icons.Length; i++) pm.common_icons[i] = Resources.Load<Sprite>("common_icon_" + i);
             pm.attachment_icons = new Sprite[3];
             for (int i = 0; i < pm.attachment_icons.Length; i++) pm.attachment_icons[i] = Resources.Load<Sprite>("attachment_icon_" + i);
-        }
-
-        // A list row prefab: the row's script, its texts and images, and its highlight.
-        static T StoreRow<T>(string name, params Type[] more) where T : Component
-        {
-            GameObject go = Obj(name, null, more);
-            T row = Blank(go.AddComponent<T>());
-            FieldInfo highlight = typeof(T).GetField("highlight_obj");
-            if (highlight != null)
-            {
-                GameObject h = Obj("highlight", go.transform);
-                h.SetActive(false);
-                highlight.SetValue(row, h);
-            }
-            Host.MakePrefab(go);
-            return row;
         }
 
         // A button of the scene wired to its handler as the scene file wires it; --click <name>.click presses it.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Example
 {
@@ -54,8 +53,13 @@ namespace Example
             GameObject go = GameObject.Find(string.Join("/", parts, 0, first));
             for (int i = first; i < parts.Length && go != null; i++)
             {
-                Transform t = go.transform;
-                Transform next = parts[i].StartsWith("#") ? (int.Parse(parts[i].Substring(1)) < t.childCount ? t.GetChild(int.Parse(parts[i].Substring(1))) : null) : t.Find(parts[i]);
+                Transform t = go.transform, next = null;
+                if (!parts[i].StartsWith("#")) next = t.Find(parts[i]);
+                else
+                {
+                    int k = int.Parse(parts[i].Substring(1));
+                    if (k < t.childCount) next = t.GetChild(k);
+                }
                 go = next == null ? null : next.gameObject;
             }
             return go;
@@ -80,6 +84,22 @@ namespace Example
         public static GameObject Prefab(string name, params Type[] components)
         {
             return Host.MakePrefab(new GameObject(name, components));
+        }
+
+        // A list row prefab: the row's script, its texts and images, and its highlight (hidden until chosen).
+        static T Row<T>(string name, params Type[] more) where T : Component
+        {
+            GameObject go = Obj(name, null, more);
+            T row = Blank(go.AddComponent<T>());
+            FieldInfo highlight = typeof(T).GetField("highlight_obj");
+            if (highlight != null)
+            {
+                GameObject h = Obj("highlight", go.transform);
+                h.SetActive(false);
+                highlight.SetValue(row, h);
+            }
+            Host.MakePrefab(go);
+            return row;
         }
 
         // The one small helper for art and plain UI objects a scene file would set: every unset inspector field of

@@ -25,8 +25,6 @@ public class ChunkMaker : MonoBehaviour
 	/// </summary>
 	public static int pub_digit = 0;
 
-	// 256 px atlas of 16 px tiles, as uv_texture_cs.
-	private const int ATLAS_TILES = 16;
 	private const float UV_EPS = 0.001f;
 
 	// Corners of each face, clockwise seen from outside, as slot numbers of flexi_block_util's
@@ -49,12 +47,12 @@ public class ChunkMaker : MonoBehaviour
 	private static readonly Vector2[] CROSS_UV = { new Vector2(0f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f), new Vector2(1f, 0f) };
 
 	// Scratch lists shared by all makers (meshes are built on the main thread, one at a time).
-	private static List<Vector3> verts = new List<Vector3>();
-	private static List<Vector2> uvs = new List<Vector2>();
-	private static List<int> tris = new List<int>();
-	private static List<int> col_tris = new List<int>();
-	private static Vector3[] quad = new Vector3[4];
-	private static Vector2[] quad_uv = new Vector2[4];
+	private static readonly List<Vector3> verts = new List<Vector3>();
+	private static readonly List<Vector2> uvs = new List<Vector2>();
+	private static readonly List<int> tris = new List<int>();
+	private static readonly List<int> col_tris = new List<int>();
+	private static readonly Vector3[] quad = new Vector3[4];
+	private static readonly Vector2[] quad_uv = new Vector2[4];
 
 	private short[] field;
 	private int size;
@@ -66,15 +64,11 @@ public class ChunkMaker : MonoBehaviour
 
 	/// <summary>
 	/// Sizes the shared buffer that MyWorld.getBothBox fills for a chunk of p_chunk_size blocks a
-	/// side, and clears the scratch lists.
+	/// side.
 	/// </summary>
 	public static void init_chunk_static_vals(int p_chunk_size)
 	{
 		MyWorld.work_blocks = new short[(p_chunk_size + 2) * (p_chunk_size + 2) * (p_chunk_size + 2)];
-		verts = new List<Vector3>();
-		uvs = new List<Vector2>();
-		tris = new List<int>();
-		col_tris = new List<int>();
 	}
 
 	/// <summary>
@@ -371,13 +365,13 @@ public class ChunkMaker : MonoBehaviour
 
 	/// <summary>
 	/// Adds quad (corners in the cell, 0..1) at buffer cell (x, y, z) with quad_uv mapped into the
-	/// atlas tile (column tile % 16, row tile / 16 from the top).
+	/// atlas tile (column tile % 16, row tile / 16 from the top, as flexi_block_util numbers them).
 	/// </summary>
 	private void add_quad(int x, int y, int z, int p_tile, bool p_solid)
 	{
-		float unit = 1f / ATLAS_TILES;
-		float u0 = (p_tile % ATLAS_TILES) * unit + UV_EPS;
-		float v0 = 1f - (p_tile / ATLAS_TILES) * unit - unit + UV_EPS;
+		float unit = 1f / flexi_block_util.TEXTURE_WI;
+		float u0 = (p_tile % flexi_block_util.TEXTURE_WI) * unit + UV_EPS;
+		float v0 = 1f - (p_tile / flexi_block_util.TEXTURE_WI) * unit - unit + UV_EPS;
 		float span = unit - UV_EPS - UV_EPS;
 		Vector3 cell = new Vector3(x - 1, y - 1, z - 1) - offset_pos;
 		int first = verts.Count;

@@ -4,7 +4,7 @@ using UnityEngine;
 public class GameStageLevel {
 
 	// saved state besides FlexiMapLocation.AREA_STAT_LOCKED (1) and AREA_STAT_UNLOCKED (2)
-	private const int LEVEL_STAT_CLEARED = 3;
+	public const int LEVEL_STAT_CLEARED = 3;
 
 	private string stage_name;
 	private string description;

@@ -34,9 +34,6 @@ public class MineGameController : MonoBehaviour {
 	// the beep of the last three seconds of the ready countdown
 	public AudioClip count_sound;
 
-	// GameStageLevel's saved state of a cleared level
-	const int LEVEL_STAT_CLEARED = 3;
-
 	AudioSource audio_comp;
 
 	void Awake() {
@@ -157,7 +154,7 @@ public class MineGameController : MonoBehaviour {
 	public void show_game_success() {
 		FmStatSharp.is_mission_success = true;
 		if (FmStatSharp.current_game_stage.current_game_stage_level != null) {
-			FmStatSharp.current_game_stage.current_game_stage_level.StoreLevelStat(LEVEL_STAT_CLEARED);
+			FmStatSharp.current_game_stage.current_game_stage_level.StoreLevelStat(GameStageLevel.LEVEL_STAT_CLEARED);
 		}
 		show_game_title("MISSION SUCCESS");
 	}

@@ -32,19 +32,6 @@ public class OtherPlayerController : NetworkBehaviour
 	public GameObject dash_effect_prefab;
 	public GameObject poison_effect_prefab;
 
-	public int[] skin_ind = new int[] {0, 0, 0, 0, 0, 0, -1};
-	public int cloak_ind = -1;
-	public int weapon_id = -1;
-	public int scope_ind = -1;
-	public float axis;
-	public int move_state;
-	public bool is_dash;
-	public bool is_jump;
-	public bool is_crouch;
-	public bool is_pilot;
-	public bool is_shield;
-	public bool is_visible = true;
-
 	private Animator anim;
 	private GameObject weapon_obj;
 
@@ -92,7 +79,6 @@ public class OtherPlayerController : NetworkBehaviour
 	/// </summary>
 	public void change_skin(int[] p_skin_ind)
 	{
-		skin_ind = p_skin_ind;
 		if (skin_objs == null) {
 			return;
 		}
@@ -111,7 +97,6 @@ public class OtherPlayerController : NetworkBehaviour
 	/// </summary>
 	public void ChangePlayerCloak(int p_cloak_ind)
 	{
-		cloak_ind = p_cloak_ind;
 		if (cloak_obj != null) {
 			cloak_obj.SetActive(p_cloak_ind >= 0);
 		}
@@ -122,8 +107,6 @@ public class OtherPlayerController : NetworkBehaviour
 	/// </summary>
 	public void set_weapon_skin(int p_weapon, int p_scope)
 	{
-		weapon_id = p_weapon;
-		scope_ind = p_scope;
 		if (weapon_obj != null) {
 			Destroy(weapon_obj);
 		}
@@ -141,7 +124,6 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void set_shield()
 	{
-		is_shield = true;
 		if (shield_obj != null) {
 			shield_obj.SetActive(true);
 		}
@@ -149,7 +131,6 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void remove_shield()
 	{
-		is_shield = false;
 		if (shield_obj != null) {
 			shield_obj.SetActive(false);
 		}
@@ -167,7 +148,6 @@ public class OtherPlayerController : NetworkBehaviour
 
 	private void set_renderers(bool p_visible)
 	{
-		is_visible = p_visible;
 		foreach (Renderer r in GetComponentsInChildren<Renderer>()) {
 			r.enabled = p_visible;
 		}
@@ -224,7 +204,6 @@ public class OtherPlayerController : NetworkBehaviour
 		if (p_axis > 180f) {
 			p_axis -= 360f;
 		}
-		axis = p_axis;
 		if (anim != null) {
 			anim.SetFloat("axis", p_axis);
 		}
@@ -236,13 +215,11 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void start_dash()
 	{
-		is_dash = true;
 		set_bool("dash", true);
 	}
 
 	public void end_dash()
 	{
-		is_dash = false;
 		set_bool("dash", false);
 	}
 
@@ -256,25 +233,21 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void start_jump()
 	{
-		is_jump = true;
 		set_bool("jump", true);
 	}
 
 	public void end_jump()
 	{
-		is_jump = false;
 		set_bool("jump", false);
 	}
 
 	public void crouch_on()
 	{
-		is_crouch = true;
 		set_bool("crouch", true);
 	}
 
 	public void crouch_off()
 	{
-		is_crouch = false;
 		set_bool("crouch", false);
 	}
 
@@ -305,7 +278,6 @@ public class OtherPlayerController : NetworkBehaviour
 
 	private void set_move(int p_state)
 	{
-		move_state = p_state;
 		if (anim != null) {
 			anim.SetInteger("move", p_state);
 		}
@@ -314,14 +286,12 @@ public class OtherPlayerController : NetworkBehaviour
 	// seated in a car or a truck
 	public void pilot_on()
 	{
-		is_pilot = true;
 		set_move(MOVE_STOP);
 		set_bool("pilot", true);
 	}
 
 	public void pilot_off()
 	{
-		is_pilot = false;
 		set_bool("pilot", false);
 	}
 

@@ -195,8 +195,7 @@ public class ShopItem {
 	/// The shooter of the camera weapon that fires this block's weapon; it holds that weapon's ammo.
 	/// </summary>
 	public static vp_FPSShooter get_shooter_comp_from_block_id(int p_block_id) {
-		int[] obj_index = get_player_obj_index(p_block_id);
-		return vp_FPSCamera.SP.m_Weapons[obj_index[0] - 1].GetComponent<vp_FPSShooter>();
+		return get_hand_model_obj(p_block_id).GetComponent<vp_FPSShooter>();
 	}
 
 	/// <summary>

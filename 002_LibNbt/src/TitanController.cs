@@ -61,7 +61,6 @@ public class TitanController : NetworkBehaviour
 	public bool is_user_input;
 
 	public GameObject highlight_obj;
-	public bool is_selected_highlight;
 
 	void Awake()
 	{
@@ -277,7 +276,6 @@ public class TitanController : NetworkBehaviour
 	// shown while the player's scanner touches the vehicle
 	public void selected_highlight_on()
 	{
-		is_selected_highlight = true;
 		if (highlight_obj != null) {
 			highlight_obj.SetActive(true);
 		}
@@ -285,7 +283,6 @@ public class TitanController : NetworkBehaviour
 
 	public void selected_highlight_off()
 	{
-		is_selected_highlight = false;
 		if (highlight_obj != null) {
 			highlight_obj.SetActive(false);
 		}

@@ -17,7 +17,12 @@ namespace Flexi.Tests
             Example.Scenes.Install();
             Host.LoadScene("flexitest");
             Host.Step(5);
-            // the field is read back from its file on a worker thread
+            WaitForWorld();
+        }
+
+        // Runs frames until the world's field is loaded: it is read back from its file on a worker thread.
+        protected static void WaitForWorld()
+        {
             for (int i = 0; i < 1000 && !MyWorld.flds[0, 0].loaded; i++)
             {
                 System.Threading.Thread.Sleep(1);
@@ -31,19 +36,29 @@ namespace Flexi.Tests
             for (int i = 0; i < 600 && !vp_FPSPlayer.SP.Controller.CharacterController.isGrounded; i++) Host.Step(1);
         }
 
-        // A key press of one frame, then its release.
-        protected static void Tap(KeyCode key)
-        {
-            Host.PressKey(key);
-            Host.Step(1);
-            Host.ReleaseKey(key);
-            Host.Step(1);
-        }
-
         // The match starts (the READY button's key), so zombies come and the round time runs.
         protected static void Ready()
         {
             Tap(KeyCode.G);
+        }
+
+        // Standing at the place, looking straight down, one click of fire.
+        protected static void ClickDown(Vector3 place)
+        {
+            vp_FPSPlayer.SP.transform.position = place;
+            Host.SetAxis("Mouse Y", -20f);
+            Host.Step(1);
+            Host.SetAxis("Mouse Y", 0f);
+            Host.SetMouseButton(0, true);
+            Host.Step(2);
+            Host.SetMouseButton(0, false);
+            Host.Step(5);
+        }
+
+        // The faces of a chunk's mesh.
+        protected static int Faces(string chunk)
+        {
+            return GameObject.Find(chunk).GetComponent<MeshFilter>().sharedMesh.triangles.Length / 6;
         }
     }
 }

@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +32,54 @@ namespace Flexi.Tests
             Host.Reset();
             Directory.SetCurrentDirectory(oldDir);
             try { Directory.Delete(root, true); } catch (IOException) { }
+        }
+
+        // A key press of one frame, then its release.
+        protected static void Tap(KeyCode key)
+        {
+            Host.PressKey(key);
+            Host.Step(1);
+            Host.ReleaseKey(key);
+            Host.Step(1);
+        }
+
+        // A loopback port free at the moment.
+        protected static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        // Polls until done, or false after ms milliseconds.
+        protected static bool WaitFor(Func<bool> done, int ms)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.ElapsedMilliseconds > ms) return false;
+                Thread.Sleep(5);
+            }
+            return true;
+        }
+
+        // A second process of the start with the given command line and its own data root (root/server); its output
+        // lines go to the log.
+        protected Process StartServer(ConcurrentQueue<string> log, params string[] args)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+            info.ArgumentList.Add(typeof(Example.Program).Assembly.Location);
+            foreach (string a in args) info.ArgumentList.Add(a);
+            info.Environment["FLEXI_DATA_ROOT"] = Path.Combine(root, "server");
+            Process p = new Process { StartInfo = info };
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
+            p.ErrorDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
+            p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            return p;
         }
     }
 }

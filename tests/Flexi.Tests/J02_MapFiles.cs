@@ -1,7 +1,6 @@
 using System.IO;
 using LibNbt;
 using LibNbt.Tags;
-using UnityEngine;
 using Xunit;
 
 namespace Flexi.Tests

@@ -17,16 +17,10 @@ namespace Flexi.Tests
             Host.Step(2);
             TerrainParams p = GameObject.Find("MenuController").GetComponent<GenerateTerrainParams>().terrain_params;
             p.perlin_seed = 6;
-            p.is_put_plan_objs = p.is_generate_tree = p.is_generate_rock = p.is_generate_watch_tower = true;
-            p.is_put_obj_by_pixel = p.is_pro_dungeon = true;
             Example.Scenes.Click("MenuController.create_new_map_and_play");
             for (int i = 0; i < 600 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
             Host.Step(5);
-            for (int i = 0; i < 1000 && !MyWorld.flds[0, 0].loaded; i++)
-            {
-                System.Threading.Thread.Sleep(1);
-                Host.Step(1);
-            }
+            WaitForWorld();
 
             Assert.Equal(2, FmStatSharp.world_type);
             int[] count = new int[flexi_block_util.max_block];

@@ -12,19 +12,12 @@ namespace Flexi.Tests
         {
             StartGame();
             Host.Step(200);
-            vp_FPSPlayer.SP.transform.position = new Vector3(24.5f, 2.1f, 24.5f);
-            Host.SetAxis("Mouse Y", -20f);
-            Host.Step(1);
-            Host.SetAxis("Mouse Y", 0f);
             Tap(KeyCode.Alpha1);
             Assert.Equal(5, UserPlayer.current_set_block);
             int held = (short)UserPlayer.local_player.weapon_slots_num[0];
             int faces = Faces("chunk_1_0_1");
 
-            Host.SetMouseButton(0, true);
-            Host.Step(2);
-            Host.SetMouseButton(0, false);
-            Host.Step(5);
+            ClickDown(new Vector3(24.5f, 2.1f, 24.5f));
 
             Assert.Equal(5, MyWorld.getBlock(25, 3, 25));
             Assert.Equal(held - 1, (short)UserPlayer.local_player.weapon_slots_num[0]);
@@ -40,11 +33,6 @@ namespace Flexi.Tests
             }
             Assert.Equal(0, MyWorld.getBlock(25, 3, 25));
             Assert.Equal(faces, Faces("chunk_1_0_1"));
-        }
-
-        static int Faces(string chunk)
-        {
-            return GameObject.Find(chunk).GetComponent<MeshFilter>().sharedMesh.triangles.Length / 6;
         }
     }
 }

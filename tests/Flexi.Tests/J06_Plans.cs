@@ -46,19 +46,19 @@ namespace Flexi.Tests
                 Host.SetAxis("Mouse X", 18f);
                 Host.Step(1);
                 Host.SetAxis("Mouse X", 0f);
-                int faces = Faces();
+                int faces = Faces("chunk_1_0_1");
                 ClickDown(new Vector3(20.5f, 2.1f, 30.5f));
                 Assert.Equal(flexi_block_util.BRICK, MyWorld.getBlock(22, 3, 30));
                 Assert.Equal(flexi_block_util.GLASS, MyWorld.getBlock(22, 3, 29));
                 Assert.Equal(flexi_block_util.BRICK, MyWorld.getBlock(22, 4, 29));
-                Assert.NotEqual(faces, Faces());
+                Assert.NotEqual(faces, Faces("chunk_1_0_1"));
 
                 Example.Scenes.Click("GameController.execute_undo");
                 Host.Step(3);
                 Assert.Equal(0, MyWorld.getBlock(22, 3, 30));
                 Assert.Equal(0, MyWorld.getBlock(22, 3, 29));
                 Assert.Equal(0, MyWorld.getBlock(22, 4, 29));
-                Assert.Equal(faces, Faces());
+                Assert.Equal(faces, Faces("chunk_1_0_1"));
             }
             finally { FmStatSharp.is_admin = false; }
         }
@@ -118,19 +118,6 @@ namespace Flexi.Tests
             Tap(KeyCode.Alpha8);
         }
 
-        // Standing at the place, looking straight down, one click of fire.
-        static void ClickDown(Vector3 place)
-        {
-            vp_FPSPlayer.SP.transform.position = place;
-            Host.SetAxis("Mouse Y", -20f);
-            Host.Step(1);
-            Host.SetAxis("Mouse Y", 0f);
-            Host.SetMouseButton(0, true);
-            Host.Step(2);
-            Host.SetMouseButton(0, false);
-            Host.Step(5);
-        }
-
         // The browser's row of a plan file, as a click path (null when it is not listed).
         static string Row(string file)
         {
@@ -141,11 +128,6 @@ namespace Flexi.Tests
                 if (row != null && row.header_file_name == file) return "UI_zombie/select_panel/contents_plans/#" + i;
             }
             return null;
-        }
-
-        static int Faces()
-        {
-            return GameObject.Find("chunk_1_0_1").GetComponent<MeshFilter>().sharedMesh.triangles.Length / 6;
         }
     }
 }

@@ -23,7 +23,6 @@ namespace Flexi.Tests
             Transform player = vp_FPSPlayer.SP.transform;
             zombie.transform.position = player.position + player.forward * 4f;
             Tap(KeyCode.Alpha3);
-            float hp = zombie.hp;
             Host.PressKey(KeyCode.Mouse0);
             for (int i = 0; i < 600 && zombie.hp > 0f; i++)
             {

@@ -1,11 +1,6 @@
-using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
@@ -22,7 +17,7 @@ namespace Flexi.Tests
         {
             int port = FreePort();
             ConcurrentQueue<string> serverLog = new ConcurrentQueue<string>();
-            using (Process server = StartServer(port, serverLog))
+            using (Process server = StartServer(serverLog, "menu_dedicated_server", "--frames", "10000000", "-nog", "-port", port.ToString(), "-maxp", "4"))
             {
                 try
                 {
@@ -58,9 +53,9 @@ namespace Flexi.Tests
                     other.RegisterHandler(220, m => heard = m.ReadMessage<FlexiRemoteMsg.ChatMesMsg>().message);
                     other.Connect("127.0.0.1", port);
                     Assert.True(WaitFor(() => { Host.Step(1); return serverLog.Count(l => l == "OnServerConnect") == 2; }, 20000), "no second connection");
-                    Key(KeyCode.B);
+                    Tap(KeyCode.B);
                     FlexiChatManager.SP.input_comp.text = "hello server";
-                    Key(KeyCode.Return);
+                    Tap(KeyCode.Return);
                     Assert.True(WaitFor(() => { Host.Step(1); return heard != null; }, 20000), "the server did not relay the chat");
                     Assert.Equal("hello server", heard);
 
@@ -75,49 +70,6 @@ namespace Flexi.Tests
                     server.WaitForExit(5000);
                 }
             }
-        }
-
-        static Process StartServer(int port, ConcurrentQueue<string> log)
-        {
-            string start = typeof(Example.Program).Assembly.Location;
-            ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-            foreach (string a in new[] { start, "menu_dedicated_server", "--frames", "10000000", "-nog", "-port", port.ToString(), "-maxp", "4" }) info.ArgumentList.Add(a);
-            info.Environment["FLEXI_DATA_ROOT"] = Path.Combine(Host.DataRoot, "server");
-            Process p = new Process { StartInfo = info };
-            p.OutputDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
-            p.ErrorDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
-            p.Start();
-            p.BeginOutputReadLine();
-            p.BeginErrorReadLine();
-            return p;
-        }
-
-        static void Key(KeyCode key)
-        {
-            Host.PressKey(key);
-            Host.Step(1);
-            Host.ReleaseKey(key);
-            Host.Step(1);
-        }
-
-        static bool WaitFor(Func<bool> done, int ms)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (watch.ElapsedMilliseconds > ms) return false;
-                Thread.Sleep(5);
-            }
-            return true;
-        }
-
-        static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
     }
 }

@@ -1,28 +1,14 @@
-using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Xunit;
 
 namespace Flexi.Tests
 {
     public class Rules_DedicatedServer : GameTest
     {
-        static bool WaitFor(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (watch.ElapsedMilliseconds > 30000) return false;
-                Thread.Sleep(10);
-            }
-            return true;
-        }
-
         // hf_dedicated_server reads its options in any order, each value right after its option (-nog has none; it
         // stands last, as the start takes every other dash word for an option with a value):
         // the server listens on -port, is named -name, takes -maxp players (one here: a second is refused) and
@@ -30,26 +16,14 @@ namespace Flexi.Tests
         [Fact]
         public void DedicatedServer_EveryOptionReachesTheServer()
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-            foreach (string a in new[] { typeof(Example.Program).Assembly.Location, "menu_dedicated_server", "--frames", "100000",
-                "-port", port.ToString(), "-passwd", "pw", "-name", "Alpha", "-mrot", "False", "-maxp", "1", "-mapi", "2", "-rule", "3", "-nog" })
-                info.ArgumentList.Add(a);
-            info.Environment["FLEXI_DATA_ROOT"] = Path.Combine(root, "server");
+            int port = FreePort();
             ConcurrentQueue<string> log = new ConcurrentQueue<string>();
-            using (Process server = new Process { StartInfo = info })
+            using (Process server = StartServer(log, "menu_dedicated_server", "--frames", "100000",
+                "-port", port.ToString(), "-passwd", "pw", "-name", "Alpha", "-mrot", "False", "-maxp", "1", "-mapi", "2", "-rule", "3", "-nog"))
             {
-                server.OutputDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
-                server.ErrorDataReceived += (s, e) => { if (e.Data != null) log.Enqueue(e.Data); };
-                server.Start();
-                server.BeginOutputReadLine();
-                server.BeginErrorReadLine();
                 try
                 {
-                    Assert.True(WaitFor(() => log.Contains("start_pvp_waiting / ready_time 10")), "no PvP round waiting");
+                    Assert.True(WaitFor(() => log.Contains("start_pvp_waiting / ready_time 10"), 30000), "no PvP round waiting");
                     Assert.Contains("Starting dedicated server Alpha on port " + port, log);
                     Assert.Contains("NetworkServer listens on 127.0.0.1:" + port, log);
                     Assert.Contains("base_ROCK.fm", log);
@@ -58,9 +32,9 @@ namespace Flexi.Tests
                     using (TcpClient second = new TcpClient())
                     {
                         first.Connect(IPAddress.Loopback, port);
-                        Assert.True(WaitFor(() => log.Contains("OnServerConnect")), "the first player was not taken");
+                        Assert.True(WaitFor(() => log.Contains("OnServerConnect"), 30000), "the first player was not taken");
                         second.Connect(IPAddress.Loopback, port);
-                        Assert.True(WaitFor(() => log.Contains("NetworkServer: connection refused, 1 of 1 connections in use")), "the second player was not refused");
+                        Assert.True(WaitFor(() => log.Contains("NetworkServer: connection refused, 1 of 1 connections in use"), 30000), "the second player was not refused");
                     }
                 }
                 finally

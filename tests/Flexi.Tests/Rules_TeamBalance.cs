@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -14,10 +12,7 @@ namespace Flexi.Tests
             Example.Scenes.Install();
             Host.LoadScene("multiplayer_menu");
             Host.Step(1);
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            FlexiMultiPlayerUtil.hostPort = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            FlexiMultiPlayerUtil.hostPort = FreePort();
             Example.Scenes.Click("MenuController.button_host");
             FlexiGameMode.SetMultiplayerGameMode(false, rule_mode);
             Host.Step(10);

@@ -79,16 +79,12 @@ namespace LibNbt
 
         public static void WriteFloat(Stream stream, float value)
         {
-            Span<byte> b = stackalloc byte[4];
-            BinaryPrimitives.WriteSingleBigEndian(b, value);
-            stream.Write(b);
+            WriteInt(stream, BitConverter.SingleToInt32Bits(value));
         }
 
         public static float ReadFloat(Stream stream)
         {
-            Span<byte> b = stackalloc byte[4];
-            stream.ReadExactly(b);
-            return BinaryPrimitives.ReadSingleBigEndian(b);
+            return BitConverter.Int32BitsToSingle(ReadInt(stream));
         }
 
         public static void WriteString(Stream stream, string value)

@@ -15,10 +15,6 @@ namespace LibNbt
     {
         public NbtCompound RootTag { get; set; }
 
-        public NbtFile()
-        {
-        }
-
         /// <summary>
         /// Throws FileNotFoundException when there is no file at the path (also when its folder
         /// is missing).

@@ -28,12 +28,3 @@ namespace UnityEngine
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 }
-
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) { Host.RequestScene(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Host.RequestScene(Host.SceneNames[sceneBuildIndex]); }
-    }
-}

@@ -287,8 +287,6 @@ namespace UnityEngine
             return c;
         }
 
-        static int s_Resumed = -1;
-
         static void Advance(Coroutine c)
         {
             c.m_Wait = null;
@@ -338,11 +336,6 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.s_Time + time, rate = rate });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            s_Invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
-        }
-
         static void TickInvokes()
         {
             foreach (InvokeEntry e in s_Invokes.ToArray())
@@ -384,10 +377,8 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.s_PendingDown.Add(key); }
         public static void ReleaseKey(KeyCode key) { Input.s_PendingUp.Add(key); }
         public static void PressKey(string name) { PressKey(Input.KeyFromName(name)); }
-        public static void ReleaseKey(string name) { ReleaseKey(Input.KeyFromName(name)); }
         public static void SetMouseButton(int button, bool down) { if (down) PressKey(KeyCode.Mouse0 + button); else ReleaseKey(KeyCode.Mouse0 + button); }
         public static void SetAxis(string axisName, float value) { Input.s_Axes[axisName] = value; }
-        public static void SetMousePosition(Vector3 position) { Input.s_MousePosition = position; }
 
         // The player quits: OnApplicationQuit on the scripts, then PlayerPrefs are written, as Unity does on quit.
         public static void Quit()
@@ -414,25 +405,6 @@ namespace UnityEngine
         }
 
         // ---------- helpers for the engine's parts ----------
-
-        static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
-
-        internal static Type FindType(string name)
-        {
-            lock (s_Types)
-            {
-                if (s_Types.TryGetValue(name, out Type t)) return t;
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    Type[] types;
-                    try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
-                    t = types.FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
-                    if (t != null) break;
-                }
-                s_Types[name] = t;
-                return t;
-            }
-        }
 
         internal static bool TypeNameMatches(Type t, string name)
         {

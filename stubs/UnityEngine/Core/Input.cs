@@ -12,7 +12,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> s_PendingDown = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_PendingUp = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
-        internal static Vector3 s_MousePosition;
 
         // Called by Host at the start of each frame: presses and releases since the last frame take effect.
         internal static void BeginFrame()
@@ -26,7 +25,6 @@ namespace UnityEngine
         internal static void Clear()
         {
             s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_PendingDown.Clear(); s_PendingUp.Clear(); s_Axes.Clear();
-            s_MousePosition = Vector3.zero;
         }
 
         // Unity's key names: "a", "space", "left shift", "up", "mouse 0", "[1]" ...
@@ -54,17 +52,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
-
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-
-        public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
-        public static Vector3 mousePosition { get { return s_MousePosition; } }
 
         // An axis the host set; else "Horizontal"/"Vertical" from the arrow keys and WASD, as Unity's input manager maps them.
         public static float GetAxisRaw(string axisName)

@@ -13,7 +13,6 @@ namespace UnityEngine
     public static class Resources
     {
         // Art is not in the repository: each load answers a blank placeholder of the asked type.
-        public static Object Load(string path) { return Load(path, typeof(GameObject)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         public static Object Load(string path, Type systemTypeInstance)

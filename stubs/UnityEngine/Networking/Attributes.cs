@@ -21,16 +21,4 @@ namespace UnityEngine.Networking
 
     [AttributeUsage(AttributeTargets.Method)]
     public class TargetRpcAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public class ServerAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public class ClientAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public class ServerCallbackAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public class ClientCallbackAttribute : Attribute { }
 }

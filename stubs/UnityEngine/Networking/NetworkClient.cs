@@ -51,8 +51,6 @@ namespace UnityEngine.Networking
 
         public bool Send(short msgType, MessageBase msg) { return SendByChannel(msgType, msg, Channels.DefaultReliable); }
 
-        public bool SendUnreliable(short msgType, MessageBase msg) { return SendByChannel(msgType, msg, Channels.DefaultUnreliable); }
-
         public bool SendByChannel(short msgType, MessageBase msg, int channelId)
         {
             if (m_Connection == null || !m_Connected)

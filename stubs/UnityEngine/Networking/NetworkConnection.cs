@@ -21,8 +21,6 @@ namespace UnityEngine.Networking
 
         public virtual bool Send(short msgType, MessageBase msg) { return SendByChannel(msgType, msg, Channels.DefaultReliable); }
 
-        public virtual bool SendUnreliable(short msgType, MessageBase msg) { return SendByChannel(msgType, msg, Channels.DefaultUnreliable); }
-
         public virtual bool SendByChannel(short msgType, MessageBase msg, int channelId)
         {
             NetworkWriter writer = new NetworkWriter();
@@ -60,7 +58,7 @@ namespace UnityEngine.Networking
                     Debug.LogError("Unknown message ID " + msgType + " connId:" + connectionId);
                 return;
             }
-            NetworkMessage msg = new NetworkMessage { msgType = msgType, conn = this, reader = new NetworkReader(data), channelId = Channels.DefaultReliable };
+            NetworkMessage msg = new NetworkMessage { msgType = msgType, conn = this, reader = new NetworkReader(data) };
             try { handler(msg); }
             catch (Exception e) { Debug.LogException(e); }
         }

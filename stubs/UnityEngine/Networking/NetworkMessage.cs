@@ -14,7 +14,6 @@ namespace UnityEngine.Networking
         public short msgType;
         public NetworkConnection conn;
         public NetworkReader reader;
-        public int channelId;
 
         public TMsg ReadMessage<TMsg>() where TMsg : MessageBase, new()
         {
@@ -33,7 +32,6 @@ namespace UnityEngine.Networking
     public class Channels
     {
         public const int DefaultReliable = 0;
-        public const int DefaultUnreliable = 1;
     }
 
     // The ids this stand-in uses for its own messages; the game's ids start above Highest.

@@ -201,9 +201,14 @@ namespace UnityEngine.Networking
             ClientScene.Forget(identity);
             NetworkWriter writer = new NetworkWriter();
             writer.WritePackedUInt32(identity.m_NetId);
-            byte[] data = writer.ToArray();
+            SendToRemoteReady(MsgType.ObjectDestroy, writer.ToArray());
+        }
+
+        // The host's client shares the server's objects; only remote ready clients get object messages.
+        static void SendToRemoteReady(short msgType, byte[] data)
+        {
             foreach (NetworkConnection conn in s_Connections.ToArray())
-                if (conn != null && conn.isReady && conn.m_Peer == null) conn.SendBytes(MsgType.ObjectDestroy, data);
+                if (conn != null && conn.isReady && conn.m_Peer == null) conn.SendBytes(msgType, data);
         }
 
         public static bool AddPlayerForConnection(NetworkConnection conn, GameObject player, short playerControllerId)
@@ -259,8 +264,7 @@ namespace UnityEngine.Networking
                     nb.ClearAllDirtyBits();
                 }
                 byte[] data = writer.ToArray();
-                foreach (NetworkConnection conn in s_Connections.ToArray())
-                    if (conn != null && conn.isReady && conn.m_Peer == null) conn.SendBytes(MsgType.UpdateVars, data);
+                SendToRemoteReady(MsgType.UpdateVars, data);
             }
         }
 

@@ -44,7 +44,7 @@ namespace UnityEngine
 				return false;
 			Vector3 n = Vector3.zero;
 			n[axis] = side;
-			hit = new RaycastHit(origin + dir * t, transform.TransformDirection(n).normalized, t, this, -1);
+			hit = new RaycastHit(origin + dir * t, transform.TransformDirection(n).normalized, t, this);
 			return true;
 		}
 

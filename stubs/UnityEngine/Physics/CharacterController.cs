@@ -12,7 +12,6 @@ namespace UnityEngine
 		float m_Height = 2f;
 		float m_StepOffset = 0.3f;
 		bool m_IsGrounded;
-		CollisionFlags m_CollisionFlags;
 		Vector3 m_Velocity;
 
 		// Ground steeper than this (Unity's default slopeLimit) pushes the capsule back instead of holding it.
@@ -24,7 +23,6 @@ namespace UnityEngine
 		// Kept for the caller; Move does not climb steps by itself.
 		public float stepOffset { get { return m_StepOffset; } set { m_StepOffset = value; } }
 		public bool isGrounded { get { return m_IsGrounded; } }
-		public CollisionFlags collisionFlags { get { return m_CollisionFlags; } }
 		public Vector3 velocity { get { return m_Velocity; } }
 
 		internal override void GetCapsule(out Vector3 a, out Vector3 b, out float r)
@@ -36,17 +34,6 @@ namespace UnityEngine
 			a = c - Vector3.up * half;
 			b = c + Vector3.up * half;
 		}
-
-		internal override void GetWorldBounds(out Vector3 min, out Vector3 max)
-		{
-			Vector3 a, b;
-			float r;
-			GetCapsule(out a, out b, out r);
-			CapsuleBounds(a, b, r, out min, out max);
-		}
-
-		internal override bool RaycastShape(Vector3 origin, Vector3 dir, float maxDistance, out RaycastHit hit) { return RaycastCapsule(origin, dir, maxDistance, out hit); }
-		internal override bool CapsuleContact(Vector3 a, Vector3 b, float r, out Contact contact) { return CapsuleContactCapsule(a, b, r, out contact); }
 
 		// Unity's default skin: the capsule keeps this far off what it touches.
 		const float SkinWidth = 0.08f;
@@ -96,7 +83,6 @@ namespace UnityEngine
 				}
 			}
 			transform.position = pos;
-			m_CollisionFlags = flags;
 			m_IsGrounded = (flags & CollisionFlags.Below) != 0;
 			m_Velocity = Time.deltaTime > 0f ? (pos - start) / Time.deltaTime : Vector3.zero;
 			foreach (ControllerColliderHit h in hits)

@@ -4,7 +4,8 @@ using System;
 namespace UnityEngine
 {
 	// The base of the shapes. Each shape answers, in world space: its bounds, a ray test, how deep a capsule
-	// sinks into it, and itself as a capsule when it is the one that moves.
+	// sinks into it, and itself as a capsule when it is the one that moves. The first three default to the
+	// shape's capsule (sphere, capsule, character controller); box and mesh answer for their own shape.
 	public class Collider : Component
 	{
 		internal int m_Index = -1;
@@ -24,20 +25,31 @@ namespace UnityEngine
 
 		internal virtual void GetWorldBounds(out Vector3 min, out Vector3 max)
 		{
-			min = max = transform.position;
+			Vector3 a, b;
+			float r;
+			GetCapsule(out a, out b, out r);
+			CapsuleBounds(a, b, r, out min, out max);
 		}
 
 		// dir is normalized; a ray that starts inside the shape does not hit it, as in Unity.
 		internal virtual bool RaycastShape(Vector3 origin, Vector3 dir, float maxDistance, out RaycastHit hit)
 		{
+			Vector3 a, b, n;
+			float r, t;
+			GetCapsule(out a, out b, out r);
 			hit = new RaycastHit();
-			return false;
+			if (!Geometry.RayCapsule(origin, dir, a, b, r, out t, out n) || t > maxDistance)
+				return false;
+			hit = new RaycastHit(origin + dir * t, n, t, this);
+			return true;
 		}
 
 		internal virtual bool CapsuleContact(Vector3 a, Vector3 b, float r, out Contact contact)
 		{
-			contact = new Contact();
-			return false;
+			Vector3 ca, cb;
+			float cr;
+			GetCapsule(out ca, out cb, out cr);
+			return Geometry.CapsuleContact(ca, cb, cr, a, b, r, out contact);
 		}
 
 		internal virtual void GetCapsule(out Vector3 a, out Vector3 b, out float r)
@@ -46,32 +58,11 @@ namespace UnityEngine
 			r = 0f;
 		}
 
-		// Helpers for the shapes that are capsules (sphere, capsule, character controller).
 		internal static void CapsuleBounds(Vector3 a, Vector3 b, float r, out Vector3 min, out Vector3 max)
 		{
 			Vector3 e = new Vector3(r, r, r);
 			min = Vector3.Min(a, b) - e;
 			max = Vector3.Max(a, b) + e;
-		}
-
-		internal bool RaycastCapsule(Vector3 origin, Vector3 dir, float maxDistance, out RaycastHit hit)
-		{
-			Vector3 a, b, n;
-			float r, t;
-			GetCapsule(out a, out b, out r);
-			hit = new RaycastHit();
-			if (!Geometry.RayCapsule(origin, dir, a, b, r, out t, out n) || t > maxDistance)
-				return false;
-			hit = new RaycastHit(origin + dir * t, n, t, this, -1);
-			return true;
-		}
-
-		internal bool CapsuleContactCapsule(Vector3 a, Vector3 b, float r, out Contact contact)
-		{
-			Vector3 ca, cb;
-			float cr;
-			GetCapsule(out ca, out cb, out cr);
-			return Geometry.CapsuleContact(ca, cb, cr, a, b, r, out contact);
 		}
 
 		internal static float MaxAbs(float x, float y) { return Math.Max(Math.Abs(x), Math.Abs(y)); }

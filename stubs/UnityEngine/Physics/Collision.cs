@@ -18,11 +18,9 @@ namespace UnityEngine
 		internal Collider m_Collider;
 		internal Rigidbody m_Rigidbody;
 		internal ContactPoint[] m_Contacts;
-		internal Vector3 m_RelativeVelocity;
 
 		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Rigidbody != null ? m_Rigidbody.gameObject : m_Collider.gameObject; } }
 		public ContactPoint[] contacts { get { return m_Contacts; } }
-		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
 	}
 }

@@ -60,7 +60,7 @@ namespace UnityEngine
 			Vector3 wa = toWorld.MultiplyPoint3x4(v[tris[found]]);
 			Vector3 wb = toWorld.MultiplyPoint3x4(v[tris[found + 1]]);
 			Vector3 wc = toWorld.MultiplyPoint3x4(v[tris[found + 2]]);
-			hit = new RaycastHit(origin + dir * best, Vector3.Cross(wb - wa, wc - wa).normalized, best, this, found / 3);
+			hit = new RaycastHit(origin + dir * best, Vector3.Cross(wb - wa, wc - wa).normalized, best, this);
 			return true;
 		}
 

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
@@ -51,31 +50,14 @@ namespace UnityEngine
 
 		// ---------- queries ----------
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			RaycastHit hit;
-			return Cast(origin, direction, maxDistance, layerMask, queryTriggerInteraction, out hit, null);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
 			return Cast(origin, direction, maxDistance, layerMask, queryTriggerInteraction, out hitInfo, null);
 		}
 
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, maxDistance, layerMask, queryTriggerInteraction, out hit, null);
-		}
-
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
 			return Cast(ray.origin, ray.direction, maxDistance, layerMask, queryTriggerInteraction, out hitInfo, null);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			return RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, queryTriggerInteraction);
 		}
 
 		// Every collider the ray meets, each with its nearest hit, in no set order (as Unity).
@@ -87,87 +69,26 @@ namespace UnityEngine
 			return all.ToArray();
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask, queryTriggerInteraction);
-		}
-
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
 			Vector3 d = end - start;
 			return Cast(start, d, d.magnitude, layerMask, queryTriggerInteraction, out hitInfo, null);
 		}
 
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
-			return SphereCast(ray.origin, radius, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-		}
-
-		// The sphere is moved along the ray in steps of half its radius to the first touch, then the touch is
-		// found by halving. Colliders it already overlaps at the start are not hit, as in Unity.
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			hitInfo = new RaycastHit();
-			float len = direction.magnitude;
-			if (len < 1e-12f)
-				return false;
-			Vector3 dir = direction / len;
+			List<Collider> found = new List<Collider>();
 			Vector3 e = new Vector3(radius, radius, radius);
-			float best = maxDistance;
-			bool any = false;
 			for (int i = 0; i < s_Colliders.Count; i++)
 			{
 				Collider c = s_Colliders[i];
 				Vector3 lo, hi;
 				BoundsOf(i, out lo, out hi);
-				float tIn, tOut, side;
-				int axis;
-				if (!Geometry.RayBox(origin, dir, lo - e, hi + e, best, out tIn, out tOut, out axis, out side) || !Accepts(c, layerMask, queryTriggerInteraction))
-					continue;
 				Contact contact;
-				if (c.CapsuleContact(origin, origin, radius, out contact))
-					continue;
-				float free = 0f, end = Math.Min(tOut, best), step = Math.Max(radius * 0.5f, 0.01f);
-				for (float t = Math.Max(tIn, 0f); ; t += step)
-				{
-					float at = Math.Min(t, end);
-					Vector3 p = origin + dir * at;
-					if (c.CapsuleContact(p, p, radius, out contact))
-					{
-						float touch = at;
-						for (int k = 0; k < 16; k++)
-						{
-							float mid = (free + touch) * 0.5f;
-							p = origin + dir * mid;
-							if (c.CapsuleContact(p, p, radius, out contact)) touch = mid;
-							else free = mid;
-						}
-						p = origin + dir * touch;
-						c.CapsuleContact(p, p, radius, out contact);
-						hitInfo = new RaycastHit(contact.point, contact.normal, touch, c, -1);
-						best = touch;
-						any = true;
-						break;
-					}
-					free = at;
-					if (at >= end)
-						break;
-				}
+				if (Geometry.Overlap(position - e, position + e, lo, hi) && Accepts(c, layerMask, queryTriggerInteraction) && c.CapsuleContact(position, position, radius, out contact))
+					found.Add(c);
 			}
-			return any;
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			List<Collider> found = new List<Collider>();
-			Overlap(position, radius, layerMask, queryTriggerInteraction, found);
 			return found.ToArray();
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			return Overlap(position, radius, layerMask, queryTriggerInteraction, null);
 		}
 
 		// Queries see colliders that are live, on a layer in the mask, and triggers unless told to ignore them
@@ -206,26 +127,6 @@ namespace UnityEngine
 					best = h.distance;
 					any = true;
 				}
-			}
-			return any;
-		}
-
-		static bool Overlap(Vector3 position, float radius, int layerMask, QueryTriggerInteraction q, List<Collider> found)
-		{
-			Vector3 e = new Vector3(radius, radius, radius);
-			bool any = false;
-			for (int i = 0; i < s_Colliders.Count; i++)
-			{
-				Collider c = s_Colliders[i];
-				Vector3 lo, hi;
-				BoundsOf(i, out lo, out hi);
-				Contact contact;
-				if (!Geometry.Overlap(position - e, position + e, lo, hi) || !Accepts(c, layerMask, q) || !c.CapsuleContact(position, position, radius, out contact))
-					continue;
-				any = true;
-				if (found == null)
-					break;
-				found.Add(c);
 			}
 			return any;
 		}
@@ -336,7 +237,7 @@ namespace UnityEngine
 			public long key;
 			public Rigidbody body;
 			public Collider own, other;
-			public Vector3 point, normal, relativeVelocity;
+			public Vector3 point, normal;
 		}
 
 		// ---------- the fixed step (after the scripts' FixedUpdate) ----------
@@ -365,9 +266,9 @@ namespace UnityEngine
 					continue;
 				Rigidbody otherBody = t.other.attachedRigidbody;
 				Send(t.body.gameObject, "OnCollisionEnter", new Collision { m_Collider = t.other, m_Rigidbody = otherBody,
-					m_Contacts = new[] { new ContactPoint { m_Point = t.point, m_Normal = t.normal } }, m_RelativeVelocity = t.relativeVelocity });
+					m_Contacts = new[] { new ContactPoint { m_Point = t.point, m_Normal = t.normal } } });
 				Send(otherBody != null ? otherBody.gameObject : t.other.gameObject, "OnCollisionEnter", new Collision { m_Collider = t.own, m_Rigidbody = t.body,
-					m_Contacts = new[] { new ContactPoint { m_Point = t.point, m_Normal = -t.normal } }, m_RelativeVelocity = -t.relativeVelocity });
+					m_Contacts = new[] { new ContactPoint { m_Point = t.point, m_Normal = -t.normal } } });
 			}
 		}
 

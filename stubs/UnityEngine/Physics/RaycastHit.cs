@@ -9,15 +9,13 @@ namespace UnityEngine
 		Vector3 m_Normal;
 		float m_Distance;
 		Collider m_Collider;
-		int m_TriangleIndex;
 
-		internal RaycastHit(Vector3 point, Vector3 normal, float distance, Collider collider, int triangleIndex)
+		internal RaycastHit(Vector3 point, Vector3 normal, float distance, Collider collider)
 		{
 			m_Point = point;
 			m_Normal = normal;
 			m_Distance = distance;
 			m_Collider = collider;
-			m_TriangleIndex = triangleIndex;
 		}
 
 		public Vector3 point { get { return m_Point; } }
@@ -33,8 +31,5 @@ namespace UnityEngine
 				Rigidbody body = m_Collider.attachedRigidbody;
 				return body != null ? body.transform : m_Collider.transform;
 			}
-		}
-		// The hit triangle of a MeshCollider's mesh, else -1.
-		public int triangleIndex { get { return m_TriangleIndex; } }
-	}
+		}	}
 }

@@ -170,11 +170,9 @@ namespace UnityEngine
 								continue;
 							pos += c.normal * c.depth;
 							pushed = true;
-							Rigidbody otherBody = other.attachedRigidbody;
 							long key = Physics.PairKey(own[i], other);
 							if (touching.Add(key))
-								enters.Add(new Physics.Touch { key = key, body = this, own = own[i], other = other, point = c.point, normal = c.normal,
-									relativeVelocity = v - (otherBody != null ? otherBody.m_Velocity : Vector3.zero) });
+								enters.Add(new Physics.Touch { key = key, body = this, own = own[i], other = other, point = c.point, normal = c.normal });
 							float into = Vector3.Dot(v, c.normal);
 							if (into < 0f)
 								v -= c.normal * into;

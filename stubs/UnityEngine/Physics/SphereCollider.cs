@@ -1,5 +1,4 @@
 // Stand-in of the Unity engine: UnityEngine.SphereCollider (plain physics, not the engine).
-using System;
 
 namespace UnityEngine
 {
@@ -18,16 +17,5 @@ namespace UnityEngine
 			a = b = transform.TransformPoint(m_Center);
 			r = m_Radius * MaxAbs(MaxAbs(s.x, s.y), s.z);
 		}
-
-		internal override void GetWorldBounds(out Vector3 min, out Vector3 max)
-		{
-			Vector3 a, b;
-			float r;
-			GetCapsule(out a, out b, out r);
-			CapsuleBounds(a, b, r, out min, out max);
-		}
-
-		internal override bool RaycastShape(Vector3 origin, Vector3 dir, float maxDistance, out RaycastHit hit) { return RaycastCapsule(origin, dir, maxDistance, out hit); }
-		internal override bool CapsuleContact(Vector3 a, Vector3 b, float r, out Contact contact) { return CapsuleContactCapsule(a, b, r, out contact); }
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public AnimationClip clip { get; internal set; }
 		public float time { get; set; }
 		public bool enabled { get; set; }
-		public float length { get { return clip.length; } }
 	}
 
 	// A played clip runs once from its start to its length. While it runs, each frame's time step
@@ -71,31 +70,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void Stop()
-		{
-			foreach (AnimationState s in m_States) Halt(s);
-		}
-
 		static void Halt(AnimationState s)
 		{
 			s.enabled = false;
 			s.time = 0f;
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState state = this[name];
-			return state != null && state.enabled;
-		}
-
-		public bool isPlaying
-		{
-			get
-			{
-				foreach (AnimationState s in m_States)
-					if (s.enabled) return true;
-				return false;
-			}
 		}
 
 		static void Tick()

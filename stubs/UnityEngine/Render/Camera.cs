@@ -51,23 +51,5 @@ namespace UnityEngine
 			Vector3 p = new Vector3((position.x - 0.5f) * 2f * h * aspect, (position.y - 0.5f) * 2f * h, position.z);
 			return transform.position + transform.rotation * p;
 		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-		}
-
-		// The ray starts on the near plane and goes away from the camera through the point.
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			return new Ray(origin, origin - transform.position);
-		}
-
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			return ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, 0f));
-		}
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 			Vector3 f00 = camera.ViewportToWorldPoint(new Vector3(0f, 0f, f));
 			Vector3 f10 = camera.ViewportToWorldPoint(new Vector3(1f, 0f, f));
 			Vector3 f01 = camera.ViewportToWorldPoint(new Vector3(0f, 1f, f));
-			Vector3 f11 = camera.ViewportToWorldPoint(new Vector3(1f, 1f, f));
 			Vector3 inside = camera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, (n + f) * 0.5f));
 			return new Plane[]
 			{

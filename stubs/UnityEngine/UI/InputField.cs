@@ -9,11 +9,7 @@ namespace UnityEngine.UI
 		[Serializable]
 		public class SubmitEvent : UnityEvent<string> { }
 
-		[Serializable]
-		public class OnChangeEvent : UnityEvent<string> { }
-
 		SubmitEvent m_OnEndEdit = new SubmitEvent();
-		OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 		string m_Text = string.Empty;
 		string m_OriginalText = string.Empty;
 		bool m_AllowInput;
@@ -25,24 +21,11 @@ namespace UnityEngine.UI
 			set { m_OnEndEdit = value; }
 		}
 
-		public OnChangeEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
-
-		// A change sends onValueChanged; null is kept as an empty string.
+		// null is kept as an empty string.
 		public string text
 		{
 			get { return m_Text; }
-			set
-			{
-				string v = value ?? string.Empty;
-				if (m_Text == v)
-					return;
-				m_Text = v;
-				m_OnValueChanged.Invoke(m_Text);
-			}
+			set { m_Text = value ?? string.Empty; }
 		}
 
 		public bool wasCanceled

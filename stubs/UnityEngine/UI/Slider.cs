@@ -1,26 +1,13 @@
-// Stand-in of the Unity engine: UnityEngine.UI.Slider (keeps its value within its range, sends onValueChanged; not the engine).
-using System;
-using UnityEngine.Events;
-
+// Stand-in of the Unity engine: UnityEngine.UI.Slider (keeps its value within its range; not the engine).
 namespace UnityEngine.UI
 {
 	public class Slider : Selectable
 	{
-		[Serializable]
-		public class SliderEvent : UnityEvent<float> { }
-
-		SliderEvent m_OnValueChanged = new SliderEvent();
 		float m_MinValue = 0f;
 		float m_MaxValue = 1f;
 		float m_Value = 0f;
 
-		public SliderEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
-
-		// A new range clamps the value again, which sends onValueChanged if it moves.
+		// A new range clamps the value again.
 		public float minValue
 		{
 			get { return m_MinValue; }
@@ -41,11 +28,7 @@ namespace UnityEngine.UI
 
 		void Set(float input)
 		{
-			float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-			if (m_Value == v)
-				return;
-			m_Value = v;
-			m_OnValueChanged.Invoke(v);
+			m_Value = Mathf.Clamp(input, m_MinValue, m_MaxValue);
 		}
 	}
 }

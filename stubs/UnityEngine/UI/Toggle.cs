@@ -1,25 +1,13 @@
-// Stand-in of the Unity engine: UnityEngine.UI.Toggle and ToggleGroup (keep isOn, send onValueChanged, switching one on in a group switches the others off; not the engine).
-using System;
+// Stand-in of the Unity engine: UnityEngine.UI.Toggle and ToggleGroup (keep isOn, switching one on in a group switches the others off; not the engine).
 using System.Collections.Generic;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
 	public class Toggle : Selectable
 	{
-		[Serializable]
-		public class ToggleEvent : UnityEvent<bool> { }
-
-		ToggleEvent m_OnValueChanged = new ToggleEvent();
 		ToggleGroup m_Group;
 		bool m_IsOn;
-
-		public ToggleEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
 
 		// Joining a group while on and active switches the group's other toggles off.
 		public ToggleGroup group
@@ -39,7 +27,7 @@ namespace UnityEngine.UI
 			}
 		}
 
-		// A change sends onValueChanged; switching an active toggle on in a group switches the others off.
+		// Switching an active toggle on in a group switches the others off.
 		public bool isOn
 		{
 			get { return m_IsOn; }
@@ -50,7 +38,6 @@ namespace UnityEngine.UI
 				m_IsOn = value;
 				if (m_IsOn && m_Group != null && isActiveAndEnabled)
 					m_Group.NotifyToggleOn(this);
-				m_OnValueChanged.Invoke(m_IsOn);
 			}
 		}
 

@@ -7,9 +7,10 @@ namespace LibNbt.Tags
 {
     /// <summary>
     /// Named child tags in the order they were added. The indexer throws KeyNotFoundException for
-    /// a name that is not there.
+    /// a name that is not there. It is IEnumerable only so that a collection initializer can add
+    /// the children.
     /// </summary>
-    public class NbtCompound : NbtTag, IEnumerable<NbtTag>
+    public class NbtCompound : NbtTag, IEnumerable
     {
         private readonly List<NbtTag> tags = new List<NbtTag>();
 
@@ -36,11 +37,6 @@ namespace LibNbt.Tags
                 }
                 throw new KeyNotFoundException("No tag named \"" + name + "\" in compound \"" + Name + "\"");
             }
-        }
-
-        public IEnumerator<NbtTag> GetEnumerator()
-        {
-            return tags.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()

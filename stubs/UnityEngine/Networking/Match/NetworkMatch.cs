@@ -81,12 +81,10 @@ namespace UnityEngine.Networking.Match
         }
 
         // The host stopped: its match goes.
-        internal static bool RemoveRoom(NetworkID netId)
+        internal static void RemoveRoom(NetworkID netId)
         {
             Room room = Find(netId);
-            if (room == null) return false;
-            s_Rooms.Remove(room);
-            return true;
+            if (room != null) s_Rooms.Remove(room);
         }
 
         // A joined client left.
