@@ -16,27 +16,27 @@ namespace Flexi.Tests
             Host.Step(2);
 
             // the new-map form: a name and "play"; the game is asked to load with the new map's folder
-            Object.FindObjectOfType<ugui_adventure_ui>().input_new_map.GetComponentInChildren<InputField>().text = "my_map";
+            GameObject.Find("input_new_map").GetComponentInChildren<InputField>().text = "my_map";
             Example.Scenes.Click("MenuController.create_new_map_and_play");
             Assert.Equal("loading", Application.loadedLevelName);
             Assert.Equal("my_map", MyWorld.map_folder_name);
             Assert.Equal("header.fhd", FmStatManager.current_fm_file_path);
             Assert.False(FmStatSharp.is_edit_mode);
 
-            // the game scene saves the new map: its header in the map's folder
-            MyWorld.create_map_dir("my_map");
-            FlexiNbt.save_map_header(FlexiDataManager.get_file_name("my_map/header.fhd"), new FlexiMapHeader("my_map", 1, 16, 5, 2));
+            // the game scene generates the new map and saves it: its header in the map's folder
+            for (int i = 0; i < 600 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
+            Host.Step(1);
 
             Host.LoadScene("ugui_adventure");
             Host.Step(2);
-            entry_adv_map row = Object.FindObjectsOfType<entry_adv_map>().Single(e => e.title_obj.text == "my_map");
+            entry_adv_map row = GameObject.Find("contents_map").GetComponentsInChildren<entry_adv_map>().Single(e => e.title_obj.text == "my_map");
             Assert.Equal("header.fhd", row.header_file_name);
 
             // a second map of the same name is refused
-            Object.FindObjectOfType<ugui_adventure_ui>().input_new_map.GetComponentInChildren<InputField>().text = "my_map";
+            GameObject.Find("input_new_map").GetComponentInChildren<InputField>().text = "my_map";
             Example.Scenes.Click("MenuController.create_new_map_and_play");
             Assert.Equal("ugui_adventure", Application.loadedLevelName);
-            Assert.Equal("A map of this name already exists.", Object.FindObjectOfType<flexi_dialog_error>().text_mes.text);
+            Assert.Equal("A map of this name already exists.", GameObject.Find("dialog_error").GetComponent<flexi_dialog_error>().text_mes.text);
 
             // choose it and delete it: the folder and its row are gone
             row.SendMessage("button_select");

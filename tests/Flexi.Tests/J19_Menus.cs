@@ -48,7 +48,7 @@ namespace Flexi.Tests
             Assert.Equal("menu_stage_select", Application.loadedLevelName);
             // back from the first stage wraps to the last
             Example.Scenes.Click("stage_select.select_pre_map");
-            Assert.Equal("EMPIRE", Object.FindObjectOfType<FlexiStageSelectUI>().text_title.text);
+            Assert.Equal("EMPIRE", GameObject.Find("stage_select").GetComponent<FlexiStageSelectUI>().text_title.text);
             Example.Scenes.Click("stage_select.start_game");
 
             Assert.Equal("loading", Application.loadedLevelName);
@@ -76,7 +76,7 @@ namespace Flexi.Tests
             Example.Scenes.Click("area_1.push_button");
             Host.Step(1);
             Example.Scenes.Click("location_base_GARBAGE.push_button");
-            Object.FindObjectsOfType<EntryStageLevel>().Single(e => e.stage_comp.level == 10).SendMessage("button_select");
+            FlexiMapDescriptionUI.SP.contents_obj.GetComponentsInChildren<EntryStageLevel>().Single(e => e.stage_comp.level == 10).SendMessage("button_select");
             Example.Scenes.Click("panel_description.goto_stage");
             Assert.Equal("This level is locked.", FlexiDialogManager.SP.yes_dialog.text_message.text);
             Assert.Equal("menu_map", Application.loadedLevelName);

@@ -24,7 +24,7 @@ namespace Flexi.Tests
 
         static entry_shop_item Row(string item)
         {
-            return Object.FindObjectsOfType<entry_shop_item>().Single(e => e.item_comp.name == item);
+            return FlexiItemShopUI.SP.contents_scope.GetComponentsInChildren<entry_shop_item>().Single(e => e.item_comp.name == item);
         }
 
         [Fact]
@@ -76,7 +76,7 @@ namespace Flexi.Tests
             // a gem pack through the store: the store answers unpaid, no gems are added
             Example.Scenes.Click("button_gem_shop.click");
             Host.Step(1);
-            Object.FindObjectsOfType<EntryGemShop>().Single(e => e.title_obj.text == "YOU GET 15000G").SendMessage("button_select");
+            FlexiGemShopUI.SP.contents.GetComponentsInChildren<EntryGemShop>().Single(e => e.title_obj.text == "YOU GET 15000G").SendMessage("button_select");
             Host.Step(1);
             Assert.Equal("Purchase failed.", FlexiDialogManager.SP.yes_dialog.text_message.text);
             Assert.Equal(1000, FlexiDataManager.road_int("data_total_gems", 0));

@@ -21,9 +21,9 @@ namespace Flexi.Tests
             Host.Step(1);
 
             Assert.Equal("ugui_stats", Application.loadedLevelName);
-            Assert.Equal("42", Object.FindObjectsOfType<entry_overview>().Single(e => e.key_obj.text == "TOTAL ZOMBIE KILLS").data_obj.text);
-            Assert.Equal("KILLS 7", Object.FindObjectsOfType<EntryWeapons>().Single(e => e.name_obj.text == mp5.show_name).kills_obj.text);
-            Assert.Equal("42 / 1000", Object.FindObjectsOfType<EntryAchievement>().Single(e => e.title_obj.text == "Total Zombies 1").proggress_obj.text);
+            Assert.Equal("42", GameObject.Find("contents_overview").GetComponentsInChildren<entry_overview>().Single(e => e.key_obj.text == "TOTAL ZOMBIE KILLS").data_obj.text);
+            Assert.Equal("KILLS 7", GameObject.Find("contents_weapons").GetComponentsInChildren<EntryWeapons>().Single(e => e.name_obj.text == mp5.show_name).kills_obj.text);
+            Assert.Equal("42 / 1000", GameObject.Find("contents_achivements").GetComponentsInChildren<EntryAchievement>().Single(e => e.title_obj.text == "Total Zombies 1").proggress_obj.text);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Flexi.Tests
             Example.Scenes.Install();
             Host.LoadScene("menu_setting");
             Host.Step(2);
-            return Object.FindObjectsOfType<FlexiComOnOff>().Single(e => e.data_key == "data_sound");
+            return GameObject.Find("options_ui").GetComponent<FlexiOptionsUI>().contents_general_grid.GetComponentsInChildren<FlexiComOnOff>().Single(e => e.data_key == "data_sound");
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace Flexi.Tests
             Assert.True(FlexiDetectionRadar.SP.center_signal.GetComponent<CanvasGroup>().alpha > 0.5f);
 
             GameObject zombie = GameObject.FindGameObjectWithTag("enemy");
-            TargetIndicator[] tags = Object.FindObjectsOfType<TargetIndicator>().Where(t => t.Target == zombie.transform).ToArray();
+            TargetIndicator[] tags = ObjectPoolService.Instance.GetComponentsInChildren<TargetIndicator>().Where(t => t.Target == zombie.transform).ToArray();
             Assert.NotEmpty(tags);
             Assert.All(tags, t => Assert.Equal("NORMAL Z", t.TextMesh.text));
 
@@ -30,7 +30,7 @@ namespace Flexi.Tests
             FlexiCharaController chara = zombie.GetComponent<FlexiCharaController>();
             TargetIndicatorMap map_tag = tags.OfType<TargetIndicatorMap>().Single();
             Assert.Equal(chara.hp / chara.max_hp, map_tag.HealthBarImage.fillAmount, 3);
-            Assert.Contains(Object.FindObjectsOfType<DamageInd>(), d => d.damage_text.text == "3");
+            Assert.Contains(TargetService.Instance.damage_ind_parent.GetComponentsInChildren<DamageInd>(), d => d.damage_text.text == "3");
         }
     }
 }

@@ -11,12 +11,14 @@ namespace Flexi.Tests
             Example.Scenes.Install();
             Host.LoadScene("menu_home");
             Host.Step(1);
+            FlexiMenuBgmManager music = FlexiMenuBgmManager.SP;
             Example.Scenes.Click("menu_controller.goto_setting");
             Host.Step(1);
 
             // the menu music survives the scene change and is not made twice
             Assert.Equal("menu_setting", Application.loadedLevelName);
-            Assert.Single(Object.FindObjectsOfType<FlexiMenuBgmManager>());
+            Assert.Same(music, FlexiMenuBgmManager.SP);
+            Assert.True(music);
             Assert.NotNull(GameObject.Find("menu_BGM_audio(Clone)"));
             // the on-screen controls are removed on a desktop platform
             Assert.False(FmStatSharp.isMobile);

@@ -15,7 +15,8 @@ namespace Flexi.Tests
             Host.Step(50);
             Assert.Null(GameObject.Find("particle(Clone)"));
             Host.Step(20);
-            Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "particle(Clone)");
+            GameObject.Find("particle(Clone)").name = "particle_seen";
+            Assert.Null(GameObject.Find("particle(Clone)"));
             Assert.Equal(0, Debug.errorCount);
         }
     }

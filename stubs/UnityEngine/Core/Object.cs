@@ -1,6 +1,5 @@
-// Stand-in of the Unity engine: UnityEngine.Object (identity, Unity's null after Destroy, Instantiate, Find). Not the engine.
+// Stand-in of the Unity engine: UnityEngine.Object (identity, Unity's null after Destroy, Instantiate). Not the engine.
 using System;
-using System.Collections.Generic;
 using System.Threading;
 
 namespace UnityEngine
@@ -77,34 +76,5 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            List<Object> found = new List<Object>();
-            foreach (GameObject go in Host.SceneObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsAssignableFrom(typeof(GameObject))) { found.Add(go); continue; }
-                foreach (Component c in go.m_Components)
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) found.Add(c);
-            }
-            return found.ToArray();
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            Object[] all = FindObjectsOfType(typeof(T));
-            T[] result = new T[all.Length];
-            for (int i = 0; i < all.Length; i++) result[i] = (T)all[i];
-            return result;
-        }
     }
 }
