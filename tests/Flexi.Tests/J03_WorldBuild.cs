@@ -7,34 +7,50 @@ namespace Flexi.Tests
 {
     public class J03_WorldBuild : GameSceneTest
     {
-        // A new map (no header yet) is generated from the game controller's terrain parameters: Perlin hills, a sea
-        // up to the ground level, the bottom layer, and the header saved so the next load finds it.
+        // A new adventure map (no header yet) is generated from the menu's terrain parameters: Perlin hills, a sea up
+        // to the ground level, the bottom layer, and, with the plan objects, the pixel-map town and the dungeon switched
+        // on, the blocks of the shipped plans (trees, rocks, watch towers, road tiles) and of the dungeon image, none of
+        // which the terrain itself lays; the header is saved so the next load finds it.
         [Fact]
         public void J03_GenerateWorldFromTerrainParams()
         {
-            MyWorld.map_folder_name = "j03_map";
-            StartGame(FlexiGameMode.LOCAL_ADVENTURE, "header.fhd");
+            Example.Scenes.Install();
+            Host.LoadScene("ugui_adventure");
+            Host.Step(2);
+            TerrainParams p = GameObject.Find("MenuController").GetComponent<GenerateTerrainParams>().terrain_params;
+            p.perlin_seed = 6;
+            p.ground_level = 12;
+            Example.Scenes.Click("MenuController.create_new_map_and_play");
+            for (int i = 0; i < 600 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
+            Host.Step(5);
+            WaitForWorld();
 
             Assert.Equal(2, FmStatSharp.world_type);
             Assert.True(MyWorld.flds[0, 0].loaded);
             HashSet<int> heights = new HashSet<int>();
-            int water = 0;
-            for (int x = 0; x < MyWorld.CHUNKMAX * MyWorld.CHUNKSZ; x += 4)
-                for (int z = 0; z < MyWorld.CHUNKMAX * MyWorld.CHUNKSZ; z += 4)
+            int[] count = new int[flexi_block_util.max_block];
+            int size = MyWorld.CHUNKMAX * MyWorld.CHUNKSZ * MyWorld.FLDMAX;
+            for (int x = 0; x < size; x++)
+                for (int z = 0; z < size; z++)
                 {
-                    Assert.Equal(7, MyWorld.getBlock(x, 0, z));
+                    Assert.Equal(flexi_block_util.BEDROCK, MyWorld.getBlock(x, 0, z));
                     int top = 0;
-                    for (int y = 0; y < MyWorld.CHUNKVMAX * MyWorld.CHUNKSZ; y++)
+                    for (int y = 3; y < MyWorld.CHUNKVMAX * MyWorld.CHUNKSZ; y++)
                     {
                         int b = MyWorld.getBlock(x, y, z);
-                        if (b == 8) water++;
-                        else if (b != 0) top = y;
+                        count[b % 10000]++;
+                        if (b != 0 && b != flexi_block_util.WATER) top = y;
                     }
                     heights.Add(top);
                 }
             Assert.True(heights.Count >= 3, "hills of several heights");
-            Assert.True(water > 0, "a sea");
-            Assert.True(File.Exists(FlexiDataManager.get_file_name("j03_map/header.fhd")));
+            Assert.True(count[flexi_block_util.WATER] > 0, "a sea");
+            Assert.True(count[flexi_block_util.WOOD] > 0 && count[flexi_block_util.LEAVES] > 0, "trees (new_tree.plan)");
+            Assert.True(count[flexi_block_util.MOSS_STONE] > 0, "rocks (_rock3/_rock4.fpl)");
+            Assert.True(count[flexi_block_util.FENCE] > 0, "watch towers (watch_tower.plan)");
+            Assert.True(count[flexi_block_util.DOUBLE_STONE_SLAB] > 0 && count[flexi_block_util.MILD_STONE] > 0, "road tiles (_road2_*.fpl)");
+            Assert.True(count[flexi_block_util.BEDROCK] > 0, "the dungeon's roof (_produngeon.png)");
+            Assert.True(File.Exists(FlexiDataManager.get_file_name("new_map/header.fhd")));
         }
 
         // A stage whose map file is missing gets a flat field of the map-edit size; the player drops onto it at the

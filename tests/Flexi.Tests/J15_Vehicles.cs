@@ -42,7 +42,7 @@ namespace Flexi.Tests
             Host.ReleaseKey(KeyCode.W);
             Host.ReleaseKey(KeyCode.D);
             Assert.True(Vector3.Dot(truck.transform.position - start, heading) > 2f);
-            Assert.True(Vector3.Angle(heading, truck.transform.forward) > 30f);
+            Assert.True(Vector3.Dot(heading, truck.transform.forward) < Mathf.Cos(30f * Mathf.Deg2Rad));
             Assert.True(Vector3.Distance(player.transform.position, truck.m_seat_info[0].seat_obj.transform.position) < 0.01f);
 
             Tap(KeyCode.F2);

@@ -12,7 +12,6 @@ namespace Flexi.Tests
         [Fact]
         public void J16_FirstMissionCompletes()
         {
-            Random.InitState(16);
             FlexiGameMode.SetGemeMode(FlexiGameMode.LOCAL_PRESET, "base_TOWN");
             GameStage stage = FmStatSharp.current_game_stage;
             stage.current_game_stage_level = stage.game_stage_levels[0];

@@ -390,7 +390,7 @@ namespace UnityEngine
 
         // ---------- tests ----------
 
-        // Destroys every object and clears the engine's state (time, input, settings cache, queues).
+        // Destroys every object and clears the engine's state (time, input, random numbers, settings cache, queues).
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null) DestroyNow(go);
@@ -398,6 +398,7 @@ namespace UnityEngine
             s_Coroutines.Clear(); s_Invokes.Clear(); s_DestroyQueue.Clear(); s_TimedDestroys.Clear();
             s_PendingScene = null; s_LoadedScene = ""; s_QuitRequested = false; s_BuildDepth = 0; ExecutionOrder.Clear();
             Time.s_Time = 0f; Time.s_Unscaled = 0f; Time.s_FrameCount = 0; Time.timeScale = 1f;
+            Random.Reset();
             Input.Clear();
             PlayerPrefs.Unload();
             Debug.errorCount = 0; Debug.lastError = null; Debug.ClearListeners();

@@ -1,7 +1,7 @@
 // Stand-in of the Unity engine: UnityEngine.Random (seeded and repeatable, not the engine's generator).
 namespace UnityEngine
 {
-	// One shared xorshift128 generator. It starts from seed 0, so a run repeats unless the caller seeds it.
+	// One shared xorshift128 generator. It starts from seed 0, so a run repeats.
 	public static class Random
 	{
 		struct State
@@ -33,9 +33,10 @@ namespace UnityEngine
 			return v;
 		}
 
-		public static void InitState(int seed)
+		// Host.Reset starts it again from seed 0.
+		internal static void Reset()
 		{
-			s_State = Seeded(seed);
+			s_State = Seeded(0);
 		}
 
 		static uint NextUInt()
