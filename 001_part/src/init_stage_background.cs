@@ -32,10 +32,6 @@ public class init_stage_background : MonoBehaviour
 	
    public virtual void set_background( int index )
    {
-        LightmapSettings.lightProbes = light_probe_objs[index];
-        LightmapSettings.lightmaps = new LightmapData[] { new LightmapData { lightmapFar = light_map_fars[index], lightmapNear = light_map_nears[index] } };
-        RenderSettings.fogColor = fog_colors[index];
-        sky_obj.GetComponent<Renderer>().material = Resources.Load( sky_materials_r[index], typeof(Material) ) as Material;
    }
 
 	public virtual void  Main()

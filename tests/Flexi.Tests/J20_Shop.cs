@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Flexi.Tests
@@ -25,6 +26,15 @@ namespace Flexi.Tests
         static entry_shop_item Row(string item)
         {
             return FlexiItemShopUI.SP.contents_scope.GetComponentsInChildren<entry_shop_item>().Single(e => e.item_comp.name == item);
+        }
+
+        // The gem shop's pack of 15000 gems, bought through the store.
+        static void BuyGemPack()
+        {
+            Example.Scenes.Click("button_gem_shop.click");
+            Host.Step(1);
+            FlexiGemShopUI.SP.contents.GetComponentsInChildren<EntryGemShop>().Single(e => e.title_obj.text == "YOU GET 15000G").SendMessage("button_select");
+            Host.Step(1);
         }
 
         [Fact]
@@ -74,15 +84,28 @@ namespace Flexi.Tests
             Example.Scenes.Click("yes_dialog.push_yes");
 
             // a gem pack through the store: the store answers unpaid, no gems are added
-            Example.Scenes.Click("button_gem_shop.click");
-            Host.Step(1);
-            FlexiGemShopUI.SP.contents.GetComponentsInChildren<EntryGemShop>().Single(e => e.title_obj.text == "YOU GET 15000G").SendMessage("button_select");
-            Host.Step(1);
+            BuyGemPack();
             Assert.Equal("Purchase failed.", FlexiDialogManager.SP.yes_dialog.text_message.text);
             Assert.Equal(1000, FlexiDataManager.road_int("data_total_gems", 0));
             Assert.Equal(1000, (int)FlexiDataManager.data_total_gems);
             Assert.False(FlexiItemShopUI.SP.control_disabled_image.activeSelf);
             Assert.Null(Debug.lastError);
+        }
+
+        // A gem pack the store answers paid: its gems are added to the total, shown and saved.
+        [Fact]
+        public void Rules_PaidGemPackAddsAndSavesGems()
+        {
+            SaveGems(1000);
+            OpenStore("armor");
+            UnityPurchasing.testAnswersPaid = true;
+            try { BuyGemPack(); }
+            finally { UnityPurchasing.testAnswersPaid = false; }
+
+            Assert.Equal("16000", FlexiItemShopUI.SP.current_gem_text.text);
+            Assert.False(FlexiItemShopUI.SP.control_disabled_image.activeSelf);
+            Host.Reset();
+            Assert.Equal(16000, FlexiDataManager.road_int("data_total_gems", 0));
         }
     }
 }

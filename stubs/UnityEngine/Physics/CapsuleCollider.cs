@@ -8,13 +8,11 @@ namespace UnityEngine
 		Vector3 m_Center = Vector3.zero;
 		float m_Radius = 0.5f;
 		float m_Height = 2f;
-		int m_Direction = 1;
+		int m_Direction = 1; // the axis the capsule lies along: 0 x, 1 y, 2 z
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; Physics.Changed(this); } }
 		public float radius { get { return m_Radius; } set { m_Radius = value; Physics.Changed(this); } }
 		public float height { get { return m_Height; } set { m_Height = value; Physics.Changed(this); } }
-		// The axis the capsule lies along: 0 x, 1 y, 2 z.
-		public int direction { get { return m_Direction; } set { m_Direction = value; Physics.Changed(this); } }
 
 		internal override void GetCapsule(out Vector3 a, out Vector3 b, out float r)
 		{

@@ -6,10 +6,8 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		internal Vector3 m_Point;
-		internal Vector3 m_Normal;
 
 		public Vector3 point { get { return m_Point; } }
-		public Vector3 normal { get { return m_Normal; } }
 	}
 
 	// Describes the other side of a collision.

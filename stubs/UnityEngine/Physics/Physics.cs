@@ -237,7 +237,7 @@ namespace UnityEngine
 			public long key;
 			public Rigidbody body;
 			public Collider own, other;
-			public Vector3 point, normal;
+			public Vector3 point;
 		}
 
 		// ---------- the fixed step (after the scripts' FixedUpdate) ----------
@@ -266,9 +266,9 @@ namespace UnityEngine
 					continue;
 				Rigidbody otherBody = t.other.attachedRigidbody;
 				Send(t.body.gameObject, "OnCollisionEnter", new Collision { m_Collider = t.other, m_Rigidbody = otherBody,
-					m_Contacts = new[] { new ContactPoint { m_Point = t.point, m_Normal = t.normal } } });
+					m_Contacts = new[] { new ContactPoint { m_Point = t.point } } });
 				Send(otherBody != null ? otherBody.gameObject : t.other.gameObject, "OnCollisionEnter", new Collision { m_Collider = t.own, m_Rigidbody = t.body,
-					m_Contacts = new[] { new ContactPoint { m_Point = t.point, m_Normal = -t.normal } } });
+					m_Contacts = new[] { new ContactPoint { m_Point = t.point } } });
 			}
 		}
 

@@ -62,14 +62,9 @@ namespace UnityEngine
 
 		Vector3 VelocityChange(Vector3 force, ForceMode mode)
 		{
-			float dt = Time.fixedDeltaTime;
-			switch (mode)
-			{
-				case ForceMode.Impulse: return force / m_Mass;
-				case ForceMode.VelocityChange: return force;
-				case ForceMode.Acceleration: return force * dt;
-				default: return force * dt / m_Mass;
-			}
+			if (mode == ForceMode.Impulse)
+				return force / m_Mass;
+			return force * Time.fixedDeltaTime / m_Mass;
 		}
 
 		// This body's own solid colliders (on it or its children, not under another body).
@@ -172,7 +167,7 @@ namespace UnityEngine
 							pushed = true;
 							long key = Physics.PairKey(own[i], other);
 							if (touching.Add(key))
-								enters.Add(new Physics.Touch { key = key, body = this, own = own[i], other = other, point = c.point, normal = c.normal });
+								enters.Add(new Physics.Touch { key = key, body = this, own = own[i], other = other, point = c.point });
 							float into = Vector3.Dot(v, c.normal);
 							if (into < 0f)
 								v -= c.normal * into;

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine: UnityEngine.RenderSettings, LightmapSettings, LightProbes, ParticleSystem and Sprite (plain holders, nothing is drawn).
+// Stand-in of the Unity engine: UnityEngine.RenderSettings, LightProbes, ParticleSystem and Sprite (plain holders, nothing is drawn).
 namespace UnityEngine
 {
 	public static class RenderSettings
@@ -6,19 +6,6 @@ namespace UnityEngine
 		static RenderSettings() { Host.Resetting += () => fog = false; }
 
 		public static bool fog { get; set; }
-		public static Color fogColor { get; set; }
-	}
-
-	public static class LightmapSettings
-	{
-		public static LightProbes lightProbes { get; set; }
-		public static LightmapData[] lightmaps { get; set; }
-	}
-
-	public sealed class LightmapData
-	{
-		public Texture2D lightmapFar { get; set; }
-		public Texture2D lightmapNear { get; set; }
 	}
 
 	public sealed class LightProbes : Object

@@ -11,15 +11,11 @@ namespace UnityEngine
 	{
 		Point = 0,
 		Bilinear = 1,
-		Trilinear = 2,
 	}
 
 	public class Texture : Object
 	{
 		// Kept only; there is no sampler.
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-
-		public virtual int width { get { return 0; } }
-		public virtual int height { get { return 0; } }
 	}
 }

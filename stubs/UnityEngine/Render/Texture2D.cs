@@ -24,8 +24,8 @@ namespace UnityEngine
 			Allocate(width, height);
 		}
 
-		public override int width { get { return m_Width; } }
-		public override int height { get { return m_Height; } }
+		public int width { get { return m_Width; } }
+		public int height { get { return m_Height; } }
 
 		void Allocate(int width, int height)
 		{
