@@ -13,7 +13,7 @@ public static class BlockSurfaceData
 	/// is a face that does not lie on the side (a slope, a slab's top, a panel), so it always
 	/// shows and hides nothing.
 	/// </summary>
-	public const int PTN_FULL = 0, PTN_HALF = 1, PTN_TRI = 2, PTN_HALF_TRI = 3, PTN_TRAP = 4, PTN_CENTER = 5, PTN_INNER = 6;
+	private const int PTN_FULL = 0, PTN_HALF = 1, PTN_TRI = 2, PTN_HALF_TRI = 3, PTN_TRAP = 4, PTN_CENTER = 5, PTN_INNER = 6;
 
 	/// <summary>
 	/// block_draw[a * 11 + b] is true when a face of pattern a shows against a face of pattern b.

@@ -62,7 +62,7 @@ public class Chunk
 	/// <summary>
 	/// Game objects standing in this chunk (LordevanRealObj keeps itself listed here).
 	/// </summary>
-	public List<GameObject> real_objs = new List<GameObject>();
+	private List<GameObject> real_objs = new List<GameObject>();
 
 	private int scan_sum;
 	private bool is_scanned = false;

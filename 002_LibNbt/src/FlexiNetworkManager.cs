@@ -14,7 +14,14 @@ public class FlexiNetworkManager : EventfulNetworkManager
 	public FlexiNetworkManager()
 	{
 	}
-	void OnEnable() { if (singleton == this) SP = this; }	// the manager in use; a duplicate destroys itself in Awake
+	// the manager in use; a duplicate destroys itself in Awake
+	void OnEnable()
+	{
+		if(singleton == this)
+		{
+			SP = this;
+		}
+	}
 	#region static management
 	/// <summary>
 	/// A host shuts down server, client and match maker; a pure client shuts down its NetworkClient

@@ -43,30 +43,20 @@ public class MobileMove : MonoBehaviour {
 	}
 
 	public void joystick_on() {
-		if (joystick_obj) {
-			joystick_obj.SetActive(true);
-		}
-		if (dpad_obj) {
-			dpad_obj.SetActive(false);
-		}
+		joystick_obj.SetActive(true);
+		dpad_obj.SetActive(false);
 	}
 
 	public void joystick_off() {
-		if (joystick_obj) {
-			joystick_obj.SetActive(false);
-		}
-		if (dpad_obj) {
-			dpad_obj.SetActive(true);
-		}
+		joystick_obj.SetActive(false);
+		dpad_obj.SetActive(true);
 	}
 
 	/// <summary>
 	/// Scales the joystick (1 is the default size).
 	/// </summary>
 	public void joystick_size_change(float p_scale) {
-		if (joystick_obj) {
-			joystick_obj.transform.localScale = new Vector3(p_scale, p_scale, p_scale);
-		}
+		joystick_obj.transform.localScale = new Vector3(p_scale, p_scale, p_scale);
 	}
 
 	/// <summary>

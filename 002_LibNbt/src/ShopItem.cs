@@ -253,20 +253,13 @@ public class ShopItem {
 
 	/// <summary>
 	/// Takes the price from the saved gem total and sets the loaded copy to the same, then marks the
-	/// item owned and saves. Refused (false, nothing changes) when the gems do not cover the price.
+	/// item owned and saves. The caller (FlexiItemShopUI) has checked that the gems cover the price.
 	/// </summary>
-	public bool buy_item() {
-		int gems = FlexiDataManager.road_int("data_total_gems", 0);
-		if (gems < price) {
-			return false;
-		}
-
-		gems -= price;
+	public void buy_item() {
+		int gems = FlexiDataManager.road_int("data_total_gems", 0) - price;
 		FlexiDataManager.data_total_gems = gems;
 		FlexiDataManager.write_data("data_total_gems", gems);
 		got_item();
-
-		return true;
 	}
 
 	public static int get_own_weapon_count() {

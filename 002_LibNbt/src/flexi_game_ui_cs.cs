@@ -158,9 +158,6 @@ public class flexi_game_ui_cs : MonoBehaviour {
 	// The zoom button shows for a weapon that zooms: always, or for sniper rifles only, as the
 	// options say (MobileMove.is_aim_enable).
 	public void refresh_sniper_zoom_button() {
-		if (!zoom_button_obj) {
-			return;
-		}
 		vp_FPSShooter shooter = vp_FPSPlayer.SP.CurrentShooter;
 		zoom_button_obj.SetActive(vp_FPSPlayer.SP.can_zoom != 0 && shooter != null
 			&& (MobileMove.is_aim_enable || shooter.is_sniper));

@@ -37,12 +37,12 @@ public class sentry_gun_cs : NetworkBehaviour {
 		transform.localPosition = p_local_pos;
 	}
 
-	// Only the server or a local game shoots; hits and bullet lines reach clients by their own messages.
 	// the shop's preview model does not shoot
 	public void disable_update() {
 		enabled = false;
 	}
 
+	// Only the server or a local game shoots; hits and bullet lines reach clients by their own messages.
 	void Update() {
 		if (FlexiNetworkManager.is_client() || MineGameController.is_game_over) {
 			return;

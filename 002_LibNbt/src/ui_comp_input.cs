@@ -7,11 +7,7 @@ public class ui_comp_input : MonoBehaviour {
 	// the InputField on this object or below it
 	public string input_value {
 		get {
-			InputField input_field = GetComponentInChildren<InputField>();
-			if (input_field == null) {
-				return null;
-			}
-			return input_field.text;
+			return GetComponentInChildren<InputField>().text;
 		}
 	}
 }
