@@ -20,6 +20,14 @@ namespace Flexi.Tests
             WaitForWorld();
         }
 
+        // From the loading scene on to the game scene (as a menu sends the player there) and its loaded world.
+        protected static void ToGame()
+        {
+            for (int i = 0; i < 600 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
+            Host.Step(5);
+            WaitForWorld();
+        }
+
         // Runs frames until the world's field is loaded: it is read back from its file on a worker thread.
         protected static void WaitForWorld()
         {

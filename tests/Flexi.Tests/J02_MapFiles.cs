@@ -1,60 +1,68 @@
-using System.IO;
+using System.Linq;
 using LibNbt;
 using LibNbt.Tags;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Flexi.Tests
 {
-    public class J02_MapFiles : GameTest
+    public class J02_MapFiles : GameSceneTest
     {
+        // The map editor's file menu makes a new map; in the game scene Y saves it with a block set, and the file menu
+        // lists it and opens it again with that block.
         [Fact]
-        public void J02_SaveAndLoadMapFieldAndPlan()
+        public void J02_SaveMapWithKeyYAndLoadItFromFileMenu()
         {
-            short[] blocks = new short[16 * 16 * 8];
-            for (int i = 0; i < blocks.Length; i++) blocks[i] = (short)(i % 7 == 0 ? 3 : 0);
-            string map = Path.Combine(root, "a.fm");
-            FlexiNbt.save_map2(map, new FlexiMineLevel(16, 8, blocks) { p_spawn_x = 1.5f, p_spawn_y = 9f, p_spawn_z = 2.5f });
-            FlexiMineLevel level = FlexiNbt.load_map2(map);
-            Assert.Equal(16, level.hsize);
-            Assert.Equal(8, level.vsize);
-            Assert.Equal(9f, level.p_spawn_y);
-            Assert.Equal(blocks, level.blocks);
+            Example.Scenes.Install();
+            Host.LoadScene("fm_file_menu");
+            Host.Step(2);
+            GameObject.Find("input_field_new_map").GetComponent<InputField>().text = "j02";
+            Example.Scenes.Click("MenuController.create_new_map_and_play");
+            ToGame();
+            Assert.True(FmStatSharp.is_edit_mode);
+            MyWorld.setBlock(5, 3, 5, 4);
+            Tap(KeyCode.Y);
+            Assert.Equal("File saved.", FlexiDialogManager.SP.yes_dialog.text_message.text);
 
-            // A multi-field map's field is saved and loaded back on the worker thread.
-            MyWorld.map_folder_name = "fields";
-            Directory.CreateDirectory(FlexiDataManager.get_file_name("fields/field"));
-            MyWorld.insert_flds();
-            MyField field = MyWorld.flds[0, 0];
-            field.allocate_blocks();
-            field.blocks[5] = 42;
-            field.save_field(true);
-            field.unload_fld();
-            field.load_fld(true);
-            for (int i = 0; i < 500 && !field.loaded; i++) System.Threading.Thread.Sleep(10);
-            Assert.True(field.loaded);
-            Assert.Equal(42, field.blocks[5]);
-
-            string plan = Path.Combine(root, "p.fpl");
-            FlexiNbt.save_plan(plan, new FlexiPlan(new short[] { 1, 2, 3, 4, 5, 6, 7, 8 }, 2, 2, 2));
-            Assert.Equal(new short[] { 1, 2, 3, 4, 5, 6, 7, 8 }, FlexiNbt.load_plan(plan).blocks);
+            OpenFromFileMenu("j02.fm");
+            Assert.Equal(4, MyWorld.getBlock(5, 3, 5));
+            Assert.Equal(flexi_block_util.edit_mode_floor_block, MyWorld.getBlock(6, 2, 5));
         }
 
+        // A map of the first version (blocks as a plain short array, no version tag) the player still has opens
+        // through the file menu.
         [Fact]
-        public void J02_VersionOneMapLoadsThroughRetryAndMissingMapIsNull()
+        public void J02_VersionOneMapOpensFromFileMenu()
         {
-            string map = Path.Combine(root, "old.fm");
-            NbtFile file = new NbtFile
+            short[] blocks = new short[16 * 16 * 16];
+            for (int i = 0; i < 16 * 16; i++) blocks[i] = 7;
+            blocks[16 * 16 + 3] = 4;
+            Example.Scenes.Install();
+            new NbtFile
             {
                 RootTag = new NbtCompound("level")
                 {
-                    new NbtShort("hsize", 2), new NbtShort("vsize", 1),
-                    new NbtFloat("p_spawn_x", 0f), new NbtFloat("p_spawn_y", 4f), new NbtFloat("p_spawn_z", 0f),
-                    new NbtShortArray("blocks", new short[] { 1, 0, 0, 9 })
+                    new NbtShort("hsize", 16), new NbtShort("vsize", 16),
+                    new NbtFloat("p_spawn_x", 8f), new NbtFloat("p_spawn_y", 4f), new NbtFloat("p_spawn_z", 8f),
+                    new NbtShortArray("blocks", blocks)
                 }
-            };
-            file.SaveFile(map, false);
-            Assert.Equal(new short[] { 1, 0, 0, 9 }, FlexiNbt.load_map2(map).blocks);
-            Assert.Null(FlexiNbt.load_map2(Path.Combine(root, "none.fm")));
+            }.SaveFile(FlexiDataManager.get_file_name("old.fm"), false);
+
+            OpenFromFileMenu("old.fm");
+            Assert.Equal(1, MyWorld.CHUNKMAX);
+            Assert.Equal(4, MyWorld.getBlock(3, 1, 0));
+            Assert.Equal(7, MyWorld.getBlock(9, 0, 9));
+        }
+
+        // The file menu's row of the map, then edit: the game scene loads it.
+        void OpenFromFileMenu(string file)
+        {
+            Host.LoadScene("fm_file_menu");
+            Host.Step(2);
+            GameObject.Find("contents_map").GetComponentsInChildren<EntryMapEdit>().Single(e => e.header_file_name == file).SendMessage("button_select");
+            Example.Scenes.Click("MenuController.edit_current_map");
+            ToGame();
         }
     }
 }

@@ -21,9 +21,7 @@ namespace Flexi.Tests
             p.perlin_seed = 6;
             p.ground_level = 12;
             Example.Scenes.Click("MenuController.create_new_map_and_play");
-            for (int i = 0; i < 600 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
-            Host.Step(5);
-            WaitForWorld();
+            ToGame();
 
             Assert.Equal(2, FmStatSharp.world_type);
             Assert.True(MyWorld.flds[0, 0].loaded);

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Flexi.Tests
 {
-    public class J07_CustomMaps : GameTest
+    public class J07_CustomMaps : GameSceneTest
     {
         [Fact]
         public void J07_CreateMapSeeItListedAndDeleteIt()
@@ -24,8 +24,7 @@ namespace Flexi.Tests
             Assert.False(FmStatSharp.is_edit_mode);
 
             // the game scene generates the new map and saves it: its header in the map's folder
-            for (int i = 0; i < 600 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
-            Host.Step(1);
+            ToGame();
 
             Host.LoadScene("ugui_adventure");
             Host.Step(2);
