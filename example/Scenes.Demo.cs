@@ -28,6 +28,16 @@ namespace Example
             sprites.entry_map_prefab = Prefab("entry_map");
             Obj("astar", null, typeof(AstarPath), typeof(test_button));
             Obj("particles", null, typeof(ParticleSystem), typeof(uv_particle));
+            // the look, rotate and platform helpers that no object of the game's scenes implies: a fixed look, three
+            // spinners (one turns an object that keeps its world rotation), an object removed at its start, a location point
+            Obj("look_direction", null, typeof(flexi_look_direction)).GetComponent<flexi_look_direction>().x_rot = 90f;
+            Obj("global_rotation", Obj("turning", null, typeof(FlexiRotateY)).transform, typeof(inv_global_rotation));
+            Obj("spinner", null, typeof(rotate_y));
+            Add<flexi_rotate>("rotate").rot_x = 1f;
+            Obj("android_only", null, typeof(flexi_destroy_android));
+            flexi_location_point point = Add<flexi_location_point>("location_point");
+            point.location_id = 1;
+            point.location_name = "base";
             Add<BlackStarScript>("black_star");
             Obj("HeroCube");
             Add<CameraScript>("camera");

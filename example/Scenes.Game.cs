@@ -47,9 +47,13 @@ namespace Example
             flexi_game_ui_cs game_ui = Blank(Add<flexi_game_ui_cs>("game_ui", ui));
             game_ui.contents_ammo_message = Obj("contents_ammo_message", game_ui.transform);
             game_ui.progress_circle_obj = Blank(Add<FlexiProggressCircle>("progress_circle", game_ui.transform)).gameObject;
+            game_ui.progress_circle_obj.SetActive(false);
             game_ui.map_loading_obj = Obj("map_loading", game_ui.transform);
             game_ui.map_loading_bar = Blank(Add<FlexiProgressBar>("map_loading_bar", game_ui.map_loading_obj.transform));
-            game_ui.game_start_mes_obj = Obj("game_start_mes", game_ui.transform);
+            game_ui.map_loading_obj.SetActive(false);
+            // the start message hides itself a moment after it is shown
+            game_ui.game_start_mes_obj = Obj("game_start_mes", game_ui.transform, typeof(hf_auto_inactive));
+            game_ui.game_start_mes_obj.SetActive(false);
             game_ui.contents_score_message = Obj("contents_score_message", game_ui.transform);
             game_ui.score_mes_prefab = GeneralMes("score_mes");
             game_ui.killed_mes_obj = Obj("killed_mes", game_ui.transform);
@@ -57,7 +61,7 @@ namespace Example
             game_ui.control_name_label = Blank(Add<FlexiMessageLabel>("control_name", game_ui.control_progress_obj.transform));
             game_ui.control_progress_bar = Blank(Add<FlexiProgressBar>("control_bar", game_ui.control_progress_obj.transform));
             game_ui.item_slots_obj = Obj("item_slots", game_ui.transform);
-            game_ui.zoom_button_obj = Obj("zoom_button", game_ui.transform);
+            game_ui.zoom_button_obj = Obj("zoom_button", game_ui.transform, typeof(RectTransform));
 
             ugui_ingame_menu menu = Blank(Add<ugui_ingame_menu>("ugui_ingame_menu", ui));
             menu.weapon_slot_entries = new entry_inventry_item[8];
@@ -103,7 +107,11 @@ namespace Example
 
             FlexiBuffManager buffs = Add<FlexiBuffManager>("buffs", ui);
             buffs.buff_objs = new EntryBuff[3];
-            for (int i = 0; i < 3; i++) buffs.buff_objs[i] = Blank(Add<EntryBuff>("buff_" + i, buffs.transform));
+            for (int i = 0; i < 3; i++)
+            {
+                buffs.buff_objs[i] = Blank(Add<EntryBuff>("buff_" + i, buffs.transform));
+                buffs.buff_objs[i].gameObject.SetActive(false);
+            }
             FlexiDamageArrowManager arrows = Add<FlexiDamageArrowManager>("damage_arrows", ui);
             arrows.damage_arrow_objs = new GameObject[4];
             for (int i = 0; i < 4; i++) arrows.damage_arrow_objs[i] = Blank(Add<damage_arrow>("damage_arrow_" + i, arrows.transform)).gameObject;
@@ -111,8 +119,8 @@ namespace Example
             dots.dot_objs = new GameObject[4];
             for (int i = 0; i < 4; i++) dots.dot_objs[i] = Obj("dot_" + i, dots.transform);
             Add<FlexiGetItemsManager>("get_items", ui).contents_reward = Obj("contents_reward", ui);
-            // the in-game level (XP) panel
-            LevelManager(ui);
+            // the level (XP) panels (one copy kept across scenes)
+            LevelManager();
 
             GameObject cross_hair = Obj("cross_hair", ui);
             flexi_dynamic_cross cross = Add<flexi_dynamic_cross>("dynamic_cross", ui);
@@ -124,10 +132,16 @@ namespace Example
             FlexiDialogManager dialogs = Add<FlexiDialogManager>("dialogs", ui);
             dialogs.yes_no_dialog = Blank(Add<ui_dialog_yes_no>("yes_no_dialog", dialogs.transform));
             dialogs.yes_dialog = Blank(Add<ui_dialog_yes_no>("yes_dialog", dialogs.transform));
+            dialogs.yes_no_dialog.gameObject.SetActive(false);
+            dialogs.yes_dialog.gameObject.SetActive(false);
 
             MobileMove mobile = Add<MobileMove>("mobile_move", ui);
             mobile.joystick_obj = Obj("joystick", mobile.transform);
             mobile.dpad_obj = Obj("dpad", mobile.transform);
+            // the buttons the d-pad lays out: fire and jump, the aim button the HUD shows and the ride button the player shows
+            FlexiDpadManager dpad = mobile.gameObject.AddComponent<FlexiDpadManager>();
+            dpad.button_gun = Obj("button_gun", mobile.transform, typeof(RectTransform)).GetComponent<RectTransform>();
+            dpad.button_jump = Obj("button_jump", mobile.transform, typeof(RectTransform)).GetComponent<RectTransform>();
 
             // ---------- the player ----------
             GameObject player = Obj("FPSPlayer", null, typeof(CharacterController), typeof(AudioSource), typeof(Target),
@@ -158,7 +172,9 @@ namespace Example
 
             vp_FPSPlayer fps_player = Blank(player.GetComponent<vp_FPSPlayer>());
             fps_player.sniper_scope_obj = Obj("sniper_scope", ui);
-            fps_player.titan_ride_button_obj = Obj("titan_ride_button", ui);
+            fps_player.titan_ride_button_obj = Obj("titan_ride_button", ui, typeof(RectTransform));
+            dpad.button_ride = fps_player.titan_ride_button_obj.GetComponent<RectTransform>();
+            dpad.button_zoom = game_ui.zoom_button_obj.GetComponent<RectTransform>();
             fps_player.player_health_obj = player_health.gameObject;
             fps_player.button_crouch = Obj("button_crouch", ui, typeof(RectTransform)).GetComponent<RectTransform>();
             fps_player.prefab_just_burning = Prefab("just_burning");
@@ -169,6 +185,12 @@ namespace Example
             map_rotate.target_transform = player.transform;
             map_rotate.primary_target_rotation = player.transform;
             map_rotate.secondary_target_rotation = tps_pivot;
+            // a cure zone a few steps ahead of where the player starts on the stage's default map (its middle): a
+            // trigger that heals the player who walks into it
+            GameObject cure = Obj("cure_zone", null, typeof(BoxCollider), typeof(hf_cure_zone));
+            cure.transform.position = new Vector3(24f, 2f, 30f);
+            cure.GetComponent<BoxCollider>().isTrigger = true;
+            cure.GetComponent<BoxCollider>().size = new Vector3(6f, 4f, 6f);
 
             // weapon 1..33 of the camera (ShopItem weapon_index), each with the block id of the store weapon it fires, its
             // model (FlexiWeaponSkin, with the places of the three scopes) and the WeaponController the weapon edit screen
@@ -177,11 +199,7 @@ namespace Example
             for (int i = 1; i <= 33; i++)
             {
                 weapons[i] = Obj("weapon_" + i, fps_camera.transform, typeof(vp_FPSWeapon), typeof(vp_FPSShooter), typeof(WeaponController));
-                FlexiWeaponSkin model = Add<FlexiWeaponSkin>("model", weapons[i].transform);
-                model.attachment_pos = new Transform[3];
-                for (int a = 0; a < 3; a++) model.attachment_pos[a] = Obj("scope_pos_" + a, model.transform).transform;
-                model.mesh_indices = new int[0];
-                model.meshes = new Mesh[0];
+                FlexiWeaponSkin model = WeaponModel("model", weapons[i].transform);
                 WeaponController wc = weapons[i].GetComponent<WeaponController>();
                 wc.weapon_skins = new FlexiWeaponSkin[11];
                 for (int k = 0; k < wc.weapon_skins.Length; k++) wc.weapon_skins[k] = model;
@@ -199,7 +217,7 @@ namespace Example
             // the hand models by skin index (ShopItem skin 0..20)
             WeaponSwitcher switcher = hands.GetComponent<WeaponSwitcher>();
             switcher.weapon_skins = new GameObject[21];
-            for (int i = 0; i < switcher.weapon_skins.Length; i++) switcher.weapon_skins[i] = Obj("hand_skin_" + i, hands.transform);
+            for (int i = 0; i < switcher.weapon_skins.Length; i++) switcher.weapon_skins[i] = WeaponModel("hand_skin_" + i, hands.transform).gameObject;
 
             // ---------- the game controller ----------
             GameObject gc = Obj("GameController", null,
@@ -209,7 +227,7 @@ namespace Example
             prefabs.gameObject.AddComponent<flexi_material_manager>().chara_skins = new Material[8];
             FlexiBgmManager bgm = Blank(Obj("bgm", null, typeof(AudioSource), typeof(CustomAudioSource), typeof(FlexiBgmManager)).GetComponent<FlexiBgmManager>());
             bgm.bgms = new AudioClip[] { Clip("bgm_ready"), Clip("bgm_battle"), Clip("bgm_boss"), Clip("bgm_result") };
-            Blank(Add<FlexiSeManager>("se"));
+            Blank(Obj("se", null, typeof(AudioSource)).AddComponent<FlexiSeManager>());
             Obj("background", null, typeof(FlexiBackgroundManager)).GetComponent<FlexiBackgroundManager>().sky = Add<TOD_Sky>("Sky");
 
             FlexiGameController game = gc.GetComponent<FlexiGameController>();
@@ -245,6 +263,8 @@ namespace Example
             mgc.damaged_obj = Obj("damaged", ui);
             mgc.no_ammo_obj = Obj("no_ammo", ui);
             mgc.game_over_obj = Obj("game_over", ui);
+            mgc.game_over_label.transform.SetParent(mgc.game_over_obj.transform, false);
+            mgc.game_over_obj.SetActive(false);
 
             FlexiScoreManager score = Blank(gc.GetComponent<FlexiScoreManager>());
             score.score_root_obj = board.gameObject;
@@ -503,6 +523,17 @@ namespace Example
             return Host.MakePrefab(go);
         }
 
+        // a weapon model with the places of the three scopes
+        static FlexiWeaponSkin WeaponModel(string name, Transform parent)
+        {
+            FlexiWeaponSkin model = Add<FlexiWeaponSkin>(name, parent);
+            model.attachment_pos = new Transform[3];
+            for (int a = 0; a < 3; a++) model.attachment_pos[a] = Obj("scope_pos_" + a, model.transform).transform;
+            model.mesh_indices = new int[0];
+            model.meshes = new Mesh[0];
+            return model;
+        }
+
         static AudioClip Clip(string name)
         {
             return Resources.Load<AudioClip>(name);
@@ -523,6 +554,7 @@ namespace Example
             FlexiCharaController c = z.GetComponent<FlexiCharaController>();
             c.seeker = z.GetComponent<Seeker>();
             c.rib_obj = Obj("rib", z.transform);
+            Obj("CharacterMesh", z.transform, typeof(SkinnedMeshRenderer));
             c.shoot_point = Obj("shoot_point", c.rib_obj.transform).transform;
             c.shoot_point.localPosition = new Vector3(0f, 1.5f, 0.5f);
             c.is_fire = type == 1;

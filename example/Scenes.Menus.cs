@@ -46,7 +46,7 @@ namespace Example
             // The item shop panel (menu_map.open_shop_panel) with the prefabs and icons it and the map markers take.
             ItemShop(Add<flexi_prefab_manager>("prefab_manager"));
 
-            LevelManager(null).message_level_up.SetActive(false);
+            LevelManager();
 
             // The map object also takes the SendMessage calls goto_menu_adventure and goto_multiplayer_menu.
             GameObject mapObj = Obj("menu_map");
@@ -60,6 +60,7 @@ namespace Example
             description.contents_obj = Obj("level_list", description.transform, typeof(contents_adv_map));
             EntryStageLevel entry = Add<EntryStageLevel>("entry_stage_level");
             entry.highlight_obj = Obj("highlight", entry.transform);
+            entry.highlight_obj.SetActive(false);
             description.entry_prefab = AsPrefab(entry);
             Blank(description).gameObject.SetActive(false);
             map._panel_description_comp = description;
@@ -196,15 +197,17 @@ namespace Example
             dialogs.yes_dialog.gameObject.SetActive(false);
         }
 
-        // The level (XP) panels: the PvE, PvP and in-game level and the level-up message.
-        static FlexiLevelManager LevelManager(Transform parent)
+        // The level (XP) panels: the PvE, PvP and in-game level and the level-up message (hidden until a level up),
+        // on one canvas kept across scenes; a scene the game starts in builds it, later scenes keep the first.
+        static void LevelManager()
         {
-            FlexiLevelManager levels = Add<FlexiLevelManager>("level_manager", parent);
+            if (GameObject.Find("level_manager") != null) return;
+            FlexiLevelManager levels = Obj("level_manager", null, typeof(Canvas), typeof(flexi_dont_destroy_on_load)).AddComponent<FlexiLevelManager>();
             levels.pve_level_ui = Blank(Add<FlexiLevelUI>("pve_level", levels.transform));
             levels.pvp_level_ui = Blank(Add<FlexiLevelUI>("pvp_level", levels.transform));
             levels.ingame_level_ui = Blank(Add<FlexiLevelUI>("ingame_level", levels.transform));
-            levels.message_level_up = Obj("message_level_up", levels.transform);
-            return levels;
+            levels.message_level_up = Obj("message_level_up", levels.transform, typeof(hf_auto_inactive));
+            levels.message_level_up.SetActive(false);
         }
 
         // A row or widget prefab: its plain UI fields filled, then kept out of the scene.

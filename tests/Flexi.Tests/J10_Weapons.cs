@@ -5,16 +5,20 @@ namespace Flexi.Tests
 {
     public class J10_Weapons : GameSceneTest
     {
-        // Slot 3 holds the MP5: fire spends rounds (shown on the ammo view), R reloads from stock, the right button
+        // Slot 3 holds the MP5, shown with the scope saved for it: fire spends rounds (shown on the ammo view), R reloads from stock, the right button
         // zooms the camera in and releasing it zooms back out.
         [Fact]
         public void J10_FireReloadAndZoom()
         {
+            FlexiDataManager.write_data("mp5_scope", 0);
             StartGame();
             Host.Step(60);
             Tap(KeyCode.Alpha3);
             vp_FPSShooter gun = vp_FPSPlayer.SP.CurrentShooter;
             Assert.Equal(ShopItem.GetShopItem("mp5").icon_id, gun.weapon_id);
+            GameObject hands = WeaponSwitcher.SP.weapon_skins[ShopItem.get_player_obj_index(gun.weapon_id)[1]];
+            Assert.True(hands.activeSelf);
+            Assert.NotNull(hands.GetComponentInChildren<FlexiScopeController>());
             int full = gun.AmmoCount;
             int stock = gun.stock_ammo_count;
 

@@ -36,6 +36,16 @@ namespace Flexi.Tests
             Assert.True(zombie.hp <= 0f);
             Assert.Equal("dead_player", zombie.gameObject.tag);
             Assert.Equal(1, (int)FPSPlayerNodeFm.get_local_entry().zombie_kills);
+
+            // a boss burned to death (the fire's weapon id 116) counts too, and its body logs no error
+            FlexiObjectSpawn.SP.spawn_zombie(12, 1, player.position + player.forward * 4f);
+            Host.Step(1);
+            GameObject boss = System.Array.Find(GameObject.FindGameObjectsWithTag("enemy"), z => z.GetComponent<FlexiCharaController>().is_boss);
+            boss.SendMessage("Damage", BulletMes.create_mes(FlexiNetworkManager.get_default_owner(), 116, 1e9f, boss.transform.position, -1, player.position));
+            Host.Step(10);
+            Assert.Equal("dead_player", boss.tag);
+            Assert.True(FPSPlayerNodeFm.get_local_entry().zombie_kills > 1);
+            Assert.Null(Debug.lastError);
         }
     }
 }

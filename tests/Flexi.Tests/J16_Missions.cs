@@ -6,11 +6,12 @@ namespace Flexi.Tests
 {
     public class J16_Missions : GameSceneTest
     {
-        // A world-map level runs its operation: its first mission is shown when the match starts; doing what it asks
-        // (killing the zombies an assault or destroy mission counts, outlasting a survival or defend mission's time)
-        // completes it ("... MISSION COMPLETED") and the operation goes on to its next mission.
+        // A world-map level runs its operation: its first mission is shown when the match starts; the player kills the
+        // zombies that come (a kill that levels the player up counts for the mission too) and outlasts the timed
+        // missions; each mission completes ("... MISSION COMPLETED") and the operation's last one ends the match in
+        // success.
         [Fact]
-        public void J16_FirstMissionCompletes()
+        public void J16_OperationRunsToSuccess()
         {
             Random.InitState(16);
             FlexiGameMode.SetGemeMode(FlexiGameMode.LOCAL_PRESET, "base_TOWN");
@@ -26,26 +27,34 @@ namespace Flexi.Tests
             Assert.NotNull(first);
             Assert.True(GameObject.Find("ingame_mission").activeSelf);
 
-            int target = 0;
-            while (!ZombieInfo.GetZombieInfo(target).is_destroy_target_enemy() && target < ZombieInfoData.zombie_cnt - 1) target++;
-            int zombie_type = first.type == FlexiInGameMission.INGAME_MISSION_DESTROY ? target : 0;
             Vector3 at = vp_FPSPlayer.SP.transform.position + new Vector3(3f, 0f, 0f);
-            for (int i = 0; i < 100 && FlexiMissionManager.SP.current_ingame_mission == first; i++)
+            bool leveled = false, completed = false;
+            for (int i = 0; i < 600 && !MineGameController.is_game_over; i++)
             {
-                if (first.type == FlexiInGameMission.INGAME_MISSION_ASSAULT || first.type == FlexiInGameMission.INGAME_MISSION_DESTROY)
+                FlexiInGameMission mission = FlexiMissionManager.SP.current_ingame_mission;
+                if (!leveled && mission.type == FlexiInGameMission.INGAME_MISSION_ASSAULT)
                 {
-                    FlexiObjectSpawn.SP.spawn_zombie(zombie_type, 1, at);
+                    int done = mission.current_destructions;
+                    FlexiObjectSpawn.SP.spawn_zombie(0, 1000, at);
                     Host.Step(1);
-                    GameObject zombie = GameObject.FindGameObjectWithTag("enemy");
-                    zombie.SendMessage("Damage", BulletMes.create_mes(FlexiNetworkManager.get_default_owner(), 102, 99999f, zombie.transform.position, -1, at));
+                    Kill(System.Array.Find(GameObject.FindGameObjectsWithTag("enemy"), z => z.GetComponent<FlexiCharaController>().level > 50));
+                    Assert.Equal(2, FlexiLevelManager.SP.get_pve_current_level());
+                    Assert.Equal(done + 1, (int)mission.current_destructions);
+                    leveled = true;
                 }
+                foreach (GameObject zombie in GameObject.FindGameObjectsWithTag("enemy")) Kill(zombie);
                 Host.Step(60);
+                Text[] messages = MineGameController.SP.general_mes_root.GetComponentsInChildren<Text>(true);
+                completed |= System.Array.Exists(messages, t => t.text.Contains("MISSION COMPLETED"));
             }
 
-            Assert.NotSame(first, FlexiMissionManager.SP.current_ingame_mission);
-            Host.Step(30);
-            Text[] messages = MineGameController.SP.general_mes_root.GetComponentsInChildren<Text>(true);
-            Assert.Contains(messages, t => t.text.Contains("MISSION COMPLETED"));
+            Assert.True(leveled && completed);
+            Assert.Equal("MISSION SUCCESS", MineGameController.SP.game_over_label.text);
+        }
+
+        static void Kill(GameObject zombie)
+        {
+            zombie.SendMessage("Damage", BulletMes.create_mes(FlexiNetworkManager.get_default_owner(), 102, 1e9f, zombie.transform.position, -1, zombie.transform.position));
         }
     }
 }

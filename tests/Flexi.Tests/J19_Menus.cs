@@ -23,6 +23,7 @@ namespace Flexi.Tests
             Example.Scenes.Click("location_base_TOWN.push_button");
             Assert.Equal("TOWN", FlexiMapDescriptionUI.SP.text_title.text);
             Assert.Equal("LEVEL 2", FlexiMapDescriptionUI.SP.text_level.text);
+            Assert.Single(FlexiMapDescriptionUI.SP.contents_obj.GetComponentsInChildren<EntryStageLevel>(), e => e.highlight_obj.activeSelf);
             Example.Scenes.Click("panel_description.goto_stage");
 
             Assert.Equal("loading", Application.loadedLevelName);

@@ -6,15 +6,20 @@ namespace Flexi.Tests
 {
     public class J24_Hud : GameSceneTest
     {
-        // The HUD follows the match: the start message when it begins, the radar signal of a zombie that appears
-        // near the player, the zombie's name tag and health on its indicators, and the damage number of a hit.
+        // The HUD follows the match: its parts are hidden until the game shows them; the start message when it begins (for
+        // three seconds), the radar signal of a zombie that appears near the player, the zombie's name tag and health on
+        // its indicators, and the damage number of a hit.
         [Fact]
         public void J24_HudShowsStartRadarNameTagAndDamage()
         {
             StartGame();
             Host.Step(60);
+            flexi_game_ui_cs ui = flexi_game_ui_cs.SP;
+            Assert.All(new[] { ui.game_start_mes_obj, ui.progress_circle_obj, ui.map_loading_obj, FlexiBuffManager.SP.buff_objs[1].gameObject,
+                MineGameController.SP.game_over_obj, FlexiDialogManager.SP.yes_no_dialog.gameObject, FlexiDialogManager.SP.yes_dialog.gameObject },
+                part => Assert.False(part.activeSelf));
             Ready();
-            Assert.True(flexi_game_ui_cs.SP.game_start_mes_obj.activeSelf);
+            Assert.True(ui.game_start_mes_obj.activeSelf);
 
             FlexiObjectSpawn.SP.spawn_zombie(0, 1, vp_FPSPlayer.SP.transform.position + new Vector3(3f, 0f, 0f));
             Host.Step(2);
@@ -31,6 +36,8 @@ namespace Flexi.Tests
             TargetIndicatorMap map_tag = tags.OfType<TargetIndicatorMap>().Single();
             Assert.Equal(chara.hp / chara.max_hp, map_tag.HealthBarImage.fillAmount, 3);
             Assert.Contains(Object.FindObjectsOfType<DamageInd>(), d => d.damage_text.text == "3");
+            Host.Step(180);
+            Assert.False(ui.game_start_mes_obj.activeSelf);
         }
     }
 }
