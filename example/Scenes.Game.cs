@@ -185,8 +185,8 @@ namespace Example
             map_rotate.target_transform = player.transform;
             map_rotate.primary_target_rotation = player.transform;
             map_rotate.secondary_target_rotation = tps_pivot;
-            // a cure zone a few steps ahead of where the player starts on the stage's default map (its middle): a
-            // trigger that heals the player who walks into it
+            // a cure zone a few steps ahead of where the player starts on the scene's default map (x 24, z 24): a trigger
+            // that heals the player who walks into it
             GameObject cure = Obj("cure_zone", null, typeof(BoxCollider), typeof(hf_cure_zone));
             cure.transform.position = new Vector3(24f, 2f, 30f);
             cure.GetComponent<BoxCollider>().isTrigger = true;
