@@ -520,6 +520,7 @@ namespace Example
             col.height = 1.8f;
             col.radius = 0.4f;
             z.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+            z.GetComponent<Animator>().applyRootMotion = true; // its walk clips move it
             FlexiCharaController c = z.GetComponent<FlexiCharaController>();
             c.seeker = z.GetComponent<Seeker>();
             c.rib_obj = Obj("rib", z.transform);

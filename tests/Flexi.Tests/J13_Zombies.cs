@@ -6,7 +6,8 @@ namespace Flexi.Tests
     public class J13_Zombies : GameSceneTest
     {
         // Once the match starts zombies spawn every few seconds with the hp of their type and level; shot by the
-        // player's gun one loses hp, dies (becomes a body) and counts as the player's zombie kill.
+        // player's gun one loses hp, dies (becomes a body) and counts as the player's zombie kill; the others walk from
+        // their spawn points to the idle player and hurt it.
         [Fact]
         public void J13_ZombiesSpawnAndAreKilled()
         {
@@ -36,6 +37,10 @@ namespace Flexi.Tests
             Assert.True(zombie.hp <= 0f);
             Assert.Equal("dead_player", zombie.gameObject.tag);
             Assert.Equal(1, (int)FPSPlayerNodeFm.get_local_entry().zombie_kills);
+
+            float health = vp_FPSPlayer.SP.m_Health;
+            for (int i = 0; i < 3000 && vp_FPSPlayer.SP.m_Health >= health; i++) Host.Step(1);
+            Assert.True(vp_FPSPlayer.SP.m_Health < health, "a zombie came and hit the player");
         }
     }
 }

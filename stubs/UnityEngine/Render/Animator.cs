@@ -1,4 +1,5 @@
-// Stand-in of the Unity engine: UnityEngine.Animator and AnimatorStateInfo (keeps parameters and the played state; nothing is animated).
+// Stand-in of the Unity engine: UnityEngine.Animator and AnimatorStateInfo (keeps parameters and the played state; nothing is
+// animated but a placeholder root motion).
 using System.Collections.Generic;
 using System.Text;
 
@@ -22,8 +23,17 @@ namespace UnityEngine
 	// There is no controller (the game's are art): parameters keep what is set, a trigger stays set,
 	// there are no transitions, and the current state of a layer is the one last given to Play.
 	// There is one layer, the base layer, named "Base" as in the game's controllers.
+	// Root motion: the locomotion clips are art, absent here, so a placeholder stands for them: with applyRootMotion
+	// (and no script handling OnAnimatorMove, as none here does) each fixed step moves the object forward by
+	// WalkClipSpeed times the "Speed" parameter times speed, through its Rigidbody's velocity when it has a moving one
+	// (so physics keeps it out of walls and gravity acts), else by its transform.
 	public sealed class Animator : Behaviour
 	{
+		// metres a second the placeholder locomotion moves at "Speed" 1
+		const float WalkClipSpeed = 2f;
+		static readonly int s_SpeedId = StringToHash("Speed");
+		static readonly List<Animator> s_Animators = new List<Animator>();
+
 		readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 		readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
 		readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
@@ -31,9 +41,34 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 
-		// No root motion: nothing moves the character.
-		public Vector3 deltaPosition { get { return Vector3.zero; } }
+		public bool applyRootMotion { get; set; }
+
+		// The root motion of the last step; the placeholder clips do not turn.
+		public Vector3 deltaPosition { get; private set; }
 		public Quaternion deltaRotation { get { return Quaternion.identity; } }
+
+		static Animator() { Host.BeforeFixedUpdate += ApplyRootMotion; }
+
+		internal override void OnAttach() { s_Animators.Add(this); }
+		internal override void OnDetach() { s_Animators.Remove(this); }
+
+		static void ApplyRootMotion()
+		{
+			float dt = Time.fixedDeltaTime;
+			foreach (Animator a in s_Animators.ToArray())
+			{
+				if (!a.applyRootMotion || a.m_GameObject.m_IsPrefab || !a.isActiveAndEnabled)
+					continue;
+				Transform t = a.transform;
+				Vector3 velocity = t.forward * (WalkClipSpeed * a.GetFloat(s_SpeedId) * a.speed);
+				a.deltaPosition = velocity * dt;
+				Rigidbody body = a.GetComponent<Rigidbody>();
+				if (body != null && !body.isKinematic)
+					body.velocity = new Vector3(velocity.x, body.velocity.y, velocity.z);
+				else
+					t.position += a.deltaPosition;
+			}
+		}
 
 		public int layerCount { get { return 1; } }
 
