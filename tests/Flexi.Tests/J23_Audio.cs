@@ -5,10 +5,16 @@ namespace Flexi.Tests
 {
     public class J23_Audio : GameSceneTest
     {
-        // The in-game music follows the match: the "Ready" track while waiting, the battle track once it starts.
+        // The menu music plays from the home menu on; the in-game music follows the match: the "Ready" track while
+        // waiting, the battle track once it starts.
         [Fact]
         public void J23_MusicFollowsTheMatch()
         {
+            Example.Scenes.Install();
+            Host.LoadScene("menu_home");
+            Host.Step(2);
+            Assert.True(FlexiMenuBgmManager.SP.GetComponent<AudioSource>().isPlaying);
+
             StartGame();
             Host.Step(30);
             FlexiBgmManager bgm = FlexiBgmManager.SP;

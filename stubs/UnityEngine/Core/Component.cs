@@ -55,6 +55,9 @@ namespace UnityEngine
         }
 
         public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
+
+        // An engine behaviour (not a script) wakes the first time it is active and enabled in the scene.
+        internal virtual void EngineAwake() { }
     }
 
     public class MonoBehaviour : Behaviour

@@ -41,6 +41,8 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> s_Deferred = new List<MonoBehaviour>();
+        // the engine's behaviours that act on waking (AudioSource) not yet awake: they wake when first active and enabled
+        static readonly List<Behaviour> s_Sleeping = new List<Behaviour>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<Object> s_DestroyQueue = new List<Object>();
@@ -131,10 +133,21 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            if (!(c is MonoBehaviour mb)) return;
             if (c.m_GameObject.m_IsPrefab) return;
+            if (!(c is MonoBehaviour mb))
+            {
+                if (c is AudioSource b) { s_Sleeping.Add(b); WakeEngineBehaviours(); }
+                return;
+            }
             s_Behaviours.Add(mb);
             if (c.m_GameObject.activeInHierarchy) Activate(mb);
+        }
+
+        static void WakeEngineBehaviours()
+        {
+            if (s_BuildDepth > 0) return;
+            foreach (Behaviour b in s_Sleeping.ToArray())
+                if (b.m_Destroyed || b.isActiveAndEnabled) { s_Sleeping.Remove(b); if (!b.m_Destroyed) b.EngineAwake(); }
         }
 
         static void Activate(MonoBehaviour mb)
@@ -164,6 +177,7 @@ namespace UnityEngine
         internal static void HierarchyActiveChanged(GameObject go, bool active)
         {
             if (go.m_IsPrefab) return;
+            if (active) WakeEngineBehaviours();
             foreach (Component c in go.m_Components.ToArray())
             {
                 if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;
@@ -176,6 +190,7 @@ namespace UnityEngine
 
         internal static void BehaviourEnabledChanged(Behaviour b, bool enabled)
         {
+            if (enabled) WakeEngineBehaviours();
             if (!(b is MonoBehaviour mb) || mb.m_GameObject == null || mb.m_GameObject.m_IsPrefab) return;
             if (!mb.m_GameObject.activeInHierarchy) return;
             if (enabled) Activate(mb); else Deactivate(mb);
@@ -188,6 +203,7 @@ namespace UnityEngine
             try { build(); }
             finally { s_BuildDepth--; }
             if (s_BuildDepth > 0) return;
+            WakeEngineBehaviours();
             MonoBehaviour[] deferred = s_Deferred.ToArray();
             s_Deferred.Clear();
             foreach (MonoBehaviour mb in deferred) Activate(mb);
@@ -201,6 +217,7 @@ namespace UnityEngine
                 GameObject g = t.m_GameObject;
                 g.m_IsPrefab = true;
                 s_Objects.Remove(g);
+                s_Sleeping.RemoveAll(b => b.m_GameObject == g);
                 foreach (Component c in g.m_Components)
                     if (c is MonoBehaviour mb) { s_Behaviours.Remove(mb); s_Deferred.Remove(mb); s_PendingStart.Remove(mb); }
             }
@@ -394,7 +411,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null) DestroyNow(go);
-            s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Deferred.Clear();
+            s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Deferred.Clear(); s_Sleeping.Clear();
             s_Coroutines.Clear(); s_Invokes.Clear(); s_DestroyQueue.Clear(); s_TimedDestroys.Clear();
             s_PendingScene = null; s_LoadedScene = ""; s_QuitRequested = false; s_BuildDepth = 0; ExecutionOrder.Clear();
             Time.s_Time = 0f; Time.s_Unscaled = 0f; Time.s_FrameCount = 0; Time.timeScale = 1f;

@@ -21,7 +21,8 @@ namespace UnityEngine
 	}
 
 	// Play starts the clip (nothing plays without a clip). The clips are blank, of unknown length, so
-	// one plays until it is stopped.
+	// one plays until it is stopped. With playOnAwake (the engine's default) the clip starts when the source wakes:
+	// the first time it is active and enabled in the scene.
 	public sealed class AudioSource : Behaviour
 	{
 		float m_Volume = 1f;
@@ -31,6 +32,7 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
+		public bool playOnAwake { get; set; } = true;
 
 		// 0 to 1, as in Unity.
 		public float volume
@@ -54,5 +56,10 @@ namespace UnityEngine
 		}
 
 		public void Pause() { m_Paused = true; }
+
+		internal override void EngineAwake()
+		{
+			if (playOnAwake) Play();
+		}
 	}
 }
