@@ -5,13 +5,28 @@ namespace Flexi.Tests
 {
     public class J14_Explosives : GameSceneTest
     {
-        // The RPG's rocket flies from the player to the floor ahead and explodes: the blocks around the impact break
+        // SMG fire at the enemy airship (a block vehicle) brings it down. The RPG's rocket flies from the player to the floor ahead and explodes: the blocks around the impact break
         // and a zombie standing there takes the blast's damage.
         [Fact]
         public void J14_RocketExplosionBreaksBlocksAndHurtsZombie()
         {
             StartGame();
             Host.Step(100);
+            float yaw = vp_FPSPlayer.SP.transform.eulerAngles.y;
+            FlexiBlockDropShip ship = FlexiObjectSpawn.spawn_enemy_drop_ship(FlexiObjectSpawn.game_level + 30).GetComponent<FlexiBlockDropShip>();
+            Tap(KeyCode.Alpha3);
+            Host.PressKey(KeyCode.Mouse0);
+            for (int i = 0; i < 1500 && !ship.is_dead; i++)
+            {
+                Quaternion aim = Quaternion.LookRotation(ship.transform.position - vp_FPSCamera.SP.transform.position);
+                vp_FPSCamera.SP.SetAngle(aim.eulerAngles.y, aim.eulerAngles.x);
+                Host.Step(1);
+                if (vp_FPSPlayer.SP.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
+            }
+            Host.ReleaseKey(KeyCode.Mouse0);
+            Assert.True(ship.is_dead, "the airship was shot down");
+
+            vp_FPSCamera.SP.SetAngle(yaw, 0f);
             Ready();
             vp_FPSPlayer.SP.transform.position = new Vector3(24.5f, 2.1f, 24.5f);
             Host.SetAxis("Mouse Y", -9f);

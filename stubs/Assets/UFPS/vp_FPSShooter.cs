@@ -6,8 +6,9 @@
 // - Fire(): once NextAllowedFireTime has come and the magazine has a round (a knife or axe spends none), shoots from
 //   the camera along its view turned by up to ProjectileSpread degrees. A hit on the block world damages that block
 //   through MyWorld.chunk_damage (the block weapon and the sentry gun shoot damage -1, which places the held block or
-//   sentry there); a hit on anything else (zombies, players, objects) is sent "Damage" with a BulletMes of this
-//   weapon, player and team. Rocket and grenade weapons launch their projectile through FlexiObjectSpawn instead.
+//   sentry there); a hit on a block vehicle (a block object, ChunkMaker on layer 23) reaches its
+//   block_vehicle_damage, as an explosion's exp_damage does; a hit on anything else (zombies, players, objects) is
+//   sent "Damage". Both take a BulletMes of this weapon, player and team. Rocket and grenade weapons launch their projectile through FlexiObjectSpawn instead.
 //   In a network game the shot line is sent out.
 // - Reload(amount): after AmmoReloadTime moves rounds from stock until the magazine holds amount, then tells the
 //   player the reload is done.
@@ -202,7 +203,10 @@ public class vp_FPSShooter : vp_Component
 				else if (damage > 0f)
 				{
 					BulletMes mes = BulletMes.create_mes(owner, weapon_id, damage, hit.point, team, origin);
-					hit.collider.SendMessage("Damage", mes, SendMessageOptions.DontRequireReceiver);
+					if (hit.collider.gameObject.layer == 23 && hit.collider.GetComponent<ChunkMaker>() != null)
+						hit.collider.GetComponent<ChunkMaker>().block_vehicle_damage(mes);
+					else
+						hit.collider.SendMessage("Damage", mes, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			if (!FlexiNetworkManager.is_local_game())
