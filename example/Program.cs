@@ -1,7 +1,8 @@
 // The start: does the host's part of a Unity player. It loads the scene named on the command line
 // (default menu_home) through the scene table, then takes the other options in order: --press holds a key,
-// --click calls a button's handler, --frames steps frames (300 at the end when no --frames is given).
-// Usage: dotnet run --project example -- [scene] [--frames N] [--press KEY] [--click Object.method] [game arguments]
+// --click calls a button's handler (gui:TEXT clicks the immediate-mode button of that text), --frames steps
+// frames (300 at the end when no --frames is given).
+// Usage: dotnet run --project example -- [scene] [--frames N] [--press KEY] [--click Object.method|gui:TEXT] [game arguments]
 // (the scene comes first; game arguments such as -port 7777 -nog may stand anywhere after it).
 using System.Collections.Generic;
 using UnityEngine;

@@ -3,6 +3,7 @@
 // star and the camera script with its HeroCube.
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Example
 {
@@ -25,12 +26,31 @@ namespace Example
             Obj("animator_rig_p", null, typeof(Animator), typeof(lordevan_animation_test_p)).GetComponent<lordevan_animation_test_p>().rib_obj = Obj("rib");
             ugui_test_cont sprites = Blank(Add<ugui_test_cont>("ugui_test"));
             sprites.contents_map = Obj("contents_map", sprites.transform);
-            sprites.entry_map_prefab = Prefab("entry_map");
+            sprites.entry_map_prefab = SpriteRow();
             Obj("astar", null, typeof(AstarPath), typeof(test_button));
             Obj("particles", null, typeof(ParticleSystem), typeof(uv_particle));
             Add<BlackStarScript>("black_star");
             Obj("HeroCube");
             Add<CameraScript>("camera");
+        }
+
+        // A row of the sprite list: a button that passes its text to the list's flexi_click; --click
+        // "ugui_test/contents_map/#k.click" presses the k-th.
+        static GameObject SpriteRow()
+        {
+            GameObject row = Obj("entry_map", null, typeof(Button), typeof(StoreButtonClick), typeof(SpriteRowText));
+            Obj("text", row.transform, typeof(Text)).GetComponent<Text>().text = "terrain";
+            row.GetComponent<Button>().onClick.AddListener(row.GetComponent<SpriteRowText>().send_text);
+            return Host.MakePrefab(row);
+        }
+    }
+
+    // What the sprite list's row button is wired to: the list's flexi_click with the row's text.
+    public class SpriteRowText : MonoBehaviour
+    {
+        public void send_text()
+        {
+            GetComponentInParent<ugui_test_cont>().flexi_click(GetComponentInChildren<Text>().text);
         }
     }
 }

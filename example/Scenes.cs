@@ -34,9 +34,11 @@ namespace Example
             else Debug.LogError("The start has no scene named " + name);
         }
 
-        // A click: the handler a button in the scene would call, by the object's name and the method's.
+        // A click: the handler a button in the scene would call, by the object's name and the method's; "gui:TEXT"
+        // clicks the immediate-mode button (GUI.Button) of that text.
         public static void Click(string objectDotMethod)
         {
+            if (objectDotMethod.StartsWith("gui:")) { Host.PressGuiButton(objectDotMethod.Substring(4)); return; }
             int dot = objectDotMethod.LastIndexOf('.');
             string path = objectDotMethod.Substring(0, dot);
             GameObject go = Find(path);

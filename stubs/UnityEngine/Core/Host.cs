@@ -84,6 +84,7 @@ namespace UnityEngine
             AfterUpdate?.Invoke();
             CallAll("LateUpdate");
             CallAll("OnGUI");
+            if (GUI.s_Pressed != null) { Debug.LogError("No GUI button " + GUI.s_Pressed + " to press"); GUI.s_Pressed = null; }
             TickCoroutines(true);
             EndOfFrame?.Invoke();
             ProcessDestroys();
@@ -396,6 +397,8 @@ namespace UnityEngine
         public static void PressKey(string name) { PressKey(Input.KeyFromName(name)); }
         public static void SetMouseButton(int button, bool down) { if (down) PressKey(KeyCode.Mouse0 + button); else ReleaseKey(KeyCode.Mouse0 + button); }
         public static void SetAxis(string axisName, float value) { Input.s_Axes[axisName] = value; }
+        // A click on an immediate-mode button (GUI.Button) by its text: it answers true in the next OnGUI pass.
+        public static void PressGuiButton(string text) { GUI.s_Pressed = text; }
 
         // The player quits: OnApplicationQuit on the scripts, then PlayerPrefs are written, as Unity does on quit.
         public static void Quit()
@@ -416,6 +419,7 @@ namespace UnityEngine
             s_PendingScene = null; s_LoadedScene = ""; s_QuitRequested = false; s_BuildDepth = 0; ExecutionOrder.Clear();
             Time.s_Time = 0f; Time.s_Unscaled = 0f; Time.s_FrameCount = 0; Time.timeScale = 1f;
             Input.Clear();
+            GUI.s_Pressed = null;
             PlayerPrefs.Unload();
             Debug.errorCount = 0; Debug.lastError = null; Debug.ClearListeners();
             Resetting?.Invoke();

@@ -23,7 +23,15 @@ namespace UnityEngine
             return o;
         }
 
-        public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
+        // A folder's art: a sheet of LoadAllCount blank placeholders of the asked type.
+        const int LoadAllCount = 16;
+
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            Object[] all = new Object[LoadAllCount];
+            for (int i = 0; i < all.Length; i++) all[i] = Load(path + "_" + i, systemTypeInstance);
+            return all;
+        }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
     }
 
