@@ -5,11 +5,15 @@ namespace Flexi.Tests
 {
     public class J08_PlayerMovement : GameSceneTest
     {
-        // The bound keys (cInput "Forward" = W, "Jump" = Space) walk the player forward and jump off the floor; F
-        // switches flying on.
+        // In the key scene (flexi_cinput) the player rebinds "Jump" to J in cInput's key menu. After a restart the
+        // bound keys ("Forward" = W by default, "Jump" = J) walk the player forward and jump off the floor; F switches
+        // flying on.
         [Fact]
         public void J08_WalkJumpAndFlyByKeys()
         {
+            Example.Program.Main(new[] { "flexi_cinput", "--frames", "5", "--click", "gui:Jump", "--press", "J", "--frames", "2" });
+            Host.Reset();
+            Host.DataRoot = root;
             StartGame();
             Host.Step(200);
             Transform player = vp_FPSPlayer.SP.transform;
@@ -24,7 +28,7 @@ namespace Flexi.Tests
 
             float ground = player.position.y;
             float top = ground;
-            Tap(KeyCode.Space);
+            Tap(KeyCode.J);
             for (int i = 0; i < 40; i++)
             {
                 Host.Step(1);

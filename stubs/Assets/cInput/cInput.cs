@@ -1,4 +1,5 @@
-// Stand-in of the Asset Store package cInput (action names bound to keys, read through UnityEngine.Input). Not the package.
+// Stand-in of the Asset Store package cInput (action names bound to keys, read through UnityEngine.Input; a key menu that
+// rebinds them, saved in PlayerPrefs). Not the package.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,16 +21,22 @@ public static class cInput
 	static readonly Dictionary<string, int> axisKeyFrame = new Dictionary<string, int>();
 	const float AxisDeadZone = 0.2f;
 
+	// a binding the player chose in the key menu is saved as "primary|secondary" under this prefix and the action
+	const string SavedPrefix = "cInput_";
+
 	public static GUISkin cSkin;
-	public static bool showingMenu;
+	// the key menu's object (ShowMenu), in the scene that opened it; the action waiting for its new key
+	static Menu menu;
+	static string waitingAction;
 
 	public static void SetKey(string action, string primary) { SetKey(action, primary, string.Empty); }
 
-	// Sets the action's default keys and binds them.
+	// Sets the action's default keys; it is bound to them unless the player saved a binding for it.
 	public static void SetKey(string action, string primary, string secondary)
 	{
 		defaults[action] = new string[] { primary ?? string.Empty, secondary ?? string.Empty };
-		bindings[action] = new string[] { primary ?? string.Empty, secondary ?? string.Empty };
+		string saved = PlayerPrefs.GetString(SavedPrefix + action, string.Empty);
+		bindings[action] = saved.Length > 0 ? saved.Split('|') : new string[] { defaults[action][0], defaults[action][1] };
 	}
 
 	public static void SetAxis(string axis, string negativeAction, string positiveAction)
@@ -42,19 +49,61 @@ public static class cInput
 		forbiddenKeys.Add(key);
 	}
 
-	// Every action back to the keys its SetKey gave.
+	// Every action back to the keys its SetKey gave; saved bindings are dropped.
 	public static void ResetInputs2()
 	{
 		foreach (KeyValuePair<string, string[]> d in defaults)
 		{
 			bindings[d.Key] = new string[] { d.Value[0], d.Value[1] };
+			PlayerPrefs.SetString(SavedPrefix + d.Key, string.Empty);
 		}
 	}
 
-	// The key-binding menu is a GUI window, which this stand-in does not draw; the flag is kept.
+	// Opens or closes the key menu: an immediate-mode button for each action (its name); after one is pressed the
+	// next key pressed becomes the action's primary key, unless it is forbidden (ForbidKey), and is saved.
 	public static void ShowMenu(bool show)
 	{
-		showingMenu = show;
+		waitingAction = null;
+		if (show && menu == null)
+			menu = new GameObject("cInput menu").AddComponent<Menu>();
+		else if (!show && menu != null)
+			UnityEngine.Object.Destroy(menu.gameObject);
+	}
+
+	sealed class Menu : MonoBehaviour
+	{
+		void OnGUI()
+		{
+			float y = 40f;
+			foreach (string action in new List<string>(defaults.Keys))
+			{
+				if (GUI.Button(new Rect(40f, y, 200f, 24f), action))
+					waitingAction = action;
+				y += 28f;
+			}
+		}
+
+		void Update()
+		{
+			if (waitingAction == null)
+				return;
+			foreach (KeyCode code in Enum.GetValues(typeof(KeyCode)))
+			{
+				if (!Input.GetKeyDown(code))
+					continue;
+				string key = code.ToString();
+				if (forbiddenKeys.Contains(key))
+				{
+					Debug.Log("cInput: " + key + " is forbidden");
+					continue;
+				}
+				string[] keys = bindings[waitingAction];
+				bindings[waitingAction] = new string[] { key, keys[1] };
+				PlayerPrefs.SetString(SavedPrefix + waitingAction, key + "|" + keys[1]);
+				waitingAction = null;
+				return;
+			}
+		}
 	}
 
 	public static bool GetKey(string action) { return Check(action, 0); }
