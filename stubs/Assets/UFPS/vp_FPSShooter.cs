@@ -8,7 +8,8 @@
 //   through MyWorld.chunk_damage (the block weapon and the sentry gun shoot damage -1, which places the held block or
 //   sentry there); a hit on a block vehicle (a block object, ChunkMaker on layer 23) reaches its
 //   block_vehicle_damage, as an explosion's exp_damage does; a hit on anything else (zombies, players, objects) is
-//   sent "Damage". Both take a BulletMes of this weapon, player and team. Rocket and grenade weapons launch their projectile through FlexiObjectSpawn instead.
+//   sent "Damage". Both take a BulletMes of this weapon, player and team. Rocket and grenade weapons launch their
+//   projectile through FlexiObjectSpawn instead.
 //   In a network game the shot line is sent out.
 // - Reload(amount): after AmmoReloadTime moves rounds from stock until the magazine holds amount, then tells the
 //   player the reload is done.

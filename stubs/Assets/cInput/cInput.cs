@@ -21,7 +21,7 @@ public static class cInput
 	static readonly Dictionary<string, int> axisKeyFrame = new Dictionary<string, int>();
 	const float AxisDeadZone = 0.2f;
 
-	// a binding the player chose in the key menu is saved as "primary|secondary" under this prefix and the action
+	// a binding the player chose in the key menu is saved as "primary|secondary" under "cInput_<action>"
 	const string SavedPrefix = "cInput_";
 
 	public static GUISkin cSkin;
@@ -75,7 +75,7 @@ public static class cInput
 		void OnGUI()
 		{
 			float y = 40f;
-			foreach (string action in new List<string>(defaults.Keys))
+			foreach (string action in defaults.Keys)
 			{
 				if (GUI.Button(new Rect(40f, y, 200f, 24f), action))
 					waitingAction = action;
