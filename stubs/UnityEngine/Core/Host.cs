@@ -41,6 +41,8 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> s_Deferred = new List<MonoBehaviour>();
+        // the engine's behaviours that act on waking (AudioSource) not yet awake: they wake when first active and enabled
+        static readonly List<Behaviour> s_Sleeping = new List<Behaviour>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<Object> s_DestroyQueue = new List<Object>();
@@ -82,6 +84,7 @@ namespace UnityEngine
             AfterUpdate?.Invoke();
             CallAll("LateUpdate");
             CallAll("OnGUI");
+            if (GUI.s_Pressed != null) { Debug.LogError("No GUI button " + GUI.s_Pressed + " to press"); GUI.s_Pressed = null; }
             TickCoroutines(true);
             EndOfFrame?.Invoke();
             ProcessDestroys();
@@ -131,10 +134,21 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            if (!(c is MonoBehaviour mb)) return;
             if (c.m_GameObject.m_IsPrefab) return;
+            if (!(c is MonoBehaviour mb))
+            {
+                if (c is AudioSource b) { s_Sleeping.Add(b); WakeEngineBehaviours(); }
+                return;
+            }
             s_Behaviours.Add(mb);
             if (c.m_GameObject.activeInHierarchy) Activate(mb);
+        }
+
+        static void WakeEngineBehaviours()
+        {
+            if (s_BuildDepth > 0) return;
+            foreach (Behaviour b in s_Sleeping.ToArray())
+                if (b.m_Destroyed || b.isActiveAndEnabled) { s_Sleeping.Remove(b); if (!b.m_Destroyed) b.EngineAwake(); }
         }
 
         static void Activate(MonoBehaviour mb)
@@ -164,6 +178,7 @@ namespace UnityEngine
         internal static void HierarchyActiveChanged(GameObject go, bool active)
         {
             if (go.m_IsPrefab) return;
+            if (active) WakeEngineBehaviours();
             foreach (Component c in go.m_Components.ToArray())
             {
                 if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;
@@ -176,6 +191,7 @@ namespace UnityEngine
 
         internal static void BehaviourEnabledChanged(Behaviour b, bool enabled)
         {
+            if (enabled) WakeEngineBehaviours();
             if (!(b is MonoBehaviour mb) || mb.m_GameObject == null || mb.m_GameObject.m_IsPrefab) return;
             if (!mb.m_GameObject.activeInHierarchy) return;
             if (enabled) Activate(mb); else Deactivate(mb);
@@ -188,6 +204,7 @@ namespace UnityEngine
             try { build(); }
             finally { s_BuildDepth--; }
             if (s_BuildDepth > 0) return;
+            WakeEngineBehaviours();
             MonoBehaviour[] deferred = s_Deferred.ToArray();
             s_Deferred.Clear();
             foreach (MonoBehaviour mb in deferred) Activate(mb);
@@ -201,6 +218,7 @@ namespace UnityEngine
                 GameObject g = t.m_GameObject;
                 g.m_IsPrefab = true;
                 s_Objects.Remove(g);
+                s_Sleeping.RemoveAll(b => b.m_GameObject == g);
                 foreach (Component c in g.m_Components)
                     if (c is MonoBehaviour mb) { s_Behaviours.Remove(mb); s_Deferred.Remove(mb); s_PendingStart.Remove(mb); }
             }
@@ -379,6 +397,8 @@ namespace UnityEngine
         public static void PressKey(string name) { PressKey(Input.KeyFromName(name)); }
         public static void SetMouseButton(int button, bool down) { if (down) PressKey(KeyCode.Mouse0 + button); else ReleaseKey(KeyCode.Mouse0 + button); }
         public static void SetAxis(string axisName, float value) { Input.s_Axes[axisName] = value; }
+        // A click on an immediate-mode button (GUI.Button) by its text: it answers true in the next OnGUI pass.
+        public static void PressGuiButton(string text) { GUI.s_Pressed = text; }
 
         // The player quits: OnApplicationQuit on the scripts, then PlayerPrefs are written, as Unity does on quit.
         public static void Quit()
@@ -394,12 +414,13 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray()) if (go.m_Transform.m_Parent == null) DestroyNow(go);
-            s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Deferred.Clear();
+            s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Deferred.Clear(); s_Sleeping.Clear();
             s_Coroutines.Clear(); s_Invokes.Clear(); s_DestroyQueue.Clear(); s_TimedDestroys.Clear();
             s_PendingScene = null; s_LoadedScene = ""; s_QuitRequested = false; s_BuildDepth = 0; ExecutionOrder.Clear();
             Time.s_Time = 0f; Time.s_Unscaled = 0f; Time.s_FrameCount = 0; Time.timeScale = 1f;
             Random.Reset();
             Input.Clear();
+            GUI.s_Pressed = null;
             PlayerPrefs.Unload();
             Debug.errorCount = 0; Debug.lastError = null; Debug.ClearListeners();
             Resetting?.Invoke();
