@@ -201,15 +201,15 @@ namespace Example
             switcher.weapon_skins = new GameObject[21];
             for (int i = 0; i < switcher.weapon_skins.Length; i++) switcher.weapon_skins[i] = Obj("hand_skin_" + i, hands.transform);
 
-            // ---------- the game controller ----------
+            // ---------- the game controller (its hf_menu_controller leaves the game: goto_menu_home) ----------
             GameObject gc = Obj("GameController", null,
                 typeof(AudioSource), typeof(FlexiScoreManager), typeof(FlexiMissionManager), typeof(MineGameController), typeof(FlexiGameController),
-                typeof(FlexiObjectSpawn), typeof(GenerateTerrainParams), typeof(FlexiPlanManager), typeof(FlexiMineController));
+                typeof(FlexiObjectSpawn), typeof(GenerateTerrainParams), typeof(FlexiPlanManager), typeof(FlexiMineController), typeof(hf_menu_controller));
             flexi_prefab_manager prefabs = Add<flexi_prefab_manager>("flexi_prefab_manager");
             prefabs.gameObject.AddComponent<flexi_material_manager>().chara_skins = new Material[8];
             FlexiBgmManager bgm = Blank(Obj("bgm", null, typeof(AudioSource), typeof(CustomAudioSource), typeof(FlexiBgmManager)).GetComponent<FlexiBgmManager>());
             bgm.bgms = new AudioClip[] { Clip("bgm_ready"), Clip("bgm_battle"), Clip("bgm_boss"), Clip("bgm_result") };
-            Blank(Add<FlexiSeManager>("se"));
+            Obj("se", null, typeof(AudioSource)).AddComponent<FlexiSeManager>().menu_sounds = new[] { Resources.Load<AudioClip>("menu_tap") };
             Obj("background", null, typeof(FlexiBackgroundManager)).GetComponent<FlexiBackgroundManager>().sky = Add<TOD_Sky>("Sky");
 
             FlexiGameController game = gc.GetComponent<FlexiGameController>();

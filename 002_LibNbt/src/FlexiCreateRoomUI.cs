@@ -37,7 +37,7 @@ public class FlexiCreateRoomUI : FlexiComUI {
         create_entry_on_off(contents_general_grid,"MAP ROTATION","map_rotate",false,string.Empty,true,on_change_map_rotation);
 
 		// Options run 2 to 12; the handler skips odd values in team-based modes.
-		select_max_players = create_entry_select(contents_general_grid, "MAX PLAYERS", "max_players", false, string.Empty,0,new int[]{2,3,4,5,6,7,8,9,10,11,12},get_max_players_str,on_change_max_players);
+		select_max_players = create_entry_select(contents_general_grid, "MAX PLAYERS", "max_players", false, string.Empty,current_max_players,new int[]{2,3,4,5,6,7,8,9,10,11,12},get_max_players_str,on_change_max_players);
 
 		create_entry_button(contents_general_grid,"CREATE","create",exec_create_server);
 

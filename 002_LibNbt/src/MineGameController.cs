@@ -31,6 +31,9 @@ public class MineGameController : MonoBehaviour {
 	public Text game_over_label;
 	public float result_delay = 3f;
 
+	// A dedicated server shows its result this long, then goes on to its next round.
+	public float next_round_delay = 10f;
+
 	// the beep of the last three seconds of the ready countdown
 	public AudioClip count_sound;
 
@@ -179,12 +182,24 @@ public class MineGameController : MonoBehaviour {
 
 	/// <summary>
 	/// The match is over (also when the server is lost): its scoreboard is the result, and the
-	/// cursor is freed for the result's buttons.
+	/// cursor is freed for the result's buttons. A dedicated server, which nobody plays, goes on by itself.
 	/// </summary>
 	public void GoToResult() {
 		GameOver2();
 		FlexiScoreManager.SP.show_score_board();
 		vp_FPSPlayer.SP.unlock_cursor();
+		if (FmStatSharp.is_dedicated) {
+			Invoke("GoToNextRound", next_round_delay);
+		}
+	}
+
+	/// <summary>
+	/// The dedicated server's next round (on the next map with map rotation on): its menu controller's
+	/// goto_menu_home closes the session and boots the server again in menu_dedicated_server.
+	/// </summary>
+	void GoToNextRound() {
+		MultiplayerMenuCs.rotate_map();
+		SendMessage("goto_menu_home");
 	}
 
 	/// <summary>

@@ -13,6 +13,8 @@ public class MultiplayerMenuCs : MonoBehaviour
 
 	// the next round plays the next map (-mrot, the create-room form's MAP ROTATION)
 	public static bool is_rotate_map = true;
+	// the map of a dedicated server's next round (rotate_map); -1: the map of its arguments
+	static int next_map_index = -1;
 
 	// the rows' parent (it answers the rows' unselect_all), the row prefab (EntryMultiplayServer), a status line
 	public Transform contents_server_list;
@@ -31,21 +33,28 @@ public class MultiplayerMenuCs : MonoBehaviour
 	{
 		FmStatSharp.check_platform();
 		FlexiNetworkManager.SP.browser_comp = this;
+		if (FlexiNetworkManager.SP.matchMaker == null) {
+			FlexiNetworkManager.SP.StartMatchMaker();
+		}
 		if (FmStatSharp.is_dedicated) {
 			start_dedicated_server();
 			return;
-		}
-		if (FlexiNetworkManager.SP.matchMaker == null) {
-			FlexiNetworkManager.SP.StartMatchMaker();
 		}
 		button_refresh();
 	}
 
 	/// <summary>
-	/// Listens on FmStatSharp.server_port for up to FmStatSharp.server_player_max players, with no player of its own.
+	/// Listens on FmStatSharp.server_port for up to FmStatSharp.server_player_max players, with no player of its own,
+	/// and lists its room in the matchmaker as the master lists a spawned server. A later round plays the map
+	/// rotate_map chose.
 	/// </summary>
 	private void start_dedicated_server()
 	{
+		if (next_map_index >= 0) {
+			FlexiMultiPlayerUtil.selected_map_index = next_map_index;
+			FlexiMineController.load_game_stage_from_map_index();
+			FlexiGameMode.SetMultiplayerGameMode(false, FlexiGameMode.current_rule_game_mode);
+		}
 		FlexiNetworkManager manager = FlexiNetworkManager.SP;
 		manager.init_connection_config();
 		manager.networkPort = FmStatSharp.server_port;
@@ -54,6 +63,34 @@ public class MultiplayerMenuCs : MonoBehaviour
 		show_status("Starting dedicated server " + FmStatSharp.server_name + " on port " + FmStatSharp.server_port);
 		if (!manager.StartServer()) {
 			show_status("Could not start the server on port " + FmStatSharp.server_port);
+			return;
+		}
+		manager.matchMaker.CreateMatch(FlexiMultiPlayerUtil.get_server_comment() + FmStatSharp.server_name, (uint)FmStatSharp.server_player_max,
+			true, string.Empty, string.Empty, string.Empty, 0, 0, on_dedicated_room_listed);
+	}
+
+	// the room goes when the server stops
+	private static void on_dedicated_room_listed(bool success, string extendedInfo, MatchInfo matchInfo)
+	{
+		FlexiNetworkManager.SP.matchInfo = matchInfo;
+	}
+
+	/// <summary>
+	/// With map rotation on, the dedicated server's next round plays the map after the current one in
+	/// GameStage.CLLASIC_STAGES that fits its rule.
+	/// </summary>
+	public static void rotate_map()
+	{
+		if (!is_rotate_map) {
+			return;
+		}
+		int count = GameStage.CLLASIC_STAGES.Length;
+		for (int i = 1; i <= count; i++) {
+			int index = (FlexiMultiPlayerUtil.selected_map_index + i) % count;
+			if (FlexiGameMode.is_multiplay_mode_compatible_map(FlexiGameMode.current_rule_game_mode, GameStage.GetGameStage(GameStage.CLLASIC_STAGES[index]))) {
+				next_map_index = index;
+				return;
+			}
 		}
 	}
 
@@ -169,8 +206,6 @@ public class MultiplayerMenuCs : MonoBehaviour
 	private void show_status(string p_text)
 	{
 		Debug.Log(p_text);
-		if (status_text != null) {
-			status_text.text = p_text;
-		}
+		status_text.text = p_text;
 	}
 }

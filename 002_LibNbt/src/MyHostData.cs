@@ -1,5 +1,5 @@
 // The game's MyHostData: one room of the server list, read from the matchmaker's match. A match is named
-// "<comment><title>", the comment being FlexiMultiPlayerUtil.get_server_comment(): "dedicated#map#mode#version@".
+// "<comment><title>", the comment being FlexiMultiPlayerUtil.get_server_comment(): "dedicated#map#mode#has_password@".
 using UnityEngine.Networking.Match;
 
 public class MyHostData
@@ -10,7 +10,9 @@ public class MyHostData
 	public int map_index = -1;
 	public int game_mode;
 	public bool isDedicated;
-	// 1: the current version
+	// the name's fourth field: 1 when the room has a password
+	public int has_password;
+	// the server's version: 1 (this one) for a name with the comment, 0 (older) without
 	public int multi_version;
 
 	/// <summary>
@@ -25,6 +27,7 @@ public class MyHostData
 			return;
 		}
 		title = p_match.name.Substring(at + 1);
+		multi_version = 1;
 		string[] fields = p_match.name.Substring(0, at).Split('#');
 		int value;
 		if (fields.Length > 0) {
@@ -37,7 +40,7 @@ public class MyHostData
 			game_mode = value;
 		}
 		if (fields.Length > 3 && int.TryParse(fields[3], out value)) {
-			multi_version = value;
+			has_password = value;
 		}
 	}
 }

@@ -1,7 +1,11 @@
 // Stand-in of the Unity engine: UnityEngine.Networking.Match.NetworkMatch. Unity's matchmaker is a server that is not
-// rebuilt: this one keeps the matches created in this process and answers with them, one frame later. Not the engine.
+// rebuilt: this one keeps each room as a file in the folder flexi_rooms under the system's temp folder, so every process
+// of the start on this machine sees it, and answers one frame later. A room is known by the port its server listens
+// on; its file goes when that server stops or its process is gone. Not the engine.
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using UnityEngine.Networking.Types;
 
 namespace UnityEngine.Networking.Match
@@ -10,16 +14,17 @@ namespace UnityEngine.Networking.Match
     {
         public delegate void DataResponseDelegate<T>(bool success, string extendedInfo, T responseData);
 
+        // One file a room, its lines: the owner process, name, max size, current size, password, address, port.
         class Room
         {
+            public int pid;
             public MatchInfoSnapshot snapshot;
-            public string address;
+            public string password, address;
             public int port;
-            public string password;
         }
 
-        static readonly List<Room> s_Rooms = new List<Room>();
-        static ulong s_NextId = 1;
+        static readonly string s_Folder = Path.Combine(Path.GetTempPath(), "flexi_rooms");
+        static readonly int s_Pid = System.Environment.ProcessId;
 
         // The match's host listens where this process's NetworkManager does.
         public Coroutine CreateMatch(string matchName, uint matchSize, bool matchAdvertise, string matchPassword, string publicClientAddress,
@@ -28,12 +33,14 @@ namespace UnityEngine.Networking.Match
             NetworkManager manager = NetworkManager.singleton;
             Room room = new Room
             {
-                snapshot = new MatchInfoSnapshot { networkId = (NetworkID)s_NextId++, name = matchName, maxSize = (int)matchSize, currentSize = 1, isPrivate = !string.IsNullOrEmpty(matchPassword) },
-                address = manager != null ? manager.networkAddress : "127.0.0.1",
-                port = manager != null ? manager.networkPort : 7777,
+                pid = s_Pid,
+                snapshot = new MatchInfoSnapshot { name = matchName, maxSize = (int)matchSize, isPrivate = !string.IsNullOrEmpty(matchPassword) },
+                address = manager.networkAddress,
+                port = manager.networkPort,
                 password = matchPassword ?? ""
             };
-            s_Rooms.Add(room);
+            room.snapshot.networkId = (NetworkID)room.port;
+            Save(room);
             return StartCoroutine(Answer(() => callback(true, "", InfoOf(room))));
         }
 
@@ -41,7 +48,7 @@ namespace UnityEngine.Networking.Match
             int eloScoreTarget, int requestDomain, DataResponseDelegate<List<MatchInfoSnapshot>> callback)
         {
             List<MatchInfoSnapshot> found = new List<MatchInfoSnapshot>();
-            foreach (Room room in s_Rooms)
+            foreach (Room room in Rooms())
             {
                 if (!string.IsNullOrEmpty(matchNameFilter) && !room.snapshot.name.Contains(matchNameFilter)) continue;
                 if (filterOutPrivateMatchesFromResults && room.snapshot.isPrivate) continue;
@@ -60,6 +67,7 @@ namespace UnityEngine.Networking.Match
             if (room.password != (matchPassword ?? "")) return StartCoroutine(Answer(() => callback(false, "Wrong password", null)));
             if (room.snapshot.currentSize >= room.snapshot.maxSize) return StartCoroutine(Answer(() => callback(false, "Match is full", null)));
             room.snapshot.currentSize++;
+            Save(room);
             return StartCoroutine(Answer(() => callback(true, "", InfoOf(room))));
         }
 
@@ -69,10 +77,46 @@ namespace UnityEngine.Networking.Match
             answer();
         }
 
+        static string FileOf(NetworkID netId)
+        {
+            return Path.Combine(s_Folder, (ulong)netId + ".room");
+        }
+
+        static void Save(Room room)
+        {
+            Directory.CreateDirectory(s_Folder);
+            MatchInfoSnapshot s = room.snapshot;
+            File.WriteAllLines(FileOf(s.networkId), new[] { room.pid.ToString(), s.name, s.maxSize.ToString(), s.currentSize.ToString(), room.password, room.address, room.port.ToString() });
+        }
+
+        // The rooms whose process still runs (a file left by an ended process is removed).
+        static List<Room> Rooms()
+        {
+            List<Room> rooms = new List<Room>();
+            if (!Directory.Exists(s_Folder)) return rooms;
+            foreach (string file in Directory.GetFiles(s_Folder, "*.room"))
+            {
+                string[] l;
+                try { l = File.ReadAllLines(file); }
+                catch (IOException) { continue; }
+                if (l.Length < 7) continue;
+                Room room = new Room { pid = int.Parse(l[0]), password = l[4], address = l[5], port = int.Parse(l[6]) };
+                room.snapshot = new MatchInfoSnapshot { networkId = (NetworkID)room.port, name = l[1], maxSize = int.Parse(l[2]), currentSize = int.Parse(l[3]), isPrivate = l[4] != "" };
+                if (Running(room.pid)) rooms.Add(room);
+                else File.Delete(file);
+            }
+            return rooms;
+        }
+
+        static bool Running(int pid)
+        {
+            try { return !Process.GetProcessById(pid).HasExited; }
+            catch (System.ArgumentException) { return false; }
+        }
+
         static Room Find(NetworkID netId)
         {
-            foreach (Room room in s_Rooms) if (room.snapshot.networkId == netId) return room;
-            return null;
+            return Rooms().Find(r => r.snapshot.networkId == netId);
         }
 
         static MatchInfo InfoOf(Room room)
@@ -84,16 +128,24 @@ namespace UnityEngine.Networking.Match
         internal static void RemoveRoom(NetworkID netId)
         {
             Room room = Find(netId);
-            if (room != null) s_Rooms.Remove(room);
+            if (room != null && room.pid == s_Pid) File.Delete(FileOf(netId));
         }
 
         // A joined client left.
         internal static void LeaveRoom(NetworkID netId)
         {
             Room room = Find(netId);
-            if (room != null && room.snapshot.currentSize > 0) room.snapshot.currentSize--;
+            if (room != null && room.snapshot.currentSize > 0)
+            {
+                room.snapshot.currentSize--;
+                Save(room);
+            }
         }
 
-        internal static void ClearRooms() { s_Rooms.Clear(); }
+        // This process's rooms go (Host.Reset).
+        internal static void ClearRooms()
+        {
+            foreach (Room room in Rooms()) if (room.pid == s_Pid) File.Delete(FileOf(room.snapshot.networkId));
+        }
     }
 }
