@@ -1,6 +1,6 @@
 // The game's MultiplayerMenuCs: the "MenuController" of the multiplayer_menu scene. It hosts a game, lists the
 // matchmaker's rooms and joins one (or, with no room selected, the server at FlexiMultiPlayerUtil.joinIP/joinPort),
-// and on a dedicated server starts the server; the network manager then goes on to the game scene.
+// and on a dedicated server starts the server and lists its room; the network manager then goes on to the game scene.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

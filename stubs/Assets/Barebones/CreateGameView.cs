@@ -20,6 +20,7 @@ namespace Barebones.MasterServer
 {
     public class CreateGameView : MonoBehaviour
     {
+        // the room's server, held while this process runs (its input pipe keeps it running)
         static Process s_Spawned;
 
         public void OnCreateClick()
