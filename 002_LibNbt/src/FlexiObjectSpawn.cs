@@ -1357,6 +1357,7 @@ public class FlexiObjectSpawn : MonoBehaviour
                 level = FlexiNbt.load_map2(FlexiDataManager.get_file_name(p_map_file_name, "stream"));
                 MyWorld.flds[0, 0].allocate_blocks();
                 MyWorld.flds[0, 0].blocks = level.blocks;
+                MyWorld.flds[0, 0].loaded = true;
                 MyWorld.flds[0, 0].need_update = true;
                 MyWorld.flds[0, 0].insert_chunks();
             }

@@ -37,12 +37,36 @@ namespace Flexi.Tests
             Assert.True(File.Exists(FlexiDataManager.get_file_name("j03_map/header.fhd")));
         }
 
-        // A stage whose map file is missing gets a flat field of the map-edit size; the player drops onto it at the
-        // spawn point.
+        // The default stage loads its shipped map (human_base2.fm): the player starts on one of its player spawns,
+        // and the zombies of the match come from its enemy spawns.
+        [Fact]
+        public void J03_StageLoadsShippedMap()
+        {
+            StartGame();
+
+            Assert.Equal(1, FmStatSharp.world_type);
+            GameObject[] players = GameObject.FindGameObjectsWithTag("player_spawn"), enemies = GameObject.FindGameObjectsWithTag("enemy_spawn");
+            Assert.Equal(4, players.Length);
+            Assert.Equal(8, enemies.Length);
+            Assert.Contains(players, s => s.transform.position == FlexiGameController.SP.init_start_pos);
+            Host.Step(100);
+            Ready();
+            GameObject[] zombies = new GameObject[0];
+            for (int i = 0; i < 300 && zombies.Length == 0; i++)
+            {
+                Host.Step(1);
+                zombies = GameObject.FindGameObjectsWithTag("enemy");
+            }
+            Assert.NotEmpty(zombies);
+            Assert.Contains(enemies, s => Vector3.Distance(s.transform.position, zombies[0].transform.position) < 1f);
+        }
+
+        // A map file that is missing gets a flat field of the map-edit size; the player drops onto it at the spawn
+        // point.
         [Fact]
         public void J03_StageWithoutMapFileGetsFlatField()
         {
-            StartGame();
+            StartGame(FlexiGameMode.LOCAL_PRESET, "j03_none.fm");
 
             Assert.Equal(1, FmStatSharp.world_type);
             Assert.Equal(FmStatManager.map_edit_chunk_wsize, MyWorld.CHUNKMAX);

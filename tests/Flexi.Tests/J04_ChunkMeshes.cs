@@ -20,7 +20,7 @@ namespace Flexi.Tests
             Assert.True(air == null || air.GetComponent<MeshFilter>().sharedMesh == null || air.GetComponent<MeshFilter>().sharedMesh.triangles.Length == 0);
 
             RaycastHit hit;
-            Assert.True(Physics.Raycast(new Vector3(24.5f, 20f, 24.5f), Vector3.down, out hit, 40f));
+            Assert.True(Physics.Raycast(new Vector3(17.5f, 20f, 17.5f), Vector3.down, out hit, 40f));
             Assert.NotNull(hit.collider.GetComponent<ChunkMaker>());
             Assert.Equal(2f, hit.point.y, 3);
         }

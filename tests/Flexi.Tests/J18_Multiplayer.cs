@@ -38,7 +38,7 @@ namespace Flexi.Tests
                     // the map's size from the server (a client makes no world of its own)
                     Assert.NotNull(MyWorld.flds);
                     Assert.Equal(MyWorld.CHUNKMAX * MyWorld.CHUNKVMAX * MyWorld.CHUNKMAX, MyWorld.flds[0, 0].chunks.Length);
-                    // and its blocks: every chunk comes from the server (the field it generated; no map file here)
+                    // and its blocks: every chunk is synced, unchanged ones from the client's own copy of the stage's map
                     Assert.True(WaitFor(() => { Host.Step(1); return MyWorld.flds[0, 0].chunks.All(c => c.network_stats == 2); }, 20000), "the chunks were not synced");
                     Assert.Contains(MyWorld.flds[0, 0].blocks, b => b != 0);
                     FPSPlayerNodeFm self = FPSPlayerNodeFm.get_local_entry();

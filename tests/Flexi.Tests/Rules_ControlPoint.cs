@@ -1,5 +1,5 @@
+using System.Linq;
 using UnityEngine;
-using UnityEngine.Networking;
 using Xunit;
 
 namespace Flexi.Tests
@@ -16,13 +16,12 @@ namespace Flexi.Tests
             try
             {
                 Rules_TeamBalance.HostGame(FlexiGameMode.GAME_MODE_AREA_CONTROL);
+                // the stage's map holds three CONTROL_POINT blocks: the server puts its points A, B and C there
+                FlexiControlPoint[] points = GameObject.FindGameObjectsWithTag("control_point").Select(p => p.GetComponent<FlexiControlPoint>()).ToArray();
+                Assert.Equal(new[] { 1, 2, 3 }, points.Select(p => p.get_cp_id()).OrderBy(i => i));
+                FlexiControlPoint cp = points.Single(p => p.get_cp_id() == 1);
                 FlexiGameController.SP.is_pvp_countdown_started = true;
                 FlexiGameController.ready_time = 0f;
-                // as FlexiObjectSpawn.put_real_objs puts one on the server
-                GameObject obj = Object.Instantiate(flexi_prefab_manager.SP.object_prefabs[21], new Vector3(40f, 40f, 40f), Quaternion.identity);
-                FlexiControlPoint cp = obj.GetComponent<FlexiControlPoint>();
-                cp.set_cp_id(1);
-                NetworkServer.Spawn(obj);
                 FlexiScoreManager score = FlexiScoreManager.SP;
 
                 // the players inside the point, as its trigger counts them on the server; 12 against none: 2 a frame
