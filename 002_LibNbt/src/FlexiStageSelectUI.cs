@@ -11,7 +11,7 @@ public class FlexiStageSelectUI : MonoBehaviour {
 	GameStage current_game_stage;
 
 	void Start () {
-
+		select_map ();
 	}
 
 	public void select_next_map()

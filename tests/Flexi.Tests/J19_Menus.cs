@@ -46,7 +46,8 @@ namespace Flexi.Tests
             Example.Scenes.Click("menu_controller.goto_menu_dead_survival_mode");
             Host.Step(20);
             Assert.Equal("menu_stage_select", Application.loadedLevelName);
-            // back from the first stage wraps to the last
+            // the screen opens on the first stage; back from it wraps to the last
+            Assert.Equal("GARBAGE", Object.FindObjectOfType<FlexiStageSelectUI>().text_title.text);
             Example.Scenes.Click("stage_select.select_pre_map");
             Assert.Equal("EMPIRE", Object.FindObjectOfType<FlexiStageSelectUI>().text_title.text);
             Example.Scenes.Click("stage_select.start_game");
