@@ -209,7 +209,7 @@ namespace Example
             prefabs.gameObject.AddComponent<flexi_material_manager>().chara_skins = new Material[8];
             FlexiBgmManager bgm = Blank(Obj("bgm", null, typeof(AudioSource), typeof(CustomAudioSource), typeof(FlexiBgmManager)).GetComponent<FlexiBgmManager>());
             bgm.bgms = new AudioClip[] { Clip("bgm_ready"), Clip("bgm_battle"), Clip("bgm_boss"), Clip("bgm_result") };
-            Blank(Add<FlexiSeManager>("se"));
+            Blank(Obj("se", null, typeof(AudioSource)).AddComponent<FlexiSeManager>());
             Obj("background", null, typeof(FlexiBackgroundManager)).GetComponent<FlexiBackgroundManager>().sky = Add<TOD_Sky>("Sky");
 
             FlexiGameController game = gc.GetComponent<FlexiGameController>();

@@ -149,11 +149,15 @@ public class MineGameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The operation is accomplished: a level chosen on the world map is stored as cleared.
+	/// The operation is accomplished: a level chosen on the world map is stored as cleared. Its
+	/// first clear (the one paid the FIRST CLEAR reward) raises the player's rank by one.
 	/// </summary>
 	public void show_game_success() {
 		FmStatSharp.is_mission_success = true;
 		if (FmStatSharp.current_game_stage.current_game_stage_level != null) {
+			if (!FmStatSharp.current_game_stage.current_game_stage_level.is_already_cleared()) {
+				FlexiDataManager.increment_player_rank();
+			}
 			FmStatSharp.current_game_stage.current_game_stage_level.StoreLevelStat(GameStageLevel.LEVEL_STAT_CLEARED);
 		}
 		show_game_title("MISSION SUCCESS");

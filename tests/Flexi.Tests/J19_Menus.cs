@@ -82,5 +82,39 @@ namespace Flexi.Tests
             Assert.Equal("This level is locked.", FlexiDialogManager.SP.yes_dialog.text_message.text);
             Assert.Equal("menu_map", Application.loadedLevelName);
         }
+
+        // The first clear of a stage level (the one paid its FIRST CLEAR reward) raises the player's rank by one; a
+        // level cleared again does not. Four first clears bring a new player to rank 5, which opens group 2.
+        [Fact]
+        public void J19_FirstClearsRaiseRankUntilAreaOpens()
+        {
+            Example.Scenes.Install();
+            int[] levels = { 1, 1, 10, 19, 28 }, ranks = { 2, 2, 3, 4, 5 };
+            for (int n = 0; n < levels.Length; n++)
+            {
+                OpenLocation(1, "base_GARBAGE");
+                Object.FindObjectsOfType<EntryStageLevel>().Single(e => e.stage_comp.level == levels[n]).SendMessage("button_select");
+                Example.Scenes.Click("panel_description.goto_stage");
+                for (int i = 0; i < 300 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
+                Host.Step(60);
+                Tap(KeyCode.G);
+                // the operation's missions done one after another, as each completes
+                for (int i = 0; i < 50 && !MineGameController.is_game_over; i++) FlexiMissionManager.SP.SendMessage("set_next_mission");
+                Assert.Equal("MISSION SUCCESS", MineGameController.SP.game_over_label.text);
+                Assert.Equal(ranks[n], FlexiDataManager.get_player_rank());
+            }
+
+            OpenLocation(2, "base_ROCK2");
+            Assert.Equal("ROCK2", FlexiMapDescriptionUI.SP.text_title.text);
+        }
+
+        static void OpenLocation(int area, string stage)
+        {
+            Host.LoadScene("menu_map");
+            Host.Step(1);
+            Example.Scenes.Click("area_" + area + ".push_button");
+            Host.Step(1);
+            Example.Scenes.Click("location_" + stage + ".push_button");
+        }
     }
 }
