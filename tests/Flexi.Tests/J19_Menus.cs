@@ -47,7 +47,8 @@ namespace Flexi.Tests
             Example.Scenes.Click("menu_controller.goto_menu_dead_survival_mode");
             Host.Step(20);
             Assert.Equal("menu_stage_select", Application.loadedLevelName);
-            // back from the first stage wraps to the last
+            // the screen opens on the first stage; back from it wraps to the last
+            Assert.Equal("GARBAGE", GameObject.Find("stage_select").GetComponent<FlexiStageSelectUI>().text_title.text);
             Example.Scenes.Click("stage_select.select_pre_map");
             Assert.Equal("EMPIRE", GameObject.Find("stage_select").GetComponent<FlexiStageSelectUI>().text_title.text);
             Example.Scenes.Click("stage_select.start_game");
@@ -81,6 +82,40 @@ namespace Flexi.Tests
             Example.Scenes.Click("panel_description.goto_stage");
             Assert.Equal("This level is locked.", FlexiDialogManager.SP.yes_dialog.text_message.text);
             Assert.Equal("menu_map", Application.loadedLevelName);
+        }
+
+        // The first clear of a stage level (the one paid its FIRST CLEAR reward) raises the player's rank by one; a
+        // level cleared again does not. Four first clears bring a new player to rank 5, which opens group 2.
+        [Fact]
+        public void J19_FirstClearsRaiseRankUntilAreaOpens()
+        {
+            Example.Scenes.Install();
+            int[] levels = { 1, 1, 10, 19, 28 }, ranks = { 2, 2, 3, 4, 5 };
+            for (int n = 0; n < levels.Length; n++)
+            {
+                OpenLocation(1, "base_GARBAGE");
+                FlexiMapDescriptionUI.SP.contents_obj.GetComponentsInChildren<EntryStageLevel>().Single(e => e.stage_comp.level == levels[n]).SendMessage("button_select");
+                Example.Scenes.Click("panel_description.goto_stage");
+                for (int i = 0; i < 300 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
+                Host.Step(60);
+                Tap(KeyCode.G);
+                // the operation's missions done one after another, as each completes
+                for (int i = 0; i < 50 && !MineGameController.is_game_over; i++) FlexiMissionManager.SP.SendMessage("set_next_mission");
+                Assert.Equal("MISSION SUCCESS", MineGameController.SP.game_over_label.text);
+                Assert.Equal(ranks[n], FlexiDataManager.get_player_rank());
+            }
+
+            OpenLocation(2, "base_ROCK2");
+            Assert.Equal("ROCK2", FlexiMapDescriptionUI.SP.text_title.text);
+        }
+
+        static void OpenLocation(int area, string stage)
+        {
+            Host.LoadScene("menu_map");
+            Host.Step(1);
+            Example.Scenes.Click("area_" + area + ".push_button");
+            Host.Step(1);
+            Example.Scenes.Click("location_" + stage + ".push_button");
         }
     }
 }
