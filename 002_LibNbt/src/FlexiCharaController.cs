@@ -541,6 +541,7 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc]
 	void RpcAttackAnim()
 	{
+		if (HandOff(nameof(RpcAttackAnim))) return;
 		// The host already set the animator parameter locally.
 		if (FlexiNetworkManager.is_server())
 		{
@@ -552,18 +553,21 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc]
 	void RpcStopMove()
 	{
+		if (HandOff(nameof(RpcStopMove))) return;
 		this.stop_move_flg = true;
 	}
 
 	[ClientRpc]
 	void RpcStartMove()
 	{
+		if (HandOff(nameof(RpcStartMove))) return;
 		this.stop_move_flg = false;
 	}
 
 	[ClientRpc]
 	void RpcStartReloadAnim()
 	{
+		if (HandOff(nameof(RpcStartReloadAnim))) return;
 		if (FlexiNetworkManager.is_server())
 		{
 			return;
@@ -574,6 +578,7 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc]
 	void RpcEndReloadAnim()
 	{
+		if (HandOff(nameof(RpcEndReloadAnim))) return;
 		if (FlexiNetworkManager.is_server())
 		{
 			return;
@@ -930,6 +935,7 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc(channel = 3)]
 	void RpcSetTargetPos(Vector3 my_pos, Quaternion my_rot, Vector3 p_vel, Vector3 t_pos)
 	{
+		if (HandOff(nameof(RpcSetTargetPos), my_pos, my_rot, p_vel, t_pos)) return;
 		// A host is also a server and keeps its own simulated state.
 		if (FlexiNetworkManager.is_client())
 		{
@@ -956,6 +962,7 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc]
 	void RpcDeath(int p_death_weapon_id)
 	{
+		if (HandOff(nameof(RpcDeath), p_death_weapon_id)) return;
 		if (FlexiNetworkManager.is_server())
 		{
 			return;
@@ -966,6 +973,7 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc]
 	void RpcDeathOwner(int ow, int destroy_point, int p_death_weapon_id)
 	{
+		if (HandOff(nameof(RpcDeathOwner), ow, destroy_point, p_death_weapon_id)) return;
 		if (FlexiNetworkManager.is_server())
 		{
 			return;
@@ -1017,6 +1025,7 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc]
 	void RpcForceDeath()
 	{
+		if (HandOff(nameof(RpcForceDeath))) return;
 		if (FlexiNetworkManager.is_server())
 		{
 			return;
@@ -1316,6 +1325,7 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc]
 	void RpcJustBurn()
 	{
+		if (HandOff(nameof(RpcJustBurn))) return;
 		if (FlexiNetworkManager.is_server())
 		{
 			return;
@@ -1502,6 +1512,7 @@ public class FlexiCharaController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcRefreshHealth(float p_health)
 	{
+		if (HandOff(nameof(RpcRefreshHealth), p_health)) return;
 		if (this.isServer)
 		{
 			return;

@@ -178,6 +178,7 @@ public class FlexiControlPoint : NetworkBehaviour {
 	[ClientRpc]
 	void RpcGiveControlScore(int p_score_get_team_id, int p_current_control_team_id)
 	{
+		if (HandOff(nameof(RpcGiveControlScore), p_score_get_team_id, p_current_control_team_id)) return;
 		// The RPC also runs on a host, so team score is added only there to count it once.
 		if(FlexiNetworkManager.is_server())
 		{

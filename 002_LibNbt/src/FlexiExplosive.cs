@@ -152,6 +152,7 @@ public class FlexiExplosive : NetworkBehaviour {
     //----------------------
     [ClientRpc]
     private void RpcExpEffect () {
+        if (HandOff(nameof(RpcExpEffect))) return;
         // ホストは飛ばす
         if (! isServer) {
             // The host already played the effect in exp_effect, so it skips it here to avoid a

@@ -132,6 +132,7 @@ public class FlexiNetworkBlockObj : NetworkBehaviour
     [ClientRpc]
     public void RpcSyncHealth(float p_health)
     {
+        if (HandOff(nameof(RpcSyncHealth), p_health)) return;
         // target_comp is attached only on pure clients, so the host returns before using it.
         if (FlexiNetworkManager.is_server())
         {

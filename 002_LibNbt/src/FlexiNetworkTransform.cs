@@ -57,6 +57,7 @@ public class FlexiNetworkTransform : NetworkBehaviour
     [ClientRpc(channel = 3)]
     void RpcSendDataToClient(Vector3 pos, Quaternion rot)
     {
+        if (HandOff(nameof(RpcSendDataToClient), pos, rot)) return;
         mostRecentPos = pos;
         mostRecentRot = rot;
     }

@@ -156,6 +156,7 @@ public class FlexiRocket : NetworkBehaviour {
 
     [ClientRpc]
     private void RpcExpEffect(Vector3 p_pos){
+        if (HandOff(nameof(RpcExpEffect), p_pos)) return;
         // An instance that has already exploded locally skips the effect.
         if (is_dead) {
             return;

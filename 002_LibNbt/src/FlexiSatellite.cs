@@ -86,6 +86,7 @@ public class FlexiSatellite : NetworkBehaviour {
 
     [ClientRpc]
     public void RpcDamage(float dmg){
+        if (HandOff(nameof(RpcDamage), dmg)) return;
 
         if (dmg < 0) {
             return;
@@ -101,6 +102,7 @@ public class FlexiSatellite : NetworkBehaviour {
 
     [ClientRpc]
     public void RpcDestroyed(){
+        if (HandOff(nameof(RpcDestroyed))) return;
         if (FlexiNetworkManager.is_server ()) {
             return;
         }

@@ -1,6 +1,6 @@
 // The game's OtherPlayerController: a player's avatar (the network player prefab, the local player's own mesh) and the
 // driver mesh of a titan: owner and team, appearance, movement and animation states, effects, and its commands and
-// rpcs (plain calls that act where they are called, as the UNet stand-in has no weaver).
+// rpcs (each hands off to the UNet stand-in with its first line).
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -389,42 +389,49 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	public void CmdOwner(int p_conn_id)
 	{
+		if (HandOff(nameof(CmdOwner), p_conn_id)) return;
 		owner = p_conn_id;
 	}
 
 	[Command]
 	public void CmdChangePlayerSkin(int[] p_skin_ind)
 	{
+		if (HandOff(nameof(CmdChangePlayerSkin), p_skin_ind)) return;
 		RpcChangePlayerSkin(p_skin_ind);
 	}
 
 	[Command]
 	public void CmdChangePlayerCloak(int p_cloak_ind)
 	{
+		if (HandOff(nameof(CmdChangePlayerCloak), p_cloak_ind)) return;
 		RpcChangePlayerCloak(p_cloak_ind);
 	}
 
 	[Command]
 	public void CmdChangePlayerName(string p_name)
 	{
+		if (HandOff(nameof(CmdChangePlayerName), p_name)) return;
 		RpcChangePlayerName(p_name);
 	}
 
 	[Command]
 	public void CmdSetAxis(float p_axis)
 	{
+		if (HandOff(nameof(CmdSetAxis), p_axis)) return;
 		RpcSetAxis(p_axis);
 	}
 
 	[Command]
 	public void CmdCrouchOn()
 	{
+		if (HandOff(nameof(CmdCrouchOn))) return;
 		RpcCrouchOn();
 	}
 
 	[Command]
 	public void CmdCrouchOff()
 	{
+		if (HandOff(nameof(CmdCrouchOff))) return;
 		RpcCrouchOff();
 	}
 
@@ -434,6 +441,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	public void CmdRequestGetIntoTitan(int p_np, NetworkInstanceId p_titan)
 	{
+		if (HandOff(nameof(CmdRequestGetIntoTitan), p_np, p_titan)) return;
 		TitanController titan_comp = find_titan(p_titan);
 		if (titan_comp == null) {
 			return;
@@ -447,18 +455,21 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	public void CmdGetIntoTitan(NetworkInstanceId p_titan, int p_seat_index)
 	{
+		if (HandOff(nameof(CmdGetIntoTitan), p_titan, p_seat_index)) return;
 		RpcGetIntoTitan(p_titan, p_seat_index, owner);
 	}
 
 	[Command]
 	public void CmdGetOffTitan(NetworkInstanceId p_titan)
 	{
+		if (HandOff(nameof(CmdGetOffTitan), p_titan)) return;
 		RpcGetOffTitan(p_titan, owner);
 	}
 
 	[Command]
 	void CmdEnemyDamage(NetworkInstanceId p_enemy, float p_damage)
 	{
+		if (HandOff(nameof(CmdEnemyDamage), p_enemy, p_damage)) return;
 		GameObject enemy = NetworkServer.FindLocalObject(p_enemy);
 		if (enemy != null) {
 			enemy.SendMessage("Damage", p_damage);
@@ -471,6 +482,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	void CmdEnemyDamageMes(NetworkInstanceId p_enemy, int p_owner, int p_weapon_id, float p_damage, Vector3 p_pos, int p_team_id, Vector3 p_s_pos, bool p_is_head)
 	{
+		if (HandOff(nameof(CmdEnemyDamageMes), p_enemy, p_owner, p_weapon_id, p_damage, p_pos, p_team_id, p_s_pos, p_is_head)) return;
 		GameObject enemy = NetworkServer.FindLocalObject(p_enemy);
 		if (enemy != null) {
 			BulletMes mes = BulletMes.create_mes(p_owner, p_weapon_id, p_damage, p_pos, p_team_id, p_s_pos);
@@ -484,6 +496,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	void CmdActivateTarget(NetworkInstanceId p_target)
 	{
+		if (HandOff(nameof(CmdActivateTarget), p_target)) return;
 		GameObject target_obj = NetworkServer.FindLocalObject(p_target);
 		if (target_obj != null) {
 			target_obj.SendMessage("command_activate_target");
@@ -494,6 +507,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	void CmdRocketExp(NetworkInstanceId p_rocket)
 	{
+		if (HandOff(nameof(CmdRocketExp), p_rocket)) return;
 		GameObject rocket = NetworkServer.FindLocalObject(p_rocket);
 		if (rocket != null) {
 			rocket.SendMessage("exec_exp_effect");
@@ -503,12 +517,14 @@ public class OtherPlayerController : NetworkBehaviour
 	[Command]
 	void CmdDead()
 	{
+		if (HandOff(nameof(CmdDead))) return;
 		RpcDead();
 	}
 
 	[Command]
 	void CmdRespawn(Vector3 p_pos)
 	{
+		if (HandOff(nameof(CmdRespawn), p_pos)) return;
 		RpcRespawn(p_pos);
 	}
 	#endregion
@@ -517,12 +533,14 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcChangePlayerSkin(int[] p_skin_ind)
 	{
+		if (HandOff(nameof(RpcChangePlayerSkin), p_skin_ind)) return;
 		change_skin(p_skin_ind);
 	}
 
 	[ClientRpc]
 	public void RpcChangePlayerCloak(int p_cloak_ind)
 	{
+		if (HandOff(nameof(RpcChangePlayerCloak), p_cloak_ind)) return;
 		ChangePlayerCloak(p_cloak_ind);
 	}
 
@@ -530,6 +548,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcChangePlayerName(string p_name)
 	{
+		if (HandOff(nameof(RpcChangePlayerName), p_name)) return;
 		if (p_name.Length > 10) {
 			p_name = p_name.Substring(0, 10);
 		}
@@ -542,6 +561,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcSetAxis(float p_axis)
 	{
+		if (HandOff(nameof(RpcSetAxis), p_axis)) return;
 		if (!is_local_mesh) {
 			set_axis(p_axis);
 		}
@@ -550,6 +570,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcCrouchOn()
 	{
+		if (HandOff(nameof(RpcCrouchOn))) return;
 		if (!is_local_mesh) {
 			crouch_on();
 		}
@@ -558,6 +579,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcCrouchOff()
 	{
+		if (HandOff(nameof(RpcCrouchOff))) return;
 		if (!is_local_mesh) {
 			crouch_off();
 		}
@@ -566,6 +588,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[TargetRpc]
 	public void TargetReplyGetIntoTitan(NetworkConnection p_conn, NetworkInstanceId p_titan, int p_seat_index)
 	{
+		if (HandOff(nameof(TargetReplyGetIntoTitan), p_conn, p_titan, p_seat_index)) return;
 		vp_FPSPlayer.SP.reply_get_into_titan(p_titan, p_seat_index);
 	}
 
@@ -575,6 +598,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcGetIntoTitan(NetworkInstanceId p_titan, int p_seat_index, int p_np)
 	{
+		if (HandOff(nameof(RpcGetIntoTitan), p_titan, p_seat_index, p_np)) return;
 		TitanController titan_comp = find_titan(p_titan);
 		if (titan_comp != null) {
 			titan_comp.get_in_and_set_rider(p_seat_index, netId, p_np);
@@ -584,6 +608,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	public void RpcGetOffTitan(NetworkInstanceId p_titan, int p_np)
 	{
+		if (HandOff(nameof(RpcGetOffTitan), p_titan, p_np)) return;
 		TitanController titan_comp = find_titan(p_titan);
 		if (titan_comp != null) {
 			titan_comp.remove_rider_by_np(p_np);
@@ -597,6 +622,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	void RpcDead()
 	{
+		if (HandOff(nameof(RpcDead))) return;
 		if (!is_local_mesh) {
 			gene_ragdoll();
 			invisible_mesh();
@@ -606,6 +632,7 @@ public class OtherPlayerController : NetworkBehaviour
 	[ClientRpc]
 	void RpcRespawn(Vector3 p_pos)
 	{
+		if (HandOff(nameof(RpcRespawn), p_pos)) return;
 		if (!is_local_mesh) {
 			visible_mesh();
 			rpc_show_spawn_effect(p_pos);

@@ -363,6 +363,7 @@ public class Target : NetworkBehaviour
     [ClientRpc]
     private void RpcActivateTarget()
     {
+        if (HandOff(nameof(RpcActivateTarget))) return;
         // The server already ran exec_activate_target before sending the RPC. A host is both
         // server and client, so this keeps it from running twice.
         if( FlexiNetworkManager.is_server() ) {return;}

@@ -1,5 +1,5 @@
-// Stand-in of the Unity engine: UNet's attributes. Plain markers here: there is no weaver, so a [SyncVar] is a plain
-// field and a [Command]/[ClientRpc]/[TargetRpc] method runs where it is called. Not the engine.
+// Stand-in of the Unity engine: UNet's attributes. There is no weaver: NetworkBehaviour reads them by reflection (a
+// [SyncVar] is synced by comparing, a [Command]/[ClientRpc]/[TargetRpc] method hands off with its first line). Not the engine.
 using System;
 
 namespace UnityEngine.Networking

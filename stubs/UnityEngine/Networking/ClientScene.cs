@@ -10,7 +10,7 @@ namespace UnityEngine.Networking
         static readonly Dictionary<NetworkInstanceId, NetworkIdentity> s_Objects = new Dictionary<NetworkInstanceId, NetworkIdentity>();
         static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         static bool s_IsReady;
-        static NetworkConnection s_ReadyConnection;
+        internal static NetworkConnection s_ReadyConnection;
 
         public static Dictionary<NetworkInstanceId, NetworkIdentity> objects { get { return s_Objects; } }
 

@@ -28,6 +28,7 @@ namespace UnityEngine.Networking
             m_Handlers[MsgType.ObjectSpawn] = ClientScene.OnObjectSpawn;
             m_Handlers[MsgType.ObjectDestroy] = ClientScene.OnObjectDestroy;
             m_Handlers[MsgType.UpdateVars] = ClientScene.OnUpdateVars;
+            m_Handlers[MsgType.Rpc] = m => NetworkBehaviour.Unpack(m, ClientScene.objects, false);
         }
 
         public void RegisterHandler(short msgType, NetworkMessageDelegate handler) { m_Handlers[msgType] = handler; }

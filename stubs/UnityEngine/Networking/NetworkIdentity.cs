@@ -14,7 +14,6 @@ namespace UnityEngine.Networking
 
         public NetworkInstanceId netId { get { return new NetworkInstanceId(m_NetId); } }
         public bool isServer { get { return m_IsServer && NetworkServer.active; } }
-        public bool isLocalPlayer { get { return m_IsLocalPlayer; } }
         public NetworkConnection connectionToClient { get { return m_IsServer && m_OwnerId >= 0 ? NetworkServer.FindConnection(m_OwnerId) : null; } }
 
         // Nothing here assigns client authority (the game calls no AssignClientAuthority), so no object has such an owner.

@@ -21,11 +21,6 @@ namespace UnityEngine.Networking
             msg.Deserialize(reader);
             return msg;
         }
-
-        public void ReadMessage<TMsg>(TMsg msg) where TMsg : MessageBase
-        {
-            msg.Deserialize(reader);
-        }
     }
 
     // Every channel is the one reliable TCP stream here.
@@ -38,7 +33,9 @@ namespace UnityEngine.Networking
     internal static class MsgType
     {
         public const short ObjectDestroy = 1;
+        public const short Rpc = 2;
         public const short ObjectSpawn = 3;
+        public const short Command = 5;
         public const short UpdateVars = 8;
         public const short Connect = 32;
         public const short Disconnect = 33;

@@ -24,8 +24,6 @@ namespace UnityEngine.Networking
         public static ReadOnlyCollection<NetworkConnection> connections { get { return s_ConnectionsView; } }
         public static Dictionary<NetworkInstanceId, NetworkIdentity> objects { get { return s_Objects; } }
 
-        public static bool Listen(int serverPort) { return Listen("127.0.0.1", serverPort); }
-
         public static bool Listen(string ipAddress, int serverPort)
         {
             NetTransport.Hook();
@@ -45,6 +43,7 @@ namespace UnityEngine.Networking
             }
             if (s_Connections.Count == 0) s_Connections.Add(null);
             if (!s_Handlers.ContainsKey(MsgType.Ready)) s_Handlers[MsgType.Ready] = m => SetClientReady(m.conn);
+            s_Handlers[MsgType.Command] = m => NetworkBehaviour.Unpack(m, s_Objects, true);
             s_Active = true;
             Debug.Log("NetworkServer listens on " + ip + ":" + serverPort);
             return true;
@@ -160,7 +159,11 @@ namespace UnityEngine.Networking
             }
             foreach (NetworkConnection conn in s_Connections.ToArray())
                 if (conn != null && conn.isReady) ShowObject(conn, identity);
-            foreach (NetworkBehaviour nb in obj.GetComponents<NetworkBehaviour>()) nb.ClearAllDirtyBits();
+            foreach (NetworkBehaviour nb in obj.GetComponents<NetworkBehaviour>())
+            {
+                nb.CheckSyncVars();
+                nb.ClearAllDirtyBits();
+            }
         }
 
         // The host's client shares the server's object; a remote client gets a spawn message.
@@ -205,7 +208,7 @@ namespace UnityEngine.Networking
         }
 
         // The host's client shares the server's objects; only remote ready clients get object messages.
-        static void SendToRemoteReady(short msgType, byte[] data)
+        internal static void SendToRemoteReady(short msgType, byte[] data)
         {
             foreach (NetworkConnection conn in s_Connections.ToArray())
                 if (conn != null && conn.isReady && conn.m_Peer == null) conn.SendBytes(msgType, data);
@@ -245,7 +248,7 @@ namespace UnityEngine.Networking
                 if (identity != null) ShowObject(conn, identity);
         }
 
-        // Once a frame: each spawned object with changed SyncVars sends all its behaviours' OnSerialize to remote ready clients.
+        // Once a frame: each spawned object with changed SyncVars (set by the game or found changed) sends all its behaviours' OnSerialize to remote ready clients.
         internal static void SendDirtyVars()
         {
             if (!s_Active) return;
@@ -254,7 +257,11 @@ namespace UnityEngine.Networking
                 if (identity == null) continue;
                 NetworkBehaviour[] behaviours = identity.GetComponents<NetworkBehaviour>();
                 bool dirty = false;
-                foreach (NetworkBehaviour nb in behaviours) dirty |= nb.m_SyncVarDirtyBits != 0;
+                foreach (NetworkBehaviour nb in behaviours)
+                {
+                    nb.CheckSyncVars();
+                    dirty |= nb.m_SyncVarDirtyBits != 0;
+                }
                 if (!dirty) continue;
                 NetworkWriter writer = new NetworkWriter();
                 writer.WritePackedUInt32(identity.m_NetId);
