@@ -142,7 +142,7 @@ namespace Example
             fps_camera.tag = "MainCamera";
             targets.hud_camera = GameObject.Find("target_hud").GetComponent<Camera>();
             targets.main_camera = fps_camera.GetComponent<Camera>();
-            Blank(Obj("SelfMesh", player.transform, typeof(OtherPlayerController)).GetComponent<OtherPlayerController>());
+            Avatar(Obj("SelfMesh", player.transform));
             // the scanner that tells the player which vehicle it stands by
             GameObject scanner = Obj("scanner", player.transform, typeof(SphereCollider), typeof(TargetTrigger));
             scanner.GetComponent<SphereCollider>().radius = 2f;
@@ -436,12 +436,12 @@ namespace Example
         // (vp_FPSPlayer sends changer_layers 8, then 24 when the rider gets off).
         static GameObject Titan(string name, int type)
         {
-            GameObject go = Prefab(name, typeof(BoxCollider), typeof(Rigidbody), typeof(Target), typeof(OtherPlayerController), typeof(TitanController), typeof(FlexiLayerSwitcher));
+            GameObject go = Prefab(name, typeof(BoxCollider), typeof(Rigidbody), typeof(Target), typeof(TitanController), typeof(FlexiLayerSwitcher));
             go.tag = "titan";
             go.layer = 24;
             go.GetComponent<FlexiLayerSwitcher>().change_objs = new GameObject[] { go };
             go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
-            Blank(go.GetComponent<OtherPlayerController>());
+            Avatar(go);
             TitanController titan = go.GetComponent<TitanController>();
             titan.titan_type = type == 0 ? TitanController.TYPE_TITAN : type;
             float height = titan.titan_type == TitanController.TYPE_TITAN ? 3f : 1f;
@@ -468,6 +468,27 @@ namespace Example
             }
             titan.highlight_obj = Obj("highlight", go.transform);
             return Host.MakePrefab(go);
+        }
+
+        // a player's (or a titan pilot's) mesh: its animator, its parts (cloak, upper body, shield and highlight, the
+        // last two hidden), the bone its aim bends, its effects and ragdoll; the skin meshes are art
+        public static OtherPlayerController Avatar(GameObject go)
+        {
+            if (go.GetComponent<Animator>() == null) go.AddComponent<Animator>();
+            OtherPlayerController avatar = Blank(go.AddComponent<OtherPlayerController>());
+            avatar.skin_objs = new GameObject[0];
+            avatar.cloak_obj = Obj("cloak", go.transform);
+            avatar.upper_body_obj = Obj("upper_body", go.transform);
+            avatar.shield_obj = Obj("shield", go.transform);
+            avatar.shield_obj.SetActive(false);
+            avatar.highlight_obj = Obj("avatar_highlight", go.transform);
+            avatar.highlight_obj.SetActive(false);
+            avatar.axis_bone = Obj("axis_bone", go.transform).transform;
+            avatar.ragdoll_prefab = Prefab("ragdoll");
+            avatar.spawn_effect_prefab = Prefab("spawn_effect");
+            avatar.dash_effect_prefab = Prefab("dash_effect");
+            avatar.poison_effect_prefab = Prefab("poison_effect");
+            return avatar;
         }
 
         // a HUD message (its text typed out by FlexiTypewriter) with a score line

@@ -59,7 +59,12 @@ namespace Example
         {
             FlexiNetworkManager manager = Add<FlexiNetworkManager>("network_manager");
             manager.onlineScene = MultiplayerMenuCs.GAME_SCENE;
-            manager.playerPrefab = Prefab("network_player", typeof(NetworkIdentity), typeof(Animator), typeof(OtherPlayerController));
+            // the avatar has the player's body (FlexiDamageHandler's hits reach its owner through it)
+            CapsuleCollider body = Obj("network_player", null, typeof(NetworkIdentity), typeof(CapsuleCollider)).GetComponent<CapsuleCollider>();
+            body.height = 1.8f;
+            body.radius = 0.4f;
+            body.center = new Vector3(0f, 0.9f, 0f);
+            manager.playerPrefab = Host.MakePrefab(Avatar(body.gameObject).gameObject);
         }
     }
 }

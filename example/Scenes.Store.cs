@@ -92,7 +92,7 @@ namespace Example
             }
             pm.object_prefabs = new GameObject[7];
             pm.object_prefabs[3] = Prefab("sentry_gun", typeof(sentry_gun_cs));
-            pm.object_prefabs[6] = Prefab("soldier", typeof(Animator), typeof(OtherPlayerController));
+            pm.object_prefabs[6] = Host.MakePrefab(Avatar(Obj("soldier")).gameObject);
             pm.enemy_bullets = new GameObject[7];
             pm.enemy_bullets[6] = Prefab("grenade", typeof(Rigidbody));
             pm.gui_prefabs = new GameObject[7];

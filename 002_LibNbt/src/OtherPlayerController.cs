@@ -56,6 +56,8 @@ public class OtherPlayerController : NetworkBehaviour
 			transform.localRotation = old_mesh.localRotation;
 		}
 		gameObject.layer = vp_FPSPlayer.SP.gameObject.layer;
+		// the local player's body is its own controller's
+		GetComponent<Collider>().enabled = false;
 		vp_FPSPlayer.SP.set_remote_mesh(gameObject);
 		vp_FPSPlayer.SP.local_change_skin();
 		if (FlexiNetworkManager.is_self_conn_id_synced) {
@@ -79,9 +81,6 @@ public class OtherPlayerController : NetworkBehaviour
 	/// </summary>
 	public void change_skin(int[] p_skin_ind)
 	{
-		if (skin_objs == null) {
-			return;
-		}
 		for (int i = 0; i < skin_objs.Length; i++) {
 			if (skin_objs[i]) {
 				SkinnedMeshRenderer skin = skin_objs[i].GetComponent<SkinnedMeshRenderer>();
@@ -97,9 +96,7 @@ public class OtherPlayerController : NetworkBehaviour
 	/// </summary>
 	public void ChangePlayerCloak(int p_cloak_ind)
 	{
-		if (cloak_obj != null) {
-			cloak_obj.SetActive(p_cloak_ind >= 0);
-		}
+		cloak_obj.SetActive(p_cloak_ind >= 0);
 	}
 
 	/// <summary>
@@ -124,16 +121,12 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void set_shield()
 	{
-		if (shield_obj != null) {
-			shield_obj.SetActive(true);
-		}
+		shield_obj.SetActive(true);
 	}
 
 	public void remove_shield()
 	{
-		if (shield_obj != null) {
-			shield_obj.SetActive(false);
-		}
+		shield_obj.SetActive(false);
 	}
 
 	public void visible_mesh()
@@ -156,16 +149,12 @@ public class OtherPlayerController : NetworkBehaviour
 	// third person view shows the local avatar's upper body, first person hides it
 	public void show_upper_body()
 	{
-		if (upper_body_obj != null) {
-			upper_body_obj.SetActive(true);
-		}
+		upper_body_obj.SetActive(true);
 	}
 
 	public void hide_upper_body()
 	{
-		if (upper_body_obj != null) {
-			upper_body_obj.SetActive(false);
-		}
+		upper_body_obj.SetActive(false);
 	}
 
 	/// <summary>
@@ -173,25 +162,19 @@ public class OtherPlayerController : NetworkBehaviour
 	/// </summary>
 	public void highlight_on()
 	{
-		if (highlight_obj != null) {
-			highlight_obj.SetActive(true);
-		}
+		highlight_obj.SetActive(true);
 		Invoke("highlight_off", 5f);
 	}
 
 	private void highlight_off()
 	{
-		if (highlight_obj != null) {
-			highlight_obj.SetActive(false);
-		}
+		highlight_obj.SetActive(false);
 	}
 
 	// the shop's preview model stands still
 	public void disable_update()
 	{
-		if (anim != null) {
-			anim.enabled = false;
-		}
+		anim.enabled = false;
 	}
 	#endregion
 
@@ -204,13 +187,9 @@ public class OtherPlayerController : NetworkBehaviour
 		if (p_axis > 180f) {
 			p_axis -= 360f;
 		}
-		if (anim != null) {
-			anim.SetFloat("axis", p_axis);
-		}
-		if (axis_bone != null) {
-			Vector3 angles = axis_bone.localEulerAngles;
-			axis_bone.localEulerAngles = new Vector3(p_axis, angles.y, angles.z);
-		}
+		anim.SetFloat("axis", p_axis);
+		Vector3 angles = axis_bone.localEulerAngles;
+		axis_bone.localEulerAngles = new Vector3(p_axis, angles.y, angles.z);
 	}
 
 	public void start_dash()
@@ -225,10 +204,8 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void play_dash_effect()
 	{
-		if (dash_effect_prefab != null) {
-			GameObject eff = (GameObject)Instantiate(dash_effect_prefab, transform.position, transform.rotation);
-			eff.transform.parent = transform;
-		}
+		GameObject eff = (GameObject)Instantiate(dash_effect_prefab, transform.position, transform.rotation);
+		eff.transform.parent = transform;
 	}
 
 	public void start_jump()
@@ -278,9 +255,7 @@ public class OtherPlayerController : NetworkBehaviour
 
 	private void set_move(int p_state)
 	{
-		if (anim != null) {
-			anim.SetInteger("move", p_state);
-		}
+		anim.SetInteger("move", p_state);
 	}
 
 	// seated in a car or a truck
@@ -297,16 +272,12 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void exec_reload()
 	{
-		if (anim != null) {
-			anim.SetTrigger("reload");
-		}
+		anim.SetTrigger("reload");
 	}
 
 	private void set_bool(string p_name, bool p_value)
 	{
-		if (anim != null) {
-			anim.SetBool(p_name, p_value);
-		}
+		anim.SetBool(p_name, p_value);
 	}
 	#endregion
 
@@ -320,10 +291,8 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void just_poison()
 	{
-		if (poison_effect_prefab != null) {
-			GameObject eff = (GameObject)Instantiate(poison_effect_prefab, transform.position, Quaternion.identity);
-			eff.transform.parent = transform;
-		}
+		GameObject eff = (GameObject)Instantiate(poison_effect_prefab, transform.position, Quaternion.identity);
+		eff.transform.parent = transform;
 	}
 
 	/// <summary>
@@ -331,10 +300,8 @@ public class OtherPlayerController : NetworkBehaviour
 	/// </summary>
 	public void gene_ragdoll()
 	{
-		if (ragdoll_prefab != null) {
-			GameObject body = (GameObject)Instantiate(ragdoll_prefab, transform.position, transform.rotation);
-			Destroy(body, 10f);
-		}
+		GameObject body = (GameObject)Instantiate(ragdoll_prefab, transform.position, transform.rotation);
+		Destroy(body, 10f);
 	}
 
 	/// <summary>
@@ -349,9 +316,7 @@ public class OtherPlayerController : NetworkBehaviour
 
 	public void rpc_show_spawn_effect(Vector3 p_pos)
 	{
-		if (spawn_effect_prefab != null) {
-			Instantiate(spawn_effect_prefab, p_pos, Quaternion.identity);
-		}
+		Instantiate(spawn_effect_prefab, p_pos, Quaternion.identity);
 	}
 
 	/// <summary>
@@ -372,6 +337,18 @@ public class OtherPlayerController : NetworkBehaviour
 	public void RelayEnemyDamage(NetworkInstanceId p_enemy, BulletMes p_mes, bool p_is_head)
 	{
 		CmdEnemyDamageMes(p_enemy, p_mes.owner, p_mes.weapon_id, p_mes.get_damage(), p_mes.get_pos(), p_mes.team_id, p_mes.s_pos, p_is_head);
+	}
+
+	/// <summary>
+	/// A hit this machine's player raised on another player's avatar, under the friendly-fire rule as that player's
+	/// team sees it, goes through the server to that player (the local avatar relays it, as it owns its commands).
+	/// </summary>
+	public void Damage(BulletMes p_mes)
+	{
+		if (is_local_mesh || p_mes.owner != FlexiNetworkManager.get_default_owner() || !FlexiDamageHandler.is_damage_available(p_mes, owner, player_team_id)) {
+			return;
+		}
+		vp_FPSPlayer.SP.self_mesh_comp.CmdPlayerDamage(netId, p_mes.owner, p_mes.weapon_id, p_mes.get_damage(), p_mes.get_pos(), p_mes.team_id, p_mes.s_pos);
 	}
 
 	public void RelayActivateTarget(NetworkInstanceId p_target)
@@ -515,6 +492,16 @@ public class OtherPlayerController : NetworkBehaviour
 	}
 
 	[Command]
+	void CmdPlayerDamage(NetworkInstanceId p_player, int p_owner, int p_weapon_id, float p_damage, Vector3 p_pos, int p_team_id, Vector3 p_s_pos)
+	{
+		if (HandOff(nameof(CmdPlayerDamage), p_player, p_owner, p_weapon_id, p_damage, p_pos, p_team_id, p_s_pos)) return;
+		GameObject player = NetworkServer.FindLocalObject(p_player);
+		if (player != null) {
+			player.GetComponent<OtherPlayerController>().RpcPlayerDamage(p_owner, p_weapon_id, p_damage, p_pos, p_team_id, p_s_pos);
+		}
+	}
+
+	[Command]
 	void CmdDead()
 	{
 		if (HandOff(nameof(CmdDead))) return;
@@ -616,6 +603,20 @@ public class OtherPlayerController : NetworkBehaviour
 		if (!is_local_mesh) {
 			visible_mesh();
 			pilot_off();
+		}
+	}
+
+	/// <summary>
+	/// The hit reaches the player whose avatar this is, marked as relayed (the shooter's machine applied the rule).
+	/// </summary>
+	[ClientRpc]
+	void RpcPlayerDamage(int p_owner, int p_weapon_id, float p_damage, Vector3 p_pos, int p_team_id, Vector3 p_s_pos)
+	{
+		if (HandOff(nameof(RpcPlayerDamage), p_owner, p_weapon_id, p_damage, p_pos, p_team_id, p_s_pos)) return;
+		if (is_local_mesh) {
+			BulletMes mes = BulletMes.create_mes(p_owner, p_weapon_id, p_damage, p_pos, p_team_id, p_s_pos);
+			mes.is_rpc = true;
+			vp_FPSPlayer.SP.Damage(mes);
 		}
 	}
 

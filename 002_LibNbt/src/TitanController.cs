@@ -57,7 +57,7 @@ public class TitanController : NetworkBehaviour
 	public float max_speed = 12f;
 	public float acceleration = 8f;
 	public float turn_speed = 60f;
-	public float speed;
+	float speed;
 	public bool is_user_input;
 
 	public GameObject highlight_obj;
@@ -276,16 +276,12 @@ public class TitanController : NetworkBehaviour
 	// shown while the player's scanner touches the vehicle
 	public void selected_highlight_on()
 	{
-		if (highlight_obj != null) {
-			highlight_obj.SetActive(true);
-		}
+		highlight_obj.SetActive(true);
 	}
 
 	public void selected_highlight_off()
 	{
-		if (highlight_obj != null) {
-			highlight_obj.SetActive(false);
-		}
+		highlight_obj.SetActive(false);
 	}
 
 	// the local player took or left the pilot's seat of a car or a truck

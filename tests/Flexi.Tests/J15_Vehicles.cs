@@ -50,7 +50,9 @@ namespace Flexi.Tests
             Assert.Equal(1, player.current_seat_index);
             Assert.Null(truck.m_riders[0]);
             Assert.NotNull(truck.m_riders[1]);
-            Assert.Equal(0f, truck.speed);
+            Vector3 stopped = truck.transform.position;
+            Host.Step(10);
+            Assert.True(Vector3.Distance(stopped, truck.transform.position) < 0.01f);
             Assert.Equal(own_weapon, (short)UserPlayer.local_player.weapon_slots[3]);
             Assert.True(Vector3.Distance(player.transform.position, truck.m_seat_info[1].seat_obj.transform.position) < 0.01f);
 
