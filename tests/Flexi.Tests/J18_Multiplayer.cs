@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
+using ChunkDamageMsg = FlexiRemoteMsg.ChunkDamageMsg;
 
 namespace Flexi.Tests
 {
@@ -70,6 +71,99 @@ namespace Flexi.Tests
                     server.WaitForExit(5000);
                 }
             }
+        }
+
+        // The same join, then play: a server zombie shot on this client dies there and scores on the scoreboard (the
+        // hits go to the server as Commands, its death comes back as a ClientRpc), a truck this client calls is
+        // spawned by the server and boarded (Command, TargetRpc, ClientRpc) and driven; a second player (a plain
+        // connection that gets ready and adds its player) sees this avatar's rpcs, and a hit on its avatar here goes to
+        // it as RpcPlayerDamage; a block this client places goes to it, and one it breaks shows here.
+        [Fact]
+        public void J18_ClientPlaysOnDedicatedServer()
+        {
+            int port = FreePort();
+            ConcurrentQueue<string> serverLog = new ConcurrentQueue<string>();
+            using (Process server = StartServer(serverLog, "menu_dedicated_server", "--frames", "10000000", "-port", port.ToString()))
+            {
+                try
+                {
+                    Assert.True(WaitFor(() => serverLog.Contains("NetworkServer listens on 127.0.0.1:" + port), 20000), "server did not listen");
+                    Example.Scenes.Install();
+                    Host.LoadScene("multiplayer_menu");
+                    FlexiMultiPlayerUtil.joinPort = port;
+                    Example.Scenes.Click("MenuController.button_join");
+                    Assert.True(WaitFor(() => { Host.Step(1); return GameObject.FindGameObjectsWithTag("enemy").Length > 0; }, 30000), "no zombie from the server");
+                    FlexiCharaController zombie = GameObject.FindGameObjectsWithTag("enemy")[0].GetComponent<FlexiCharaController>();
+                    vp_FPSPlayer me = vp_FPSPlayer.SP;
+                    Tap(KeyCode.Alpha3);
+                    Host.PressKey(KeyCode.Mouse0);
+                    Assert.True(WaitFor(() =>
+                    {
+                        me.transform.position = zombie.transform.position - me.transform.forward * 4f;
+                        Host.Step(1);
+                        if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
+                        return zombie.tag == "dead_player" && FPSPlayerNodeFm.get_local_entry().zombie_kills == 1;
+                    }, 30000), "the zombie did not die on the server");
+                    Host.ReleaseKey(KeyCode.Mouse0);
+
+                    for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
+                    FlexiObjectSpawn.SP.spawn_titan(TitanController.TYPE_TRUCK, me.transform.position + new Vector3(1.5f, 0.2f, 0f));
+                    Assert.True(WaitFor(() => { Host.Step(1); return me.selected_titan_obj != null; }, 20000), "no truck from the server");
+                    Transform truck = me.selected_titan_obj.transform;
+                    Host.PressKey(KeyCode.V);
+                    Assert.True(WaitFor(() => { Host.Step(1); return me.is_riding_titan; }, 20000), "did not board");
+                    Host.ReleaseKey(KeyCode.V);
+                    Vector3 start = truck.position;
+                    Host.PressKey(KeyCode.W);
+                    Host.Step(60);
+                    Host.ReleaseKey(KeyCode.W);
+                    Assert.True(Vector3.Distance(start, truck.position) > 2f);
+                    Tap(KeyCode.V);
+
+                    string rpcs = "";
+                    ChunkDamageMsg placed = null;
+                    NetworkClient other = new NetworkClient();
+                    other.RegisterHandler(2, m => { m.reader.ReadPackedUInt32(); m.reader.ReadPackedUInt32(); rpcs += m.reader.ReadString() + " "; });
+                    other.RegisterHandler(204, m => placed = m.ReadMessage<ChunkDamageMsg>());
+                    other.Connect("127.0.0.1", port);
+                    Assert.True(WaitFor(() => { Host.Step(1); return other.isConnected; }, 20000), "no second connection");
+                    other.Send(35, new PlayerMsg());
+                    other.Send(37, new PlayerMsg());
+                    OtherPlayerController avatar = null;
+                    Assert.True(WaitFor(() => { Host.Step(1); avatar = Object.FindObjectsOfType<OtherPlayerController>().FirstOrDefault(a => a.name == "network_player(Clone)" && !a.is_local_mesh); return avatar != null && rpcs.Contains("RpcSetAxis"); }, 20000), "no second player");
+                    Host.PressKey(KeyCode.Mouse0);
+                    Assert.True(WaitFor(() => { me.transform.position = avatar.transform.position - me.transform.forward * 4f; Host.Step(1); return rpcs.Contains("RpcPlayerDamage"); }, 20000), "the hit did not reach its player");
+                    Host.ReleaseKey(KeyCode.Mouse0);
+
+                    for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
+                    Tap(KeyCode.Alpha1);
+                    Host.SetAxis("Mouse Y", -20f);
+                    Host.Step(1);
+                    Host.SetAxis("Mouse Y", 0f);
+                    Host.SetMouseButton(0, true);
+                    Host.Step(2);
+                    Host.SetMouseButton(0, false);
+                    Assert.True(WaitFor(() => { Host.Step(1); return placed != null; }, 20000), "the block was not sent");
+                    Assert.Equal(-5f, placed.dmg);
+                    // the other breaks the block under the face this client placed on
+                    Vector3 under = MyWorld.get_damage_block_pos(100f, placed.pos);
+                    Assert.NotEqual(0, MyWorld.getBlock(under.x, under.y, under.z));
+                    int sent = 0;
+                    Assert.True(WaitFor(() => { if (sent++ % 30 == 0) other.Send(203, new ChunkDamageMsg { dmg = 100f, pos = placed.pos }); Host.Step(1); return MyWorld.getBlock(under.x, under.y, under.z) == 0; }, 20000), "the other's break did not show");
+                    other.Shutdown();
+                }
+                finally
+                {
+                    if (!server.HasExited) server.Kill(true);
+                    server.WaitForExit(5000);
+                }
+            }
+        }
+
+        // what a client sends to get ready (nothing) and to add its player (controller id 0)
+        class PlayerMsg : MessageBase
+        {
+            public override void Serialize(NetworkWriter writer) { writer.WritePackedUInt32(0); }
         }
     }
 }
