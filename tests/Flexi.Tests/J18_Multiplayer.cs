@@ -76,8 +76,8 @@ namespace Flexi.Tests
         // The same join, then play: a server zombie shot on this client dies there and scores on the scoreboard (the
         // hits go to the server as Commands, its death comes back as a ClientRpc), a truck this client calls is
         // spawned by the server and boarded (Command, TargetRpc, ClientRpc) and driven; a second player (a plain
-        // connection that gets ready and adds its player) sees this avatar's rpcs, and a hit on its avatar here goes to
-        // it as RpcPlayerDamage; a block this client places goes to it, and one it breaks shows here.
+        // connection that gets ready and adds its player) gets a hit on its avatar here as RpcPlayerDamage and kills
+        // this player with its own; a block this client places goes to it, and one it breaks shows here.
         [Fact]
         public void J18_ClientPlaysOnDedicatedServer()
         {
@@ -130,7 +130,7 @@ namespace Flexi.Tests
                     other.Send(35, new PlayerMsg());
                     other.Send(37, new PlayerMsg());
                     OtherPlayerController avatar = null;
-                    Assert.True(WaitFor(() => { Host.Step(1); avatar = Object.FindObjectsOfType<OtherPlayerController>().FirstOrDefault(a => a.name == "network_player(Clone)" && !a.is_local_mesh); return avatar != null && rpcs.Contains("RpcSetAxis"); }, 20000), "no second player");
+                    Assert.True(WaitFor(() => { Host.Step(1); avatar = ClientScene.objects.Values.Select(i => i.GetComponent<OtherPlayerController>()).FirstOrDefault(a => a != null && a != me.self_mesh_comp && a.name == "network_player(Clone)"); return avatar != null; }, 20000), "no second player");
                     Host.PressKey(KeyCode.Mouse0);
                     Assert.True(WaitFor(() => { me.transform.position = avatar.transform.position - me.transform.forward * 4f; Host.Step(1); return rpcs.Contains("RpcPlayerDamage"); }, 20000), "the hit did not reach its player");
                     Host.ReleaseKey(KeyCode.Mouse0);
@@ -150,6 +150,10 @@ namespace Flexi.Tests
                     Assert.NotEqual(0, MyWorld.getBlock(under.x, under.y, under.z));
                     int sent = 0;
                     Assert.True(WaitFor(() => { if (sent++ % 30 == 0) other.Send(203, new ChunkDamageMsg { dmg = 100f, pos = placed.pos }); Host.Step(1); return MyWorld.getBlock(under.x, under.y, under.z) == 0; }, 20000), "the other's break did not show");
+                    // the other's hit on this player's avatar, as its avatar's CmdPlayerDamage sends it, kills this player
+                    other.Send(5, new PlayerDamageMsg { avatar = avatar.netId, victim = me.self_mesh_comp.netId });
+                    Assert.True(WaitFor(() => { Host.Step(1); return FPSPlayerNodeFm.get_local_entry().deaths == 1; }, 20000), "this player did not die");
+                    Assert.Equal(0f, (float)me.m_Health);
                     other.Shutdown();
                 }
                 finally
@@ -157,6 +161,26 @@ namespace Flexi.Tests
                     if (!server.HasExited) server.Kill(true);
                     server.WaitForExit(5000);
                 }
+            }
+        }
+
+        // a Command as the stand-in sends it: the avatar, its behaviour, the method, its arguments
+        class PlayerDamageMsg : MessageBase
+        {
+            public NetworkInstanceId avatar, victim;
+
+            public override void Serialize(NetworkWriter writer)
+            {
+                writer.Write(avatar);
+                writer.WritePackedUInt32(0);
+                writer.Write("CmdPlayerDamage");
+                writer.Write(victim);
+                writer.WritePackedUInt32(2);
+                writer.WritePackedUInt32(0);
+                writer.Write(500f);
+                writer.Write(Vector3.zero);
+                writer.WritePackedUInt32(2);
+                writer.Write(Vector3.zero);
             }
         }
 
