@@ -185,7 +185,7 @@ namespace Flexi.Tests
         }
 
         // what a client sends to get ready (nothing) and to add its player (controller id 0)
-        class PlayerMsg : MessageBase
+        internal class PlayerMsg : MessageBase
         {
             public override void Serialize(NetworkWriter writer) { writer.WritePackedUInt32(0); }
         }
