@@ -125,6 +125,8 @@ namespace Flexi.Tests
                     NetworkClient other = new NetworkClient();
                     other.RegisterHandler(2, m => { m.reader.ReadPackedUInt32(); m.reader.ReadPackedUInt32(); rpcs += m.reader.ReadString() + " "; });
                     other.RegisterHandler(204, m => placed = m.ReadMessage<ChunkDamageMsg>());
+                    // its object messages are not this process's (ClientScene here is this client's)
+                    foreach (short msgType in new short[] { 1, 3, 8 }) other.RegisterHandler(msgType, m => { });
                     other.Connect("127.0.0.1", port);
                     Assert.True(WaitFor(() => { Host.Step(1); return other.isConnected; }, 20000), "no second connection");
                     other.Send(35, new PlayerMsg());
@@ -161,6 +163,29 @@ namespace Flexi.Tests
                     if (!server.HasExited) server.Kill(true);
                     server.WaitForExit(5000);
                 }
+            }
+        }
+
+        // On a host a client's block change (sent as 203) shows in the host's own world too.
+        [Fact]
+        public void BlockRelay_HostAppliesAClientsPlacement()
+        {
+            try
+            {
+                Rules_TeamBalance.HostGame(FlexiGameMode.GAME_MODE_PVE);
+                Assert.True(WaitFor(() => { Host.Step(1); return MyWorld.flds[0, 0].loaded; }, 20000), "no world");
+                NetworkClient remote = new NetworkClient();
+                remote.Connect("127.0.0.1", FlexiMultiPlayerUtil.hostPort);
+                Assert.True(WaitFor(() => { Host.Step(1); return remote.isConnected; }, 20000), "no remote client");
+                int top = 0;
+                for (int y = 1; y < 30; y++) if (MyWorld.getBlock(20, y, 20) != 0) top = y;
+                remote.Send(203, new ChunkDamageMsg { dmg = -5f, pos = new Vector3(19.5f, top, 19.5f) });
+                Assert.True(WaitFor(() => { Host.Step(1); return MyWorld.getBlock(20, top + 1, 20) == 5; }, 20000), "the host did not show it");
+                remote.Shutdown();
+            }
+            finally
+            {
+                Rules_TeamBalance.EndGame();
             }
         }
 
