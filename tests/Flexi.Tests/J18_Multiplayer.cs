@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
+using ChunkDamageMsg = FlexiRemoteMsg.ChunkDamageMsg;
 
 namespace Flexi.Tests
 {
@@ -70,6 +71,148 @@ namespace Flexi.Tests
                     server.WaitForExit(5000);
                 }
             }
+        }
+
+        // The same join, then play: a server zombie shot on this client dies there and scores on the scoreboard (the
+        // hits go to the server as Commands, its death comes back as a ClientRpc), a truck this client calls is
+        // spawned by the server and boarded (Command, TargetRpc, ClientRpc) and driven; a second player (a plain
+        // connection that gets ready and adds its player) gets a hit on its avatar here as RpcPlayerDamage and kills
+        // this player with its own; a block this client places goes to it, and one it breaks shows here.
+        [Fact]
+        public void J18_ClientPlaysOnDedicatedServer()
+        {
+            int port = FreePort();
+            ConcurrentQueue<string> serverLog = new ConcurrentQueue<string>();
+            using (Process server = StartServer(serverLog, "menu_dedicated_server", "--frames", "10000000", "-port", port.ToString()))
+            {
+                try
+                {
+                    Assert.True(WaitFor(() => serverLog.Contains("NetworkServer listens on 127.0.0.1:" + port), 20000), "server did not listen");
+                    Example.Scenes.Install();
+                    Host.LoadScene("multiplayer_menu");
+                    FlexiMultiPlayerUtil.joinPort = port;
+                    Example.Scenes.Click("MenuController.button_join");
+                    Assert.True(WaitFor(() => { Host.Step(1); return GameObject.FindGameObjectsWithTag("enemy").Length > 0; }, 90000), "no zombie from the server");
+                    FlexiCharaController zombie = GameObject.FindGameObjectsWithTag("enemy")[0].GetComponent<FlexiCharaController>();
+                    vp_FPSPlayer me = vp_FPSPlayer.SP;
+                    Tap(KeyCode.Alpha3);
+                    Host.PressKey(KeyCode.Mouse0);
+                    Assert.True(WaitFor(() =>
+                    {
+                        me.transform.position = zombie.transform.position - me.transform.forward * 4f;
+                        Host.Step(1);
+                        if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
+                        return zombie.tag == "dead_player" && FPSPlayerNodeFm.get_local_entry().zombie_kills == 1;
+                    }, 30000), "the zombie did not die on the server");
+                    Host.ReleaseKey(KeyCode.Mouse0);
+
+                    for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
+                    FlexiObjectSpawn.SP.spawn_titan(TitanController.TYPE_TRUCK, me.transform.position + new Vector3(1.5f, 0.2f, 0f));
+                    Assert.True(WaitFor(() => { Host.Step(1); return me.selected_titan_obj != null; }, 20000), "no truck from the server");
+                    Transform truck = me.selected_titan_obj.transform;
+                    Host.PressKey(KeyCode.V);
+                    Assert.True(WaitFor(() => { Host.Step(1); return me.is_riding_titan; }, 20000), "did not board");
+                    Host.ReleaseKey(KeyCode.V);
+                    Vector3 start = truck.position;
+                    Host.PressKey(KeyCode.W);
+                    Host.Step(60);
+                    Host.ReleaseKey(KeyCode.W);
+                    Assert.True(Vector3.Distance(start, truck.position) > 2f);
+                    Tap(KeyCode.V);
+
+                    string rpcs = "";
+                    ChunkDamageMsg placed = null;
+                    NetworkClient other = new NetworkClient();
+                    other.RegisterHandler(2, m => { m.reader.ReadPackedUInt32(); m.reader.ReadPackedUInt32(); rpcs += m.reader.ReadString() + " "; });
+                    other.RegisterHandler(204, m => placed = m.ReadMessage<ChunkDamageMsg>());
+                    // its object messages are not this process's (ClientScene here is this client's)
+                    foreach (short msgType in new short[] { 1, 3, 8 }) other.RegisterHandler(msgType, m => { });
+                    other.Connect("127.0.0.1", port);
+                    Assert.True(WaitFor(() => { Host.Step(1); return other.isConnected; }, 20000), "no second connection");
+                    other.Send(35, new PlayerMsg());
+                    other.Send(37, new PlayerMsg());
+                    OtherPlayerController avatar = null;
+                    Assert.True(WaitFor(() => { Host.Step(1); avatar = ClientScene.objects.Values.Select(i => i.GetComponent<OtherPlayerController>()).FirstOrDefault(a => a != null && a != me.self_mesh_comp && a.name == "network_player(Clone)"); return avatar != null; }, 20000), "no second player");
+                    Host.PressKey(KeyCode.Mouse0);
+                    Assert.True(WaitFor(() => { me.transform.position = avatar.transform.position - me.transform.forward * 4f; Host.Step(1); return rpcs.Contains("RpcPlayerDamage"); }, 20000), "the hit did not reach its player");
+                    Host.ReleaseKey(KeyCode.Mouse0);
+
+                    for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
+                    Tap(KeyCode.Alpha1);
+                    Host.SetAxis("Mouse Y", -20f);
+                    Host.Step(1);
+                    Host.SetAxis("Mouse Y", 0f);
+                    Host.SetMouseButton(0, true);
+                    Host.Step(2);
+                    Host.SetMouseButton(0, false);
+                    Assert.True(WaitFor(() => { Host.Step(1); return placed != null; }, 20000), "the block was not sent");
+                    Assert.Equal(-5f, placed.dmg);
+                    // the other breaks the block under the face this client placed on
+                    Vector3 under = MyWorld.get_damage_block_pos(100f, placed.pos);
+                    Assert.NotEqual(0, MyWorld.getBlock(under.x, under.y, under.z));
+                    int sent = 0;
+                    Assert.True(WaitFor(() => { if (sent++ % 30 == 0) other.Send(203, new ChunkDamageMsg { dmg = 100f, pos = placed.pos }); Host.Step(1); return MyWorld.getBlock(under.x, under.y, under.z) == 0; }, 20000), "the other's break did not show");
+                    // the other's hit on this player's avatar, as its avatar's CmdPlayerDamage sends it, kills this player
+                    other.Send(5, new PlayerDamageMsg { avatar = avatar.netId, victim = me.self_mesh_comp.netId });
+                    Assert.True(WaitFor(() => { Host.Step(1); return FPSPlayerNodeFm.get_local_entry().deaths == 1; }, 20000), "this player did not die");
+                    Assert.Equal(0f, (float)me.m_Health);
+                    other.Shutdown();
+                }
+                finally
+                {
+                    if (!server.HasExited) server.Kill(true);
+                    server.WaitForExit(5000);
+                }
+            }
+        }
+
+        // On a host a client's block change (sent as 203) shows in the host's own world too.
+        [Fact]
+        public void BlockRelay_HostAppliesAClientsPlacement()
+        {
+            try
+            {
+                Rules_TeamBalance.HostGame(FlexiGameMode.GAME_MODE_PVE);
+                Assert.True(WaitFor(() => { Host.Step(1); return MyWorld.flds[0, 0].loaded; }, 20000), "no world");
+                NetworkClient remote = new NetworkClient();
+                remote.Connect("127.0.0.1", FlexiMultiPlayerUtil.hostPort);
+                Assert.True(WaitFor(() => { Host.Step(1); return remote.isConnected; }, 20000), "no remote client");
+                int top = 0;
+                for (int y = 1; y < 30; y++) if (MyWorld.getBlock(20, y, 20) != 0) top = y;
+                remote.Send(203, new ChunkDamageMsg { dmg = -5f, pos = new Vector3(19.5f, top, 19.5f) });
+                Assert.True(WaitFor(() => { Host.Step(1); return MyWorld.getBlock(20, top + 1, 20) == 5; }, 20000), "the host did not show it");
+                remote.Shutdown();
+            }
+            finally
+            {
+                Rules_TeamBalance.EndGame();
+            }
+        }
+
+        // a Command as the stand-in sends it: the avatar, its behaviour, the method, its arguments
+        class PlayerDamageMsg : MessageBase
+        {
+            public NetworkInstanceId avatar, victim;
+
+            public override void Serialize(NetworkWriter writer)
+            {
+                writer.Write(avatar);
+                writer.WritePackedUInt32(0);
+                writer.Write("CmdPlayerDamage");
+                writer.Write(victim);
+                writer.WritePackedUInt32(2);
+                writer.WritePackedUInt32(0);
+                writer.Write(500f);
+                writer.Write(Vector3.zero);
+                writer.WritePackedUInt32(2);
+                writer.Write(Vector3.zero);
+            }
+        }
+
+        // what a client sends to get ready (nothing) and to add its player (controller id 0)
+        internal class PlayerMsg : MessageBase
+        {
+            public override void Serialize(NetworkWriter writer) { writer.WritePackedUInt32(0); }
         }
     }
 }
