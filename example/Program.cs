@@ -1,9 +1,10 @@
 // The start: does the host's part of a Unity player. It loads the scene named on the command line
 // (default menu_home) through the scene table, then takes the other options in order: --press holds a key,
-// --click calls a button's handler (gui:TEXT clicks the immediate-mode button of that text), --frames steps frames
+// --click calls a button's handler (gui:TEXT clicks the immediate-mode button of that text), --type types text (into
+// the active input field), --frames steps frames
 // (300 at the end when no --frames is given). While a server or a client runs, frames follow the clock (60 a second,
 // Host.DeltaTime each), so processes share game time.
-// Usage: dotnet run --project example -- [scene] [--frames N] [--press KEY] [--click Object.method|gui:TEXT] [game arguments]
+// Usage: dotnet run --project example -- [scene] [--frames N] [--press KEY] [--click Object.method|gui:TEXT] [--type TEXT] [game arguments]
 // (the scene comes first; game arguments such as -port 7777 -nog may stand anywhere after it).
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -21,7 +22,7 @@ namespace Example
             List<KeyValuePair<string, string>> actions = new List<KeyValuePair<string, string>>();
             for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--frames" || args[i] == "--press" || args[i] == "--click") actions.Add(new KeyValuePair<string, string>(args[i], args[++i]));
+                if (args[i] == "--frames" || args[i] == "--press" || args[i] == "--click" || args[i] == "--type") actions.Add(new KeyValuePair<string, string>(args[i], args[++i]));
                 else if (i == 0 && !args[i].StartsWith("-")) scene = args[i];
                 // anything else is a game argument, read by the game itself (Environment.GetCommandLineArgs)
             }
@@ -36,6 +37,7 @@ namespace Example
                 if (Host.QuitRequested || s_CreatorGone) break;
                 if (action.Key == "--press") Host.PressKey(action.Value);
                 else if (action.Key == "--click") { Scenes.Click(action.Value); Step(); }
+                else if (action.Key == "--type") { Host.TypeText(action.Value); Step(); }
                 else for (int n = int.Parse(action.Value); n > 0 && !Host.QuitRequested && !s_CreatorGone; n--) Step();
             }
             Host.Quit();

@@ -9,16 +9,20 @@ namespace Flexi.Tests
 {
     public class J18_Rooms : GameTest
     {
-        // Player A (a second process of the start) picks TEAM DEATHMATCH in menu_lobby's form and CREATEs the room: its
-        // server is spawned as a third process (menu_dedicated_server with the form's settings) and A joins it. Player B
-        // (this process) sees the room in multiplayer_menu's list with its map and mode, joins it in that mode, and both
-        // players are listed with their names, each on a team.
+        // Player A (a second process of the start, its name typed in menu_player_name) picks TEAM DEATHMATCH in menu_lobby's
+        // form and CREATEs the room: its server is spawned as a third process (menu_dedicated_server with the form's
+        // settings) and A joins it. Player B (this process) sees the room in multiplayer_menu's list with its map and mode,
+        // joins it in that mode, and both players are listed with their names, each on a team; A lists the joiner too.
         [Fact]
         public void J18_CreateListAndJoinARoom()
         {
             ConcurrentQueue<string> log = new ConcurrentQueue<string>();
-            using (Process a = StartServer(log, "menu_lobby", "--click", "create_room/general_grid/#1.push_up", "--click", "create_room/general_grid/#1.push_up",
-                "--click", "create_room.exec_create_server", "--frames", "100000000"))
+            // A types its name in menu_player_name, CREATEs the room in menu_lobby, then prints its player list each second
+            string[] create = { "menu_player_name", "--click", "ugui_user_name_input.ActivateInputField", "--type", "Creator", "--click",
+                "name_controller.set_name_and_go_next", "--frames", "60", "--click", "menu_controller.goto_menu_lobby", "--frames", "30",
+                "--click", "create_room/general_grid/#1.push_up", "--click", "create_room/general_grid/#1.push_up", "--click", "create_room.exec_create_server" };
+            string[] prints = Enumerable.Repeat(new[] { "--frames", "60", "--click", "GameController.print_player_stats" }, 120).SelectMany(x => x).ToArray();
+            using (Process a = StartServer(log, create.Concat(prints).Concat(new[] { "--frames", "100000000" }).ToArray()))
             {
                 try
                 {
@@ -43,8 +47,9 @@ namespace Flexi.Tests
 
                     Assert.True(WaitFor(() => { Host.Step(1); return FlexiMineController.SP != null && FPSPlayerNodeFm.playerList.Count == 2 && FPSPlayerNodeFm.playerList.All(p => p.team_id > 0); }, 30000), "the players were not listed");
                     Assert.Equal(FlexiGameMode.GAME_MODE_TEAM_DEATHMATCH, FlexiGameMode.current_rule_game_mode);
-                    Assert.Equal(new[] { "Joiner", "Player" }, FPSPlayerNodeFm.playerList.Select(p => p.playerName).OrderBy(n => n));
+                    Assert.Equal(new[] { "Creator", "Joiner" }, FPSPlayerNodeFm.playerList.Select(p => p.playerName).OrderBy(n => n));
                     Assert.Equal(new[] { 1, 2 }, FPSPlayerNodeFm.playerList.Select(p => p.team_id).OrderBy(t => t));
+                    Assert.True(WaitFor(() => log.Contains("Name : Joiner kills : 0 deaths : 0"), 10000), "A does not list the joiner");
                     FlexiNetworkManager.shutdown_network();
                 }
                 finally

@@ -395,6 +395,7 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.s_PendingDown.Add(key); }
         public static void ReleaseKey(KeyCode key) { Input.s_PendingUp.Add(key); }
         public static void PressKey(string name) { PressKey(Input.KeyFromName(name)); }
+        public static void TypeText(string text) { Input.s_PendingString += text; }
         public static void SetMouseButton(int button, bool down) { if (down) PressKey(KeyCode.Mouse0 + button); else ReleaseKey(KeyCode.Mouse0 + button); }
         public static void SetAxis(string axisName, float value) { Input.s_Axes[axisName] = value; }
         // A click on an immediate-mode button (GUI.Button) by its text: it answers true in the next OnGUI pass.

@@ -12,6 +12,11 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> s_PendingDown = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_PendingUp = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        internal static string s_PendingString = "";
+        static string s_String = "";
+
+        // The characters the host typed since the last frame.
+        public static string inputString { get { return s_String; } }
 
         // Called by Host at the start of each frame: presses and releases since the last frame take effect.
         internal static void BeginFrame()
@@ -20,11 +25,13 @@ namespace UnityEngine
             foreach (KeyCode k in s_PendingDown) { if (s_Held.Add(k)) s_Down.Add(k); }
             foreach (KeyCode k in s_PendingUp) { if (s_Held.Remove(k)) s_Up.Add(k); }
             s_PendingDown.Clear(); s_PendingUp.Clear();
+            s_String = s_PendingString; s_PendingString = "";
         }
 
         internal static void Clear()
         {
             s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_PendingDown.Clear(); s_PendingUp.Clear(); s_Axes.Clear();
+            s_String = s_PendingString = "";
         }
 
         // Unity's key names: "a", "space", "left shift", "up", "mouse 0", "[1]" ...

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine: UnityEngine.UI.InputField (keeps its text; while active, Return ends the edit and Escape cancels it; not the engine).
+// Stand-in of the Unity engine: UnityEngine.UI.InputField (keeps its text; while active, typed text replaces it, then adds to it, Return ends the edit and Escape cancels it; not the engine).
 using System;
 using UnityEngine.Events;
 
@@ -14,6 +14,7 @@ namespace UnityEngine.UI
 		string m_OriginalText = string.Empty;
 		bool m_AllowInput;
 		bool m_WasCanceled;
+		bool m_SelectAll;
 
 		public SubmitEvent onEndEdit
 		{
@@ -39,6 +40,7 @@ namespace UnityEngine.UI
 				return;
 			m_AllowInput = true;
 			m_WasCanceled = false;
+			m_SelectAll = true;
 			m_OriginalText = m_Text;
 		}
 
@@ -65,6 +67,11 @@ namespace UnityEngine.UI
 			else if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter))
 			{
 				DeactivateInputField();
+			}
+			else if (Input.inputString.Length > 0)
+			{
+				text = (m_SelectAll ? string.Empty : m_Text) + Input.inputString;
+				m_SelectAll = false;
 			}
 		}
 	}
