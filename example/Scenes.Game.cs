@@ -340,7 +340,11 @@ namespace Example
             pm.object_prefabs[18].tag = "bobj_enemy_spawn";
             pm.object_prefabs[19].tag = "obj_spawn";
             pm.object_prefabs[20] = Prefab("ship_gun", typeof(BoxCollider), typeof(sentry_gun_cs), typeof(Target));
-            pm.object_prefabs[21] = Prefab("control_point", typeof(BoxCollider), typeof(Target), typeof(FlexiControlPoint));
+            // a control point's zone: a trigger round its block, on a kinematic body so the avatars' bodies touch it too
+            pm.object_prefabs[21] = Prefab("control_point", typeof(BoxCollider), typeof(Rigidbody), typeof(Target), typeof(FlexiControlPoint));
+            pm.object_prefabs[21].GetComponent<BoxCollider>().isTrigger = true;
+            pm.object_prefabs[21].GetComponent<BoxCollider>().size = new Vector3(6f, 4f, 6f);
+            pm.object_prefabs[21].GetComponent<Rigidbody>().isKinematic = true;
             pm.object_prefabs[21].tag = "control_point";
 
             // rockets and grenades by FlexiObjectSpawn.get_rocket_prefab, the zombies' shots and fire

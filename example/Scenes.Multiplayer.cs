@@ -60,7 +60,7 @@ namespace Example
             FlexiNetworkManager manager = Add<FlexiNetworkManager>("network_manager");
             manager.onlineScene = MultiplayerMenuCs.GAME_SCENE;
             // the avatar has the player's body (FlexiDamageHandler's hits reach its owner through it)
-            CapsuleCollider body = Obj("network_player", null, typeof(NetworkIdentity), typeof(CapsuleCollider)).GetComponent<CapsuleCollider>();
+            CapsuleCollider body = Obj("network_player", null, typeof(NetworkIdentity), typeof(NetworkTransform), typeof(CapsuleCollider)).GetComponent<CapsuleCollider>();
             body.height = 1.8f;
             body.radius = 0.4f;
             body.center = new Vector3(0f, 0.9f, 0f);

@@ -71,9 +71,10 @@ public class OtherPlayerController : NetworkBehaviour
 		player_team_id = p_team_id;
 	}
 
+	// an avatar's team is its owner's in the player list (a remote player's entry has no player_obj to set it on)
 	public int get_player_team_id()
 	{
-		return player_team_id;
+		return owner >= 0 ? FPSPlayerNodeFm.get_player_team_id(owner) : player_team_id;
 	}
 
 	/// <summary>
@@ -345,7 +346,7 @@ public class OtherPlayerController : NetworkBehaviour
 	/// </summary>
 	public void Damage(BulletMes p_mes)
 	{
-		if (is_local_mesh || p_mes.owner != FlexiNetworkManager.get_default_owner() || !FlexiDamageHandler.is_damage_available(p_mes, owner, player_team_id)) {
+		if (is_local_mesh || p_mes.owner != FlexiNetworkManager.get_default_owner() || !FlexiDamageHandler.is_damage_available(p_mes, owner, get_player_team_id())) {
 			return;
 		}
 		vp_FPSPlayer.SP.self_mesh_comp.CmdPlayerDamage(netId, p_mes.owner, p_mes.weapon_id, p_mes.get_damage(), p_mes.get_pos(), p_mes.team_id, p_mes.s_pos);

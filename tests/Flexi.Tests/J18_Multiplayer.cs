@@ -166,6 +166,96 @@ namespace Flexi.Tests
             }
         }
 
+        // Deathmatch on a dedicated server with a second player, a process of the start that joins its room from the
+        // list: this client kills the other's avatar where it stands; the kill feed shows here, and the kill and the
+        // death on every player list (the server and the other print theirs, GameController.print_player_stats).
+        [Fact]
+        public void J18_ClientKillsAnotherInDeathmatch()
+        {
+            PlayPvp(FlexiGameMode.GAME_MODE_DEATHMATCH, (serverLog, otherLog) =>
+            {
+                vp_FPSPlayer me = vp_FPSPlayer.SP;
+                OtherPlayerController avatar = ClientScene.objects.Values.Select(i => i.GetComponent<OtherPlayerController>()).First(a => a != null && a != me.self_mesh_comp);
+                Tap(KeyCode.Alpha3);
+                Host.PressKey(KeyCode.Mouse0);
+                Assert.True(WaitFor(() =>
+                {
+                    me.transform.position = avatar.transform.position - me.transform.forward * 4f;
+                    Host.Step(1);
+                    if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
+                    return FPSPlayerNodeFm.get_local_entry().kills == 1;
+                }, 30000), "the other player did not die");
+                Host.ReleaseKey(KeyCode.Mouse0);
+                Assert.Contains(FlexiScoreManager.SP.kill_log_comp.text_logs, l => l.text_comp.text.StartsWith("<color=lime>Joiner</color>") && l.text_comp.text.EndsWith("<color=red>Player</color>"));
+                Assert.Equal(1, (int)FPSPlayerNodeFm.get_player_by_np(avatar.owner).deaths);
+                Assert.True(FPSPlayerNodeFm.get_local_score() > 0);
+                foreach (ConcurrentQueue<string> log in new[] { serverLog, otherLog })
+                    Assert.True(WaitFor(() => log.Contains("Name : Joiner kills : 1 deaths : 0") && log.Contains("Name : Player kills : 0 deaths : 1"), 20000), "a player list did not show the kill");
+            });
+        }
+
+        // Area control on a stage map (-mapi 0, its three CONTROL_POINT blocks) on a dedicated server: this client stands in
+        // point B (its moves reach the server through its avatar) until its team captures it; the progress shows on
+        // this client's copy and the capture on the other player's (a process of the start) and the server's counts.
+        [Fact]
+        public void J18_ClientCapturesAControlPoint()
+        {
+            PlayPvp(FlexiGameMode.GAME_MODE_AREA_CONTROL, (serverLog, otherLog) =>
+            {
+                vp_FPSPlayer me = vp_FPSPlayer.SP;
+                FlexiControlPoint cp = GameObject.FindGameObjectsWithTag("control_point").Select(p => p.GetComponent<FlexiControlPoint>()).Single(p => p.get_cp_id() == 2);
+                int team = FPSPlayerNodeFm.get_my_team_id();
+                Assert.True(WaitFor(() => { me.transform.position = cp.transform.position; Host.Step(1); return cp.control_progress != 0f; }, 20000), "no progress");
+                Assert.Equal(team, cp.progress_team_id);
+                Assert.Equal(-1, cp.control_team_id);
+                Assert.True(WaitFor(() => { me.transform.position = cp.transform.position; Host.Step(1); return cp.control_team_id == team; }, 20000), "not captured");
+                Assert.Equal(1f, cp.GetComponent<Target>().health, 2);
+                string counts = team == 1 ? "refresh_control_point_count A : 1 B : 0" : "refresh_control_point_count A : 0 B : 1";
+                foreach (ConcurrentQueue<string> log in new[] { serverLog, otherLog })
+                    Assert.True(WaitFor(() => log.Contains(counts), 20000), "the capture did not show");
+            });
+        }
+
+        // A dedicated server of the rule on the first stage map and a second player that joins its room from the list
+        // (both processes of the start, with a rooms folder of their own, printing their player lists every 5 s);
+        // this client joins by address as "Joiner" and plays once the round has started.
+        void PlayPvp(int rule, System.Action<ConcurrentQueue<string>, ConcurrentQueue<string>> play)
+        {
+            int port = FreePort();
+            string[] prints = Enumerable.Repeat(new[] { "--frames", "300", "--click", "GameController.print_player_stats" }, 30).SelectMany(a => a).ToArray();
+            ConcurrentQueue<string> serverLog = new ConcurrentQueue<string>(), otherLog = new ConcurrentQueue<string>();
+            string tmp = System.Environment.GetEnvironmentVariable("TMPDIR");
+            System.Environment.SetEnvironmentVariable("TMPDIR", root);
+            Process server = StartServer(serverLog, new[] { "menu_dedicated_server", "-port", port.ToString(), "-rule", rule.ToString(), "-mapi", "0" }.Concat(prints).ToArray());
+            Process other = null;
+            try
+            {
+                Assert.True(WaitFor(() => serverLog.Contains("NetworkServer listens on 127.0.0.1:" + port), 20000), "server did not listen");
+                other = StartServer(otherLog, new[] { "multiplayer_menu", "--frames", "5", "--click", "MenuController/server_list/#0.button_select", "--click", "MenuController.button_join" }.Concat(prints).ToArray());
+                System.Environment.SetEnvironmentVariable("TMPDIR", tmp);
+                Example.Scenes.Install();
+                FlexiDataManager.write_data("PlayerName", "Joiner");
+                Host.LoadScene("multiplayer_menu");
+                FlexiMultiPlayerUtil.joinPort = port;
+                FlexiGameMode.current_rule_game_mode = rule;
+                Example.Scenes.Click("MenuController.button_join");
+                Assert.True(WaitFor(() => { Host.Step(1); return FlexiGameController.SP != null && FlexiGameController.SP.is_pvp_countdown_started && FlexiGameController.ready_time <= 0f && FPSPlayerNodeFm.playerList.Count == 2; }, 60000), "the round did not start");
+                play(serverLog, otherLog);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("TMPDIR", tmp);
+                foreach (Process p in new[] { other, server })
+                {
+                    if (p == null) continue;
+                    if (!p.HasExited) p.Kill(true);
+                    p.WaitForExit(5000);
+                    p.Dispose();
+                }
+                Rules_TeamBalance.EndGame();
+            }
+        }
+
         // On a host a client's block change (sent as 203) shows in the host's own world too.
         [Fact]
         public void BlockRelay_HostAppliesAClientsPlacement()
@@ -197,7 +287,7 @@ namespace Flexi.Tests
             public override void Serialize(NetworkWriter writer)
             {
                 writer.Write(avatar);
-                writer.WritePackedUInt32(0);
+                writer.WritePackedUInt32(1);
                 writer.Write("CmdPlayerDamage");
                 writer.Write(victim);
                 writer.WritePackedUInt32(2);
