@@ -91,8 +91,13 @@ namespace Flexi.Tests
                     Example.Scenes.Install();
                     Host.LoadScene("multiplayer_menu");
                     FlexiMultiPlayerUtil.joinPort = port;
+                    // joining by address, the client plays the rule chosen in its menu: the server's
+                    FlexiGameMode.current_rule_game_mode = FlexiGameMode.GAME_MODE_PVE;
                     Example.Scenes.Click("MenuController.button_join");
-                    Assert.True(WaitFor(() => { Host.Step(1); return GameObject.FindGameObjectsWithTag("enemy").Length > 0; }, 90000), "no zombie from the server");
+                    // the only player is ready (key G): the server ends the wait before the first wave
+                    Assert.True(WaitFor(() => { Host.Step(1); return FlexiGameController.SP != null && FlexiGameController.SP.ready_button_obj.activeSelf; }, 30000), "no ready button");
+                    Tap(KeyCode.G);
+                    Assert.True(WaitFor(() => { Host.Step(1); return GameObject.FindGameObjectsWithTag("enemy").Length > 0; }, 30000), "no zombie from the server");
                     FlexiCharaController zombie = GameObject.FindGameObjectsWithTag("enemy")[0].GetComponent<FlexiCharaController>();
                     vp_FPSPlayer me = vp_FPSPlayer.SP;
                     Tap(KeyCode.Alpha3);
