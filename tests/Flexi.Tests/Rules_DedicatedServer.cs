@@ -61,7 +61,7 @@ namespace Flexi.Tests
                     Host.LoadScene("multiplayer_menu");
                     FlexiMultiPlayerUtil.joinPort = port;
                     Example.Scenes.Click("MenuController.button_join");
-                    Assert.True(WaitFor(() => { Host.Step(1); return FlexiMineController.SP != null && FPSPlayerNodeFm.get_local_entry() != null; }, 30000), "no player list entry");
+                    Assert.True(WaitFor(() => { Host.Step(1); return FlexiMineController.SP != null && FPSPlayerNodeFm.get_local_entry() != null && FlexiGameController.SP.ready_button_obj.activeSelf; }, 30000), "no player list entry");
                     Tap(KeyCode.G);
                     Assert.True(WaitFor(() => { Host.Step(1); return log.Contains("rpc_ready_time end / ready_time 0"); }, 30000), "the round did not start");
                     FlexiNetworkManager.shutdown_network();
