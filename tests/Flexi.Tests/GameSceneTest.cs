@@ -54,6 +54,12 @@ namespace Flexi.Tests
         protected static void ClickDown(Vector3 place)
         {
             vp_FPSPlayer.SP.transform.position = place;
+            LookDownAndClick();
+        }
+
+        // Looking straight down, one click of fire.
+        internal static void LookDownAndClick()
+        {
             Host.SetAxis("Mouse Y", -20f);
             Host.Step(1);
             Host.SetAxis("Mouse Y", 0f);

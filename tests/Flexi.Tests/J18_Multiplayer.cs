@@ -100,16 +100,7 @@ namespace Flexi.Tests
                     Assert.True(WaitFor(() => { Host.Step(1); return GameObject.FindGameObjectsWithTag("enemy").Length > 0; }, 30000), "no zombie from the server");
                     FlexiCharaController zombie = GameObject.FindGameObjectsWithTag("enemy")[0].GetComponent<FlexiCharaController>();
                     vp_FPSPlayer me = vp_FPSPlayer.SP;
-                    Tap(KeyCode.Alpha3);
-                    Host.PressKey(KeyCode.Mouse0);
-                    Assert.True(WaitFor(() =>
-                    {
-                        me.transform.position = zombie.transform.position - me.transform.forward * 4f;
-                        Host.Step(1);
-                        if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
-                        return zombie.tag == "dead_player" && FPSPlayerNodeFm.get_local_entry().zombie_kills == 1;
-                    }, 30000), "the zombie did not die on the server");
-                    Host.ReleaseKey(KeyCode.Mouse0);
+                    Assert.True(ShootAt(zombie.transform, () => zombie.tag == "dead_player" && FPSPlayerNodeFm.get_local_entry().zombie_kills == 1), "the zombie did not die on the server");
 
                     for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
                     FlexiObjectSpawn.SP.spawn_titan(TitanController.TYPE_TRUCK, me.transform.position + new Vector3(1.5f, 0.2f, 0f));
@@ -144,12 +135,7 @@ namespace Flexi.Tests
 
                     for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
                     Tap(KeyCode.Alpha1);
-                    Host.SetAxis("Mouse Y", -20f);
-                    Host.Step(1);
-                    Host.SetAxis("Mouse Y", 0f);
-                    Host.SetMouseButton(0, true);
-                    Host.Step(2);
-                    Host.SetMouseButton(0, false);
+                    GameSceneTest.LookDownAndClick();
                     Assert.True(WaitFor(() => { Host.Step(1); return placed != null; }, 20000), "the block was not sent");
                     Assert.Equal(-5f, placed.dmg);
                     // the other breaks the block under the face this client placed on
@@ -181,16 +167,7 @@ namespace Flexi.Tests
             {
                 vp_FPSPlayer me = vp_FPSPlayer.SP;
                 OtherPlayerController avatar = ClientScene.objects.Values.Select(i => i.GetComponent<OtherPlayerController>()).First(a => a != null && a != me.self_mesh_comp);
-                Tap(KeyCode.Alpha3);
-                Host.PressKey(KeyCode.Mouse0);
-                Assert.True(WaitFor(() =>
-                {
-                    me.transform.position = avatar.transform.position - me.transform.forward * 4f;
-                    Host.Step(1);
-                    if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
-                    return FPSPlayerNodeFm.get_local_entry().kills == 1;
-                }, 30000), "the other player did not die");
-                Host.ReleaseKey(KeyCode.Mouse0);
+                Assert.True(ShootAt(avatar.transform, () => FPSPlayerNodeFm.get_local_entry().kills == 1), "the other player did not die");
                 Assert.Contains(FlexiScoreManager.SP.kill_log_comp.text_logs, l => l.text_comp.text.StartsWith("<color=lime>Joiner</color>") && l.text_comp.text.EndsWith("<color=red>Player</color>"));
                 Assert.Equal(1, (int)FPSPlayerNodeFm.get_player_by_np(avatar.owner).deaths);
                 Assert.True(FPSPlayerNodeFm.get_local_score() > 0);
@@ -282,6 +259,23 @@ namespace Flexi.Tests
             {
                 Rules_TeamBalance.EndGame();
             }
+        }
+
+        // With the MP5, this player stands 4 m behind the target and fires (reloading) until done, or false after 30 s.
+        static bool ShootAt(Transform target, System.Func<bool> done)
+        {
+            vp_FPSPlayer me = vp_FPSPlayer.SP;
+            Tap(KeyCode.Alpha3);
+            Host.PressKey(KeyCode.Mouse0);
+            bool ok = WaitFor(() =>
+            {
+                me.transform.position = target.position - me.transform.forward * 4f;
+                Host.Step(1);
+                if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
+                return done();
+            }, 30000);
+            Host.ReleaseKey(KeyCode.Mouse0);
+            return ok;
         }
 
         // a Command as the stand-in sends it: the avatar, its behaviour, the method, its arguments
