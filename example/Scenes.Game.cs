@@ -227,7 +227,7 @@ namespace Example
             prefabs.gameObject.AddComponent<flexi_material_manager>().chara_skins = new Material[8];
             FlexiBgmManager bgm = Blank(Obj("bgm", null, typeof(AudioSource), typeof(CustomAudioSource), typeof(FlexiBgmManager)).GetComponent<FlexiBgmManager>());
             bgm.bgms = new AudioClip[] { Clip("bgm_ready"), Clip("bgm_battle"), Clip("bgm_boss"), Clip("bgm_result") };
-            Obj("se", null, typeof(AudioSource)).AddComponent<FlexiSeManager>().menu_sounds = new[] { Resources.Load<AudioClip>("menu_tap") };
+            Obj("se", null, typeof(AudioSource)).AddComponent<FlexiSeManager>().menu_sounds = new[] { Clip("menu_tap") };
             Obj("background", null, typeof(FlexiBackgroundManager)).GetComponent<FlexiBackgroundManager>().sky = Add<TOD_Sky>("Sky");
 
             FlexiGameController game = gc.GetComponent<FlexiGameController>();
@@ -498,7 +498,7 @@ namespace Example
         // last two hidden), the bone its aim bends, its effects and ragdoll; the skin meshes are art
         public static OtherPlayerController Avatar(GameObject go)
         {
-            if (go.GetComponent<Animator>() == null) go.AddComponent<Animator>();
+            go.AddComponent<Animator>();
             OtherPlayerController avatar = Blank(go.AddComponent<OtherPlayerController>());
             avatar.skin_objs = new GameObject[0];
             avatar.cloak_obj = Obj("cloak", go.transform);

@@ -611,7 +611,7 @@ public class FlexiMineController : MonoBehaviour
 			
 		if (FlexiGameController.ready_time > 0f) {
 			if (FmStatSharp.is_dedicated && FPSPlayerNodeFm.playerList.Count == 0) {
-				if (FlexiGameController.passed_time > 600f && !is_game_over_sent) {
+				if (FlexiGameController.passed_time > 600f) {
 					rpc_game_over (FlexiScoreManager.team_destroy_points);
 					if(FlexiNetworkManager.is_server()){
 						send_game_over(FlexiScoreManager.team_destroy_points);

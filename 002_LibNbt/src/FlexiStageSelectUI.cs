@@ -62,7 +62,7 @@ public class FlexiStageSelectUI : MonoBehaviour {
 	{
 		FlexiSeManager.play_menu_se( 0 );
 
-		// current_game_stage is set only by select_map, so open_win must have run before this.
+		// current_game_stage is set by select_map, which Start and open_win call.
 		FlexiGameMode.SetGemeMode( 1, current_game_stage );
 		Application.LoadLevel ("loading");
 	}

@@ -181,7 +181,9 @@ public class MineGameController : MonoBehaviour {
 	void show_game_title(string p_title) {
 		game_over_label.text = p_title;
 		game_over_obj.SetActive(true);
-		Invoke("GoToResult", result_delay);
+		if (!IsInvoking("GoToResult")) {
+			Invoke("GoToResult", result_delay);
+		}
 	}
 
 	/// <summary>
@@ -192,7 +194,7 @@ public class MineGameController : MonoBehaviour {
 		GameOver2();
 		FlexiScoreManager.SP.show_score_board();
 		vp_FPSPlayer.SP.unlock_cursor();
-		if (FmStatSharp.is_dedicated) {
+		if (FmStatSharp.is_dedicated && !IsInvoking("GoToNextRound")) {
 			Invoke("GoToNextRound", next_round_delay);
 		}
 	}

@@ -10,8 +10,6 @@ public class MyHostData
 	public int map_index = -1;
 	public int game_mode;
 	public bool isDedicated;
-	// the name's fourth field: 1 when the room has a password
-	public int has_password;
 	// the server's version: 1 (this one) for a name with the comment, 0 (older) without
 	public int multi_version;
 
@@ -38,9 +36,6 @@ public class MyHostData
 		}
 		if (fields.Length > 2 && int.TryParse(fields[2], out value)) {
 			game_mode = value;
-		}
-		if (fields.Length > 3 && int.TryParse(fields[3], out value)) {
-			has_password = value;
 		}
 	}
 }

@@ -82,6 +82,8 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Host.StopCoroutines(this, c => c.m_MethodName == methodName); }
 
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
+
+        public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
     }
 
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }

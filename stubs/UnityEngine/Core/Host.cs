@@ -354,6 +354,11 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.s_Time + time, rate = rate });
         }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return s_Invokes.Exists(e => e.owner == owner && e.method == method);
+        }
+
         static void TickInvokes()
         {
             foreach (InvokeEntry e in s_Invokes.ToArray())

@@ -21,7 +21,7 @@ namespace UnityEngine
 	}
 
 	// Play starts the clip (nothing plays without a clip). The clips are blank, of unknown length, so
-	// one plays until it is stopped. With playOnAwake (the engine's default) the clip starts when the source wakes:
+	// one plays until it is stopped. A source plays on awake (the engine's default, which no object changes):
 	// the first time it is active and enabled in the scene.
 	public sealed class AudioSource : Behaviour
 	{
@@ -32,7 +32,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 
 		// 0 to 1, as in Unity.
 		public float volume
@@ -59,7 +58,7 @@ namespace UnityEngine
 
 		internal override void EngineAwake()
 		{
-			if (playOnAwake) Play();
+			Play();
 		}
 	}
 }

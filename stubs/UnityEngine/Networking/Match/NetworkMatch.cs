@@ -26,7 +26,8 @@ namespace UnityEngine.Networking.Match
         static readonly string s_Folder = Path.Combine(Path.GetTempPath(), "flexi_rooms");
         static readonly int s_Pid = System.Environment.ProcessId;
 
-        // The match's host listens where this process's NetworkManager does.
+        // The match's host listens where this process's NetworkManager does. A dedicated server listens before it
+        // lists its room; a host lists first and is its room's first player.
         public Coroutine CreateMatch(string matchName, uint matchSize, bool matchAdvertise, string matchPassword, string publicClientAddress,
             string privateClientAddress, int eloScoreForMatch, int requestDomain, DataResponseDelegate<MatchInfo> callback)
         {
@@ -34,7 +35,7 @@ namespace UnityEngine.Networking.Match
             Room room = new Room
             {
                 pid = s_Pid,
-                snapshot = new MatchInfoSnapshot { name = matchName, maxSize = (int)matchSize, isPrivate = !string.IsNullOrEmpty(matchPassword) },
+                snapshot = new MatchInfoSnapshot { name = matchName, maxSize = (int)matchSize, currentSize = NetworkServer.active ? 0 : 1, isPrivate = !string.IsNullOrEmpty(matchPassword) },
                 address = manager.networkAddress,
                 port = manager.networkPort,
                 password = matchPassword ?? ""
