@@ -328,6 +328,7 @@ namespace Example
             for (int i = 0; i < pm.object_prefabs.Length; i++) pm.object_prefabs[i] = Prefab("object_" + i);
             pm.object_prefabs[0].tag = "enemy_spawn";
             pm.object_prefabs[1].tag = "player_spawn";
+            pm.object_prefabs[2] = Prefab("tnt_generator", typeof(flexi_oil_drum_spawn));
             pm.object_prefabs[3] = Prefab("sentry_gun", typeof(BoxCollider), typeof(sentry_gun_cs), typeof(Target));
             pm.object_prefabs[3].tag = "satellite";
             pm.object_prefabs[4] = Prefab("satellite", typeof(MeshRenderer), typeof(BoxCollider), typeof(FlexiSatellite), typeof(Target));

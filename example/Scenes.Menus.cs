@@ -111,7 +111,9 @@ namespace Example
             prefabs.gui_prefabs = new GameObject[14];
             prefabs.gui_prefabs[7] = AsPrefab(Add<FlexiComOnOff>("entry_on_off"));
             prefabs.gui_prefabs[8] = AsPrefab(Add<FlexiComSlider>("entry_slider"));
-            prefabs.gui_prefabs[9] = AsPrefab(Add<FlexiComTextInput>("entry_text_input"));
+            FlexiComTextInput text_input = Blank(Add<FlexiComTextInput>("entry_text_input"));
+            text_input.input_field.onEndEdit.AddListener(text_input.EndEdit);
+            prefabs.gui_prefabs[9] = AsPrefab(text_input);
             prefabs.gui_prefabs[10] = AsPrefab(Add<FlexiComSelect>("entry_select"));
             prefabs.gui_prefabs[11] = AsPrefab(Add<FlexiComTabButton>("tab_button"));
             prefabs.gui_prefabs[12] = AsPrefab(Add<FlexiComLabel>("entry_label"));
@@ -208,6 +210,12 @@ namespace Example
             levels.ingame_level_ui = Blank(Add<FlexiLevelUI>("ingame_level", levels.transform));
             levels.message_level_up = Obj("message_level_up", levels.transform, typeof(hf_auto_inactive));
             levels.message_level_up.SetActive(false);
+        }
+
+        // A text entry's field ends its edit into on_end_edit, as the prefab joins them; a copy's field calls the copy.
+        static void EndEdit(this FlexiComTextInput input, string text)
+        {
+            input.on_end_edit();
         }
 
         // A row or widget prefab: its plain UI fields filled, then kept out of the scene.

@@ -152,25 +152,29 @@ public class FlexiControlPoint : NetworkBehaviour {
 	void manage_control_team_id()
 	{
 		// A team captures only at an end of the range. A held zone turns neutral once progress
-		// crosses zero, and the neutralizing team gets the score.
+		// crosses zero, and the neutralizing team gets the score, added here on the server once.
 		if(control_team_id != 1 && control_progress >= 99.99f)
 		{
 			set_control_team_id(1);
+			FlexiScoreManager.SP.add_team_score(1, 10);
 			RpcGiveControlScore(1, 1);
 		}
 		else if(control_team_id != 2 && control_progress <= -99.99f)
 		{
 			set_control_team_id(2);
+			FlexiScoreManager.SP.add_team_score(2, 10);
 			RpcGiveControlScore(2, 2);
 		}
 		else if(control_team_id == 1 && control_progress < 0f)
 		{
 			set_control_team_id(-1);
+			FlexiScoreManager.SP.add_team_score(2, 10);
 			RpcGiveControlScore(2, -1);
 		}
 		else if(control_team_id == 2 && control_progress > 0f)
 		{
 			set_control_team_id(-1);
+			FlexiScoreManager.SP.add_team_score(1, 10);
 			RpcGiveControlScore(1, -1);
 		}
 	}
@@ -179,11 +183,6 @@ public class FlexiControlPoint : NetworkBehaviour {
 	void RpcGiveControlScore(int p_score_get_team_id, int p_current_control_team_id)
 	{
 		if (HandOff(nameof(RpcGiveControlScore), p_score_get_team_id, p_current_control_team_id)) return;
-		// The RPC also runs on a host, so team score is added only there to count it once.
-		if(FlexiNetworkManager.is_server())
-		{
-			FlexiScoreManager.SP.add_team_score(p_score_get_team_id, 10);
-		}
 		// The message appears only for players on the scoring team who are focused on this point.
 		if(FPSPlayerNodeFm.get_my_team_id() != p_score_get_team_id) return;
 		if(!flexi_game_ui_cs.SP.is_local_player_focus_this_control_point(cp_id)) return;

@@ -1495,12 +1495,6 @@ public class MyWorld
 				Debug.Log ("block v limit");
 				return;
 			}
-			if (!FlexiNetworkManager.is_local_game () && !is_rpc) {
-				// Sent as a negative block type, so the receiver treats it as a placement and
-				// recovers the type with Mathf.Abs.
-				FlexiGameController.SP.send_rpc_damage (-1 * UserPlayer.current_set_block, pos);
-			}
-
 			Vector3 p_pos_under = getCurrentBlockPos (vp_FPSPlayer.SP.transform.position);
 			Vector3 p_pos = getCurrentBlockPos (vp_FPSPlayer.SP.transform.position + new Vector3 (0, 1, 0));
 			Vector3 p_pos_head = getCurrentBlockPos (vp_FPSPlayer.SP.transform.position + new Vector3 (0, 2, 0));
@@ -1535,6 +1529,12 @@ public class MyWorld
 
 			} else if (!flexi_block_util.is_object (target_block2)) {
 				return;
+			}
+
+			if (!FlexiNetworkManager.is_local_game () && !is_rpc) {
+				// Sent as a negative block type, so the receiver treats it as a placement and
+				// recovers the type with Mathf.Abs.
+				FlexiGameController.SP.send_rpc_damage (-1 * UserPlayer.current_set_block, pos);
 			}
 
 			// put on air

@@ -106,7 +106,7 @@ namespace Flexi.Tests
         }
 
         // The in-game menu: the block's item slot is swapped into weapon slot 8, which key 8 picks.
-        static void Hold(int block)
+        internal static void Hold(int block)
         {
             Example.Scenes.Click("UI_zombie/game_ui.goto_edit_mode");
             UserPlayer inv = UserPlayer.local_player;

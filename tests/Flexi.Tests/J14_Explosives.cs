@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,50 @@ namespace Flexi.Tests
                     if (MyWorld.getBlock(x, 2, z) == 0) broken++;
             Assert.True(broken > 0, "the blast broke floor blocks");
             Assert.True(zombie.hp < hp, "the zombie took blast damage");
+        }
+
+        // A TNT generator block placed in the map editor and saved (key Y): when the map is played it grows an oil
+        // drum 8 s later; shot, the drum explodes, and the next one comes 8 s after that.
+        [Fact]
+        public void J14_TntGeneratorGrowsOilDrums()
+        {
+            Example.Scenes.Install();
+            Host.LoadScene("fm_file_menu");
+            Example.Scenes.Click("MenuController.create_new_map_and_play");
+            ToGame();
+            Host.Step(60);
+            Land();
+            J06_Plans.Hold(flexi_block_util.TNT_GENE);
+            ClickDown(new Vector3(24.5f, 2.1f, 24.5f));
+            Assert.Equal(flexi_block_util.TNT_GENE, MyWorld.getBlock(25, 3, 25));
+            Tap(KeyCode.Y);
+
+            Host.LoadScene("fm_file_menu");
+            Host.Step(2);
+            GameObject.Find("contents_map").GetComponentsInChildren<EntryMapEdit>().Single().SendMessage("button_select");
+            Example.Scenes.Click("MenuController.play_current_map");
+            ToGame();
+            Host.Step(450);
+            Assert.Null(GameObject.Find("oil_drum(Clone)"));
+            Host.Step(60);
+            GameObject drum = GameObject.Find("oil_drum(Clone)");
+            Assert.NotNull(drum);
+
+            Tap(KeyCode.Alpha3);
+            Host.PressKey(KeyCode.Mouse0);
+            for (int i = 0; i < 600 && drum != null; i++)
+            {
+                Quaternion aim = Quaternion.LookRotation(drum.transform.position - vp_FPSCamera.SP.transform.position);
+                vp_FPSCamera.SP.SetAngle(aim.eulerAngles.y, aim.eulerAngles.x);
+                Host.Step(1);
+                if (vp_FPSPlayer.SP.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
+            }
+            Host.ReleaseKey(KeyCode.Mouse0);
+            Assert.True(drum == null, "the drum exploded");
+            Host.Step(450);
+            Assert.Null(GameObject.Find("oil_drum(Clone)"));
+            Host.Step(60);
+            Assert.NotNull(GameObject.Find("oil_drum(Clone)"));
         }
     }
 }

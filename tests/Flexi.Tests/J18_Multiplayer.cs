@@ -178,7 +178,8 @@ namespace Flexi.Tests
 
         // Area control on a stage map (-mapi 0, its three CONTROL_POINT blocks) on a dedicated server: this client stands in
         // point B (its moves reach the server through its avatar) until its team captures it; the progress shows on
-        // this client's copy and the capture on the other player's (a process of the start) and the server's counts.
+        // this client's copy and the capture on the other player's (a process of the start) and the server's counts, and
+        // the team's score, once, on the scoreboard.
         [Fact]
         public void J18_ClientCapturesAControlPoint()
         {
@@ -195,6 +196,29 @@ namespace Flexi.Tests
                 string counts = team == 1 ? "refresh_control_point_count A : 1 B : 0" : "refresh_control_point_count A : 0 B : 1";
                 foreach (ConcurrentQueue<string> log in new[] { serverLog, otherLog })
                     Assert.True(WaitFor(() => log.Contains(counts), 20000), "the capture did not show");
+                UnityEngine.UI.Text mine = team == 1 ? ui_team_scores.SP.humans_score : ui_team_scores.SP.zombies_score;
+                Assert.True(WaitFor(() => { Host.Step(1); return mine.text == "10"; }, 20000), "no team score");
+                Host.Step(60);
+                Assert.Equal(10, FlexiScoreManager.SP.all_team_score);
+                // Standing in the point (its block in this player's body cell), a block placed at its feet is refused
+                // and goes to no one; one placed beside the point goes to the others (a plain connection stands for one).
+                ChunkDamageMsg placed = null;
+                NetworkClient other = new NetworkClient();
+                other.RegisterHandler(204, m => placed = placed ?? m.ReadMessage<ChunkDamageMsg>());
+                foreach (short msgType in new short[] { 1, 2, 3, 8 }) other.RegisterHandler(msgType, m => { });
+                other.Connect("127.0.0.1", FlexiMultiPlayerUtil.joinPort);
+                Assert.True(WaitFor(() => { Host.Step(1); return other.isConnected; }, 20000), "no second connection");
+                Tap(KeyCode.Alpha1);
+                int held = (short)UserPlayer.local_player.weapon_slots_num[0];
+                for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
+                GameSceneTest.LookDownAndClick();
+                Assert.Equal(held, (short)UserPlayer.local_player.weapon_slots_num[0]);
+                me.transform.position = cp.transform.position + new Vector3(4f, 0f, 0f);
+                Host.Step(60);
+                GameSceneTest.LookDownAndClick();
+                Assert.True(WaitFor(() => { Host.Step(1); return placed != null; }, 20000), "the block was not sent");
+                Assert.Equal(cp.transform.position.x + 4f, placed.pos.x, 0);
+                other.Shutdown();
             });
         }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Flexi.Tests
@@ -14,6 +15,11 @@ namespace Flexi.Tests
             return GameObject.Find("options_ui").GetComponent<FlexiOptionsUI>().contents_general_grid.GetComponentsInChildren<FlexiComOnOff>().Single(e => e.data_key == "data_sound");
         }
 
+        static InputField NameField()
+        {
+            return GameObject.Find("options_ui").GetComponent<FlexiOptionsUI>().contents_general_grid.GetComponentInChildren<FlexiComTextInput>().input_field;
+        }
+
         [Fact]
         public void J22_BgmOffSavedAndReadBackAfterRestart()
         {
@@ -22,8 +28,13 @@ namespace Flexi.Tests
             bgm.button_pushed();
             Assert.Equal(0, DataController.data_sound);
             Assert.True(FlexiMenuBgmManager.SP.GetComponent<AudioSource>().mute);
+            // a name typed into NAME and ended with Return
+            NameField().ActivateInputField();
+            Host.TypeText("Alice");
+            Host.Step(1);
+            Tap(KeyCode.Return);
 
-            // the player starts the game again: the option comes back from the saved data
+            // the player starts the game again: the options come back from the saved data
             Host.Reset();
             Host.DataRoot = root;
             DataController.data_sound = 1;
@@ -32,6 +43,7 @@ namespace Flexi.Tests
             Assert.Equal("OFF", bgm.text_data.text);
             Assert.Equal(0, DataController.data_sound);
             Assert.True(FlexiMenuBgmManager.SP.GetComponent<AudioSource>().mute);
+            Assert.Equal("Alice", NameField().text);
         }
     }
 }
