@@ -65,6 +65,25 @@ namespace Flexi.Tests
             return true;
         }
 
+        // With the MP5, the player fires at the target held 8 m ahead (a client, whose copies the server moves, stands
+        // 8 m behind it instead), reloading, until done, or false after 30 s.
+        protected static bool ShootAt(Transform target, Func<bool> done)
+        {
+            vp_FPSPlayer me = vp_FPSPlayer.SP;
+            Tap(KeyCode.Alpha3);
+            Host.PressKey(KeyCode.Mouse0);
+            bool ok = WaitFor(() =>
+            {
+                if (FlexiNetworkManager.is_client()) me.transform.position = target.position - me.transform.forward * 8f;
+                else target.position = me.transform.position + me.transform.forward * 8f;
+                Host.Step(1);
+                if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
+                return done();
+            }, 30000);
+            Host.ReleaseKey(KeyCode.Mouse0);
+            return ok;
+        }
+
         // A second process of the start with the given command line and its own data root (root/server); its output
         // lines go to the log.
         protected Process StartServer(ConcurrentQueue<string> log, params string[] args)

@@ -9,8 +9,8 @@ namespace Flexi.Tests
 {
     public class J02_MapFiles : GameSceneTest
     {
-        // The map editor's file menu makes a new map; in the game scene Y saves it with a block set, and the file menu
-        // lists it and opens it again with that block.
+        // The map editor's file menu makes a new map; in the game scene the player places a block (slot 8's, looking
+        // down) and Y saves it, and the file menu lists it and opens it again with that block.
         [Fact]
         public void J02_SaveMapWithKeyYAndLoadItFromFileMenu()
         {
@@ -21,12 +21,13 @@ namespace Flexi.Tests
             Example.Scenes.Click("MenuController.create_new_map_and_play");
             ToGame();
             Assert.True(FmStatSharp.is_edit_mode);
-            MyWorld.setBlock(5, 3, 5, 4);
+            Tap(KeyCode.Alpha8);
+            LookDownAndClick();
             Tap(KeyCode.Y);
             Assert.Equal("File saved.", FlexiDialogManager.SP.yes_dialog.text_message.text);
 
             OpenFromFileMenu("j02.fm");
-            Assert.Equal(4, MyWorld.getBlock(5, 3, 5));
+            Assert.Equal(3, MyWorld.getBlock(25, 3, 25));
             Assert.Equal(flexi_block_util.edit_mode_floor_block, MyWorld.getBlock(6, 2, 5));
         }
 

@@ -6,8 +6,8 @@ namespace Flexi.Tests
 {
     public class J12_Health : GameSceneTest
     {
-        // Hurt, the player walks into the cure zone ahead and is healed there. A zombie next to the player hits it:
-        // health drops by the zombie's attack and the health gauge follows; a hit of more than the health left kills the
+        // A zombie next to the player hits it: health drops by the zombie's attack and the health gauge follows; hurt,
+        // the player walks into the cure zone ahead and is healed there. A hit of more than the health left kills the
         // player, which in a single-player stage is game over (the match result is stored and the title shown).
         [Fact]
         public void J12_DamageAndDeath()
@@ -15,17 +15,6 @@ namespace Flexi.Tests
             StartGame();
             Host.Step(100);
             vp_FPSPlayer player = vp_FPSPlayer.SP;
-            Vector3 start = player.transform.position;
-            player.gameObject.SendMessage("Damage", BulletMes.create_mes(-2, 0, 30f, player.transform.position, -2, player.transform.position));
-            Host.Step(30);
-            Assert.Equal(70f, (float)player.m_Health);
-            Host.PressKey(KeyCode.W);
-            Host.Step(15);
-            Host.ReleaseKey(KeyCode.W);
-            Host.Step(60);
-            Assert.True(player.m_Health > 70f);
-
-            player.transform.position = start;
             Ready();
             FlexiObjectSpawn.SP.spawn_zombie(0, 1, player.transform.position + new Vector3(1.2f, 0f, 0f));
             float before = player.m_Health;
@@ -35,6 +24,11 @@ namespace Flexi.Tests
             Assert.True(health < before, "the zombie hit the player");
             Image gauge = GameObject.Find("ugui_player_health").GetComponent<hf_player_health>().health_gauge;
             Assert.Equal(health / 100f, gauge.fillAmount, 3);
+            Host.PressKey(KeyCode.W);
+            Host.Step(8);
+            Host.ReleaseKey(KeyCode.W);
+            Host.Step(60);
+            Assert.True(player.m_Health > health);
 
             player.gameObject.SendMessage("Damage", BulletMes.create_mes(-2, 0, 500f, player.transform.position, -2, player.transform.position));
             Host.Step(1);

@@ -22,19 +22,8 @@ namespace Flexi.Tests
 
             // the zombie stands in front of the player, who shoots it with the MP5
             Transform player = vp_FPSPlayer.SP.transform;
-            zombie.transform.position = player.position + player.forward * 4f;
-            Tap(KeyCode.Alpha3);
-            Host.PressKey(KeyCode.Mouse0);
-            for (int i = 0; i < 600 && zombie.hp > 0f; i++)
-            {
-                zombie.transform.position = player.position + player.forward * 4f;
-                Host.Step(1);
-                if (vp_FPSPlayer.SP.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
-            }
-            Host.ReleaseKey(KeyCode.Mouse0);
+            Assert.True(ShootAt(zombie.transform, () => zombie.hp <= 0f));
             Host.Step(2);
-
-            Assert.True(zombie.hp <= 0f);
             Assert.Equal("dead_player", zombie.gameObject.tag);
             Assert.Equal(1, (int)FPSPlayerNodeFm.get_local_entry().zombie_kills);
 

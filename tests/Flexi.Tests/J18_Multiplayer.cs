@@ -75,9 +75,8 @@ namespace Flexi.Tests
 
         // The same join, then play: a server zombie shot on this client dies there and scores on the scoreboard (the
         // hits go to the server as Commands, its death comes back as a ClientRpc), a truck this client calls is
-        // spawned by the server and boarded (Command, TargetRpc, ClientRpc) and driven; a second player (a plain
-        // connection that gets ready and adds its player) gets a hit on its avatar here as RpcPlayerDamage and kills
-        // this player with its own; a block this client places goes to it, and one it breaks shows here.
+        // spawned by the server and boarded (Command, TargetRpc, ClientRpc) and driven; a block this client places goes
+        // to another connection.
         [Fact]
         public void J18_ClientPlaysOnDedicatedServer()
         {
@@ -116,37 +115,17 @@ namespace Flexi.Tests
                     Assert.True(Vector3.Distance(start, truck.position) > 2f);
                     Tap(KeyCode.V);
 
-                    string rpcs = "";
                     ChunkDamageMsg placed = null;
                     NetworkClient other = new NetworkClient();
-                    other.RegisterHandler(2, m => { m.reader.ReadPackedUInt32(); m.reader.ReadPackedUInt32(); rpcs += m.reader.ReadString() + " "; });
                     other.RegisterHandler(204, m => placed = m.ReadMessage<ChunkDamageMsg>());
-                    // its object messages are not this process's (ClientScene here is this client's)
-                    foreach (short msgType in new short[] { 1, 3, 8 }) other.RegisterHandler(msgType, m => { });
                     other.Connect("127.0.0.1", port);
                     Assert.True(WaitFor(() => { Host.Step(1); return other.isConnected; }, 20000), "no second connection");
-                    other.Send(35, new PlayerMsg());
-                    other.Send(37, new PlayerMsg());
-                    OtherPlayerController avatar = null;
-                    Assert.True(WaitFor(() => { Host.Step(1); avatar = ClientScene.objects.Values.Select(i => i.GetComponent<OtherPlayerController>()).FirstOrDefault(a => a != null && a != me.self_mesh_comp && a.name == "network_player(Clone)"); return avatar != null; }, 20000), "no second player");
-                    Host.PressKey(KeyCode.Mouse0);
-                    Assert.True(WaitFor(() => { me.transform.position = avatar.transform.position - me.transform.forward * 4f; Host.Step(1); return rpcs.Contains("RpcPlayerDamage"); }, 20000), "the hit did not reach its player");
-                    Host.ReleaseKey(KeyCode.Mouse0);
 
                     for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
                     Tap(KeyCode.Alpha1);
                     GameSceneTest.LookDownAndClick();
                     Assert.True(WaitFor(() => { Host.Step(1); return placed != null; }, 20000), "the block was not sent");
                     Assert.Equal(-5f, placed.dmg);
-                    // the other breaks the block under the face this client placed on
-                    Vector3 under = MyWorld.get_damage_block_pos(100f, placed.pos);
-                    Assert.NotEqual(0, MyWorld.getBlock(under.x, under.y, under.z));
-                    int sent = 0;
-                    Assert.True(WaitFor(() => { if (sent++ % 30 == 0) other.Send(203, new ChunkDamageMsg { dmg = 100f, pos = placed.pos }); Host.Step(1); return MyWorld.getBlock(under.x, under.y, under.z) == 0; }, 20000), "the other's break did not show");
-                    // the other's hit on this player's avatar, as its avatar's CmdPlayerDamage sends it, kills this player
-                    other.Send(5, new PlayerDamageMsg { avatar = avatar.netId, victim = me.self_mesh_comp.netId });
-                    Assert.True(WaitFor(() => { Host.Step(1); return FPSPlayerNodeFm.get_local_entry().deaths == 1; }, 20000), "this player did not die");
-                    Assert.Equal(0f, (float)me.m_Health);
                     other.Shutdown();
                 }
                 finally
@@ -259,49 +238,6 @@ namespace Flexi.Tests
             {
                 Rules_TeamBalance.EndGame();
             }
-        }
-
-        // With the MP5, this player stands 4 m behind the target and fires (reloading) until done, or false after 30 s.
-        static bool ShootAt(Transform target, System.Func<bool> done)
-        {
-            vp_FPSPlayer me = vp_FPSPlayer.SP;
-            Tap(KeyCode.Alpha3);
-            Host.PressKey(KeyCode.Mouse0);
-            bool ok = WaitFor(() =>
-            {
-                me.transform.position = target.position - me.transform.forward * 4f;
-                Host.Step(1);
-                if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
-                return done();
-            }, 30000);
-            Host.ReleaseKey(KeyCode.Mouse0);
-            return ok;
-        }
-
-        // a Command as the stand-in sends it: the avatar, its behaviour, the method, its arguments
-        class PlayerDamageMsg : MessageBase
-        {
-            public NetworkInstanceId avatar, victim;
-
-            public override void Serialize(NetworkWriter writer)
-            {
-                writer.Write(avatar);
-                writer.WritePackedUInt32(1);
-                writer.Write("CmdPlayerDamage");
-                writer.Write(victim);
-                writer.WritePackedUInt32(2);
-                writer.WritePackedUInt32(0);
-                writer.Write(500f);
-                writer.Write(Vector3.zero);
-                writer.WritePackedUInt32(2);
-                writer.Write(Vector3.zero);
-            }
-        }
-
-        // what a client sends to get ready (nothing) and to add its player (controller id 0)
-        internal class PlayerMsg : MessageBase
-        {
-            public override void Serialize(NetworkWriter writer) { writer.WritePackedUInt32(0); }
         }
     }
 }

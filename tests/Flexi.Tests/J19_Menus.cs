@@ -85,22 +85,28 @@ namespace Flexi.Tests
         }
 
         // The first clear of a stage level (the one paid its FIRST CLEAR reward) raises the player's rank by one; a
-        // level cleared again does not. Four first clears bring a new player to rank 5, which opens group 2.
+        // level cleared again does not. Four first clears (levels of group 1 with no airship to down) bring a new
+        // player to rank 5, which opens group 2.
         [Fact]
         public void J19_FirstClearsRaiseRankUntilAreaOpens()
         {
             Example.Scenes.Install();
-            int[] levels = { 1, 1, 10, 19, 28 }, ranks = { 2, 2, 3, 4, 5 };
+            string[] stages = { "GARBAGE", "GARBAGE", "GARBAGE", "TOWN", "AMBUSH" };
+            int[] levels = { 1, 1, 10, 2, 4 }, ranks = { 2, 2, 3, 4, 5 };
             for (int n = 0; n < levels.Length; n++)
             {
-                OpenLocation(1, "base_GARBAGE");
+                OpenLocation(1, "base_" + stages[n]);
                 FlexiMapDescriptionUI.SP.contents_obj.GetComponentsInChildren<EntryStageLevel>().Single(e => e.stage_comp.level == levels[n]).SendMessage("button_select");
                 Example.Scenes.Click("panel_description.goto_stage");
                 for (int i = 0; i < 300 && Application.loadedLevelName != "flexitest"; i++) Host.Step(1);
                 Host.Step(60);
                 Tap(KeyCode.G);
-                // the operation's missions done one after another, as each completes
-                for (int i = 0; i < 50 && !MineGameController.is_game_over; i++) FlexiMissionManager.SP.SendMessage("set_next_mission");
+                // the player shoots the zombies that come until the operation's last mission completes
+                for (int i = 0; i < 3600 && !MineGameController.is_game_over; i++)
+                {
+                    foreach (GameObject zombie in GameObject.FindGameObjectsWithTag("enemy")) ShootAt(zombie.transform, () => zombie.tag != "enemy");
+                    Host.Step(10);
+                }
                 Assert.Equal("MISSION SUCCESS", MineGameController.SP.game_over_label.text);
                 Assert.Equal(ranks[n], FlexiDataManager.get_player_rank());
             }

@@ -20,8 +20,9 @@ namespace Flexi.Tests
             Host.Step(1);
             GameObject zombie = GameObject.FindGameObjectWithTag("enemy");
             int xp = zombie.GetComponent<FlexiCharaController>().level;
-            zombie.SendMessage("Damage", BulletMes.create_mes(FlexiNetworkManager.get_default_owner(), mp5.icon_id, 1e9f, zombie.transform.position, -1, player.transform.position));
-            player.gameObject.SendMessage("Damage", BulletMes.create_mes(-2, 0, 500f, player.transform.position, -2, player.transform.position));
+            Assert.True(ShootAt(zombie.transform, () => zombie.tag == "dead_player"), "the zombie did not die");
+            // the zombies that come kill the idle player
+            for (int i = 0; i < 20000 && !MineGameController.is_game_over; i++) Host.Step(1);
             Host.Step(200);
             Assert.True(FlexiScoreManager.SP.score_root_obj.activeSelf);
 

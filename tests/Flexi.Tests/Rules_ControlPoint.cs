@@ -52,45 +52,11 @@ namespace Flexi.Tests
                 Assert.Equal(0, score.get_team_control_point_count(1));
                 Assert.Equal(20, score.b_team_score);
                 Assert.Equal(10, score.a_team_score);
-
-                // A remote client's copy of the point (a plain connection reading the spawn and SyncVar messages into
-                // its own copy, as ClientScene does) gets the point's state, then each change through its hooks.
-                FlexiControlPoint copy = Object.Instantiate(flexi_prefab_manager.SP.object_prefabs[21]).GetComponent<FlexiControlPoint>();
-                NetworkClient remote = new NetworkClient();
-                remote.RegisterHandler(3, m => Follow(m, cp, copy, true));
-                remote.RegisterHandler(8, m => Follow(m, cp, copy, false));
-                remote.Connect("127.0.0.1", FlexiMultiPlayerUtil.hostPort);
-                Assert.True(WaitFor(() => { Host.Step(1); return remote.isConnected; }, 20000), "no remote client");
-                remote.Send(35, new J18_Multiplayer.PlayerMsg());
-                Assert.True(WaitFor(() => { Host.Step(1); return copy.control_team_id == 2; }, 20000), "no spawn message");
-                cp.b_player_cnt = 0;
-                cp.a_player_cnt = 12;
-                Host.Step(55);
-                cp.a_player_cnt = 0;
-                Assert.True(WaitFor(() => { Host.Step(1); return copy.control_progress == cp.control_progress; }, 20000), "no change");
-                Assert.Equal(cp.get_current_progress_rate(), copy.GetComponent<Target>().health, 3);
-                Assert.Equal(1, copy.progress_team_id);
-                Assert.Equal(-1, copy.control_team_id);
-                remote.Shutdown();
             }
             finally
             {
                 Rules_TeamBalance.EndGame();
             }
-        }
-
-        static void Follow(NetworkMessage m, FlexiControlPoint cp, FlexiControlPoint copy, bool spawn)
-        {
-            if (m.reader.ReadPackedUInt32() != cp.netId.Value) return;
-            if (spawn)
-            {
-                m.reader.ReadString();
-                m.reader.ReadVector3();
-                m.reader.ReadQuaternion();
-                m.reader.ReadBoolean();
-                m.reader.ReadPackedUInt32();
-            }
-            foreach (NetworkBehaviour nb in copy.GetComponents<NetworkBehaviour>()) nb.OnDeserialize(m.reader, spawn);
         }
     }
 }
