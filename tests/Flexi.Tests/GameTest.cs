@@ -66,22 +66,23 @@ namespace Flexi.Tests
         }
 
         // With the MP5, the player fires at the target held 8 m ahead (a client, whose copies the server moves, stands
-        // 8 m behind it instead), reloading, until done, or false after 30 s.
+        // 8 m behind it instead and gives the server time), reloading, until done, or false after 6000 frames.
         protected static bool ShootAt(Transform target, Func<bool> done)
         {
             vp_FPSPlayer me = vp_FPSPlayer.SP;
             Tap(KeyCode.Alpha3);
             Host.PressKey(KeyCode.Mouse0);
-            bool ok = WaitFor(() =>
+            for (int i = 0; i < 6000 && !done(); i++)
             {
-                if (FlexiNetworkManager.is_client()) me.transform.position = target.position - me.transform.forward * 8f;
+                bool client = FlexiNetworkManager.is_client();
+                if (client) me.transform.position = target.position - me.transform.forward * 8f;
                 else target.position = me.transform.position + me.transform.forward * 8f;
                 Host.Step(1);
                 if (me.CurrentShooter.AmmoCount == 0) Tap(KeyCode.R);
-                return done();
-            }, 30000);
+                if (client) Thread.Sleep(5);
+            }
             Host.ReleaseKey(KeyCode.Mouse0);
-            return ok;
+            return done();
         }
 
         // A second process of the start with the given command line and its own data root (root/server); its output
