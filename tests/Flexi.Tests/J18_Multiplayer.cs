@@ -184,7 +184,6 @@ namespace Flexi.Tests
                 ChunkDamageMsg placed = null;
                 NetworkClient other = new NetworkClient();
                 other.RegisterHandler(204, m => placed = placed ?? m.ReadMessage<ChunkDamageMsg>());
-                foreach (short msgType in new short[] { 1, 2, 3, 8 }) other.RegisterHandler(msgType, m => { });
                 other.Connect("127.0.0.1", FlexiMultiPlayerUtil.joinPort);
                 Assert.True(WaitFor(() => { Host.Step(1); return other.isConnected; }, 20000), "no second connection");
                 Tap(KeyCode.Alpha1);
