@@ -281,10 +281,10 @@ public class FlexiGameController : MonoBehaviour {
 		chunk_damage_info.pos = msg.pos;
 		
 		for (int sc_i = 0; sc_i < NetworkServer.connections.Count; sc_i++) {
-			if (sc_i > 0 && NetworkServer.connections [sc_i] != null && 
+			if (NetworkServer.connections [sc_i] != null && 
 			    NetworkServer.connections [sc_i].connectionId != netMsg.conn.connectionId) {
 				NetworkServer.connections [sc_i].Send (204, chunk_damage_info);
-			} else if (sc_i == 0) {
+			} else if (NetworkServer.connections [sc_i] == null) {
 				MyWorld.chunk_damage(chunk_damage_info.dmg, chunk_damage_info.pos, true);
 			}
 		}

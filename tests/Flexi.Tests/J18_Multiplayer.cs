@@ -240,6 +240,47 @@ namespace Flexi.Tests
             }
         }
 
+        // This process hosts from multiplayer_menu as Nora; a process of the start types its name (Owen), joins the room
+        // from the list and chats. The host lists Owen on team 1 (COOP) and on its scoreboard, says Owen joined, and
+        // shows Owen's chat line.
+        [Fact]
+        public void J18_ClientJoinsAHost()
+        {
+            ConcurrentQueue<string> log = new ConcurrentQueue<string>();
+            FlexiDataManager.write_data("PlayerName", "Nora");
+            Rules_TeamBalance.HostGame(FlexiGameMode.GAME_MODE_PVE);
+            using (Process joiner = StartServer(log, "menu_player_name", "--click", "ugui_user_name_input.ActivateInputField", "--type", "Owen",
+                "--click", "name_controller.set_name_and_go_next", "--frames", "60", "--click", "menu_controller.goto_multiplayer_menu", "--frames", "30",
+                "--click", "MenuController/server_list/#0.button_select", "--click", "MenuController.button_join", "--frames", "300",
+                "--press", "B", "--frames", "2", "--type", "hello", "--press", "Return", "--frames", "100000"))
+            {
+                try
+                {
+                    string[] chat = null;
+                    Assert.True(WaitFor(() =>
+                    {
+                        Host.Step(1);
+                        chat = FlexiChatManager.SP.GetComponent<FlexiTextLogs>().text_logs.Select(l => l.text_comp.text).ToArray();
+                        return chat.Contains("<color=lime>Owen</color> : hello");
+                    }, 60000), "no chat line from the joiner");
+                    Assert.Contains("<color=lime>Owen</color> joined the game", chat);
+                    FPSPlayerNodeFm owen = FPSPlayerNodeFm.playerList.Single(p => p.networkPlayer != FlexiNetworkManager.get_default_owner());
+                    Assert.Equal("Owen", owen.playerName);
+                    Assert.Equal(1, owen.team_id);
+                    Host.PressKey(KeyCode.Tab);
+                    Host.Step(1);
+                    Assert.Contains(FlexiScoreManager.SP.score_root_obj.GetComponentsInChildren<EntryResultOverview>(), r => r.name_obj.text == "Owen");
+                    Host.ReleaseKey(KeyCode.Tab);
+                }
+                finally
+                {
+                    if (!joiner.HasExited) joiner.Kill(true);
+                    joiner.WaitForExit(5000);
+                    Rules_TeamBalance.EndGame();
+                }
+            }
+        }
+
         // On a host a client's block change (sent as 203) shows in the host's own world too.
         [Fact]
         public void BlockRelay_HostAppliesAClientsPlacement()

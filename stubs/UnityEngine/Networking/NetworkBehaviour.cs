@@ -151,7 +151,7 @@ namespace UnityEngine.Networking
                 return true;
             }
             NetworkServer.SendToRemoteReady(MsgType.Rpc, Pack(method, m, args, 0));
-            return NetworkServer.connections[0] == null;
+            return NetworkServer.s_LocalConnection == null;
         }
 
         // netId, the behaviour's index on its object, the method's name, then the arguments from the first one sent.

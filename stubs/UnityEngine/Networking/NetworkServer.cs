@@ -12,13 +12,15 @@ namespace UnityEngine.Networking
     {
         static bool s_Active;
         static TcpListener s_Listener;
-        // Index = connectionId; slot 0 is the host's local client (null without one); empty slots stay null.
+        // Index = connectionId of a remote client; slot 0 stays null (the server's own seat); empty slots stay null.
         static readonly List<NetworkConnection> s_Connections = new List<NetworkConnection>();
         static readonly ReadOnlyCollection<NetworkConnection> s_ConnectionsView = s_Connections.AsReadOnly();
         static readonly Dictionary<short, NetworkMessageDelegate> s_Handlers = new Dictionary<short, NetworkMessageDelegate>();
         static readonly Dictionary<NetworkInstanceId, NetworkIdentity> s_Objects = new Dictionary<NetworkInstanceId, NetworkIdentity>();
         static uint s_NextNetId = 1;
         internal static int s_MaxConnections = 16;
+        // The host's local client's link, connection 0; kept out of `connections`.
+        internal static NetworkConnection s_LocalConnection;
 
         public static bool active { get { return s_Active; } }
         public static ReadOnlyCollection<NetworkConnection> connections { get { return s_ConnectionsView; } }
@@ -71,7 +73,7 @@ namespace UnityEngine.Networking
                 if (conn.m_Peer != null)
                 {
                     conn.connectionId = 0;
-                    s_Connections[0] = conn;
+                    s_LocalConnection = conn;
                 }
                 else
                 {
@@ -93,6 +95,7 @@ namespace UnityEngine.Networking
             if (msgType == MsgType.Disconnect)
             {
                 conn.Close();
+                if (conn == s_LocalConnection) s_LocalConnection = null;
                 if (conn.connectionId >= 0 && conn.connectionId < s_Connections.Count && s_Connections[conn.connectionId] == conn)
                     s_Connections[conn.connectionId] = null;
             }
@@ -104,16 +107,17 @@ namespace UnityEngine.Networking
         {
             byte[] data = Serialize(msg);
             bool result = true;
-            foreach (NetworkConnection conn in s_Connections.ToArray())
-                if (conn != null) result &= conn.SendBytes(msgType, data);
+            foreach (NetworkConnection conn in AllConnections())
+                result &= conn.SendBytes(msgType, data);
             return result;
         }
 
         public static void SendToClient(int connectionId, short msgType, MessageBase msg)
         {
-            if (connectionId >= 0 && connectionId < s_Connections.Count && s_Connections[connectionId] != null)
+            NetworkConnection conn = FindConnection(connectionId);
+            if (conn != null)
             {
-                s_Connections[connectionId].Send(msgType, msg);
+                conn.Send(msgType, msg);
                 return;
             }
             Debug.LogError("Failed to send message to connection ID '" + connectionId + ", not found in connection list");
@@ -128,7 +132,17 @@ namespace UnityEngine.Networking
 
         internal static NetworkConnection FindConnection(int connectionId)
         {
-            return connectionId >= 0 && connectionId < s_Connections.Count ? s_Connections[connectionId] : null;
+            if (connectionId == 0) return s_LocalConnection;
+            return connectionId > 0 && connectionId < s_Connections.Count ? s_Connections[connectionId] : null;
+        }
+
+        // The host's local link first, then the remote clients.
+        static List<NetworkConnection> AllConnections()
+        {
+            List<NetworkConnection> all = new List<NetworkConnection>(s_Connections);
+            all.Insert(0, s_LocalConnection);
+            all.RemoveAll(c => c == null);
+            return all;
         }
 
         // ---------- spawned objects ----------
@@ -157,8 +171,8 @@ namespace UnityEngine.Networking
             {
                 try { nb.OnStartServer(); } catch (Exception e) { Debug.LogException(e); }
             }
-            foreach (NetworkConnection conn in s_Connections.ToArray())
-                if (conn != null && conn.isReady) ShowObject(conn, identity);
+            foreach (NetworkConnection conn in AllConnections())
+                if (conn.isReady) ShowObject(conn, identity);
             foreach (NetworkBehaviour nb in obj.GetComponents<NetworkBehaviour>())
             {
                 nb.CheckSyncVars();
@@ -278,8 +292,9 @@ namespace UnityEngine.Networking
         public static void Shutdown()
         {
             if (s_Listener != null) { s_Listener.Stop(); s_Listener = null; }
-            foreach (NetworkConnection conn in s_Connections.ToArray()) if (conn != null) conn.Close();
+            foreach (NetworkConnection conn in AllConnections()) conn.Close();
             s_Connections.Clear();
+            s_LocalConnection = null;
             s_Handlers.Clear();
             s_Objects.Clear();
             s_Active = false;
