@@ -221,11 +221,11 @@ namespace UnityEngine.Networking
             SendToRemoteReady(MsgType.ObjectDestroy, writer.ToArray());
         }
 
-        // The host's client shares the server's objects; only remote ready clients get object messages.
+        // The host's client shares the server's objects (its link is not in s_Connections); only remote ready clients get object messages.
         internal static void SendToRemoteReady(short msgType, byte[] data)
         {
             foreach (NetworkConnection conn in s_Connections.ToArray())
-                if (conn != null && conn.isReady && conn.m_Peer == null) conn.SendBytes(msgType, data);
+                if (conn != null && conn.isReady) conn.SendBytes(msgType, data);
         }
 
         public static bool AddPlayerForConnection(NetworkConnection conn, GameObject player, short playerControllerId)
