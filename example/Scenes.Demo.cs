@@ -30,7 +30,7 @@ namespace Example
             Obj("astar", null, typeof(AstarPath), typeof(test_button));
             Obj("particles", null, typeof(ParticleSystem), typeof(uv_particle));
             // the look, rotate and platform helpers that no object of the game's scenes implies: a fixed look, three
-            // spinners (one turns an object that keeps its world rotation), an object removed at its start, a location point
+            // spinners (one turns an object that keeps its world rotation), an object removed at its start on Android, a location point
             Obj("look_direction", null, typeof(flexi_look_direction)).GetComponent<flexi_look_direction>().x_rot = 90f;
             Obj("global_rotation", Obj("turning", null, typeof(FlexiRotateY)).transform, typeof(inv_global_rotation));
             Obj("spinner", null, typeof(rotate_y));

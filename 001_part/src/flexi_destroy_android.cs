@@ -5,8 +5,10 @@ public class flexi_destroy_android : MonoBehaviour {
 	
 	// Use this for initialization
 	public virtual void Start () {
-		// Removes this object as soon as it starts, with no condition.
-		Destroy(this.gameObject);
+		// Removes this object as soon as it starts, on Android only.
+		if (Application.platform == RuntimePlatform.Android) {
+			Destroy(this.gameObject);
+		}
 	}
 	
 	// Update is called once per frame
