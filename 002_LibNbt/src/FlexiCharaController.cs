@@ -920,7 +920,8 @@ public class FlexiCharaController : NetworkBehaviour
 	void update_evade_pos()
 	{
 		// Lowers the block position by one unit to get the destination used for the path request.
-		destination_pos = find_evade_pos() + new Vector3(0, -1, 0);
+		Vector3 _evade_pos = find_evade_pos();
+		destination_pos = _evade_pos == Vector3.zero ? Vector3.zero : _evade_pos + new Vector3(0, -1, 0);
 	}
 
 	void manage_evade()
