@@ -1,10 +1,14 @@
 using UnityEngine;
+using System.Collections.Generic;
 using System.Net.Sockets;
 using UnityEngine.Networking;
 
 public class FlexiControlPoint : NetworkBehaviour {
 
 	Target target_comp;
+
+	// The players counted in by OnTriggerEnter; only they are counted out again.
+	HashSet<Collider> counted_players = new HashSet<Collider>();
 
 	[SyncVar(hook="set_cp_id")]
 	int cp_id;
@@ -234,6 +238,7 @@ public class FlexiControlPoint : NetworkBehaviour {
 				// Player counts exist only on the server. Clients show the progress but never
 				// compute it.
 				add_team_player(player_coll.self_mesh_comp.get_player_team_id());
+				counted_players.Add(other);
 			}
 			return;
 		}
@@ -245,6 +250,7 @@ public class FlexiControlPoint : NetworkBehaviour {
 		{
 			//	add number
 			add_team_player(other_player.get_player_team_id());
+			counted_players.Add(other);
 			return;
 		}
 	}
@@ -259,7 +265,7 @@ public class FlexiControlPoint : NetworkBehaviour {
 			flexi_game_ui_cs.SP.hide_control_progress_message();
 			//remove number
 			//clientは計算しないので、serverのみで
-			if(FlexiNetworkManager.is_server())
+			if(FlexiNetworkManager.is_server() && counted_players.Remove(other))
 			{
 				remove_team_player(player_coll.self_mesh_comp.get_player_team_id());
 			}
@@ -269,7 +275,7 @@ public class FlexiControlPoint : NetworkBehaviour {
 		if(FlexiNetworkManager.is_client())return;// clientの場合は、他人の処理は行わない
 		//他プレイヤー
 		OtherPlayerController other_player = other.gameObject.GetComponent<OtherPlayerController>();
-		if(other_player != null)
+		if(other_player != null && counted_players.Remove(other))
 		{
 			//remove number
 			remove_team_player(other_player.get_player_team_id());
