@@ -9,6 +9,8 @@ public class FlexiDamageDetector : MonoBehaviour {
 
     private GameObject parent_obj;
 
+    private bool forwarding;
+
     // ********** **********
 
     void Awake(){
@@ -39,7 +41,15 @@ public class FlexiDamageDetector : MonoBehaviour {
 
         // SendMessage reaches every Damage method on the target's components and logs an error if
         // none exists.
-        this.parent_obj.SendMessage("Damage", p_mes);
+        if(this.forwarding){
+            return;
+        }
+        this.forwarding = true;
+        try{
+            this.parent_obj.SendMessage("Damage", p_mes);
+        }finally{
+            this.forwarding = false;
+        }
 
     }
 
