@@ -284,10 +284,9 @@ public class FlexiGameController : MonoBehaviour {
 			if (NetworkServer.connections [sc_i] != null && 
 			    NetworkServer.connections [sc_i].connectionId != netMsg.conn.connectionId) {
 				NetworkServer.connections [sc_i].Send (204, chunk_damage_info);
-			} else if (NetworkServer.connections [sc_i] == null) {
-				MyWorld.chunk_damage(chunk_damage_info.dmg, chunk_damage_info.pos, true);
 			}
 		}
+		MyWorld.chunk_damage(chunk_damage_info.dmg, chunk_damage_info.pos, true);
 	}
 
 	public void client_rpc_damage(NetworkMessage netMsg) {
