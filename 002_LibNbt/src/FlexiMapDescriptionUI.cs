@@ -58,7 +58,7 @@ public class FlexiMapDescriptionUI : MonoBehaviour {
 
 			// Falls back to the last listed entry when nothing unlocked was selected.
 			// latest_entry_obj is null if the stage has no levels.
-			if (current_selected_entry == null) {
+			if (current_selected_entry == null && latest_entry_obj != null) {
 				latest_entry_obj.SendMessage ("button_select");
 			}
 		}
