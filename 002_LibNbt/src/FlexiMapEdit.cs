@@ -113,8 +113,8 @@ public class FlexiMapEdit : MonoBehaviour {
 	}
 
 	public void toggle_base_map() {
-		// Turning on only shows the selector; the path is set again when the next or previous
-		// button is pressed.
+		// Turning on shows the selector and sets the path to the shown map; the next or previous
+		// button changes it.
 		if (base_map_toggle_text.text == "ON") {
 			// set off mode
 			base_map_toggle_text.text = "OFF";
@@ -124,6 +124,7 @@ public class FlexiMapEdit : MonoBehaviour {
 			// set on mode
 			base_map_toggle_text.text = "ON";
 			base_map_select.SetActive (true);
+			update_base_map_name (current_base_stage_index);
 		}
 	}
 
