@@ -17,6 +17,7 @@ public class FlexiNetworkTransform : NetworkBehaviour
     [SyncVar]
     private Quaternion mostRecentRot;
     private Quaternion prevRot;
+    private int fixedStepCount;
 
 
     void FixedUpdate()
@@ -25,9 +26,9 @@ public class FlexiNetworkTransform : NetworkBehaviour
 
         if (FlexiNetworkManager.is_server())
         {
-            // The host sends only on every third frame, and only when position or rotation
+            // The host sends only on every third physics step, and only when position or rotation
             // changed.
-            if (Time.frameCount % 3 != 0)
+            if (++fixedStepCount % 3 != 0)
             {
                 return;
             }
