@@ -434,7 +434,7 @@ public class FlexiObjectSpawn : MonoBehaviour
     {
         GameObject obj2;
         FlexiExplosive explosive;
-        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[7], p_pos, Quaternion.EulerAngles(-90f, 0f, 0f));
+        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[7], p_pos, Quaternion.Euler(-90f, 0f, 0f));
         explosive = obj2.GetComponent<FlexiExplosive>();
         explosive.base_obj = p_obj;
         if (FlexiNetworkManager.is_server())
@@ -783,6 +783,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         chunk.SetBlockObj(Object.Instantiate<GameObject>(p_prefab, set_pos, Quaternion.identity));
         chunk.allocate_damages();
         reader = new StreamReader(fileName);
+        reader.ReadLine();
         line = reader.ReadLine();
         while (line != null)
         {
@@ -795,7 +796,7 @@ public class FlexiObjectSpawn : MonoBehaviour
             {
                 rotation = 0;
             }
-            chunk.set_chunk_block(int.Parse(pos_parts[0]) + min_x, int.Parse(pos_parts[1]) + min_y + 1, int.Parse(pos_parts[2]) + min_z, FlexiPlanUtil.convert_bk_id(int.Parse(parts[0]) % 10000) + rotation * 10000);
+            chunk.set_chunk_block(int.Parse(pos_parts[0]) - min_x, int.Parse(pos_parts[1]) - min_y + 1, int.Parse(pos_parts[2]) - min_z, FlexiPlanUtil.convert_bk_id(int.Parse(parts[0]) % 10000) + rotation * 10000);
             line = reader.ReadLine();
         }
         reader.Close();

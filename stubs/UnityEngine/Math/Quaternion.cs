@@ -78,12 +78,6 @@ namespace UnityEngine
 
 		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-		// The old call that takes radians.
-		public static Quaternion EulerAngles(float x, float y, float z)
-		{
-			return Euler(x * Mathf.Rad2Deg, y * Mathf.Rad2Deg, z * Mathf.Rad2Deg);
-		}
-
 		// Angles in degrees, each in 0..360.
 		public Vector3 eulerAngles
 		{
