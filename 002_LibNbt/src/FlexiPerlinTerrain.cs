@@ -110,7 +110,7 @@ public static class FlexiPerlinTerrain {
     }
 
     /// <summary>
-    /// Exact colour matching; anything else, including black, counts as grass plain.
+    /// Colour matching to within one 8-bit step; anything else, including black, counts as grass plain.
     /// </summary>
     public static int get_area_type_by_tex (Texture2D p_texture, int p_x, int p_z) {
         Color color = p_texture.GetPixel (p_x, p_z);
@@ -120,16 +120,22 @@ public static class FlexiPerlinTerrain {
         else if (color == Color.white) {
             return FlexiPerlinTerrain.AREA_TYPE_SNOW;
         }
-        else if (color == Color.yellow) {
+        else if (FlexiPerlinTerrain.is_same_color_8bit (color, Color.yellow)) {
             return FlexiPerlinTerrain.AREA_TYPE_SAND;
         }
-        else if (color == Color.gray) {
+        else if (FlexiPerlinTerrain.is_same_color_8bit (color, Color.gray)) {
             return FlexiPerlinTerrain.AREA_TYPE_CITY;
         }
         else if (color == Color.blue) {
             return FlexiPerlinTerrain.AREA_TYPE_ORANGE_STONE;
         }
         return FlexiPerlinTerrain.AREA_TYPE_SOGEN;
+    }
+
+    private static bool is_same_color_8bit (Color p_a, Color p_b) {
+        const float step = 1.0f / 255.0f;
+        return Mathf.Abs (p_a.r - p_b.r) < step && Mathf.Abs (p_a.g - p_b.g) < step
+            && Mathf.Abs (p_a.b - p_b.b) < step && Mathf.Abs (p_a.a - p_b.a) < step;
     }
 
     public static int get_area_surface (TerrainParams p_params, int p_area_type, int p_height, int p_x, int p_z) {
