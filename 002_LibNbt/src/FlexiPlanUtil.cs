@@ -209,10 +209,12 @@ public class FlexiPlanUtil
         // undo snapshot.
         if (!is_gene_terrain)
         {
-            undo_pos = set_pos;
+            Vector3 _p0 = get_plan_block_pos(min_x, min_y + gb_offset, min_z, set_pos, min_x, min_y, min_z, rot_num);
+            Vector3 _p1 = get_plan_block_pos(max_x, max_y + gb_offset, max_z, set_pos, min_x, min_y, min_z, rot_num);
+            undo_pos = Vector3.Min(_p0, _p1) - new Vector3(1, 0, 1);
             undo_exists = true;
-            scan_area_bin((int)set_pos.x, (int)set_pos.y, (int)set_pos.z
-            , (int)set_pos.x + x_size, (int)set_pos.y + y_size, (int)set_pos.z + z_size, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
+            scan_area_bin((int)undo_pos.x, (int)undo_pos.y, (int)undo_pos.z
+            , (int)Mathf.Max(_p0.x, _p1.x) + 1, (int)Mathf.Max(_p0.y, _p1.y), (int)Mathf.Max(_p0.z, _p1.z) + 1, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
         }
 
         // Clears the target volume to block 0, extended upward by up_space. Each rotation covers
@@ -295,6 +297,7 @@ public class FlexiPlanUtil
         //가져온 블럭정보들을 토대로 맵에 블럭생성한다.
         r = new StreamReader(fileName);
         input = r.ReadLine();
+        input = r.ReadLine();
         // Placement index passed to put_plan_blocks, where it spaces out the chunk refresh
         // requests.
         int _i = 0;
@@ -319,7 +322,7 @@ public class FlexiPlanUtil
 
                 _i++;
             }
-            // Unlike the first pass, the first line is parsed here before the next one is read.
+            // As in the first pass, the first line was dropped; each line is parsed here before the next one is read.
             input = r.ReadLine();
         }
         r.Close();
@@ -403,28 +406,28 @@ public class FlexiPlanUtil
             undo_exists = true;
             if (rot_num == 2)
             {
-                undo_pos = set_pos;
-                scan_area_bin((int)set_pos.x, (int)set_pos.y, (int)set_pos.z
-                , (int)set_pos.x + x_size, (int)set_pos.y + y_size, (int)set_pos.z + z_size, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
+                undo_pos = set_pos + new Vector3(0, min_y, 0);
+                scan_area_bin((int)set_pos.x, (int)set_pos.y + min_y, (int)set_pos.z
+                , (int)set_pos.x + x_size, (int)set_pos.y + min_y + y_size, (int)set_pos.z + z_size, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
             }
             else
             if (rot_num == 0)
             {
-                undo_pos = set_pos + new Vector3(-x_size, 0, -z_size);
-                scan_area_bin((int)set_pos.x - x_size, (int)set_pos.y, (int)set_pos.z - z_size
-                , (int)set_pos.x, (int)set_pos.y + y_size, (int)set_pos.z, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
+                undo_pos = set_pos + new Vector3(-x_size, min_y, -z_size);
+                scan_area_bin((int)set_pos.x - x_size, (int)set_pos.y + min_y, (int)set_pos.z - z_size
+                , (int)set_pos.x, (int)set_pos.y + min_y + y_size, (int)set_pos.z, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
             }
             else if (rot_num == 3)
             {
-                undo_pos = set_pos + new Vector3(0, 0, -x_size);
-                scan_area_bin((int)set_pos.x, (int)set_pos.y, (int)set_pos.z - x_size
-                    , (int)set_pos.x + z_size, (int)set_pos.y + y_size, (int)set_pos.z, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
+                undo_pos = set_pos + new Vector3(0, min_y, -x_size);
+                scan_area_bin((int)set_pos.x, (int)set_pos.y + min_y, (int)set_pos.z - x_size
+                    , (int)set_pos.x + z_size, (int)set_pos.y + min_y + y_size, (int)set_pos.z, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
             }
             else if (rot_num == 1)
             {
-                undo_pos = set_pos + new Vector3(-z_size, 0, 0);
-                scan_area_bin((int)set_pos.x - z_size, (int)set_pos.y, (int)set_pos.z
-                , (int)set_pos.x, (int)set_pos.y + y_size, (int)set_pos.z + x_size, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
+                undo_pos = set_pos + new Vector3(-z_size, min_y, 0);
+                scan_area_bin((int)set_pos.x - z_size, (int)set_pos.y + min_y, (int)set_pos.z
+                , (int)set_pos.x, (int)set_pos.y + min_y + y_size, (int)set_pos.z + x_size, FlexiDataManager.get_file_name("_fpl/_undo.fpl"));
             }
         }
 
@@ -979,6 +982,14 @@ public class FlexiPlanUtil
         }
 
         return false;
+    }
+
+    private static Vector3 get_plan_block_pos(int x, int y, int z, Vector3 set_pos, int min_x, int min_y, int min_z, int rot_num)
+    {
+        if (rot_num == 0) { return new Vector3(-x + set_pos.x + min_x, y + set_pos.y + min_y, -z + set_pos.z + min_z); }
+        if (rot_num == 1) { return new Vector3(-z + set_pos.x + min_x, y + set_pos.y + min_y, x + set_pos.z + min_z); }
+        if (rot_num == 3) { return new Vector3(z + set_pos.x + min_x, y + set_pos.y + min_y, -x + set_pos.z + min_z); }
+        return new Vector3(x + set_pos.x + min_x, y + set_pos.y + min_y, z + set_pos.z + min_z);
     }
 
     public static int convert_bk_id(int id)
