@@ -137,7 +137,7 @@ public class FlexiRocket : NetworkBehaviour {
 
     void OnCollisionEnter(Collision collision){
         if( (type == Type.RPG) || (type == Type.GrenadeLauncher)){
-            if (gameObject.tag != "other_shot") {
+            if (gameObject.tag != "other_shot" && !is_dead) {
                 exp_effect ();
                 return;
             }
