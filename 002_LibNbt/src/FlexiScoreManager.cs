@@ -117,8 +117,14 @@ public class FlexiScoreManager : MonoBehaviour
 
     public void titan_killed_by(int np, int p_weapon_id)
     {
-        rpc_killed_by(FlexiNetworkManager.get_default_owner(), np, 3, p_weapon_id);
-        send_killed_by(FlexiNetworkManager.get_default_owner(), np, 3, p_weapon_id);
+        if (!FlexiNetworkManager.is_local_game())
+        {
+            send_killed_by(FlexiNetworkManager.get_default_owner(), np, 3, p_weapon_id);
+        }
+        else
+        {
+            rpc_killed_by(FlexiNetworkManager.get_default_owner(), np, 3, p_weapon_id);
+        }
     }
 
     public void rpc_killed_by(int killed_p, int killer_p, int p_score, int p_weapon_id)
