@@ -436,8 +436,8 @@ public class FlexiSettingController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The live aim handlers use the generic conversions, while the load path uses the
-	/// get_aim_button functions. A preview can therefore differ from the layout applied after a
+	/// The live aim size handler uses the generic size conversion, while the load path uses
+	/// get_aim_button_size. A size preview can therefore differ from the layout applied after a
 	/// reload.
 	/// </summary>
 	public void on_aim_size_change(float input){
@@ -448,14 +448,14 @@ public class FlexiSettingController : MonoBehaviour
 	
 	public void on_aim_vertival_change(float input){
 		MobileMove.aim_button_input_v = input;
-		MobileMove.aim_button_v = get_vertical_pos(input);
+		MobileMove.aim_button_v = get_aim_button_y(input);
 		MobileMove.SP.set_dpad_pos_and_size ();
 		aim_button_comp.refresh ();
 	}
 	
 	public void on_aim_horizontal_change(float input){
 		MobileMove.aim_button_input_h = input;
-		MobileMove.aim_button_h = get_horizontal_pos(input);
+		MobileMove.aim_button_h = get_aim_button_x(input);
 		MobileMove.SP.set_dpad_pos_and_size ();
 		aim_button_comp.refresh ();
 	}
