@@ -37,7 +37,7 @@ public class FlexiSyncTransform : NetworkBehaviour {
 		if (child_player != null) {
 			// The old offset is rotated by the change in rotation since last frame, so that the
 			// rider turns with the target as well as moving with it.
-			child_player.position = this.transform.position + Quaternion.Inverse(pre_rot) * this.transform.rotation * pre_pos;
+			child_player.position = this.transform.position + this.transform.rotation * Quaternion.Inverse(pre_rot) * pre_pos;
 		}
 	}
 	
@@ -63,10 +63,9 @@ public class FlexiSyncTransform : NetworkBehaviour {
 	void set_target_from_net_id()
 	{
 		
-		// Looking up an id that is not yet spawned throws a KeyNotFoundException rather than
-		// returning null.
-		if (ClientScene.objects [target_net_id] != null) {
-			target_transform = ClientScene.objects [target_net_id].gameObject.transform;
+		NetworkIdentity target_identity;
+		if (ClientScene.objects.TryGetValue (target_net_id, out target_identity) && target_identity != null) {
+			target_transform = target_identity.gameObject.transform;
 		} else {
 			Debug.Log("ClientScene.objects[target_net_id] is null");
 		}
