@@ -976,7 +976,7 @@ public class MyWorld
 					continue;
 				}
 				fld = flds [i, j];
-				if (!fld.loaded) {
+				if (fld.loaded) {
 					fld.unload_fld ();
 				}
 			}
@@ -1433,8 +1433,7 @@ public class MyWorld
 
 		int target_index = toIndex((int)target_pos.x - fld.x*CHUNKMAX*CHUNKSZ, (int)target_pos.y, (int)target_pos.z - fld.z*CHUNKMAX*CHUNKSZ
 								, CHUNKMAX*CHUNKSZ);
-		if (target_index > (CHUNKMAX * CHUNKSZ * FLDMAX) * (CHUNKVMAX*CHUNKSZ*FLDMAX) * (
-			CHUNKMAX * CHUNKSZ * FLDMAX) || target_index < 0) {
+		if (target_index >= fld.blocks.Length || target_index < 0) {
             return;
         }
 
@@ -1488,7 +1487,7 @@ public class MyWorld
         // Add Block
     #endregion
     #region "Add Block Zone"
-        if(dmg < 0 && (short)UserPlayer.local_player.weapon_slots_num [UserPlayer.current_cursor_index - 1] > 0){
+        if(dmg < 0 && (is_rpc || (short)UserPlayer.local_player.weapon_slots_num [UserPlayer.current_cursor_index - 1] > 0)){
 			// The top five layers stay empty: with CHUNKVMAX 2 and CHUNKSZ 16, y 27 and above is
 			// refused.
 			if (target_pos.y >= CHUNKVMAX * CHUNKSZ - 5) {
