@@ -91,10 +91,12 @@ public class UserPlayer
         for (int i = 0; i < weapon_slots.Length; i++)
         {
             weapon_slots[i] = 0;
+            weapon_slots_num[i] = 0;
         }
         for (int i = 0; i < item_slots.Length; i++)
         {
             item_slots[i] = 0;
+            item_slots_num[i] = 0;
         }
 
         // Order decides placement: saved weapon positions claim their slots first, then each list
