@@ -77,6 +77,7 @@ public class Target : NetworkBehaviour
         // scan or selection.
         if(Code == TargetCode.Environment)
         {
+            target_hud_time = target_hud_duration;
             set_focus();
             Redraw(-1);
         }
