@@ -145,7 +145,7 @@ public class TargetIndicator : MonoBehaviour
     // Configures the visibility of each visuals and the tint color
     public void Redraw()
     {
-        bool wasVisible = IsVisible;
+        bool wasVisible = WasVisible;
 
         // A name is shown only when TargetName is non-empty. show_always removes the need for
         // focus.
@@ -166,8 +166,8 @@ public class TargetIndicator : MonoBehaviour
         else
             VisibleVisual.SetActiveRecursively(is_focused);
 
-        // wasVisible was read from IsVisible at the top of Redraw, which this method never
-        // changes.
+        // wasVisible was read from WasVisible at the top of Redraw, before it is updated
+        // below.
         if (DiscoveredVisual)
             DiscoveredVisual.SetActiveRecursively(wasVisible || is_focused );
 
