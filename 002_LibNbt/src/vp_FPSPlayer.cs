@@ -1642,6 +1642,7 @@ public class vp_FPSPlayer : MonoBehaviour
 				Camera.SetAngle(this.transform.eulerAngles.y, this.transform.eulerAngles.x);
 				
 				this.transform.localScale = new Vector3(1,1,1);
+				vp_FPSCamera.SP.RotationYawLimit = new Vector2(-360f, 360f);
 				if(p_change_layer){
 				  selected_titan_obj.SendMessage("changer_layers_next_frame", 24);
 				}
