@@ -1110,10 +1110,9 @@ public class FlexiMineController : MonoBehaviour
 		for (int i = 0; i < NetworkServer.connections.Count; i++) {
 			if (NetworkServer.connections [i] != null) {
 				NetworkServer.connections [i].Send (254, pict);
-			} else if (NetworkServer.connections [i] == null) {
-				exec_player_info_changed (pict.connectionId, pict.playerName, pict.pve_level, pict.pvp_level);
 			}
 		}
+		exec_player_info_changed (pict.connectionId, pict.playerName, pict.pve_level, pict.pvp_level);
 	}
 
 	public void client_player_info_changed(NetworkMessage netMsg)
@@ -1155,12 +1154,8 @@ public class FlexiMineController : MonoBehaviour
 				NetworkServer.connections [i].Send (207, tonm);
 			}
 		}
-		for (int i = 0; i < NetworkServer.connections.Count; i++) {
-			if (NetworkServer.connections [i] == null) {
-				TellOurName (msg.playerName, tonm.connectionId);
-				FPSPlayerNodeFm.set_level_info (tonm.connectionId, tonm.pve_level, tonm.pvp_level);
-			}
-		}
+		TellOurName (msg.playerName, tonm.connectionId);
+		FPSPlayerNodeFm.set_level_info (tonm.connectionId, tonm.pve_level, tonm.pvp_level);
 	}
 
 	public void client_tell_our_name(NetworkMessage netMsg)
@@ -1819,10 +1814,9 @@ public class FlexiMineController : MonoBehaviour
 			if (NetworkServer.connections [i] != null &&
 			    NetworkServer.connections [i].connectionId != netMsg.conn.connectionId) {
 				NetworkServer.connections [i].Send (220, _mes);
-			} else if (NetworkServer.connections [i] == null) {
-				rpc_chat_mes (_mes.message, _mes.networkPlayer, _mes.team_id);
 			}
 		}
+		rpc_chat_mes (_mes.message, _mes.networkPlayer, _mes.team_id);
 	}
 
 	public void client_rpc_chat_mes (NetworkMessage netMsg)
