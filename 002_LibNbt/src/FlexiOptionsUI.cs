@@ -194,7 +194,7 @@ public class FlexiOptionsUI : FlexiComUI {
     public void on_aim_vertival_change (float input) {
         // The raw slider value is kept next to the converted position.
         MobileMove.aim_button_input_v = input; // backup
-		MobileMove.aim_button_v = FlexiOptionsUI.get_vertical_pos (input);
+		MobileMove.aim_button_v = FlexiOptionsUI.get_aim_button_y (input);
         if (MobileMove.SP != null) {
             MobileMove.SP.set_dpad_pos_and_size ();
         }
@@ -205,7 +205,7 @@ public class FlexiOptionsUI : FlexiComUI {
 
     public void on_aim_horizontal_change (float input) {
         MobileMove.aim_button_input_h = input; // backup
-		MobileMove.aim_button_h = FlexiOptionsUI.get_horizontal_pos (input);
+		MobileMove.aim_button_h = FlexiOptionsUI.get_aim_button_x (input);
         if (MobileMove.SP != null) {
             MobileMove.SP.set_dpad_pos_and_size ();
         }
