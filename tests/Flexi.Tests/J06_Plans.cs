@@ -63,6 +63,38 @@ namespace Flexi.Tests
             finally { FmStatSharp.is_admin = false; }
         }
 
+        // A text plan that a user put in the plan folder (a header line, then a block a line: id, x,y,z and a second
+        // list) is placed turned like a scanned one, and undo clears all of it.
+        [Fact]
+        public void J06_TextPlanPlacedTurnedAndUndone()
+        {
+            try
+            {
+                StartAdminEdit();
+                File.WriteAllLines(FlexiDataManager.get_file_name("_fpl/hut.plan"), new[] { "<plan>", "45 1,0,0 0,0,0", "20 0,0,1 0,0,0", "45 0,1,1 0,0,0" });
+                Example.Scenes.Click("GameController.disp_file_menu");
+                Host.Step(1);
+                Example.Scenes.Click(Row("hut.plan") + ".button_select");
+                Example.Scenes.Click("GameController.exec_plan_file_select");
+                FmStatSharp.block_mode = 0;
+                Hold(flexi_block_util.PLAN_OBJ);
+                Host.SetAxis("Mouse X", 18f);
+                Host.Step(1);
+                Host.SetAxis("Mouse X", 0f);
+                ClickDown(new Vector3(20.5f, 2.1f, 30.5f));
+                Assert.Equal(flexi_block_util.BRICK, MyWorld.getBlock(21, 3, 30));
+                Assert.Equal(flexi_block_util.GLASS, MyWorld.getBlock(22, 3, 31));
+                Assert.Equal(flexi_block_util.BRICK, MyWorld.getBlock(22, 4, 31));
+
+                Example.Scenes.Click("GameController.execute_undo");
+                Host.Step(3);
+                Assert.Equal(0, MyWorld.getBlock(21, 3, 30));
+                Assert.Equal(0, MyWorld.getBlock(22, 3, 31));
+                Assert.Equal(0, MyWorld.getBlock(22, 4, 31));
+            }
+            finally { FmStatSharp.is_admin = false; }
+        }
+
         // The browser renames a plan file to a valid new name only (letters, digits, _) and deletes it after the
         // dialog's yes; the list is rebuilt each time.
         [Fact]
