@@ -46,5 +46,22 @@ namespace Flexi.Tests
             Assert.False(Directory.Exists(FlexiDataManager.get_file_name("my_map")));
             Assert.True(row == null);
         }
+
+        // Base map ON in the new-map form (the first base stage's map shows) makes the new map from that map: its
+        // three control points are there.
+        [Fact]
+        public void J07_NewMapFromTheShownBaseMap()
+        {
+            Example.Scenes.Install();
+            Host.LoadScene("fm_file_menu");
+            Host.Step(2);
+            Example.Scenes.Click("MenuController.toggle_base_map");
+            GameObject.Find("input_field_new_map").GetComponent<InputField>().text = "from_base";
+            Example.Scenes.Click("MenuController.create_new_map_and_play");
+            ToGame();
+            int points = 0;
+            for (int x = 0; x < 48; x++) for (int y = 0; y < 32; y++) for (int z = 0; z < 48; z++) if (MyWorld.getBlock(x, y, z) % 10000 == flexi_block_util.CONTROL_POINT) points++;
+            Assert.Equal(3, points);
+        }
     }
 }
