@@ -11,13 +11,13 @@ public class AnimationEventTest : MonoBehaviour {
 	public virtual void Start() {
 		AnimationClip _clip = new UnityEngine.AnimationClip();
 		// Eases local x from 0 at t=0 to 10 at t=3, slow at both ends.
-		AnimationCurve _curve = AnimationCurve.EaseInOut((((float)(0))), (((float)(0))), (((float)(3))), (((float)(10))));
+		AnimationCurve _curve = AnimationCurve.EaseInOut(0f, 0f, 3f, 10f);
 		// The empty path targets this object's own Transform, not a child.
 		_clip.SetCurve("", typeof(Transform), "m_LocalPosition.x", _curve);
 		AnimationEvent _event = new UnityEngine.AnimationEvent();
 		// At t=1 the Animation calls the method named in functionName on this object, so the
 		// string must match InstantiateParticle exactly.
-		_event.time = ((float)(1));
+		_event.time = 1f;
 		_event.functionName = "InstantiateParticle";
 		_clip.AddEvent(_event);
 		GetComponent<Animation>().AddClip(_clip, "test");
@@ -37,10 +37,10 @@ public class MaterialAnimation : MonoBehaviour {
 	public MaterialAnimation() {}
 	public virtual void Start() {
 		AnimationClip _clip = new UnityEngine.AnimationClip();
-		_clip.SetCurve("", typeof(Material), "_Color.a", AnimationCurve.EaseInOut((((float)(0))), (((float)(0))), (((float)(1))), (((float)(2)))));
+		_clip.SetCurve("", typeof(Material), "_Color.a", AnimationCurve.EaseInOut(0f, 0f, 1f, 2f));
 		// Texture rotation climbs 0 to 360 over 1.8 s. The Loop post-wrap restarts it from 0 after
 		// 1.8 s.
-		AnimationCurve _curve = AnimationCurve.Linear((((float)(0))), (((float)(0))), (((float)(1.8f))), (((float)(360))));
+		AnimationCurve _curve = AnimationCurve.Linear(0f, 0f, 1.8f, 360f);
 		_curve.postWrapMode = UnityEngine.WrapMode.Loop;
 		_clip.SetCurve("", typeof(Material), "_MainTex.rotation", _curve);
 		GetComponent<Animation>().AddClip(_clip, _clip.name);
@@ -63,15 +63,15 @@ public class ProceduralSkinnedMesh : MonoBehaviour {
 		Mesh mesh = new Mesh();
 		// Create triangles
 		Vector3[] vertices = new Vector3[4];
-		vertices[0] = new Vector3((((float)(-1))), (((float)(0))), (((float)(0))));
-		vertices[1] = new Vector3((((float)(1))), (((float)(0))), (((float)(0))));
-		vertices[2] = new Vector3((((float)(-1))), (((float)(5))), (((float)(0))));
-		vertices[3] = new Vector3((((float)(1))), (((float)(5))), (((float)(0))));
+		vertices[0] = new Vector3(-1f, 0f, 0f);
+		vertices[1] = new Vector3(1f, 0f, 0f);
+		vertices[2] = new Vector3(-1f, 5f, 0f);
+		vertices[3] = new Vector3(1f, 5f, 0f);
 		Vector2[] uv = new Vector2[4];
-		uv[0] = new Vector2((((float)(0))), (((float)(0))));
-		uv[1] = new Vector2((((float)(1))), (((float)(0))));
-		uv[2] = new Vector2((((float)(0))), (((float)(1))));
-		uv[3] = new Vector2((((float)(1))), (((float)(1))));
+		uv[0] = new Vector2(0f, 0f);
+		uv[1] = new Vector2(1f, 0f);
+		uv[2] = new Vector2(0f, 1f);
+		uv[3] = new Vector2(1f, 1f);
 		// Two triangles over the four corners: 0-1-2 and 1-3-2.
 		int[] triangles = new int[6] {0, 1, 2, 1, 3, 2};
 		// Assign them
@@ -84,13 +84,13 @@ public class ProceduralSkinnedMesh : MonoBehaviour {
 		BoneWeight[] weights = new BoneWeight[4];
 		// Bottom corners (0, 1) follow bone 0 "Lower". Top corners (2, 3) follow bone 1 "Upper".
 		weights[0].boneIndex0 = 0;
-		weights[0].weight0 = ((float)(1));
+		weights[0].weight0 = 1f;
 		weights[1].boneIndex0 = 0;
-		weights[1].weight0 = ((float)(1));
+		weights[1].weight0 = 1f;
 		weights[2].boneIndex0 = 1;
-		weights[2].weight0 = ((float)(1));
+		weights[2].weight0 = 1f;
 		weights[3].boneIndex0 = 1;
-		weights[3].weight0 = ((float)(1));
+		weights[3].weight0 = 1f;
 		mesh.boneWeights = weights;
 		// Create two bones
 		Transform[] bones = new Transform[2];
@@ -105,7 +105,7 @@ public class ProceduralSkinnedMesh : MonoBehaviour {
 		bones[1] = new GameObject("Upper").transform;
 		bones[1].parent = transform;
 		bones[1].localRotation = Quaternion.identity;
-		bones[1].localPosition = new Vector3((((float)(0))), (((float)(5))), (((float)(0))));
+		bones[1].localPosition = new Vector3(0f, 5f, 0f);
 		bindPoses[1] = bones[1].worldToLocalMatrix * transform.localToWorldMatrix;
 		// Assign bindposes and bones
 		mesh.bindposes = bindPoses;
@@ -114,7 +114,7 @@ public class ProceduralSkinnedMesh : MonoBehaviour {
 		// Create animation to move the middle
 		AnimationCurve curve = new UnityEngine.AnimationCurve();
 		// Keys 0, 3, 0 at t=0, 1, 2: the Lower bone goes out 3 units along z and back in 2 s.
-		curve.keys = new UnityEngine.Keyframe[] {new UnityEngine.Keyframe((((float)(0))), (((float)(0))), (((float)(0))), (((float)(0)))), new UnityEngine.Keyframe((((float)(1))), (((float)(3))), (((float)(0))), (((float)(0)))), new UnityEngine.Keyframe((((float)(2))), (((float)(0))), (((float)(0))), (((float)(0))))};
+		curve.keys = new UnityEngine.Keyframe[] {new UnityEngine.Keyframe(0f, 0f, 0f, 0f), new UnityEngine.Keyframe(1f, 3f, 0f, 0f), new UnityEngine.Keyframe(2f, 0f, 0f, 0f)};
 		AnimationClip _clip = new UnityEngine.AnimationClip();
 		// The path "Lower" must match the bone GameObject name created above.
 		_clip.SetCurve("Lower", typeof(Transform), "m_LocalPosition.z", curve);
@@ -136,21 +136,19 @@ public class ResponseCurveTest : MonoBehaviour {
 	public AnimationCurve curve;
 	public ResponseCurveTest() {
 		// Default mapping is y = x between 0 and 10.
-		curve = AnimationCurve.Linear((((float)(0))), (((float)(0))), (((float)(10))), (((float)(10))));
+		curve = AnimationCurve.Linear(0f, 0f, 10f, 10f);
 	}
 	public virtual void Update() {
 		{
 			// x follows elapsed time, so the object's path traces the curve like a graph.
-			float tempx227 = (Time.time);
-			Vector3 temppos227 = transform.position;
-			temppos227.x = tempx227;
-			transform.position = temppos227;
+			Vector3 x_pos = transform.position;
+			x_pos.x = Time.time;
+			transform.position = x_pos;
 		}
 		// Past t=10 the value stays at the last key (10).
-		float __value = curve.Evaluate(Time.time);
-		Vector3 __pos = transform.position;
-		__pos.y = __value;
-		transform.position = __pos;
+		Vector3 y_pos = transform.position;
+		y_pos.y = curve.Evaluate(Time.time);
+		transform.position = y_pos;
 	}
 	public virtual void Main() {}
 }

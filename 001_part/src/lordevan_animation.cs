@@ -11,10 +11,10 @@ public class lordevan_animation_test : MonoBehaviour {
 		// 构造一个 AnimatorStateInfo 变量来接收来自 Animator 组件的动画状态信息
 		animator = (Animator)(GetComponent("Animator"));
 		// 把动画第1层的权值设置为1，也就打开了第一层动画，这一层是动作动画，我们把他保留，用于动作控制，想控制什么动作，就在这一层动画制作动作。
-		if (animator.layerCount > ((int)(1))) {
+		if (animator.layerCount > 1) {
 			// Layer 1 exists only when layerCount is above 1. Setting its weight on a single-layer
 			// Animator would use a missing index.
-			animator.SetLayerWeight(1, ((float)(1)));
+			animator.SetLayerWeight(1, 1f);
 		}
 	}
 	public virtual void Update() {
@@ -22,34 +22,34 @@ public class lordevan_animation_test : MonoBehaviour {
 		baseCurrentState = animator.GetCurrentAnimatorStateInfo(0);
 		baseNextState = animator.GetNextAnimatorStateInfo(0);
 		// 如果动画层级大于1，就保存当前动画状态信息
-		if (animator.layerCount > ((int)(1))) {
+		if (animator.layerCount > 1) {
 			// With one layer this is never refreshed and keeps its previous value, so the
 			// OtherMoves checks below stay false.
 			otherMovesCurrentState = animator.GetCurrentAnimatorStateInfo(1);
 		}
 		// 如果按下 w 键，走
 		if (Input.GetKeyDown(KeyCode.W)) {
-			animator.SetFloat("Speed", (((float)(0.5))));
+			animator.SetFloat("Speed", 0.5f);
 		}
 		// 如果按下 S 键，停下
 		if (Input.GetKeyDown(KeyCode.S)) {
-			animator.SetFloat("Speed", (((float)(0))));
+			animator.SetFloat("Speed", 0f);
 		}
 		// 如果按下 f 键，第一段攻击
 		if (Input.GetKeyDown(KeyCode.F)) {
 			// attack_type 0, 1 and 2 pick the combo stage. is_attack is cleared below once an
 			// attack state is reached.
-			animator.SetInteger("attack_type", ((int)(0)));
+			animator.SetInteger("attack_type", 0);
 			animator.SetBool("is_attack", true);
 		}
 		// 如果按下 v 键，第二段攻击
 		if (Input.GetKeyDown(KeyCode.V)) {
-			animator.SetInteger("attack_type", ((int)(1)));
+			animator.SetInteger("attack_type", 1);
 			animator.SetBool("is_attack", true);
 		}
 		// 如果按下 b 键，第三段攻击
 		if (Input.GetKeyDown(KeyCode.B)) {
-			animator.SetInteger("attack_type", ((int)(2)));
+			animator.SetInteger("attack_type", 2);
 			animator.SetBool("is_attack", true);
 		}
 		// 如果按下 g 键，受击
@@ -63,7 +63,7 @@ public class lordevan_animation_test : MonoBehaviour {
 				// 设置 Jump 参数为 true，让动画从当前状态切换到 Jump 动画状态
 				animator.SetBool("Jump", true);
 				// 增加一个向上的力
-				GetComponent<Rigidbody>().AddForce(Vector3.up * (((float)(280))));
+				GetComponent<Rigidbody>().AddForce(Vector3.up * 280f);
 			}
 		}
 		// 如果当前动画是 Jump
@@ -101,8 +101,8 @@ public class lordevan_animation_test_p : MonoBehaviour {
 		// 构造一个 AnimatorStateInfo 变量来接收来自 Animator 组件的动画状态信息
 		animator = (Animator)(GetComponent("Animator"));
 		// 把动画第1层的权值设置为1，也就打开了第一层动画，这一层是动作动画，我们把他保留，用于动作控制，想控制什么动作，就在这一层动画制作动作。
-		if (animator.layerCount > ((int)(1))) {
-			animator.SetLayerWeight(1, ((float)(1)));
+		if (animator.layerCount > 1) {
+			animator.SetLayerWeight(1, 1f);
 		}
 	}
 	public virtual void Update() {
@@ -111,38 +111,38 @@ public class lordevan_animation_test_p : MonoBehaviour {
 		baseCurrentState = animator.GetCurrentAnimatorStateInfo(0);
 		baseNextState = animator.GetNextAnimatorStateInfo(0);
 		// 如果动画层级大于1，就保存当前动画状态信息
-		if (animator.layerCount > ((int)(1))) {
+		if (animator.layerCount > 1) {
 			otherMovesCurrentState = animator.GetCurrentAnimatorStateInfo(1);
 		}
 		// 方向键 
 		if (Input.GetKeyDown(KeyCode.W)) {
 			// direction_type codes: W=1, S=2, A=3, D=4, and 0 means stop. Pressing the opposite
 			// key returns to 0. For example, W while at 2 gives 0; W at any other value gives 1.
-			if (animator.GetInteger("direction_type") == ((int)(2))) {
-				animator.SetInteger("direction_type", ((int)(0)));
+			if (animator.GetInteger("direction_type") == 2) {
+				animator.SetInteger("direction_type", 0);
 			} else {
-				animator.SetInteger("direction_type", ((int)(1)));
+				animator.SetInteger("direction_type", 1);
 			}
 		}
 		if (Input.GetKeyDown(KeyCode.S)) {
-			if (animator.GetInteger("direction_type") == ((int)(1))) {
-				animator.SetInteger("direction_type", ((int)(0)));
+			if (animator.GetInteger("direction_type") == 1) {
+				animator.SetInteger("direction_type", 0);
 			} else {
-				animator.SetInteger("direction_type", ((int)(2)));
+				animator.SetInteger("direction_type", 2);
 			}
 		}
 		if (Input.GetKeyDown(KeyCode.A)) {
-			if (animator.GetInteger("direction_type") == ((int)(4))) {
-				animator.SetInteger("direction_type", ((int)(0)));
+			if (animator.GetInteger("direction_type") == 4) {
+				animator.SetInteger("direction_type", 0);
 			} else {
-				animator.SetInteger("direction_type", ((int)(3)));
+				animator.SetInteger("direction_type", 3);
 			}
 		}
 		if (Input.GetKeyDown(KeyCode.D)) {
-			if (animator.GetInteger("direction_type") == ((int)(3))) {
-				animator.SetInteger("direction_type", ((int)(0)));
+			if (animator.GetInteger("direction_type") == 3) {
+				animator.SetInteger("direction_type", 0);
 			} else {
-				animator.SetInteger("direction_type", ((int)(4)));
+				animator.SetInteger("direction_type", 4);
 			}
 		}
 		// 射击
@@ -166,7 +166,7 @@ public class lordevan_animation_test_p : MonoBehaviour {
 			animator.SetBool("is_attack", true);
 			// Mode 1 stops rib_obj being rotated each frame. It goes back to 0 when melee plays or
 			// piloting is switched off.
-			rib_control_mode = ((int)(1));
+			rib_control_mode = 1;
 		}
 		// 开枪 trigger
 		if (Input.GetKeyDown(KeyCode.V)) {
@@ -185,10 +185,10 @@ public class lordevan_animation_test_p : MonoBehaviour {
 		if (Input.GetKeyDown(KeyCode.P)) {
 			if (animator.GetBool("is_pilot") == is_true_var) {
 				animator.SetBool("is_pilot", false);
-				rib_control_mode = ((int)(0));
+				rib_control_mode = 0;
 			} else {
 				animator.SetBool("is_pilot", true);
-				rib_control_mode = ((int)(1));
+				rib_control_mode = 1;
 			}
 		}
 		// 如果当前动画为 Walk 或者 slow_walk就可以做跳跃操作
@@ -198,7 +198,7 @@ public class lordevan_animation_test_p : MonoBehaviour {
 				// 设置 Jump 参数为 true，让动画从当前状态切换到 Jump 动画状态
 				animator.SetBool("Jump", true);
 				// 增加一个向上的力
-				GetComponent<Rigidbody>().AddForce(Vector3.up * (((float)(280))));
+				GetComponent<Rigidbody>().AddForce(Vector3.up * 280f);
 			}
 		}
 		// 如果当前动画是 Jump
@@ -213,15 +213,15 @@ public class lordevan_animation_test_p : MonoBehaviour {
 		}
 		if (otherMovesCurrentState.IsName("OtherMoves.melee")) {
 			animator.SetBool("is_attack", false);
-			rib_control_mode = ((int)(0));
+			rib_control_mode = 0;
 		}
 		if (otherMovesCurrentState.IsName("OtherMoves.reload")) {
 			animator.SetBool("is_reload", false);
 		}
-		if (rib_control_mode == ((int)(0))) {
+		if (rib_control_mode == 0) {
 			// rib_obj tracks this object's rotation plus a fixed offset. For example, camera_axis
 			// 30 gives an x offset of 150. rib_obj must be assigned.
-			rib_obj.transform.eulerAngles = transform.eulerAngles + new Vector3(180 - camera_axis, (((float)(222))), (((float)(90))));
+			rib_obj.transform.eulerAngles = transform.eulerAngles + new Vector3(180 - camera_axis, 222f, 90f);
 		}
 	}
 	public virtual void Main() {}

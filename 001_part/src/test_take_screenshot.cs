@@ -98,7 +98,7 @@ public class test_take_screenshot : MonoBehaviour {
 		int width = Screen.width;
 		int height = Screen.height;
 		var tex = new UnityEngine.Texture2D(width, height, TextureFormat.ARGB32, false);
-		tex.ReadPixels(new Rect((((float)(0))), (((float)(0))), (((float)(width))), (((float)(height)))), 0, 0);
+		tex.ReadPixels(new Rect(0f, 0f, width, height), 0, 0);
 		tex.Apply();
 		byte[] bytes = tex.EncodeToPNG();
 		UnityEngine.Object.Destroy(tex);
@@ -111,7 +111,7 @@ public class test_take_screenshot : MonoBehaviour {
 		// Reads the whole screen, then rescales to p_width by p_height, so the output size does
 		// not depend on the window size. Apply runs after scaling.
 		var _texture2D = new UnityEngine.Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-		_texture2D.ReadPixels(new Rect((((float)(0))), (((float)(0))), (((float)(Screen.width))), (((float)(Screen.height)))), 0, 0, false);
+		_texture2D.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0, false);
 		TextureScale.Bilinear(_texture2D, p_width, p_height);
 		_texture2D.Apply();
 		var _bytes = _texture2D.EncodeToPNG();
