@@ -41,24 +41,24 @@ public class FlexiObjectSpawn : MonoBehaviour
         SP = this;
         if (!FlexiNetworkManager.is_local_game())
         {
-            NetworkServer.RegisterHandler(0xc9, new NetworkMessageDelegate(this.request_chunk));
-            NetworkServer.RegisterHandler(0xdf, new NetworkMessageDelegate(this.command_put_sentry_gun));
-            NetworkServer.RegisterHandler(0xe1, new NetworkMessageDelegate(this.command_rpc_rocket));
-            NetworkServer.RegisterHandler(0xeb, new NetworkMessageDelegate(this.command_spawn_titan));
-            NetworkServer.RegisterHandler(0xdd, new NetworkMessageDelegate(this.command_draw_bullet_line));
-            NetworkServer.RegisterHandler(0xe9, new NetworkMessageDelegate(this.command_common_effect));
-            NetworkServer.RegisterHandler(0xec, new NetworkMessageDelegate(this.send_reply_block_obj));
-            NetworkServer.RegisterHandler(0xee, new NetworkMessageDelegate(this.command_change_block_obj));
-            NetworkServer.RegisterHandler(0xf4, new NetworkMessageDelegate(this.command_block_vehicle_damage));
-            NetworkServer.RegisterHandler(0xf5, new NetworkMessageDelegate(this.command_map_sync_completed));
+            NetworkServer.RegisterHandler(201, new NetworkMessageDelegate(this.request_chunk));
+            NetworkServer.RegisterHandler(223, new NetworkMessageDelegate(this.command_put_sentry_gun));
+            NetworkServer.RegisterHandler(225, new NetworkMessageDelegate(this.command_rpc_rocket));
+            NetworkServer.RegisterHandler(235, new NetworkMessageDelegate(this.command_spawn_titan));
+            NetworkServer.RegisterHandler(221, new NetworkMessageDelegate(this.command_draw_bullet_line));
+            NetworkServer.RegisterHandler(233, new NetworkMessageDelegate(this.command_common_effect));
+            NetworkServer.RegisterHandler(236, new NetworkMessageDelegate(this.send_reply_block_obj));
+            NetworkServer.RegisterHandler(238, new NetworkMessageDelegate(this.command_change_block_obj));
+            NetworkServer.RegisterHandler(244, new NetworkMessageDelegate(this.command_block_vehicle_damage));
+            NetworkServer.RegisterHandler(245, new NetworkMessageDelegate(this.command_map_sync_completed));
             if (FlexiNetworkManager.is_client())
             {
                 FlexiNetworkManager.SP.client.RegisterHandler(200, new NetworkMessageDelegate(this.set_map_basic_info));
-                FlexiNetworkManager.SP.client.RegisterHandler(0xca, new NetworkMessageDelegate(this.reply_chunk3));
-                FlexiNetworkManager.SP.client.RegisterHandler(0xde, new NetworkMessageDelegate(this.client_draw_bullet_line));
-                FlexiNetworkManager.SP.client.RegisterHandler(0xea, new NetworkMessageDelegate(this.client_common_effect));
-                FlexiNetworkManager.SP.client.RegisterHandler(0xed, new NetworkMessageDelegate(this.reply_block_obj));
-                FlexiNetworkManager.SP.client.RegisterHandler(0xef, new NetworkMessageDelegate(this.client_block_change));
+                FlexiNetworkManager.SP.client.RegisterHandler(202, new NetworkMessageDelegate(this.reply_chunk3));
+                FlexiNetworkManager.SP.client.RegisterHandler(222, new NetworkMessageDelegate(this.client_draw_bullet_line));
+                FlexiNetworkManager.SP.client.RegisterHandler(234, new NetworkMessageDelegate(this.client_common_effect));
+                FlexiNetworkManager.SP.client.RegisterHandler(237, new NetworkMessageDelegate(this.reply_block_obj));
+                FlexiNetworkManager.SP.client.RegisterHandler(239, new NetworkMessageDelegate(this.client_block_change));
             }
             return;
         }
@@ -133,18 +133,18 @@ public class FlexiObjectSpawn : MonoBehaviour
     public void command_change_block_obj(NetworkMessage netMsg)
     {
         FlexiRemoteMsg.ChangeBlockObjMsg msg;
-        FlexiRemoteMsg.ChangeBlockObjMsg msg2;
+        FlexiRemoteMsg.ChangeBlockObjMsg relay_msg;
         msg = netMsg.ReadMessage<FlexiRemoteMsg.ChangeBlockObjMsg>();
-        msg2 = new FlexiRemoteMsg.ChangeBlockObjMsg();
-        msg2.block = msg.block;
-        msg2.pos = msg.pos;
-        msg2.netId = msg.netId;
+        relay_msg = new FlexiRemoteMsg.ChangeBlockObjMsg();
+        relay_msg.block = msg.block;
+        relay_msg.pos = msg.pos;
+        relay_msg.netId = msg.netId;
         for (int i = 0; i < NetworkServer.connections.Count; i++)
         {
             NetworkConnection conn = NetworkServer.connections[i];
             if (conn != null && conn.connectionId != netMsg.conn.connectionId)
             {
-                conn.Send(0xef, msg2);
+                conn.Send(239, relay_msg);
             }
             else if (conn == null)
             {
@@ -156,18 +156,18 @@ public class FlexiObjectSpawn : MonoBehaviour
     private void command_common_effect(NetworkMessage netMsg)
     {
         FlexiRemoteMsg.CommonEffectMsg msg;
-        FlexiRemoteMsg.CommonEffectMsg msg2;
+        FlexiRemoteMsg.CommonEffectMsg relay_msg;
         msg = netMsg.ReadMessage<FlexiRemoteMsg.CommonEffectMsg>();
-        msg2 = new FlexiRemoteMsg.CommonEffectMsg();
-        msg2.effect_index = msg.effect_index;
-        msg2.pos = msg.pos;
-        msg2.rot = msg.rot;
+        relay_msg = new FlexiRemoteMsg.CommonEffectMsg();
+        relay_msg.effect_index = msg.effect_index;
+        relay_msg.pos = msg.pos;
+        relay_msg.rot = msg.rot;
         for (int i = 0; i < NetworkServer.connections.Count; i++)
         {
             NetworkConnection conn = NetworkServer.connections[i];
             if (conn != null && conn.connectionId != netMsg.conn.connectionId)
             {
-                conn.SendByChannel(0xea, msg2, 1);
+                conn.SendByChannel(234, relay_msg, 1);
             }
             else if (conn == null)
             {
@@ -179,21 +179,21 @@ public class FlexiObjectSpawn : MonoBehaviour
     private void command_draw_bullet_line(NetworkMessage netMsg)
     {
         FlexiRemoteMsg.DrawBulletLineMsg msg;
-        FlexiRemoteMsg.DrawBulletLineMsg msg2;
+        FlexiRemoteMsg.DrawBulletLineMsg relay_msg;
         msg = netMsg.ReadMessage<FlexiRemoteMsg.DrawBulletLineMsg>();
-        msg2 = new FlexiRemoteMsg.DrawBulletLineMsg();
-        msg2.start_pos = msg.start_pos;
-        msg2.end_pos = msg.end_pos;
+        relay_msg = new FlexiRemoteMsg.DrawBulletLineMsg();
+        relay_msg.start_pos = msg.start_pos;
+        relay_msg.end_pos = msg.end_pos;
         for (int i = 0; i < NetworkServer.connections.Count; i++)
         {
             NetworkConnection conn = NetworkServer.connections[i];
             if (conn != null && conn.connectionId != netMsg.conn.connectionId)
             {
-                conn.SendByChannel(0xde, msg2, 1);
+                conn.SendByChannel(222, relay_msg, 1);
             }
             else if (conn == null)
             {
-                this.exec_draw_bullet_line(msg2.start_pos, msg2.end_pos);
+                this.exec_draw_bullet_line(relay_msg.start_pos, relay_msg.end_pos);
             }
         }
     }
@@ -231,17 +231,17 @@ public class FlexiObjectSpawn : MonoBehaviour
             msg.attack_power = FmStatSharp.sentry_attack_power * FlexiLevelManager.level_boost_weapon;
             msg.stock_ammo = FmStatSharp.sentry_stock_ammo;
             msg.networkPlayer = FlexiNetworkManager.get_default_owner();
-            FlexiNetworkManager.SP.client.Send(0xdf, msg);
+            FlexiNetworkManager.SP.client.Send(223, msg);
         }
     }
 
     private void command_put_sentry_gun(NetworkMessage netMsg)
     {
         FlexiRemoteMsg.PutSentryGunMsg msg;
-        GameObject obj2;
+        GameObject gun_obj;
         msg = netMsg.ReadMessage<FlexiRemoteMsg.PutSentryGunMsg>();
-        obj2 = this.exec_put_sentry_gun(msg.pos, msg.attack_power, msg.stock_ammo, msg.networkPlayer);
-        NetworkServer.Spawn(obj2);
+        gun_obj = this.exec_put_sentry_gun(msg.pos, msg.attack_power, msg.stock_ammo, msg.networkPlayer);
+        NetworkServer.Spawn(gun_obj);
         FlexiGameController.satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
         return;
     }
@@ -266,7 +266,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         msg.networkPlayer = p_np;
         msg.spread = p_spread;
         msg.team_id = p_team_id;
-        FlexiNetworkManager.SP.client.Send(0xe1, msg);
+        FlexiNetworkManager.SP.client.Send(225, msg);
     }
 
     private void command_rpc_rocket(NetworkMessage netMsg)
@@ -325,7 +325,7 @@ public class FlexiObjectSpawn : MonoBehaviour
             FlexiRemoteMsg.SpawnTitanMsg msg = new FlexiRemoteMsg.SpawnTitanMsg();
             msg.type = p_titan_type;
             msg.pos = spawn_pos;
-            FlexiNetworkManager.SP.client.Send(0xeb, msg);
+            FlexiNetworkManager.SP.client.Send(235, msg);
         }
     }
 
@@ -348,11 +348,11 @@ public class FlexiObjectSpawn : MonoBehaviour
             msg.rot = p_rot;
             if (FlexiNetworkManager.is_client())
             {
-                FlexiNetworkManager.SP.client.SendByChannel(0xe9, msg, 1);
+                FlexiNetworkManager.SP.client.SendByChannel(233, msg, 1);
             }
             else
             {
-                NetworkServer.SendByChannelToAll(0xea, msg, 1);
+                NetworkServer.SendByChannelToAll(234, msg, 1);
             }
         }
     }
@@ -366,9 +366,9 @@ public class FlexiObjectSpawn : MonoBehaviour
     {
         FPSPlayerNodeFm fm;
         sentry_gun_cs scs;
-        GameObject obj2;
-        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[3], block_pos + new Vector3(-0.5f, -1f, -0.5f), Quaternion.identity);
-        scs = obj2.GetComponent<sentry_gun_cs>();
+        GameObject gun_obj;
+        gun_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[3], block_pos + new Vector3(-0.5f, -1f, -0.5f), Quaternion.identity);
+        scs = gun_obj.GetComponent<sentry_gun_cs>();
         scs.stock_ammo = p_stock_ammo;
         scs.attack_power = p_attack_power;
         scs.owner = p_np;
@@ -377,7 +377,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         {
             scs.team_id = fm.team_id;
         }
-        return obj2;
+        return gun_obj;
     }
 
     public void draw_bullet_line(Vector3[] p_pos)
@@ -390,11 +390,11 @@ public class FlexiObjectSpawn : MonoBehaviour
             msg.end_pos = p_pos[1];
             if (FlexiNetworkManager.is_client())
             {
-                FlexiNetworkManager.SP.client.SendByChannel(0xdd, msg, 1);
+                FlexiNetworkManager.SP.client.SendByChannel(221, msg, 1);
             }
             else
             {
-                NetworkServer.SendByChannelToAll(0xde, msg, 1);
+                NetworkServer.SendByChannelToAll(222, msg, 1);
             }
         }
     }
@@ -407,10 +407,10 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     private void exec_draw_bullet_line(Vector3 s_pos, Vector3 e_pos)
     {
-        GameObject obj2;
+        GameObject line_obj;
         LineRenderer renderer;
-        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.effect_prefabs[6]);
-        renderer = obj2.GetComponent<LineRenderer>();
+        line_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.effect_prefabs[6]);
+        renderer = line_obj.GetComponent<LineRenderer>();
         renderer.SetPosition(0, s_pos);
         renderer.SetPosition(1, e_pos);
         return;
@@ -418,28 +418,28 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     private void exec_spawn_titan(int p_titan_type, Vector3 spawn_pos)
     {
-        GameObject obj2;
+        GameObject titan_obj;
         TitanController controller;
-        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.get_prefab_by_titan_type(p_titan_type), spawn_pos, Quaternion.identity);
-        obj2.transform.eulerAngles = new Vector3(0f, 180f, 0f);
-        controller = obj2.GetComponent<TitanController>();
+        titan_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.get_prefab_by_titan_type(p_titan_type), spawn_pos, Quaternion.identity);
+        titan_obj.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+        controller = titan_obj.GetComponent<TitanController>();
         controller.hp = 200f;
         if (FlexiNetworkManager.is_server())
         {
-            NetworkServer.Spawn(obj2);
+            NetworkServer.Spawn(titan_obj);
         }
     }
 
     public void generate_oil_drum(Vector3 p_pos, GameObject p_obj)
     {
-        GameObject obj2;
+        GameObject drum_obj;
         FlexiExplosive explosive;
-        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[7], p_pos, Quaternion.Euler(-90f, 0f, 0f));
-        explosive = obj2.GetComponent<FlexiExplosive>();
+        drum_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[7], p_pos, Quaternion.Euler(-90f, 0f, 0f));
+        explosive = drum_obj.GetComponent<FlexiExplosive>();
         explosive.base_obj = p_obj;
         if (FlexiNetworkManager.is_server())
         {
-            NetworkServer.Spawn(obj2);
+            NetworkServer.Spawn(drum_obj);
         }
     }
 
@@ -877,38 +877,38 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     public static GameObject load_plan_to_vehicle(GameObject p_prefab, string fileName, Vector3 set_pos)
     {
-        GameObject obj2;
+        GameObject plan_obj;
         ChunkMaker maker;
-        FlexiNetworkBlockObj obj3;
-        GameObject obj4;
+        FlexiNetworkBlockObj block_obj_comp;
+        GameObject body_obj;
         Rigidbody body;
         FlexiSyncTransform transform;
-        obj2 = load_plan_to_chunk(p_prefab, fileName, set_pos, true, true);
-        obj2.layer = 23;
+        plan_obj = load_plan_to_chunk(p_prefab, fileName, set_pos, true, true);
+        plan_obj.layer = 23;
         if (FlexiNetworkManager.is_server())
         {
-            maker = obj2.GetComponent<ChunkMaker>();
-            obj3 = obj2.GetComponent<FlexiNetworkBlockObj>();
-            obj3.plan_file_name = fileName;
-            obj3.offset_pos = maker.offset_pos;
+            maker = plan_obj.GetComponent<ChunkMaker>();
+            block_obj_comp = plan_obj.GetComponent<FlexiNetworkBlockObj>();
+            block_obj_comp.plan_file_name = fileName;
+            block_obj_comp.offset_pos = maker.offset_pos;
         }
-        obj4 = Object.Instantiate<GameObject>(obj2, obj2.transform.position, obj2.transform.rotation);
-        obj4.layer = 29;
-        obj4.GetComponent<MeshCollider>().convex = true;
-        obj4.GetComponent<MeshRenderer>().enabled = false;
-        Object.Destroy(obj4.GetComponent<NetworkTransform>());
-        Object.Destroy(obj4.GetComponent<FlexiNetworkTransform>());
-        Object.Destroy(obj4.GetComponent<FlexiNetworkBlockObj>());
-        Object.Destroy(obj4.GetComponent<NetworkIdentity>());
-        Object.Destroy(obj2.GetComponent<FlexiBlockDropShip>());
-        body = obj4.AddComponent<Rigidbody>();
+        body_obj = Object.Instantiate<GameObject>(plan_obj, plan_obj.transform.position, plan_obj.transform.rotation);
+        body_obj.layer = 29;
+        body_obj.GetComponent<MeshCollider>().convex = true;
+        body_obj.GetComponent<MeshRenderer>().enabled = false;
+        Object.Destroy(body_obj.GetComponent<NetworkTransform>());
+        Object.Destroy(body_obj.GetComponent<FlexiNetworkTransform>());
+        Object.Destroy(body_obj.GetComponent<FlexiNetworkBlockObj>());
+        Object.Destroy(body_obj.GetComponent<NetworkIdentity>());
+        Object.Destroy(plan_obj.GetComponent<FlexiBlockDropShip>());
+        body = body_obj.AddComponent<Rigidbody>();
         body.mass = 100f;
         body.useGravity = false;
         body.constraints = RigidbodyConstraints.FreezeRotation;
-        transform = obj2.AddComponent<FlexiSyncTransform>();
-        transform.target_transform = obj4.transform;
+        transform = plan_obj.AddComponent<FlexiSyncTransform>();
+        transform.target_transform = body_obj.transform;
         transform.set_convex_obj_to_chunk();
-        return obj4;
+        return body_obj;
     }
 
     public static GameObject spawn_enemy_drop_ship(int p_game_level)
@@ -953,7 +953,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         }
         int cp_id = 1;
         int block;
-        GameObject obj2;
+        GameObject spawned_obj;
         FlexiControlPoint point;
         float angle;
         for (int y = 0; y < MyWorld.CHUNKVMAX * MyWorld.CHUNKSZ - 1; y++)
@@ -966,8 +966,8 @@ public class FlexiObjectSpawn : MonoBehaviour
                     Vector3 pos = new Vector3((float)x, (float)y, (float)z) + new Vector3(-0.5f, -0.5f, -0.5f);
                     if (block == 121)
                     {
-                        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[19], pos, Quaternion.identity);
-                        obj2.name = "satellite_spawn";
+                        spawned_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[19], pos, Quaternion.identity);
+                        spawned_obj.name = "satellite_spawn";
                     }
                     else if (block == 199)
                     {
@@ -992,11 +992,11 @@ public class FlexiObjectSpawn : MonoBehaviour
                     {
                         if (FlexiNetworkManager.is_server() && FlexiGameMode.is_control_point_pvp_mode())
                         {
-                            obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[21], pos, Quaternion.identity);
-                            point = obj2.GetComponent<FlexiControlPoint>();
+                            spawned_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[21], pos, Quaternion.identity);
+                            point = spawned_obj.GetComponent<FlexiControlPoint>();
                             point.set_cp_id(cp_id);
                             cp_id += 1;
-                            NetworkServer.Spawn(obj2);
+                            NetworkServer.Spawn(spawned_obj);
                         }
                     }
                     else if (block % 10000 == 170)
@@ -1018,8 +1018,8 @@ public class FlexiObjectSpawn : MonoBehaviour
                         {
                             angle = 270f;
                         }
-                        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[14], pos, Quaternion.identity);
-                        obj2.gameObject.transform.rotation = Quaternion.Euler(0f, angle, 0f);
+                        spawned_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[14], pos, Quaternion.identity);
+                        spawned_obj.gameObject.transform.rotation = Quaternion.Euler(0f, angle, 0f);
                     }
                 }
             }
@@ -1049,12 +1049,12 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     public void put_satellite(Vector3 p_pos)
     {
-        GameObject obj2;
-        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[4], p_pos, Quaternion.identity);
-        obj2.gameObject.transform.rotation = Quaternion.Euler(-90f, 0f, 0f);
+        GameObject satellite_obj;
+        satellite_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[4], p_pos, Quaternion.identity);
+        satellite_obj.gameObject.transform.rotation = Quaternion.Euler(-90f, 0f, 0f);
         if (FlexiNetworkManager.is_server())
         {
-            NetworkServer.Spawn(obj2);
+            NetworkServer.Spawn(satellite_obj);
         }
         FlexiGameController.satellite_objs = GameObject.FindGameObjectsWithTag("satellite");
     }
@@ -1177,31 +1177,31 @@ public class FlexiObjectSpawn : MonoBehaviour
     {
         FlexiRemoteMsg.RequestChunkMsg msg;
         Chunk chunk;
-        FlexiRemoteMsg.ReplyChunkMsg msg2;
+        FlexiRemoteMsg.ReplyChunkMsg reply_msg;
         msg = netMsg.ReadMessage<FlexiRemoteMsg.RequestChunkMsg>();
         if (!MyWorld.flds[msg.fx, msg.fz].loaded)
         {
             MyWorld.flds[msg.fx, msg.fz].load_fld();
         }
         chunk = MyWorld.getChunk((msg.chunk_x + (msg.fx * MyWorld.CHUNKMAX)), msg.chunk_y, (msg.chunk_z + (msg.fz * MyWorld.CHUNKMAX)));
-        msg2 = new FlexiRemoteMsg.ReplyChunkMsg();
-        msg2.fx = msg.fx;
-        msg2.fz = msg.fz;
-        msg2.chunk_x = msg.chunk_x;
-        msg2.chunk_y = msg.chunk_y;
-        msg2.chunk_z = msg.chunk_z;
+        reply_msg = new FlexiRemoteMsg.ReplyChunkMsg();
+        reply_msg.fx = msg.fx;
+        reply_msg.fz = msg.fz;
+        reply_msg.chunk_x = msg.chunk_x;
+        reply_msg.chunk_y = msg.chunk_y;
+        reply_msg.chunk_z = msg.chunk_z;
         if (msg.default_map_exists && !chunk.is_changed)
         {
-            msg2.is_default = true;
-            netMsg.conn.SendByChannel(0xca, msg2, 0);
+            reply_msg.is_default = true;
+            netMsg.conn.SendByChannel(202, reply_msg, 0);
         }
         else
         {
             MyWorld.getBothBox(chunk, chunk.chx * MyWorld.CHUNKSZ, chunk.chy * MyWorld.CHUNKSZ, chunk.chz * MyWorld.CHUNKSZ, (chunk.chx + 1) * MyWorld.CHUNKSZ, (chunk.chy + 1) * MyWorld.CHUNKSZ, (chunk.chz + 1) * MyWorld.CHUNKSZ);
             blocks_3 = CLZF2.Compress(FlexiNbt.short_to_byte_array(MyWorld.work_blocks));
-            msg2.blocks = blocks_3;
-            msg2.is_default = false;
-            netMsg.conn.SendByChannel(0xca, msg2, 2);
+            reply_msg.blocks = blocks_3;
+            reply_msg.is_default = false;
+            netMsg.conn.SendByChannel(202, reply_msg, 2);
         }
     }
 
@@ -1214,7 +1214,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         msg.weapon_id = p_bmes.weapon_id;
         msg.team_id = p_bmes.team_id;
         msg.netId = p_id;
-        FlexiNetworkManager.SP.client.Send(0xf4, msg);
+        FlexiNetworkManager.SP.client.Send(244, msg);
         return;
     }
 
@@ -1225,7 +1225,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         msg.block = p_block;
         msg.pos = block_pos;
         msg.netId = p_id;
-        FlexiNetworkManager.SP.client.Send(0xee, msg);
+        FlexiNetworkManager.SP.client.Send(238, msg);
         return;
     }
 
@@ -1259,7 +1259,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         FlexiRemoteMsg.MapSyncCompletedMsg msg;
         msg = new FlexiRemoteMsg.MapSyncCompletedMsg();
         msg.networkPlayer = FlexiNetworkManager.get_default_owner();
-        FlexiNetworkManager.SP.client.Send(0xf5, msg);
+        FlexiNetworkManager.SP.client.Send(245, msg);
         return;
     }
 
@@ -1267,15 +1267,15 @@ public class FlexiObjectSpawn : MonoBehaviour
     {
         FlexiRemoteMsg.RequestBlockObjMsg msg;
         ChunkMaker maker;
-        FlexiRemoteMsg.ReplyBlockObjMsg msg2;
+        FlexiRemoteMsg.ReplyBlockObjMsg reply_msg;
         msg = netMsg.ReadMessage<FlexiRemoteMsg.RequestBlockObjMsg>();
         maker = NetworkServer.objects[msg.netId].gameObject.GetComponent<ChunkMaker>();
-        msg2 = new FlexiRemoteMsg.ReplyBlockObjMsg();
-        msg2.netId = msg.netId;
-        msg2.size = maker.chunk.size;
-        msg2.offset_pos = maker.offset_pos;
-        msg2.blocks = CLZF2.Compress(FlexiNbt.short_to_byte_array(maker.chunk.blocks));
-        netMsg.conn.SendByChannel(0xed, msg2, 2);
+        reply_msg = new FlexiRemoteMsg.ReplyBlockObjMsg();
+        reply_msg.netId = msg.netId;
+        reply_msg.size = maker.chunk.size;
+        reply_msg.offset_pos = maker.offset_pos;
+        reply_msg.blocks = CLZF2.Compress(FlexiNbt.short_to_byte_array(maker.chunk.blocks));
+        netMsg.conn.SendByChannel(237, reply_msg, 2);
         return;
     }
 
@@ -1284,7 +1284,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         FlexiRemoteMsg.RequestBlockObjMsg msg;
         msg = new FlexiRemoteMsg.RequestBlockObjMsg();
         msg.netId = p_id;
-        FlexiNetworkManager.SP.client.Send(0xec, msg);
+        FlexiNetworkManager.SP.client.Send(236, msg);
         return;
     }
 
@@ -1298,7 +1298,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         msg.chunk_y = p_chunk_y;
         msg.chunk_z = p_chunk_z;
         msg.default_map_exists = p_default_map_exists;
-        FlexiNetworkManager.SP.client.Send(0xc9, msg);
+        FlexiNetworkManager.SP.client.Send(201, msg);
         return;
     }
 
@@ -1498,14 +1498,14 @@ public class FlexiObjectSpawn : MonoBehaviour
                 }
             }
             bool flag = false;
-            GameObject obj2;
+            GameObject part_obj;
             if (upChk.needBlockUpdate)
             {
                 if (upChk.block_maker == null)
                 {
-                    obj2 = Object.Instantiate<GameObject>(SP.i_prefabMultiCube, new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
-                    obj2.name = "chunk_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
-                    upChk.SetBlockObj(obj2);
+                    part_obj = Object.Instantiate<GameObject>(SP.i_prefabMultiCube, new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
+                    part_obj.name = "chunk_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
+                    upChk.SetBlockObj(part_obj);
                 }
                 MyWorld.getBothBox(upChk, upChk.chx * MyWorld.CHUNKSZ, upChk.chy * MyWorld.CHUNKSZ, upChk.chz * MyWorld.CHUNKSZ, (upChk.chx + 1) * MyWorld.CHUNKSZ, (upChk.chy + 1) * MyWorld.CHUNKSZ, (upChk.chz + 1) * MyWorld.CHUNKSZ);
                 upChk.block_maker.chunk = upChk;
@@ -1520,9 +1520,9 @@ public class FlexiObjectSpawn : MonoBehaviour
                 {
                     if (upChk.item_maker == null)
                     {
-                        obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.block_prefabs[1], new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
-                        obj2.name = "obj_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
-                        upChk.SetItemObj(obj2);
+                        part_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.block_prefabs[1], new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
+                        part_obj.name = "obj_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
+                        upChk.SetItemObj(part_obj);
                     }
                     MyWorld.getBothBox(upChk, upChk.chx * MyWorld.CHUNKSZ, upChk.chy * MyWorld.CHUNKSZ, upChk.chz * MyWorld.CHUNKSZ, (upChk.chx + 1) * MyWorld.CHUNKSZ, (upChk.chy + 1) * MyWorld.CHUNKSZ, (upChk.chz + 1) * MyWorld.CHUNKSZ);
                     upChk.item_maker.chunk = upChk;
@@ -1539,9 +1539,9 @@ public class FlexiObjectSpawn : MonoBehaviour
                     {
                         if (upChk.water_maker == null)
                         {
-                            obj2 = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.block_prefabs[2], new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
-                            obj2.name = "water_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
-                            upChk.SetWaterObj(obj2);
+                            part_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.block_prefabs[2], new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
+                            part_obj.name = "water_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
+                            upChk.SetWaterObj(part_obj);
                         }
                         MyWorld.getBothBox(upChk, upChk.chx * MyWorld.CHUNKSZ, upChk.chy * MyWorld.CHUNKSZ, upChk.chz * MyWorld.CHUNKSZ, (upChk.chx + 1) * MyWorld.CHUNKSZ, (upChk.chy + 1) * MyWorld.CHUNKSZ, (upChk.chz + 1) * MyWorld.CHUNKSZ);
                         upChk.water_maker.chunk = upChk;
