@@ -121,12 +121,12 @@ public class FlexiObjectSpawn : MonoBehaviour
     public void command_block_vehicle_damage(NetworkMessage netMsg)
     {
         FlexiRemoteMsg.BlockVehicleDamageMsg msg;
-        ChunkMaker component;
+        ChunkMaker maker;
         BulletMes mes;
         msg = netMsg.ReadMessage<FlexiRemoteMsg.BlockVehicleDamageMsg>();
-        component = NetworkServer.objects[msg.netId].gameObject.GetComponent<ChunkMaker>();
+        maker = NetworkServer.objects[msg.netId].gameObject.GetComponent<ChunkMaker>();
         mes = BulletMes.create_mes(msg.networkPlayer, msg.weapon_id, (float)msg.damage, Vector3.zero, msg.team_id, Vector3.zero);
-        component.block_vehicle_damage(mes);
+        maker.block_vehicle_damage(mes);
         return;
     }
 
@@ -489,13 +489,13 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     public static Vector3 get_enemy_spawn_pos(Vector3 p_pos, int offset)
     {
-        Vector3 vector;
-        int num;
-        int num2;
-        vector = MyWorld.getCurrentBlockPos(p_pos);
-        num = (int)Mathf.Min(Mathf.Max(((float)vector.x) + Mathf.Floor((float)Random.Range(-offset, offset)), 0f), (float)((MyWorld.CHUNKMAX * MyWorld.CHUNKSZ) * MyWorld.FLDMAX));
-        num2 = (int)Mathf.Min(Mathf.Max(((float)vector.z) + Mathf.Floor((float)Random.Range(-offset, offset)), 0f), (float)((MyWorld.CHUNKMAX * MyWorld.CHUNKSZ) * MyWorld.FLDMAX));
-        return MyWorld.getBlockRealPos(MyWorld.getFloorPos(num, num2));
+        Vector3 block_pos;
+        int pos_x;
+        int pos_z;
+        block_pos = MyWorld.getCurrentBlockPos(p_pos);
+        pos_x = (int)Mathf.Min(Mathf.Max(((float)block_pos.x) + Mathf.Floor((float)Random.Range(-offset, offset)), 0f), (float)((MyWorld.CHUNKMAX * MyWorld.CHUNKSZ) * MyWorld.FLDMAX));
+        pos_z = (int)Mathf.Min(Mathf.Max(((float)block_pos.z) + Mathf.Floor((float)Random.Range(-offset, offset)), 0f), (float)((MyWorld.CHUNKMAX * MyWorld.CHUNKSZ) * MyWorld.FLDMAX));
+        return MyWorld.getBlockRealPos(MyWorld.getFloorPos(pos_x, pos_z));
     }
 
     public static GameObject get_nearest_player_obj(Vector3 p_self_pos, bool p_search_satellite)
@@ -589,17 +589,17 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     public void gene_drop_item(Vector3 p_pos)
     {
-        float num;
-        num = Random.Range(0f, 1f);
-        if (num <= probability_titan_call)
+        float roll;
+        roll = Random.Range(0f, 1f);
+        if (roll <= probability_titan_call)
         {
             Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[8], p_pos + new Vector3(0f, 1f, 0f), Quaternion.identity);
         }
-        else if (num <= 0.103f)
+        else if (roll <= 0.103f)
         {
             Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[11], p_pos + new Vector3(0f, 1f, 0f), Quaternion.identity);
         }
-        else if (num <= 0.103f + probability_ammo)
+        else if (roll <= 0.103f + probability_ammo)
         {
             Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[9], p_pos + new Vector3(0f, 1f, 0f), Quaternion.identity);
         }
@@ -664,10 +664,10 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     private static float get_ammo_probability()
     {
-        float num;
-        num = probability_base_ammo;
-        num *= 1f + (ShopItem.get_bought_weapon_count() * ammo_boost_rate);
-        return num;
+        float probability;
+        probability = probability_base_ammo;
+        probability *= 1f + (ShopItem.get_bought_weapon_count() * ammo_boost_rate);
+        return probability;
     }
 
     public bool is_zombie_spawn()
@@ -1074,9 +1074,9 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     public void put_satellite_from_spawn_point(GameObject p_spawn_obj)
     {
-        Vector3 vector;
-        vector = p_spawn_obj.transform.position - new Vector3(-0.5f, -0.5f, -0.5f);
-        this.put_satellite((int)vector.x, (int)vector.y, (int)vector.z);
+        Vector3 pos;
+        pos = p_spawn_obj.transform.position - new Vector3(-0.5f, -0.5f, -0.5f);
+        this.put_satellite((int)pos.x, (int)pos.y, (int)pos.z);
         return;
     }
 
@@ -1497,7 +1497,7 @@ public class FlexiObjectSpawn : MonoBehaviour
                     return;
                 }
             }
-            bool flag = false;
+            bool blocks_updated = false;
             GameObject part_obj;
             if (upChk.needBlockUpdate)
             {
@@ -1512,7 +1512,7 @@ public class FlexiObjectSpawn : MonoBehaviour
                 upChk.block_maker.SetField(MyWorld.work_blocks, MyWorld.CHUNKSZ);
                 upChk.block_maker.objmode = 0;
                 upChk.needBlockUpdate = false;
-                flag = true;
+                blocks_updated = true;
             }
             if (upChk.needItemUpdate)
             {
@@ -1533,7 +1533,7 @@ public class FlexiObjectSpawn : MonoBehaviour
             }
             if (upChk.needWaterUpdate)
             {
-                if (!flag || is_imd)
+                if (!blocks_updated || is_imd)
                 {
                     if (FmStatSharp.world_type == 2)
                     {
