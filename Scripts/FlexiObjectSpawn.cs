@@ -125,7 +125,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         BulletMes mes;
         msg = netMsg.ReadMessage<FlexiRemoteMsg.BlockVehicleDamageMsg>();
         maker = NetworkServer.objects[msg.netId].gameObject.GetComponent<ChunkMaker>();
-        mes = BulletMes.create_mes(msg.networkPlayer, msg.weapon_id, (float)msg.damage, Vector3.zero, msg.team_id, Vector3.zero);
+        mes = BulletMes.create_mes(msg.networkPlayer, msg.weapon_id, msg.damage, Vector3.zero, msg.team_id, Vector3.zero);
         maker.block_vehicle_damage(mes);
         return;
     }
@@ -292,7 +292,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         }
         if (p_spread != 0f)
         {
-            rocket.transform.Rotate(0f, 0f, (float)Random.Range(0, 360));
+            rocket.transform.Rotate(0f, 0f, Random.Range(0, 360));
             rocket.transform.Rotate(0f, Random.Range(-p_spread, p_spread), 0f);
         }
         if (p_weapon_id == 106 || p_weapon_id == 117)
@@ -472,7 +472,7 @@ public class FlexiObjectSpawn : MonoBehaviour
     public int get_spawn_zombie_index()
     {
         int[][] presets = FmStatSharp.current_game_stage.zombie_preset;
-        int preset_index = (int)Mathf.Floor((float)(game_level / FmStatSharp.current_game_stage.z_preset_interval));
+        int preset_index = (int)Mathf.Floor(game_level / FmStatSharp.current_game_stage.z_preset_interval);
         int[] preset;
         if (preset_index <= presets.Length - 1)
         {
@@ -480,10 +480,10 @@ public class FlexiObjectSpawn : MonoBehaviour
         }
         else
         {
-            int random_index = (int)Mathf.Floor(Random.Range(0f, ((float)presets.Length) - 0.01f));
+            int random_index = (int)Mathf.Floor(Random.Range(0f, presets.Length - 0.01f));
             preset = presets[random_index];
         }
-        int zombie_index = (int)Mathf.Floor(Random.Range(0f, ((float)preset.Length) - 0.01f));
+        int zombie_index = (int)Mathf.Floor(Random.Range(0f, preset.Length - 0.01f));
         return preset[zombie_index];
     }
 
@@ -493,8 +493,8 @@ public class FlexiObjectSpawn : MonoBehaviour
         int pos_x;
         int pos_z;
         block_pos = MyWorld.getCurrentBlockPos(p_pos);
-        pos_x = (int)Mathf.Min(Mathf.Max(((float)block_pos.x) + Mathf.Floor((float)Random.Range(-offset, offset)), 0f), (float)((MyWorld.CHUNKMAX * MyWorld.CHUNKSZ) * MyWorld.FLDMAX));
-        pos_z = (int)Mathf.Min(Mathf.Max(((float)block_pos.z) + Mathf.Floor((float)Random.Range(-offset, offset)), 0f), (float)((MyWorld.CHUNKMAX * MyWorld.CHUNKSZ) * MyWorld.FLDMAX));
+        pos_x = (int)Mathf.Min(Mathf.Max(block_pos.x + Mathf.Floor(Random.Range(-offset, offset)), 0f), (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ) * MyWorld.FLDMAX);
+        pos_z = (int)Mathf.Min(Mathf.Max(block_pos.z + Mathf.Floor(Random.Range(-offset, offset)), 0f), (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ) * MyWorld.FLDMAX);
         return MyWorld.getBlockRealPos(MyWorld.getFloorPos(pos_x, pos_z));
     }
 
@@ -963,7 +963,7 @@ public class FlexiObjectSpawn : MonoBehaviour
                 for (int z = 0; z < MyWorld.CHUNKMAX * MyWorld.CHUNKSZ - 1; z++)
                 {
                     block = MyWorld.getBlock(x, y, z);
-                    Vector3 pos = new Vector3((float)x, (float)y, (float)z) + new Vector3(-0.5f, -0.5f, -0.5f);
+                    Vector3 pos = new Vector3(x, y, z) + new Vector3(-0.5f, -0.5f, -0.5f);
                     if (block == 121)
                     {
                         spawned_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.object_prefabs[19], pos, Quaternion.identity);
@@ -1043,7 +1043,7 @@ public class FlexiObjectSpawn : MonoBehaviour
 
     public void put_satellite(int x, int y, int z)
     {
-        this.put_satellite(new Vector3((float)x, (float)y, (float)z) + new Vector3(-0.5f, -1f, -0.5f));
+        this.put_satellite(new Vector3(x, y, z) + new Vector3(-0.5f, -1f, -0.5f));
         return;
     }
 
@@ -1162,7 +1162,7 @@ public class FlexiObjectSpawn : MonoBehaviour
         if (FmStatSharp.world_type == 1)
         {
             this.synced_chunk_num += 1;
-            flexi_game_ui_cs.SP.set_loading_map_progress((1f * this.synced_chunk_num) / ((float)this.required_sync_chunk));
+            flexi_game_ui_cs.SP.set_loading_map_progress((1f * this.synced_chunk_num) / this.required_sync_chunk);
             if (this.synced_chunk_num >= this.required_sync_chunk)
             {
                 flexi_game_ui_cs.SP.hide_map_loading_message();
@@ -1503,7 +1503,7 @@ public class FlexiObjectSpawn : MonoBehaviour
             {
                 if (upChk.block_maker == null)
                 {
-                    part_obj = Object.Instantiate<GameObject>(SP.i_prefabMultiCube, new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
+                    part_obj = Object.Instantiate<GameObject>(SP.i_prefabMultiCube, new Vector3((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)), upChk.chy * MyWorld.CHUNKSZ, (upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), Quaternion.identity);
                     part_obj.name = "chunk_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
                     upChk.SetBlockObj(part_obj);
                 }
@@ -1520,7 +1520,7 @@ public class FlexiObjectSpawn : MonoBehaviour
                 {
                     if (upChk.item_maker == null)
                     {
-                        part_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.block_prefabs[1], new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
+                        part_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.block_prefabs[1], new Vector3((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)), upChk.chy * MyWorld.CHUNKSZ, (upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), Quaternion.identity);
                         part_obj.name = "obj_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
                         upChk.SetItemObj(part_obj);
                     }
@@ -1539,7 +1539,7 @@ public class FlexiObjectSpawn : MonoBehaviour
                     {
                         if (upChk.water_maker == null)
                         {
-                            part_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.block_prefabs[2], new Vector3((float)((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), (float)(upChk.chy * MyWorld.CHUNKSZ), (float)((upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)))), Quaternion.identity);
+                            part_obj = Object.Instantiate<GameObject>(flexi_prefab_manager.SP.block_prefabs[2], new Vector3((upChk.chx * MyWorld.CHUNKSZ) + (upChk.f_x * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ)), upChk.chy * MyWorld.CHUNKSZ, (upChk.chz * MyWorld.CHUNKSZ) + (upChk.f_z * (MyWorld.CHUNKMAX * MyWorld.CHUNKSZ))), Quaternion.identity);
                             part_obj.name = "water_" + (upChk.chx + (upChk.f_x * MyWorld.CHUNKMAX)) + "_" + upChk.chy + "_" + (upChk.chz + (upChk.f_z * MyWorld.CHUNKMAX));
                             upChk.SetWaterObj(part_obj);
                         }
