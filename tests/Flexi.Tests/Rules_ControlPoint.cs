@@ -58,5 +58,28 @@ namespace Flexi.Tests
                 Rules_TeamBalance.EndGame();
             }
         }
+
+        // A player who stood in a point before the round started and leaves after it was never counted in, so he is
+        // not counted out: the counts stay at zero.
+        [Fact]
+        public void ControlPoint_PlayerInsideAtRoundStartLeavesWithoutANegativeCount()
+        {
+            try
+            {
+                Rules_TeamBalance.HostGame(FlexiGameMode.GAME_MODE_AREA_CONTROL);
+                FlexiControlPoint cp = GameObject.FindGameObjectsWithTag("control_point").Select(p => p.GetComponent<FlexiControlPoint>()).Single(p => p.get_cp_id() == 1);
+                vp_FPSPlayer.SP.transform.position = cp.transform.position;
+                Host.Step(2);
+                FlexiGameController.SP.is_pvp_countdown_started = true;
+                vp_FPSPlayer.SP.transform.position = cp.transform.position + new Vector3(10f, 0f, 0f);
+                Host.Step(2);
+                Assert.Equal(0, cp.a_player_cnt);
+                Assert.Equal(0, cp.b_player_cnt);
+            }
+            finally
+            {
+                Rules_TeamBalance.EndGame();
+            }
+        }
     }
 }
