@@ -866,9 +866,8 @@ public class FlexiPlanUtil
             // how often neighbouring chunks are updated.
             if (index % 6 == 0 || index % x_size == 0 || index % y_size == 0 || index % z_size == 0)
             {
-                // The chunk is looked up at the unrotated position, even when the block was
-                // written at a rotated one.
-                Vector3 chunk_pos = MyWorld.get_chunk_pos(new Vector3(x + set_pos.x + min_x, y + set_pos.y + min_y, z + set_pos.z + min_z));
+                Vector3 block_pos = get_plan_block_pos(x, y, z, set_pos, min_x, min_y, min_z, rot_num);
+                Vector3 chunk_pos = MyWorld.get_chunk_pos(block_pos);
                 Chunk target_chunk = MyWorld.getChunk(chunk_pos.x, chunk_pos.y, chunk_pos.z);
 
                 if (target_chunk == null)
@@ -881,41 +880,7 @@ public class FlexiPlanUtil
                 target_chunk.needWaterUpdate = true;
                 target_chunk.is_changed = true;
 
-                // tmp[0] is never set, so its value stays 0 when passed on.
-                float[] tmp = new float[4];
-                tmp[1] = x + set_pos.x + min_x;
-                tmp[2] = y + set_pos.y + min_y;
-                tmp[3] = z + set_pos.z + min_z;
-
-                if (rot_num == 0)
-                {
-                    tmp[1] = -x + set_pos.x + min_x;
-                    tmp[2] = y + set_pos.y + min_y;
-                    tmp[3] = -z + set_pos.z + min_z;
-                }
-                else
-                if (rot_num == 1)
-                {
-                    tmp[1] = -x + set_pos.x + min_x;
-                    tmp[2] = y + set_pos.y + min_y;
-                    tmp[3] = z + set_pos.z + min_z;
-                }
-                else
-                if (rot_num == 2)
-                {
-                    tmp[1] = x + set_pos.x + min_x;
-                    tmp[2] = y + set_pos.y + min_y;
-                    tmp[3] = z + set_pos.z + min_z;
-                }
-                else
-                if (rot_num == 3)
-                {
-                    tmp[1] = x + set_pos.x + min_x;
-                    tmp[2] = y + set_pos.y + min_y;
-                    tmp[3] = -z + set_pos.z + min_z;
-                }
-
-                MyWorld.update_next_chunks(chunk_pos, tmp[0], new Vector3(tmp[1], tmp[2], tmp[3]), true, false, 8);
+                MyWorld.update_next_chunks(chunk_pos, 0, block_pos, true, false, 8);
             }
         }
     }

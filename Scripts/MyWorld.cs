@@ -289,11 +289,11 @@ public class MyWorld
 
 			insert_flds ();
 			FlexiGameController.player_spawn_objs = GameObject.FindGameObjectsWithTag ("player_spawn");
-			// Example with CHUNKMAX 5, CHUNKSZ 16 and FLDMAX 3: x = z = 40 + 1.5 * 80 = 160, and y
+			// Example with CHUNKMAX 5, CHUNKSZ 16 and FLDMAX 3: x = z = 40 + 1 * 80 = 120 (the middle field's middle), and y
 			// = 40.
-			FlexiGameController.SP.init_start_pos = new Vector3 (CHUNKMAX*CHUNKSZ/2 + (((float)FLDMAX)/2)*CHUNKMAX*CHUNKSZ,
+			FlexiGameController.SP.init_start_pos = new Vector3 (CHUNKMAX*CHUNKSZ/2 + (FLDMAX/2)*CHUNKMAX*CHUNKSZ,
 					CHUNKMAX*CHUNKSZ/2,
-					CHUNKMAX*CHUNKSZ/2 + (((float)FLDMAX)/2)*CHUNKMAX*CHUNKSZ);
+					CHUNKMAX*CHUNKSZ/2 + (FLDMAX/2)*CHUNKMAX*CHUNKSZ);
 			vp_FPSPlayer.SP.gameObject.transform.position = FlexiGameController.SP.init_start_pos;
 		} else {
 			// With no header, a new world is generated from the terrain parameters and saved
@@ -313,9 +313,9 @@ public class MyWorld
 			);
 			
 			FlexiGameController.player_spawn_objs = GameObject.FindGameObjectsWithTag ("player_spawn");
-			FlexiGameController.SP.init_start_pos = new Vector3 (CHUNKMAX*CHUNKSZ/2 + (((float)FLDMAX)/2)*CHUNKMAX*CHUNKSZ,
+			FlexiGameController.SP.init_start_pos = new Vector3 (CHUNKMAX*CHUNKSZ/2 + (FLDMAX/2)*CHUNKMAX*CHUNKSZ,
 					CHUNKMAX*CHUNKSZ/2,
-					CHUNKMAX*CHUNKSZ/2 + (((float)FLDMAX)/2)*CHUNKMAX*CHUNKSZ);
+					CHUNKMAX*CHUNKSZ/2 + (FLDMAX/2)*CHUNKMAX*CHUNKSZ);
 			vp_FPSPlayer.SP.gameObject.transform.position = FlexiGameController.SP.init_start_pos;
 
 			// Saving right after generation means the next load finds a header instead of

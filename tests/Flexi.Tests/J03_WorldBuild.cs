@@ -28,6 +28,8 @@ namespace Flexi.Tests
             HashSet<int> heights = new HashSet<int>();
             int[] count = new int[flexi_block_util.max_block];
             int size = MyWorld.CHUNKMAX * MyWorld.CHUNKSZ * MyWorld.FLDMAX;
+            // the player starts above the world's middle
+            Assert.Equal(new Vector2(size / 2, size / 2), new Vector2(FlexiGameController.SP.init_start_pos.x, FlexiGameController.SP.init_start_pos.z));
             for (int x = 0; x < size; x++)
                 for (int z = 0; z < size; z++)
                 {

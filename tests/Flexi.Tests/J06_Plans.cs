@@ -95,6 +95,36 @@ namespace Flexi.Tests
             finally { FmStatSharp.is_admin = false; }
         }
 
+        // A scanned plan 22 blocks long, placed facing east (its x runs to -z, over two chunks): each chunk that gets
+        // its blocks is rebuilt, the far one too.
+        [Fact]
+        public void J06_LongPlanPlacedTurnedRebuildsEachChunk()
+        {
+            try
+            {
+                StartAdminEdit();
+                for (int x = 10; x < 32; x++) MyWorld.setBlock(x, 3, 44, flexi_block_util.BRICK);
+                FlexiPlanUtil.exec_scan_area(new Vector3(9f, 3f, 43f), new Vector3(32f, 3f, 45f));
+                string plan = Path.GetFileName(Directory.GetFiles(FlexiDataManager.get_file_name("_fpl"), "20*.fpl")[0]);
+                Example.Scenes.Click("GameController.disp_file_menu");
+                Host.Step(1);
+                Example.Scenes.Click(Row(plan) + ".button_select");
+                Example.Scenes.Click("GameController.exec_plan_file_select");
+                FmStatSharp.block_mode = 0;
+                Hold(flexi_block_util.PLAN_OBJ);
+                Host.SetAxis("Mouse X", 18f);
+                Host.Step(1);
+                Host.SetAxis("Mouse X", 0f);
+                int near = Faces("chunk_1_0_1"), far = Faces("chunk_1_0_0");
+                ClickDown(new Vector3(20.5f, 2.1f, 30.5f));
+                Assert.Equal(flexi_block_util.BRICK, MyWorld.getBlock(22, 3, 30));
+                Assert.Equal(flexi_block_util.BRICK, MyWorld.getBlock(22, 3, 9));
+                Assert.NotEqual(near, Faces("chunk_1_0_1"));
+                Assert.NotEqual(far, Faces("chunk_1_0_0"));
+            }
+            finally { FmStatSharp.is_admin = false; }
+        }
+
         // The browser renames a plan file to a valid new name only (letters, digits, _) and deletes it after the
         // dialog's yes; the list is rebuilt each time.
         [Fact]
