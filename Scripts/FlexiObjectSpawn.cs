@@ -146,11 +146,8 @@ public class FlexiObjectSpawn : MonoBehaviour
             {
                 conn.Send(239, relay_msg);
             }
-            else if (conn == null)
-            {
-                this.exec_block_change(msg.netId, msg.pos, msg.block);
-            }
         }
+        this.exec_block_change(msg.netId, msg.pos, msg.block);
     }
 
     private void command_common_effect(NetworkMessage netMsg)
@@ -169,11 +166,8 @@ public class FlexiObjectSpawn : MonoBehaviour
             {
                 conn.SendByChannel(234, relay_msg, 1);
             }
-            else if (conn == null)
-            {
-                this.exec_common_effect(msg.effect_index, msg.pos, msg.rot);
-            }
         }
+        this.exec_common_effect(msg.effect_index, msg.pos, msg.rot);
     }
 
     private void command_draw_bullet_line(NetworkMessage netMsg)
@@ -191,11 +185,8 @@ public class FlexiObjectSpawn : MonoBehaviour
             {
                 conn.SendByChannel(222, relay_msg, 1);
             }
-            else if (conn == null)
-            {
-                this.exec_draw_bullet_line(relay_msg.start_pos, relay_msg.end_pos);
-            }
         }
+        this.exec_draw_bullet_line(relay_msg.start_pos, relay_msg.end_pos);
     }
 
     public void command_map_sync_completed(NetworkMessage netMsg)

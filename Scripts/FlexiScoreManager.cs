@@ -297,6 +297,7 @@ public class FlexiScoreManager : MonoBehaviour
             FlexiRemoteMsg.KillAssistMsg mes = new FlexiRemoteMsg.KillAssistMsg();
             mes.networkPlayer = np;
             mes.assist_score = Mathf.CeilToInt(p_killed_node.damagers_dic[np] * 0.1f);
+            exec_kill_assist_points(np, mes.assist_score);
             NetworkServer.SendToAll(256, mes);
         }
         p_killed_node.clear_damager();
@@ -346,6 +347,7 @@ public class FlexiScoreManager : MonoBehaviour
         FlexiRemoteMsg.OtherScoreMsg mes = new FlexiRemoteMsg.OtherScoreMsg();
         mes.networkPlayer = p_np;
         mes.other_score = p_score;
+        exec_other_score(p_np, p_score);
         NetworkServer.SendToAll(258, mes);
     }
 

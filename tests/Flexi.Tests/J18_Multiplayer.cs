@@ -183,9 +183,15 @@ namespace Flexi.Tests
                 // and goes to no one; one placed beside the point goes to the others (a plain connection stands for one).
                 ChunkDamageMsg placed = null;
                 NetworkClient other = new NetworkClient();
+                FlexiRemoteMsg.FirstSyncPlayerListMsg listed = null;
                 other.RegisterHandler(204, m => placed = placed ?? m.ReadMessage<ChunkDamageMsg>());
+                other.RegisterHandler(205, m => listed = m.ReadMessage<FlexiRemoteMsg.FirstSyncPlayerListMsg>());
                 other.Connect("127.0.0.1", FlexiMultiPlayerUtil.joinPort);
                 Assert.True(WaitFor(() => { Host.Step(1); return other.isConnected; }, 20000), "no second connection");
+                // the server's own player list, which a player who joins later gets, holds the capture's 10 too
+                other.Send(255, new FlexiRemoteMsg.RequestPlayerListMsg { networkPlayer = FlexiNetworkManager.get_default_owner() });
+                Assert.True(WaitFor(() => { Host.Step(1); return listed != null; }, 20000), "no player list");
+                Assert.Equal(10, listed.other_score);
                 Tap(KeyCode.Alpha1);
                 int held = (short)UserPlayer.local_player.weapon_slots_num[0];
                 for (int i = 0; i < 200 && !me.Controller.CharacterController.isGrounded; i++) Host.Step(1);
