@@ -448,6 +448,7 @@ public class FlexiCharaController : NetworkBehaviour
 		GameObject _e_fireObj = Instantiate(flexi_prefab_manager.SP.enemy_bullets[9], transform.position + new Vector3(0, 1.5f, 0), transform.rotation);
 		EnemyFire _e_fire = _e_fireObj.GetComponent<EnemyFire>();
 		_e_fire.set_info(-2, 0, attack_damage, -2);
+		_e_fire.is_enemy_bullet = true;
 		_e_fireObj.transform.LookAt(final_target_obj.transform.position + new Vector3(0, 1, 0));
 	}
 

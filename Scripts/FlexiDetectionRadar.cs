@@ -89,11 +89,10 @@ public class FlexiDetectionRadar : MonoBehaviour {
     private static float calc_deg (Vector3 pos) {
         Vector3 hoge = pos - vp_FPSPlayer.SP.transform.position;
 
-        // Atan2(x, z) gives 0 along +Z, increasing clockwise toward +X, in world axes and
-        // independent of where the player faces. For example, a target due +X gives 90°, which is
-        // index 2.
+        // Atan2(x, z) gives 0 along +Z, increasing clockwise toward +X; the player's yaw is taken
+        // off, so 0 is where he faces. For example, a target 90° to his right gives index 2.
         float rad = Mathf.Atan2 (hoge.x, hoge.z);
-        float deg = rad * Mathf.Rad2Deg;
+        float deg = rad * Mathf.Rad2Deg - vp_FPSPlayer.SP.transform.eulerAngles.y;
 
         return deg;
     }

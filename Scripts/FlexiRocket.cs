@@ -42,9 +42,9 @@ public class FlexiRocket : NetworkBehaviour {
     private bool is_dead = false;
     private float passed_time;
     /// <summary>
-    /// set_collider runs first so the tag is fixed before any collision or timeout reads it. An RPG
-    /// keeps a weapon_id set earlier and only falls back when it is zero. Grenade and grenade
-    /// launcher always overwrite it. Radius here replaces the inspector value.
+    /// set_collider runs first so the tag is fixed before any collision or timeout reads it. An RPG,
+    /// grenade launcher or grenade keeps a weapon_id set earlier and only falls back when it is
+    /// zero. Radius here replaces the inspector value.
     /// </summary>
     void Start () {
 
@@ -58,11 +58,15 @@ public class FlexiRocket : NetworkBehaviour {
             Radius = 8;
             this.GetComponent<Rigidbody> ().AddForce (this.transform.forward * impulseForce, ForceMode.Impulse);
         } else if (type == Type.GrenadeLauncher) {
-            weapon_id = 109;
+            if (weapon_id == 0) {
+                weapon_id = 109;
+            }
             Radius = 6;
             this.GetComponent<Rigidbody> ().AddForce (this.transform.forward * impulseForce, ForceMode.Impulse);
         } else if (type == Type.Grenade) {
-            weapon_id = 106;
+            if (weapon_id == 0) {
+                weapon_id = 106;
+            }
             Radius = 5;
         } else if (type == Type.Mine) {
             if (!is_enemy_bullet) {

@@ -78,9 +78,9 @@ public class TargetTrigger : MonoBehaviour
         if ( other.isTrigger )
             return;
 
-        if ( is_player_scanner == true )
+        if ( is_player_scanner && (other.tag == "titan" || other.tag == "car" || other.tag == "npc") )
         {
-            // Any solid collider leaving clears the selection, not just the selected one.
+            // Only what OnTriggerEnter selects (a titan, a car, the npc) clears the selection.
             transform.parent.SendMessage( "clear_selected_titan" );
             if(other.tag == "titan")
             {

@@ -1865,10 +1865,10 @@ public class vp_FPSPlayer : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only the truck matches, since is_vehicle_pilot is true only for cars and trucks.
+	/// A titan's rider and a truck's pilot match; a car does not.
 	/// </summary>
 	public bool is_vehicle_weapon_mode(){
-		if(is_vehicle_pilot()){
+		if(is_vehicle_pilot() || riding_titan_type == TitanController.TYPE_TITAN){
 			if(riding_titan_type == TitanController.TYPE_TITAN || riding_titan_type == TitanController.TYPE_TRUCK){
 				return true;
 			}

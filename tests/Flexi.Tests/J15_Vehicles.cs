@@ -22,6 +22,13 @@ namespace Flexi.Tests
             Assert.NotNull(player.selected_titan_obj);
             Assert.True(player.titan_ride_button_obj.activeSelf);
             TitanController truck = player.selected_titan_obj.GetComponent<TitanController>();
+            // a zombie that walks out of the scanner leaves the truck selected
+            FlexiObjectSpawn.SP.spawn_zombie(0, 1, player.transform.position + new Vector3(-1.5f, 0f, 0f));
+            Host.Step(2);
+            GameObject zombie = System.Array.Find(GameObject.FindGameObjectsWithTag("enemy"), z => Vector3.Distance(z.transform.position, player.transform.position) < 3f);
+            zombie.transform.position += new Vector3(-10f, 0f, 0f);
+            Host.Step(3);
+            Assert.True(player.titan_ride_button_obj.activeSelf);
 
             Host.PressKey(KeyCode.V);
             Host.Step(90);
@@ -92,6 +99,12 @@ namespace Flexi.Tests
             Assert.True(Vector3.Distance(titan.transform.position, player.transform.position) < 0.01f);
             Tap(KeyCode.F2);
             Assert.Equal(TitanController.POS_PILOT, player.current_seat_index);
+            // its guns are not the pilot's to swap for an item
+            Example.Scenes.Click("UI_zombie/game_ui.goto_edit_mode");
+            Example.Scenes.Click("UI_zombie/ugui_ingame_menu/weapon_slot_4.selected");
+            Example.Scenes.Click("UI_zombie/ugui_ingame_menu/item_slot_0.selected");
+            Example.Scenes.Click("UI_zombie/game_ui.back_to_game");
+            Assert.Equal(ShopItem.GetShopItem("titangl").icon_id, (short)UserPlayer.local_player.weapon_slots[4]);
 
             Vector3 left_at = titan.transform.position;
             Tap(KeyCode.V);

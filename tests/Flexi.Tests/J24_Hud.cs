@@ -38,6 +38,15 @@ namespace Flexi.Tests
             Assert.Contains(TargetService.Instance.damage_ind_parent.GetComponentsInChildren<DamageInd>(), d => d.damage_text.text == "3");
             Host.Step(180);
             Assert.False(ui.game_start_mes_obj.activeSelf);
+
+            // turned to face +X, a zombie 20 m ahead lights the mid ring's front sector
+            Host.SetAxis("Mouse X", 18f);
+            Host.Step(1);
+            Host.SetAxis("Mouse X", 0f);
+            Transform player = vp_FPSPlayer.SP.transform;
+            FlexiObjectSpawn.SP.spawn_zombie(0, 1, player.position + player.forward * 20f);
+            Host.Step(2);
+            Assert.True(FlexiDetectionRadar.SP.mid_signals[0].GetComponent<CanvasGroup>().alpha > 0.5f);
         }
     }
 }
