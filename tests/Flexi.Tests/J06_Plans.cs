@@ -72,15 +72,7 @@ namespace Flexi.Tests
             {
                 StartAdminEdit();
                 File.WriteAllLines(FlexiDataManager.get_file_name("_fpl/hut.plan"), new[] { "<plan>", "45 1,0,0 0,0,0", "20 0,0,1 0,0,0", "45 0,1,1 0,0,0" });
-                Example.Scenes.Click("GameController.disp_file_menu");
-                Host.Step(1);
-                Example.Scenes.Click(Row("hut.plan") + ".button_select");
-                Example.Scenes.Click("GameController.exec_plan_file_select");
-                FmStatSharp.block_mode = 0;
-                Hold(flexi_block_util.PLAN_OBJ);
-                Host.SetAxis("Mouse X", 18f);
-                Host.Step(1);
-                Host.SetAxis("Mouse X", 0f);
+                HoldPlanTurned("hut.plan");
                 ClickDown(new Vector3(20.5f, 2.1f, 30.5f));
                 Assert.Equal(flexi_block_util.BRICK, MyWorld.getBlock(21, 3, 30));
                 Assert.Equal(flexi_block_util.GLASS, MyWorld.getBlock(22, 3, 31));
@@ -106,15 +98,7 @@ namespace Flexi.Tests
                 for (int x = 10; x < 32; x++) MyWorld.setBlock(x, 3, 44, flexi_block_util.BRICK);
                 FlexiPlanUtil.exec_scan_area(new Vector3(9f, 3f, 43f), new Vector3(32f, 3f, 45f));
                 string plan = Path.GetFileName(Directory.GetFiles(FlexiDataManager.get_file_name("_fpl"), "20*.fpl")[0]);
-                Example.Scenes.Click("GameController.disp_file_menu");
-                Host.Step(1);
-                Example.Scenes.Click(Row(plan) + ".button_select");
-                Example.Scenes.Click("GameController.exec_plan_file_select");
-                FmStatSharp.block_mode = 0;
-                Hold(flexi_block_util.PLAN_OBJ);
-                Host.SetAxis("Mouse X", 18f);
-                Host.Step(1);
-                Host.SetAxis("Mouse X", 0f);
+                HoldPlanTurned(plan);
                 int near = Faces("chunk_1_0_1"), far = Faces("chunk_1_0_0");
                 ClickDown(new Vector3(20.5f, 2.1f, 30.5f));
                 Assert.Equal(flexi_block_util.BRICK, MyWorld.getBlock(22, 3, 30));
@@ -178,6 +162,20 @@ namespace Flexi.Tests
             Example.Scenes.Click("UI_zombie/ugui_ingame_menu/weapon_slot_7.selected");
             Example.Scenes.Click("UI_zombie/game_ui.back_to_game");
             Tap(KeyCode.Alpha8);
+        }
+
+        // The plan chosen in the browser, held as the plan object by the player turned 90 degrees (the plan's x runs to -z).
+        static void HoldPlanTurned(string plan)
+        {
+            Example.Scenes.Click("GameController.disp_file_menu");
+            Host.Step(1);
+            Example.Scenes.Click(Row(plan) + ".button_select");
+            Example.Scenes.Click("GameController.exec_plan_file_select");
+            FmStatSharp.block_mode = 0;
+            Hold(flexi_block_util.PLAN_OBJ);
+            Host.SetAxis("Mouse X", 18f);
+            Host.Step(1);
+            Host.SetAxis("Mouse X", 0f);
         }
 
         // The browser's row of a plan file, as a click path (null when it is not listed).
