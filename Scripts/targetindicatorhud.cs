@@ -59,7 +59,7 @@ public class TargetIndicatorHud : TargetIndicator
     private void Update()
     {
         if ( VisibleVisual && TintColor == Color.green )
-            Destroy( VisibleVisual ); // the green (friendly) one is always hidden
+            VisibleVisual.SetActive( false ); // the green (friendly) one is always hidden
 
         if ( Target == null )
         {

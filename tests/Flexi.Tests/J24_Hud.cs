@@ -47,6 +47,20 @@ namespace Flexi.Tests
             FlexiObjectSpawn.SP.spawn_zombie(0, 1, player.position + player.forward * 20f);
             Host.Step(2);
             Assert.True(FlexiDetectionRadar.SP.mid_signals[0].GetComponent<CanvasGroup>().alpha > 0.5f);
+
+            // a friendly's HUD marker hides its visible part; the pooled marker shows it again once the target turns hostile
+            TargetService.Instance.Colors = new[] { new TargetService.TargetColor { Code = TargetCode.Friendly, Color = Color.green } };
+            foreach (TargetIndicatorHud hud in ObjectPoolService.Instance.GetComponentsInChildren<TargetIndicatorHud>(true)) hud.VisibleVisual = new GameObject("visible");
+            Target target = zombie.GetComponent<Target>();
+            foreach (TargetCode code in new[] { TargetCode.Friendly, TargetCode.Hostile })
+            {
+                target.clear_indicators();
+                target.Code = code;
+                target.OnEnable();
+                Host.Step(1);
+                TargetIndicatorHud marker = ObjectPoolService.Instance.GetComponentsInChildren<TargetIndicatorHud>().Single(t => t.Target == zombie.transform);
+                Assert.Equal(code == TargetCode.Hostile, marker.VisibleVisual != null && marker.VisibleVisual.activeSelf);
+            }
         }
     }
 }
